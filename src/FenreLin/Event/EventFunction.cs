@@ -1,0 +1,7 @@
+namespace FenreLin.Event
+{
+    /// <summary>
+    /// Handler that receives the message for a dispatched event.
+    /// </summary>
+    public delegate void EventFunction(EventMessage info);
+}

@@ -1,0 +1,9 @@
+public enum SettingPanle
+{
+    /// <summary>
+    /// The values are implicit from 0, so OffsetPanel is the default.
+    /// </summary>
+    OffsetPanel,
+    CityInfoPanel,
+    OtherPanle
+}

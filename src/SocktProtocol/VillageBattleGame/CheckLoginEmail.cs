@@ -1,0 +1,18 @@
+using MessagePack;
+
+namespace SocktProtocol.VillageBattleGame
+{
+	/// <summary>
+	/// The constructor sets only cmd; link and confirmed are read from the reply.
+	/// </summary>
+	[MessagePackObject(true)]
+	public class CheckLoginEmail : Cmd
+	{
+		public string link;
+	    public int confirmed;
+        public CheckLoginEmail(int village_id, int model_id)
+	    {
+	        cmd = "WcUserEmail.notifyValidateEmail";
+	        }
+	    }
+}

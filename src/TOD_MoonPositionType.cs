@@ -1,0 +1,8 @@
+public enum TOD_MoonPositionType
+{
+    /// <summary>
+    /// OppositeToSun is 0 and is the default.
+    /// </summary>
+    OppositeToSun,
+    Realistic
+}

@@ -1,0 +1,3 @@
+using UnityEngine;
+using UnityEngine.Events;
+public class UnityEventExtend : UnityEvent { }

@@ -1,0 +1,8 @@
+public enum WcBuyDressUp
+{
+    /// <summary>
+    /// getUserDress is 0 and is the default.
+    /// </summary>
+    getUserDress,
+    buyDress
+}

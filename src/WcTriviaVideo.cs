@@ -1,0 +1,10 @@
+public enum WcTriviaVideo
+{
+    /// <summary>
+    /// getVideoQuestionProgress is 0 and is the default.
+    /// </summary>
+    getVideoQuestionProgress,
+    answer,
+    getNextLevelReward,
+    uploadVideoWatchedTime
+}

@@ -1,0 +1,7 @@
+public enum WcUserLocalMessage
+{
+    /// <summary>
+    /// This is the only member, with value 0.
+    /// </summary>
+    sendMessageToLocal
+}

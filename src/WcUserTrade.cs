@@ -1,0 +1,8 @@
+public enum WcUserTrade
+{
+    /// <summary>
+    /// sell is 0 and is the default.
+    /// </summary>
+    sell,
+    buy
+}

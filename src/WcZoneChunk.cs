@@ -1,0 +1,8 @@
+public enum WcZoneChunk
+{
+    /// <summary>
+    /// getNetMapData is 0 and is the default.
+    /// </summary>
+    getNetMapData,
+    updateBlocks
+}

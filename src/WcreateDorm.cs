@@ -1,0 +1,7 @@
+public enum WcreateDorm
+{
+    /// <summary>
+    /// This is the only member, with value 0.
+    /// </summary>
+    isAbleToAccess
+}

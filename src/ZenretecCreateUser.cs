@@ -1,0 +1,9 @@
+public enum ZenretecCreateUser
+{
+    /// <summary>
+    /// login is 0 and is the default.
+    /// </summary>
+    login,
+    antiAddiction,
+    coinsHandle
+}

@@ -4,6 +4,7 @@ using System;
 using System.Diagnostics;
 using UnityEngine.EventSystems;
 using UnityEngine;
+using FenreLin.AppMain;
 using UnityEngine.UI;
 using UnityEngine.UI.Extensions;
 using LuaFramework;

@@ -86,7 +86,7 @@ public class LanguageManager :MonoEventBase
 			isSelectLanguage = ignoreSelConfig.CheckIgnoreSelLang();
 			// A language already chosen on this device always counts as selected, whatever the
 			// server said.
-			if( SingletonBehaviour<VersionManager>.Instance.appLanguage != FenreLin.AppLanguage.unknown ){
+			if( SingletonBehaviour<VersionManager>.Instance.appLanguage != FenreLin.AppLanguage.no ){
 				isSelectLanguage = true;
 			}
 			UpdateLanguagePack();

@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using FenreLin.AppMain;
 using FenreLin;
 using LuaInterface;
 using BestHTTP;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using FenreLin.AppMain;
 using UnityEngine.UI;
 using Sound;
 using FenreLin.Language;

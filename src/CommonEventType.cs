@@ -1,0 +1,34 @@
+/// <summary>
+/// Events dispatched through EventDispatcher; the member's name is the event type.
+/// </summary>
+public enum CommonEventType
+{
+    CHANGE_FONT_SIZE,
+    DEBAI_SCALFFOLD_UPGRADE,
+    ENTER_ROOM_TIPS,
+    FPS_Change,
+    GET_SKY_TIME,
+    GuideBuySeller,
+    KEYBOARD_INPUT_ENTER,
+    LANGUANGE_CHANGE,
+    LOGINED_POPUP_COMPLETE,
+    LOG_OUT,
+    MAINUI_RESETBTN_CD,
+    MINEELEVATOR_LOADING_OVER,
+    NEED_CLOSE_PHONE_UI,
+    NETWORK_GET_OBJECT_POS,
+    NOT_ENOUGH_SPACE,
+    OPEN_CHATORMAP,
+    OPEN_CHATVIEW,
+    PLAYER_VIDEO_PLAEN,
+    Prop_Menu_Forbidden,
+    QUEST_CHANGE_TOGGLE_BUTTON,
+    QUEST_MAIN_CAN_FINISH,
+    QUEST_SELECT_QUESTLINE,
+    SOCKET_LOGIN_SUCCESSFUL,
+    SWITCH_SCENE_START,
+    SetNetProp,
+    UPDATEPHONE_UI,
+    UPDATE_DUBAI_BUILDING_UPGRADE,
+    WOOGIPLAYER_ACTION_STATE
+}

@@ -1,0 +1,7 @@
+/// <summary>How UICommonTool swaps a picture per language.</summary>
+public enum ImageType
+{
+    Sprite,
+    GameObject,
+    PathStr
+}

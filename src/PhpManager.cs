@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using BestHTTP;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The client of the web API: each call posts {"cmd": ..., params} to ServerManager.HttpAddress,
+/// encoded with the request's key, and hands the decoded reply to its callback ("" on failure).
+/// </summary>
+public class PhpManager : MonoBehaviour
+{
+    public static int api_version = 1;
+
+    private static PhpManager instance;
+    private static readonly System.Random random = new System.Random();
+
+    public static PhpManager main
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new GameObject("PhpManager").AddComponent<PhpManager>();
+            }
+            return instance;
+        }
+    }
+
+    void Awake()
+    {
+        instance = this;
+    }
+
+    public long GetBaseKey()
+    {
+        lock (random)
+        {
+            return DateTime.UtcNow.Ticks ^ random.Next();
+        }
+    }
+
+    /// <summary>The 32-character AES key of one request.</summary>
+    public string GetKey(long baseKey)
+    {
+        return ResourcesEncryption.GetMD5HashFromString("zenretec" + baseKey);
+    }
+
+    /// <summary>Adds the user and the API version to a request.</summary>
+    public string JsonAddToken(string json)
+    {
+        JObject obj = JObject.Parse(json);
+        obj["api_version"] = api_version;
+        if (UserManager.current != null)
+        {
+            obj["user_id"] = UserManager.current.ID;
+            obj["user_token"] = UserManager.current.Token;
+        }
+        return obj.ToString(Newtonsoft.Json.Formatting.None);
+    }
+
+    public void Post(string url, string json, float timeout, float connectTimeout, Action<bool, string> callback)
+    {
+        long baseKey = GetBaseKey();
+        string key = GetKey(baseKey);
+        HTTPRequest request = new HTTPRequest(new Uri(url), HTTPMethods.Post, true, (req, resp) =>
+        {
+            if (resp == null || !resp.IsSuccess)
+            {
+                string error = resp == null ? (req.Exception == null ? req.State.ToString() : req.Exception.Message) : resp.StatusCode + " " + resp.Message;
+                Debug.LogWarning("[PhpManager] " + url + " " + error);
+                callback(false, error);
+                return;
+            }
+            callback(true, ResourcesEncryption.AES_PHPDecryptAndDecompress(resp.DataAsText, key));
+        });
+        request.AddField("zenretec", ResourcesEncryption.AES_PHPEncryptAndCompress(JsonAddToken(json), key));
+        request.AddField("token", baseKey.ToString());
+        request.Timeout = TimeSpan.FromSeconds(timeout);
+        request.ConnectTimeout = TimeSpan.FromSeconds(connectTimeout);
+        request.Send();
+    }
+
+    private void Send(string cmd, Dictionary<string, object> param, Action<string> callback)
+    {
+        param["cmd"] = cmd;
+        Post(ServerManager.Instance.HttpAddress, Json.SerializerJson(param), 10, 5, (ok, text) =>
+        {
+            if (callback != null)
+            {
+                callback(ok ? text : "");
+            }
+        });
+    }
+
+    /// <summary>Posts a request object; the cmd is the enum's type and value ("WcQuest.getQuestStartTime").</summary>
+    public void SendProtocol(object data, Enum cmd, Action<string> callback)
+    {
+        JObject obj = JObject.FromObject(data);
+        obj["cmd"] = cmd.GetType() + "." + cmd;
+        Post(ServerManager.Instance.HttpAddress, obj.ToString(Newtonsoft.Json.Formatting.None), 10, 5, (ok, text) =>
+        {
+            if (callback != null)
+            {
+                callback(ok ? text : "");
+            }
+        });
+    }
+
+    public void LanguageConfig(Action<string> callback)
+    {
+        Send("Server.languageConfig", new Dictionary<string, object>(), callback);
+    }
+
+    public void SelectLanguage(string lang, string version, Action<string> callback)
+    {
+        Send("Server.selectLanguage", new Dictionary<string, object> { { "lang", lang }, { "version", version } }, callback);
+    }
+
+    public void GetServerVersion(string platform, string type, string version, Action<string> callback)
+    {
+        Send("Server.getVersion", new Dictionary<string, object> { { "platform", platform }, { "type", type }, { "version", version } }, callback);
+    }
+
+    public void StopUpgrade(string url, string code)
+    {
+        Send("Server.stopUpgrade", new Dictionary<string, object> { { "url", url }, { "code", code } }, null);
+    }
+
+    public void SendUploadErrorLog(string app, string platform, int uid, int version, string msg, Action<string> callback)
+    {
+        Send("Server.uploadErrorLog", new Dictionary<string, object> { { "app", app }, { "platform", platform }, { "uid", uid }, { "version", version }, { "msg", msg } }, callback);
+    }
+}

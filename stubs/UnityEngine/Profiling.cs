@@ -1,0 +1,13 @@
+// Engine stand-in: UnityEngine.Profiling.Profiler, reporting the managed heap.
+namespace UnityEngine.Profiling
+{
+    public static class Profiler
+    {
+        public static bool supported { get { return true; } }
+        public static long usedHeapSize { get { return System.GC.GetTotalMemory(false); } }
+        public static long usedHeapSizeLong { get { return usedHeapSize; } }
+        public static long GetTotalAllocatedMemoryLong() { return usedHeapSize; }
+        public static void BeginSample(string name) { }
+        public static void EndSample() { }
+    }
+}

@@ -1,0 +1,126 @@
+// Engine stand-in: Resources, assets and scenes. Data (text, JSON, bytes) is read from
+// <dataPath>/Resources; art (Sprite, Texture, AudioClip, Material ...) is a blank placeholder;
+// a prefab is a JSON description of its objects and components (Prefab.cs).
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+
+namespace UnityEngine
+{
+    public class TextAsset : Object
+    {
+        readonly byte[] data;
+        public TextAsset() : this("") { }
+        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
+        internal TextAsset(byte[] bytes) { data = bytes; }
+        public string text { get { return Encoding.UTF8.GetString(data); } }
+        public byte[] bytes { get { return data; } }
+    }
+
+    public class ResourceRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+    }
+
+    public static class Resources
+    {
+        static string Root { get { return Path.Combine(Application.dataPath, "Resources"); } }
+
+        /// <summary>The file under Resources for a path given without extension, or null.</summary>
+        internal static string FindFile(string path)
+        {
+            string full = Path.Combine(Root, path);
+            string dir = Path.GetDirectoryName(full);
+            if (!Directory.Exists(dir)) return null;
+            string name = Path.GetFileName(full);
+            return Directory.GetFiles(dir).FirstOrDefault(f => Path.GetFileNameWithoutExtension(f) == name)
+                ?? (File.Exists(full) ? full : null);
+        }
+
+        public static Object Load(string path) { return Load(path, typeof(Object)); }
+        public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+        public static Object Load(string path, Type type)
+        {
+            if (typeof(TextAsset).IsAssignableFrom(type))
+            {
+                var file = FindFile(path);
+                return file == null ? null : new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+            }
+            if (type == typeof(GameObject) || type == typeof(Object))
+            {
+                var file = FindFile(path);
+                if (file != null && file.EndsWith(".json")) return Prefab.Build(File.ReadAllText(file), Path.GetFileName(path));
+                if (file != null && type == typeof(Object)) return new TextAsset(File.ReadAllBytes(file)) { name = Path.GetFileNameWithoutExtension(file) };
+                return null;
+            }
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                var go = Load(path, typeof(GameObject)) as GameObject;
+                return go == null ? null : go.GetComponent(type);
+            }
+            // Art: a blank placeholder of the asked type.
+            var art = (Object)Activator.CreateInstance(type, true);
+            art.name = Path.GetFileName(path);
+            return art;
+        }
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            var dir = Path.Combine(Root, path);
+            if (!Directory.Exists(dir)) return new T[0];
+            return Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta"))
+                .Select(f => Load<T>(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).Where(o => o != null).ToArray();
+        }
+        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
+        public static ResourceRequest LoadAsync(string path, Type type)
+        {
+            return new ResourceRequest { asset = Load(path, type) };
+        }
+        public static void UnloadAsset(Object asset) { }
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public int buildIndex { get; internal set; }
+        public bool isLoaded { get { return true; } }
+        public bool IsValid() { return name != null; }
+    }
+
+    public static class SceneManager
+    {
+        static Scene active = new Scene { name = "StartUp", buildIndex = 0 };
+        public static int sceneCount { get { return 1; } }
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+        public static event UnityEngine.Events.UnityAction<Scene> sceneUnloaded;
+        public static event UnityEngine.Events.UnityAction<Scene, Scene> activeSceneChanged;
+
+        public static Scene GetActiveScene() { return active; }
+
+        /// <summary>Keeps the scene's name as the active one; the stand-in has no scene files to load.</summary>
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            var old = active;
+            active = new Scene { name = sceneName, buildIndex = old.buildIndex + 1 };
+            sceneUnloaded?.Invoke(old);
+            activeSceneChanged?.Invoke(old, active);
+            sceneLoaded?.Invoke(active, mode);
+        }
+        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { LoadScene("Scene" + sceneBuildIndex, mode); }
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
+        {
+            LoadScene(sceneName, mode);
+            return new AsyncOperation();
+        }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) { return LoadSceneAsync("Scene" + sceneBuildIndex, mode); }
+        public static AsyncOperation UnloadSceneAsync(string sceneName) { return new AsyncOperation(); }
+        public static Scene GetSceneByName(string name) { return new Scene { name = name }; }
+    }
+}

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using MessagePack;
 using CustomData;
+using Map = CustomData.Map;
 using DG.Tweening;
 using System.Linq;
 

@@ -11,6 +11,7 @@ using UnityEngine;
 public class PhpManager : MonoBehaviour
 {
     public static int api_version = 1;
+    public delegate void DownloadSuccessful(string text);
 
     private static PhpManager instance;
     private static readonly System.Random random = new System.Random();
@@ -125,6 +126,32 @@ public class PhpManager : MonoBehaviour
     public void StopUpgrade(string url, string code)
     {
         Send("Server.stopUpgrade", new Dictionary<string, object> { { "url", url }, { "code", code } }, null);
+    }
+
+    public void GetZenretecRoleAttribute(int userId, Action<string> callback)
+    {
+        Send("User.getRoleAttribute", new Dictionary<string, object> { { "user_id", userId } }, callback);
+    }
+
+    public void GetServerList(int uid, Action<string> callback)
+    {
+        Send("Server.getServerList", new Dictionary<string, object> { { "uid", uid } }, callback);
+    }
+
+    public void SendStopPingHttpServer(string host, string result)
+    {
+        Send("Server.stopPingHttp", new Dictionary<string, object> { { "host", host }, { "result", result } }, null);
+    }
+
+    public void SendStopPingSocketServer(string host, string result)
+    {
+        Send("Server.stopPingSocket", new Dictionary<string, object> { { "host", host }, { "result", result } }, null);
+    }
+
+    /// <summary>The garage's car part modifiers, a JSON list of CarPartModify; the data names the cmd ("WcRacingGame.getScores").</summary>
+    public void GetGaragePartsModify(SendCarPartScoresData data, Action<string> callback)
+    {
+        Send(data.cmd, new Dictionary<string, object>(), callback);
     }
 
     public void SendUploadErrorLog(string app, string platform, int uid, int version, string msg, Action<string> callback)

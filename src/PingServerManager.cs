@@ -143,7 +143,7 @@ public class PingServerManager:MonoEventBase
                     ServerHostManager.SocketHostTempClass serverData = ServerHostManager.instance.getSocketServerList[i];
                     if (serverData.ipEndPoint.Address.ToString() == ServerHostManager.instance.IP.host && serverData.ipEndPoint.Port == ServerHostManager.instance.IP.port)
                     {
-                        UIEx.SetText(UIManager.Instance.GetGameObject(PanelEnum.LoadPlane + ".Txt_ChooseServer"), serverData.info.abbr + "(" + serverData.delayTime + "ms)");
+                        UIEx.SetText(UIManager.Instance.GetGameObject(PanelEnum.LoginPlane + ".Txt_ChooseServer"), serverData.info.abbr + "(" + serverData.delayTime + "ms)");
                         return;
                     }
                 }

@@ -872,7 +872,7 @@ public class ServerHostManager : MonoBehaviour
                         string[] cityArr = ss[4].Split('-');
                         if (cityArr.Length > 1)
                         {
-                            ip.city = cityArr[1].RemoveNumber();
+                            ip.city = CommonTools.RemoveNumber(cityArr[1]);
                             ip.country = cityArr[0];
                         }
                         else if (cityArr.Length > 0)
@@ -1017,7 +1017,7 @@ public class ServerHostManager : MonoBehaviour
             client.ip_portList = ip_portList;
             client.endPoint = item;
             threadSocketList.Add(client);
-            ThreadProcess.Start(ConnectHandle, client,
+            FenreLin.ThreadProcess.Start(ConnectHandle, client,
                SocketConnectCallback, client);
         }
     }

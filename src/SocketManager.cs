@@ -28,7 +28,7 @@ public class SocketManager : MonoBehaviour
 {
     private IClient client;
 
-    public SocketStatus mSocketStatus = SocketStatus.DISCONNECT; //一些状态
+    public SocketStatus mSocketStatus = SocketStatus.Disconnected; //一些状态
     [SerializeField]
     private bool isSocketLogined;// Socket登入成功的标识符
 

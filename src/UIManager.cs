@@ -4,14 +4,15 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Loads the UI planes (prefabs "Perfabs/UI/Plane/&lt;name&gt;") onto their canvas layer, finds
+/// Loads the UI planes (prefabs "Perfabs/UI/Panel/&lt;name&gt;") onto their canvas layer, finds
 /// their children by name and wires their events.
 /// </summary>
 public class UIManager : SingletonBehaviour<UIManager>
 {
-    private const string planePath = "Perfabs/UI/Plane/";
+    private const string prefabPath = "Perfabs/UI/";
     private readonly Dictionary<string, GameObject> planes = new Dictionary<string, GameObject>();
     private readonly Dictionary<string, GameObject> layers = new Dictionary<string, GameObject>();
+    public Sprite defaultIcon;
 
     /// <summary>An icon sprite under Resources "Icons/".</summary>
     public Sprite GetIcon(string path)
@@ -35,14 +36,19 @@ public class UIManager : SingletonBehaviour<UIManager>
         return LoadPlane(panel, layer.ToString(), active);
     }
 
-    /// <summary>Loads a plane once; a plane already loaded is returned and shown or hidden.</summary>
     public GameObject LoadPlane(PanelEnum panel, string layerName, bool active)
     {
-        string name = panel.ToString();
+        return LoadPlane("Panel/" + panel, layerName, active);
+    }
+
+    /// <summary>Loads a plane once (the prefab's path under "Perfabs/UI/"); a plane already loaded is returned and shown or hidden.</summary>
+    public GameObject LoadPlane(string path, string layerName, bool active)
+    {
+        string name = path.Substring(path.LastIndexOf('/') + 1);
         GameObject plane = GetPlaneGameObject(name);
         if (plane == null)
         {
-            GameObject prefab = ResourceManager.Load<GameObject>(planePath + name);
+            GameObject prefab = ResourceManager.Load<GameObject>(prefabPath + path);
             if (prefab == null)
             {
                 return null;

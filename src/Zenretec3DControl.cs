@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System;
 using CustomData;
+using Map = CustomData.Map;
 using LuaInterface;
 using LuaFramework;
 using FenreLin.Language;
@@ -55,7 +56,7 @@ public class Zenretec3DControl : MonoBehaviour
 
             if (RoomManager.main == null)
                 return new CustomData.Map.WorldPos(-1, 0, -1);
-            if (RoomManager.main.TYPE == CustomData.Map.MapType.Square)
+            if (RoomManager.main.TYPE == CustomData.Map.MapType.WorldMap)
             {
                 if (RoomManager.main.ID == 0)
                 {
@@ -194,7 +195,7 @@ public class Zenretec3DControl : MonoBehaviour
             Vector3 angles = data.GetUserAngles();
             CameraController.main.SetTarget(position, false);
             CameraController.main.Rotation(angles);
-            if (data.room_type == (uint)Map.MapType.Square)
+            if (data.room_type == (uint)Map.MapType.WorldMap)
             {
                 outDoor.SetActive(true);
                 var dtl = new SocktProtocol.WcUserPos.MoveData();
@@ -228,7 +229,7 @@ public class Zenretec3DControl : MonoBehaviour
         SocktProtocol.WcUserPos.Joined joined = netDatastr.ReadObject<SocktProtocol.WcUserPos.Joined>(true);
         if (joined != null)
         {
-            if (joined.room_type == (int)Map.MapType.Square)
+            if (joined.room_type == (int)Map.MapType.WorldMap)
             {
                 MapManager.main.UpdateMap(true);
             }

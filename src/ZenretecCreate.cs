@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -23,6 +24,15 @@ public class ZenretecCreate : MonoBehaviour
     public Module CurrentModule { get; private set; }
 
     public bool IsLoading { get; set; }
+
+    /// <summary>A new player is going through the first story (the avatar is not made yet).</summary>
+    public bool IsNewCommerMode { get; set; }
+
+    /// <summary>A new player is doing the first tasks; the 3D world then starts in their bedroom.</summary>
+    public bool IsNewUserTaskMode { get; set; }
+
+    /// <summary>The modules gone through, the last one on top.</summary>
+    private readonly Stack<Module> lastModules = new Stack<Module>();
 
     /// <summary>Download limits; the server may replace them.</summary>
     public ZenretecDownload.MultitaskingLimit GetMultitaskLimit = new ZenretecDownload.MultitaskingLimit();
@@ -54,10 +64,41 @@ public class ZenretecCreate : MonoBehaviour
     /// <summary>Tells the listeners that the scene is switching, then loads the module's scene.</summary>
     public void GotoTargetModule(Module module)
     {
+        if (module != CurrentModule)
+        {
+            lastModules.Push(CurrentModule);
+        }
+        LoadModule(module);
+    }
+
+    /// <summary>Goes back to the module the player came from; when that is the login, it logs out.</summary>
+    public void BackToLastLayer()
+    {
+        Module last = lastModules.Count > 0 ? lastModules.Pop() : Module.Login;
+        if (last == Module.Login)
+        {
+            Logout();
+            return;
+        }
+        LoadModule(last);
+    }
+
+    private void LoadModule(Module module)
+    {
         Debug.Log("[ZenretecCreate.GotoTargetModule] " + module);
         EventDispatcher.Instance.DispatchEvent(CommonEventType.SWITCH_SCENE_START, module.ToString());
         SceneManager.LoadScene(module.ToString());
         CurrentModule = module;
+    }
+
+    /// <summary>Turns the screen, and the desktop window, to landscape, the 3D world's layout.</summary>
+    public void SetUILayoutLandscape()
+    {
+        Screen.orientation = ScreenOrientation.LandscapeLeft;
+        if (ZenretecResolution.main != null)
+        {
+            ZenretecResolution.main.SetOrientation(true);
+        }
     }
 
     public void CloseApplication()
@@ -70,7 +111,8 @@ public class ZenretecCreate : MonoBehaviour
     public void Logout()
     {
         UserManager.current = null;
+        lastModules.Clear();
         EventDispatcher.Instance.DispatchEvent(CommonEventType.LOG_OUT);
-        GotoTargetModule(Module.Login);
+        LoadModule(Module.Login);
     }
 }

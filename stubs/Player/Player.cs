@@ -1,22 +1,48 @@
 // Stand-in for Unity's player (the host program): it creates the objects that the first scene
 // holds, runs the player loop, and ends on Application.Quit() or after --frames N.
-// Usage: mono Player.exe [--frames N] [--persistent DIR] [--data DIR]
+// The scene's serialized values that name servers come from settings.json (or --settings FILE).
+// Usage: mono Player.exe [--frames N] [--persistent DIR] [--data DIR] [--settings FILE]
 using System;
 using System.IO;
+using System.Reflection;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 public static class Player
 {
     /// <summary>The first scene: one line per component, on the root object, in the scene's order.</summary>
-    public static GameObject LoadFirstScene()
+    public static GameObject LoadFirstScene(string settingsFile = null)
     {
+        var settings = JObject.Parse(File.ReadAllText(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json")));
         var root = new GameObject("ZenretecCreate");
+        root.SetActive(false);
         root.AddComponent<ZenretecCreate>();
         root.AddComponent<VersionManager>();
         root.AddComponent<LanguageManager>();
         root.AddComponent<StartUpManager>();
+        root.AddComponent<SocketManager>();
+        root.AddComponent<SocketHeartBeat>();
+        root.AddComponent<SocketPing>();
+        root.AddComponent<ServerHostManager>();
+        root.AddComponent<PingServerManager>();
+        root.AddComponent<SocketConnection>();
+        foreach (var component in root.GetComponents<Component>()) Apply(component, settings);
+        root.SetActive(true);
         return root;
+    }
+
+    /// <summary>Sets a component's serialized fields (any access, static too) from its settings entry.</summary>
+    static void Apply(Component component, JObject settings)
+    {
+        var values = settings[component.GetType().Name] as JObject;
+        if (values == null) return;
+        foreach (var p in values.Properties())
+        {
+            var field = component.GetType().GetField(p.Name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field == null) throw new MissingFieldException(component.GetType().Name, p.Name);
+            field.SetValue(field.IsStatic ? null : component, p.Value.ToObject(field.FieldType));
+        }
     }
 
     /// <summary>Points the engine at the project: dataPath is src/ (Unity's Assets folder).</summary>
@@ -53,7 +79,7 @@ public static class Player
     public static int Main(string[] args)
     {
         int frames = -1;
-        string persistent = null, data = null;
+        string persistent = null, data = null, settings = null;
         for (int i = 0; i < args.Length; i++)
         {
             switch (args[i])
@@ -61,11 +87,12 @@ public static class Player
                 case "--frames": frames = int.Parse(args[++i]); break;
                 case "--persistent": persistent = args[++i]; break;
                 case "--data": data = args[++i]; break;
+                case "--settings": settings = args[++i]; break;
                 default: Console.Error.WriteLine("unknown argument " + args[i]); return 2;
             }
         }
         Configure(data, persistent);
-        LoadFirstScene();
+        LoadFirstScene(settings);
         int n = Run(frames);
         Console.WriteLine("Player: ended after " + n + " frames" + (PlayerLoop.quitRequested ? " (Application.Quit)" : ""));
         return 0;

@@ -1,0 +1,5 @@
+/// <summary>The kind of a buff, as the server numbers it; None until known.</summary>
+public enum BufferType
+{
+    None = 0
+}

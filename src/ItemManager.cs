@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+
+/// <summary>
+/// The game's items: the item table (Resources "Config/ItemConfig", {"server_time", "data": [items]})
+/// by item id, and the garage's car part modifiers by name.
+/// </summary>
+public class ItemManager : SingletonBehaviour<ItemManager>
+{
+    private const string itemConfigPath = "Config/ItemConfig";
+
+    private Dictionary<string, JObject> items;
+
+    public Dictionary<string, CarPartModify> carPartmodify = new Dictionary<string, CarPartModify>();
+
+    /// <summary>The table's server_time, the version of the items.</summary>
+    public int ServerTime { get; private set; }
+
+    /// <summary>Replaces the modifiers of the parts named in the list.</summary>
+    public void InitPartModify(List<CarPartModify> list)
+    {
+        if (list == null)
+        {
+            return;
+        }
+        foreach (CarPartModify modify in list)
+        {
+            if (modify != null && modify.name != null)
+            {
+                carPartmodify[modify.name] = modify;
+            }
+        }
+    }
+
+    /// <summary>Reads the item table the first time, then calls back; a missing table leaves no items.</summary>
+    public void InitData(Action callback)
+    {
+        if (items == null)
+        {
+            items = new Dictionary<string, JObject>();
+            TextAsset text = ResourceManager.Load<TextAsset>(itemConfigPath);
+            JObject config = text == null ? null : JObject.Parse(text.text);
+            if (config != null)
+            {
+                ServerTime = (int?)config["server_time"] ?? 0;
+                JArray data = config["data"] as JArray;
+                if (data != null)
+                {
+                    foreach (JObject item in data.OfType<JObject>())
+                    {
+                        items[(string)item["id"] ?? ""] = item;
+                    }
+                }
+            }
+            Debug.Log("[ItemManager.InitData] items: " + items.Count);
+        }
+        if (callback != null)
+        {
+            callback();
+        }
+    }
+}

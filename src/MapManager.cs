@@ -1,0 +1,89 @@
+using CustomData.Map;
+using UnityEngine;
+
+/// <summary>
+/// The outdoor world around the player: it places the player where the server joined them and
+/// keeps track of the area (a square of areaSize world units) that Reference stands in, which is
+/// the area the game's messages are sent for.
+/// </summary>
+public class MapManager : MonoBehaviour
+{
+    public static MapManager main;
+
+    /// <summary>The object the map follows, the player.</summary>
+    public static Transform Reference;
+
+    /// <summary>The side of one area in world units.</summary>
+    public static int areaSize = 64;
+
+    /// <summary>While paused (the app is in the background) the map does not follow Reference.</summary>
+    public bool IsPause { get; set; }
+
+    public bool IsLoaded { get; private set; }
+
+    /// <summary>The corner of the area the map is centred on.</summary>
+    public WorldPos CenterArea { get; private set; }
+
+    void Awake()
+    {
+        main = this;
+    }
+
+    void OnDestroy()
+    {
+        if (main == this)
+        {
+            main = null;
+        }
+    }
+
+    void Update()
+    {
+        if (IsLoaded && !IsPause)
+        {
+            UpdateMap(false);
+        }
+    }
+
+    /// <summary>
+    /// The corner of the size-wide chunk that holds pos, rounded down on each axis:
+    /// (70, 3, -5) with size 64 gives (64, 0, -64).
+    /// </summary>
+    public static WorldPos GetNearestChunkPos(Vector3 pos, int size)
+    {
+        return new WorldPos(
+            Mathf.FloorToInt(pos.x / size) * size,
+            Mathf.FloorToInt(pos.y / size) * size,
+            Mathf.FloorToInt(pos.z / size) * size);
+    }
+
+    /// <summary>Starts the outdoor map where the player joined: Reference is put there and the map centred on it.</summary>
+    public void StartLoadingMap(SocktProtocol.WcUserPos.MoveData data)
+    {
+        Vector3 position = data.GetCurrentPosition();
+        Debug.Log("[MapManager.StartLoadingMap] user " + data.user_id + " at " + position);
+        if (Reference != null)
+        {
+            Reference.position = position;
+            Reference.eulerAngles = data.GetRotation();
+        }
+        CenterArea = GetNearestChunkPos(position, areaSize);
+        IsLoaded = true;
+        IsPause = false;
+    }
+
+    /// <summary>Centres the map on Reference's area when it has changed, or always when forced.</summary>
+    public void UpdateMap(bool force)
+    {
+        if (Reference == null)
+        {
+            return;
+        }
+        WorldPos area = GetNearestChunkPos(Reference.position, areaSize);
+        if (force || !area.Equals(CenterArea))
+        {
+            CenterArea = area;
+            IsLoaded = true;
+        }
+    }
+}

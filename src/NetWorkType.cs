@@ -1,0 +1,7 @@
+/// <summary>The client kinds NetClient can create.</summary>
+public enum NetWorkType
+{
+    AsyncTcp,
+    WebSocket,
+    IOCPClient
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Background colours of a popup tip.
+/// </summary>
+public enum PopupBgColor
+{
+    black
+}

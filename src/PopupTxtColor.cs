@@ -1,0 +1,7 @@
+/// <summary>
+/// Text colours of a popup tip.
+/// </summary>
+public enum PopupTxtColor
+{
+    white
+}

@@ -1,0 +1,12 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// The on-screen keyboard panel. CHROME_BOOK is true when the app runs on a Chromebook, which has
+/// a keyboard of its own.
+/// </summary>
+public class ZenretecKeyBoard : MonoBehaviour
+{
+    public static bool CHROME_BOOK = Application.platform == RuntimePlatform.Android
+        && SystemInfo.deviceModel.IndexOf("chromebook", StringComparison.OrdinalIgnoreCase) >= 0;
+}

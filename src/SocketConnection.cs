@@ -52,10 +52,6 @@ public class SocketConnection : MonoBehaviour
         {
             SocketManager.Instance.OnConnection -= OnConnection;
         }
-        if (Instance == this)
-        {
-            Instance = null;
-        }
     }
 
     void OnSwitchScene(EventMessage info)

@@ -167,6 +167,12 @@ public class TcpClientV1 : ClientBase
             // This overload returns the socket error through the out parameter instead of throwing
             // it.
             var len = socketT.EndReceive(ar, out socketError);
+            // A read of 0 bytes means the server closed the connection.
+            if (len == 0)
+            {
+                Close(TAG + "Functon：ReceiveSocket >> Closed by the server");
+                return;
+            }
 
             var MsgByte = new byte[len];
 

@@ -72,7 +72,6 @@ public static class Player
             n++;
             if (frameMilliseconds > 0) Thread.Sleep(frameMilliseconds);
         }
-        PlayerLoop.Shutdown();
         return n;
     }
 
@@ -94,6 +93,7 @@ public static class Player
         Configure(data, persistent);
         LoadFirstScene(settings);
         int n = Run(frames);
+        PlayerLoop.Shutdown();
         Console.WriteLine("Player: ended after " + n + " frames" + (PlayerLoop.quitRequested ? " (Application.Quit)" : ""));
         return 0;
     }

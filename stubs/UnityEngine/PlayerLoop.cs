@@ -94,9 +94,10 @@ namespace UnityEngine
             return behaviours.Where(b => !b.destroyed && b.isActiveAndEnabled).ToList();
         }
 
-        /// <summary>Unloads everything: every object is destroyed, coroutines and invokes are dropped.</summary>
+        /// <summary>Quits and unloads everything: every object is destroyed, coroutines and invokes are dropped.</summary>
         public static void Reset()
         {
+            Shutdown();
             foreach (var go in GameObject.all.ToArray()) if (go.transform.parent == null) Object.Destroy(go);
             behaviours.Clear();
             routines.Clear();

@@ -19,6 +19,9 @@ public abstract class Scene : IDisposable
     public void Dispose()
     {
         PlayerLoop.Reset();
-        Directory.Delete(persistent, true);
+        if (Directory.Exists(persistent))
+        {
+            Directory.Delete(persistent, true);
+        }
     }
 }

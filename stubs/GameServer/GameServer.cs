@@ -1,0 +1,298 @@
+// The stand-in for the game's servers (the web API, the resource download server, the game socket),
+// for local runs and tests. This part: start and stop, the log, and the game socket.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+/// <summary>HTTP and TCP on 127.0.0.1 only. Port 0 picks a free port; HttpPort and SocketPort hold the ports in use.</summary>
+public partial class GameServer
+{
+    public const int MaxFrameLength = 16 * 1024 * 1024;
+    public const string UserConnect = "{\"cmd\":\"User.connect\"}";
+
+    public int HttpPort { get; private set; }
+    public int SocketPort { get; private set; }
+    public string FilesDir { get; private set; }
+
+    /// <summary>Every socket payload received (as text, a heartbeat as "&lt;heartbeat&gt;") and every web API
+    /// cmd, in order. Lock it to read it while the server runs, or call ReceivedSnapshot().</summary>
+    public List<string> Received { get; } = new List<string>();
+
+    /// <summary>The decoded JSON of every web API request, in order. Lock it as Received.</summary>
+    public List<string> ApiRequests { get; } = new List<string>();
+
+    /// <summary>Reply text by web API cmd, which a test may change. Lock it while the server runs.</summary>
+    public Dictionary<string, string> ApiReplies { get; } = new Dictionary<string, string>
+    {
+        { "Server.connectionTest", "ok" },
+        { "Server.languageConfig", "{\"code\":404}" },
+        { "Server.selectLanguage", "" },
+        { "Server.getDownloadURL", "" },
+    };
+
+    /// <summary>Called with (cmd, request JSON) before ApiReplies is read; a non-null result is the reply.</summary>
+    public Func<string, string, string> OnApiCmd { get; set; }
+
+    /// <summary>When false, numbered socket messages get no "d.r" acknowledgement.</summary>
+    public bool AckMessages { get; set; } = true;
+
+    /// <summary>Gets one line for each thing received; null keeps quiet.</summary>
+    public Action<string> Output { get; set; }
+
+    private class Client
+    {
+        public int Id;
+        public TcpClient Tcp;
+        public Stream Stream;
+        public readonly object SendLock = new object();
+    }
+
+    private readonly List<Client> clients = new List<Client>();
+    private TcpListener socketListener;
+    private volatile bool running;
+    private int nextClientId;
+
+    public GameServer(int httpPort, int socketPort, string filesDir)
+    {
+        HttpPort = httpPort;
+        SocketPort = socketPort;
+        FilesDir = filesDir;
+    }
+
+    public void Start()
+    {
+        running = true;
+        socketListener = new TcpListener(IPAddress.Loopback, SocketPort);
+        socketListener.Start();
+        SocketPort = ((IPEndPoint)socketListener.LocalEndpoint).Port;
+        new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer socket" }.Start();
+        StartHttp();
+    }
+
+    public void Stop()
+    {
+        running = false;
+        httpListener?.Close();
+        socketListener?.Stop();
+        DropAll();
+    }
+
+    public string[] ReceivedSnapshot()
+    {
+        lock (Received)
+        {
+            return Received.ToArray();
+        }
+    }
+
+    private void Log(string received, string line)
+    {
+        if (received != null)
+        {
+            lock (Received)
+            {
+                Received.Add(received);
+            }
+        }
+        Output?.Invoke(line);
+    }
+
+    /// <summary>Sends one frame holding this text to every connected socket client.</summary>
+    public void SendToAll(string json)
+    {
+        byte[] payload = Encoding.UTF8.GetBytes(json);
+        foreach (Client client in ClientList())
+        {
+            Send(client, payload);
+        }
+    }
+
+    /// <summary>Closes every socket client's connection.</summary>
+    public void DropAll()
+    {
+        foreach (Client client in ClientList())
+        {
+            Close(client);
+        }
+    }
+
+    private Client[] ClientList()
+    {
+        lock (clients)
+        {
+            return clients.ToArray();
+        }
+    }
+
+    private void AcceptLoop()
+    {
+        while (running)
+        {
+            Client client;
+            try
+            {
+                client = new Client { Id = Interlocked.Increment(ref nextClientId), Tcp = socketListener.AcceptTcpClient() };
+            }
+            catch (Exception)
+            {
+                break;
+            }
+            client.Tcp.NoDelay = true;
+            lock (clients)
+            {
+                clients.Add(client);
+            }
+            Log(null, "socket #" + client.Id + " connected from " + client.Tcp.Client.RemoteEndPoint);
+            new Thread(() => ReadLoop(client)) { IsBackground = true, Name = "GameServer client " + client.Id }.Start();
+        }
+    }
+
+    /// <summary>Reads frames: an int32 length (little-endian, as the client's BitConverter), then the payload.</summary>
+    private void ReadLoop(Client client)
+    {
+        try
+        {
+            Stream stream = client.Stream = client.Tcp.GetStream();
+            byte[] head = new byte[4];
+            if (!ReadFully(stream, head))
+            {
+                Close(client);
+                return;
+            }
+            if (Encoding.ASCII.GetString(head) == "GET ")
+            {
+                stream = client.Stream = WebSocketStream.Accept(stream);
+                Log(null, "socket #" + client.Id + " is a WebSocket");
+                Send(client, Encoding.UTF8.GetBytes(UserConnect));
+                if (!ReadFully(stream, head))
+                {
+                    Close(client);
+                    return;
+                }
+            }
+            else
+            {
+                Send(client, Encoding.UTF8.GetBytes(UserConnect));
+            }
+            do
+            {
+                int length = BitConverter.ToInt32(head, 0);
+                if (length < 0 || length > MaxFrameLength)
+                {
+                    Log(null, "socket #" + client.Id + " bad frame length " + length + ", closing");
+                    break;
+                }
+                byte[] payload = new byte[length];
+                if (!ReadFully(stream, payload))
+                {
+                    break;
+                }
+                Handle(client, payload);
+            }
+            while (running && ReadFully(stream, head));
+        }
+        catch (Exception e)
+        {
+            if (running && !(e is IOException) && !(e is ObjectDisposedException))
+            {
+                Log(null, "socket #" + client.Id + " error: " + e);
+            }
+        }
+        Close(client);
+    }
+
+    private static bool ReadFully(Stream stream, byte[] buffer)
+    {
+        int read = 0;
+        for (int n = 1; read < buffer.Length && n > 0; read += n)
+        {
+            n = stream.Read(buffer, read, buffer.Length - read);
+        }
+        return read == buffer.Length;
+    }
+
+    private void Handle(Client client, byte[] payload)
+    {
+        if (payload.Length == 1)
+        {
+            Log("<heartbeat>", "socket #" + client.Id + " <heartbeat>");
+            Send(client, new byte[] { (byte)'1' });
+            return;
+        }
+        string text = Encoding.UTF8.GetString(payload);
+        Log(text, "socket #" + client.Id + " " + text);
+        JObject message;
+        try
+        {
+            message = JObject.Parse(text);
+        }
+        catch (JsonException)
+        {
+            return;
+        }
+        JToken count = message["_c"];
+        JToken cmd = message["cmd"];
+        string name = cmd != null && cmd.Type == JTokenType.String ? (string)cmd : "";
+        if (AckMessages && name != "d.r" && count != null && count.Type == JTokenType.Integer && (long)count >= 0)
+        {
+            Send(client, new JObject { { "cmd", "d.r" }, { "_c", count } });
+        }
+        switch (name)
+        {
+            case "Server.ping":
+                // ServerHostManager counts a reply whose payload is exactly "[1]".
+                Send(client, Encoding.UTF8.GetBytes("[1]"));
+                break;
+            case "Server.ping1":
+                Send(client, new JObject { { "cmd", "Server.ping1" } });
+                break;
+            case "User.login":
+                JToken id = message["id"] ?? 0;
+                Send(client, new JObject { { "cmd", "User.login" }, { "online", new JArray(id) }, { "online_group", new JArray() } });
+                break;
+        }
+    }
+
+    private void Send(Client client, JObject message)
+    {
+        Send(client, Encoding.UTF8.GetBytes(message.ToString(Formatting.None)));
+    }
+
+    private void Send(Client client, byte[] payload)
+    {
+        byte[] frame = new byte[4 + payload.Length];
+        BitConverter.GetBytes(payload.Length).CopyTo(frame, 0);
+        payload.CopyTo(frame, 4);
+        try
+        {
+            lock (client.SendLock)
+            {
+                client.Stream.Write(frame, 0, frame.Length);
+            }
+        }
+        catch (Exception)
+        {
+            Close(client);
+        }
+    }
+
+    private void Close(Client client)
+    {
+        bool removed;
+        lock (clients)
+        {
+            removed = clients.Remove(client);
+        }
+        if (removed)
+        {
+            client.Tcp.Close();
+            Log(null, "socket #" + client.Id + " closed");
+        }
+    }
+}

@@ -1,0 +1,67 @@
+// The stand-in for the game's servers (the web API, the resource download server, the game socket),
+// for local runs and tests. This part: the command line.
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+public partial class GameServer
+{
+    /// <summary>Then from stdin: a JSON line is sent to every socket client, "drop" closes every
+    /// connection, "quit" or EOF stops.</summary>
+    public static int Main(string[] args)
+    {
+        int httpPort = 8080;
+        int socketPort = 6666;
+        string files = null;
+        bool ok = true;
+        for (int i = 0; i < args.Length && ok; i += 2)
+        {
+            switch (i + 1 < args.Length ? args[i] : "")
+            {
+                case "--http-port":
+                    ok = int.TryParse(args[i + 1], out httpPort);
+                    break;
+                case "--socket-port":
+                    ok = int.TryParse(args[i + 1], out socketPort);
+                    break;
+                case "--files":
+                    files = args[i + 1];
+                    break;
+                default:
+                    ok = false;
+                    break;
+            }
+        }
+        if (!ok)
+        {
+            Console.Error.WriteLine("usage: mono GameServer.exe [--http-port N] [--socket-port N] [--files DIR]");
+            return 2;
+        }
+        GameServer server = new GameServer(httpPort, socketPort, files) { Output = Console.WriteLine };
+        server.Start();
+        Console.WriteLine("GameServer: http://127.0.0.1:" + server.HttpPort + "/ socket 127.0.0.1:" + server.SocketPort + " files " + (files ?? "(none)"));
+        for (string line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
+        {
+            line = line.Trim();
+            if (line == "drop")
+            {
+                server.DropAll();
+            }
+            else if (line.Length > 0)
+            {
+                try
+                {
+                    JToken.Parse(line);
+                    server.SendToAll(line);
+                    Console.WriteLine("sent: " + line);
+                }
+                catch (JsonException)
+                {
+                    Console.WriteLine("not JSON, not sent: " + line);
+                }
+            }
+        }
+        server.Stop();
+        return 0;
+    }
+}

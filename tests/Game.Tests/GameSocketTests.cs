@@ -1,0 +1,71 @@
+using System.Linq;
+using FenreLin.Event;
+using Xunit;
+
+/// <summary>The game socket jobs, on one logged-in program (SocketFixture).</summary>
+public class GameSocketTests : IClassFixture<SocketFixture>
+{
+    readonly SocketFixture app;
+
+    public GameSocketTests(SocketFixture app)
+    {
+        this.app = app;
+    }
+
+    [Fact]
+    public void ChoosesTheServerAndLogsInWithTheSavedUser()
+    {
+        Assert.Equal(app.server.SocketPort, ServerHostManager.instance.IP.port);
+        Assert.True(app.ServerGot("\"cmd\":\"User.login\""));
+        Assert.True(app.ServerGot("\"id\":" + SocketFixture.UserId));
+        Assert.Equal(SocketFixture.UserId, UserManager.current.ID);
+        Assert.Contains("Server.getServerList", app.server.ReceivedSnapshot());
+    }
+
+    [Fact]
+    public void ReceivedMessageReachesItsCallbackOnTheMainLoopAndIsAcknowledged()
+    {
+        int mainThread = System.Threading.Thread.CurrentThread.ManagedThreadId;
+        int calledOn = -1;
+        SocketManager.Instance.RegisterMsgCallBack(WcUserLevel.userUpdateExp, msg =>
+        {
+            calledOn = System.Threading.Thread.CurrentThread.ManagedThreadId;
+            return true;
+        });
+        app.server.SendToAll("{\"cmd\":\"WcUserLevel.userUpdateExp\",\"_c\":3}");
+        app.server.SendToAll("{\"cmd\":\"WcUserLevel.noSuchCmd\",\"_c\":4}");
+
+        app.RunUntil(() => calledOn != -1 && app.ServerGot("\"cmd\":\"d.r\"", "\"_c\":4") && app.ServerGot("\"cmd\":\"d.r\"", "\"_c\":3"), 10);
+        Assert.Equal(mainThread, calledOn);
+    }
+
+    [Fact]
+    public void UnacknowledgedMessageIsSentAgainAfterAReconnect()
+    {
+        SocketManager.Instance.SendNetworkMessage(new Cmd(), WcUserPos.move1);
+        app.RunUntil(() => SocketManager.Instance.sendAckNumber >= 0, 10);
+        app.server.AckMessages = false;
+        SocketManager.Instance.SendNetworkMessage(new Cmd(), WcUserPos.getPos);
+        app.RunUntil(() => app.ServerGot("WcUserPos.getPos"), 10);
+        app.server.AckMessages = true;
+
+        app.server.DropAll();
+        app.RunUntil(() => !SocketManager.Instance.IsSocketLogined, 10);
+        app.RunUntil(() => app.server.ReceivedSnapshot().Count(r => r.Contains("WcUserPos.getPos")) == 2, 20);
+    }
+
+    [Fact]
+    public void HeartbeatAndPingReachTheServer()
+    {
+        var heartBeat = ZenretecCreate.main.GetComponent<SocketHeartBeat>();
+        int heartbeats = app.server.ReceivedSnapshot().Count(r => r == "<heartbeat>");
+        heartBeat.heatBeatInterval = 0;
+        SocketPing.Instance.pingInterval = 0;
+        SocketPing.Instance.pingTimeout = 1;
+        app.RunUntil(() => app.server.ReceivedSnapshot().Count(r => r == "<heartbeat>") > heartbeats && app.ServerGot("Server.ping1"), 10);
+        heartBeat.heatBeatInterval = 30;
+        SocketPing.Instance.pingInterval = 10;
+        SocketPing.Instance.pingTimeout = 40;
+        app.RunUntil(() => SocketPing.Instance.PingCount > 0, 5);
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The program started against the server stand-in, taken to the login scene and logged in on
+/// the game socket, as the start does once the update check is over.
+/// </summary>
+public class SocketFixture : IDisposable
+{
+    public const int UserId = 7;
+    public readonly GameServer server = new GameServer(0, 0, null) { Output = System.Console.WriteLine };
+    readonly string persistent = Path.Combine(Path.GetTempPath(), "game-socket-" + Guid.NewGuid().ToString("N"));
+
+    public SocketFixture()
+    {
+        PlayerLoop.Reset();
+        server.Start();
+        Player.Configure(null, persistent);
+        string settings = Path.Combine(Application.persistentDataPath, "settings.json");
+        File.WriteAllText(settings, new JObject
+        {
+            ["VersionManager"] = new JObject { ["clientType"] = "test" },
+            ["ServerHostManager"] = new JObject
+            {
+                ["defaultIP"] = "http://127.0.0.1:" + server.HttpPort + "/zenretec/0.1/actor/cgi1.php?",
+                ["httpStaticServersHostList"] = JArray.FromObject(new[] { new IP_Port("127.0.0.1", server.HttpPort) }),
+                ["socketStaticServersHostList"] = JArray.FromObject(new[] { new IP_Port("127.0.0.1", server.SocketPort) }),
+            },
+        }.ToString());
+        var user = new USER { ID = UserId, Login_Name = "tester" };
+        UserManager.current = user;
+        UserManager.SetCurrentUser(user);
+        UserManager.current = null;
+
+        Player.LoadFirstScene(settings);
+        RunUntil(() => GameManager.hasInstance, 5);
+        VersionManager.Instance.GoToLogin();
+        RunUntil(() => SocketManager.Instance.IsSocketLogined, 40);
+    }
+
+    public void RunUntil(Func<bool> done, float seconds)
+    {
+        var clock = Stopwatch.StartNew();
+        while (!done())
+        {
+            Assert.True(clock.Elapsed.TotalSeconds < seconds, "timed out");
+            Player.Run(1, 10);
+        }
+    }
+
+    /// <summary>True when the server got a message holding every one of these texts.</summary>
+    public bool ServerGot(params string[] texts)
+    {
+        return server.ReceivedSnapshot().Any(r => texts.All(r.Contains));
+    }
+
+    public void Dispose()
+    {
+        System.Console.WriteLine(string.Join("\n", server.ReceivedSnapshot()));
+        PlayerLoop.Reset();
+        server.Stop();
+        UserManager.current = null;
+        Directory.Delete(persistent, true);
+    }
+}

@@ -94,12 +94,12 @@ public class LanguageManager :MonoEventBase
 	}
 	void UpdateLanguagePack(){
 		PhpManager.main.SelectLanguage (SingletonBehaviour<VersionManager>.Instance.languageToString, SingletonBehaviour<VersionManager>.Instance.languageVersion.ToString (), delegate (string txt) {
-            // An empty reply means no pack. The app falls back to English and loads the pack
-            // already on disk for that language.
+            // An empty reply means no pack. The app falls back to English and loads the
+            // built-in pack that Init copied.
             if (string.IsNullOrEmpty(txt))
             {
                 SingletonBehaviour<VersionManager>.Instance.appLanguage = FenreLin.AppLanguage.en;
-                langResPath = Path.Combine(ResourceManager.GetResourceWritePath(), string.Format(langRes, SingletonBehaviour<VersionManager>.Instance.languageToString.ToString()));
+                langResPath = Path.Combine(ResourceManager.GetResourceWritePath(), outTempLangRes);
                 CheckLanguageComplete();
             }
             else
@@ -129,7 +129,7 @@ public class LanguageManager :MonoEventBase
                         if (!isOK)
                         {
                             SingletonBehaviour<VersionManager>.Instance.appLanguage = FenreLin.AppLanguage.en;
-                            langResPath = Path.Combine(ResourceManager.GetResourceWritePath(), string.Format(langRes, SingletonBehaviour<VersionManager>.Instance.languageToString.ToString()));
+                            langResPath = Path.Combine(ResourceManager.GetResourceWritePath(), outTempLangRes);
                             Debug.LogError("[versionManager.CheckLanguagePack] " + error);
                             try
                             {

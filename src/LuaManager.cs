@@ -3,7 +3,8 @@ using LuaInterface;
 using UnityEngine;
 
 /// <summary>
-/// Owns the Lua state: runs chunks and calls Lua functions for the C# side.
+/// Owns the Lua state, with the C# classes bound by LuaBinder: runs chunks and calls Lua
+/// functions for the C# side.
 /// </summary>
 public class LuaManager : MonoBehaviour
 {
@@ -16,6 +17,14 @@ public class LuaManager : MonoBehaviour
         Instance = this;
         lua = new LuaState();
         lua.Start();
+        LuaBinder.Bind(lua);
+    }
+
+    /// <summary>Loads the start's Lua module from the extracted scripts (LuaConst.luaResDir).</summary>
+    public void InitStart()
+    {
+        lua.DoString("package.path = '" + LuaConst.luaResDir.Replace('\\', '/') + "/?.lua;' .. package.path", "LuaManager.InitStart");
+        lua.DoString("require 'GameManager'", "LuaManager.InitStart");
     }
 
     public void DoString(string chunk, string chunkName)

@@ -4,8 +4,8 @@ using SocktProtocol.User;
 using UnityEngine;
 
 /// <summary>
-/// Drives the game socket: once the login scene starts it has ServerHostManager choose a server,
-/// connects SocketManager to it, answers the server's User.connect with the user's login, marks
+/// Drives the game socket: once the login scene starts it connects SocketManager to the server
+/// that ServerHostManager chose (choosing one first if none is), answers the server's User.connect with the user's login, marks
 /// the socket logged in on the reply, and connects again after a drop.
 /// </summary>
 public class SocketConnection : MonoBehaviour
@@ -58,7 +58,14 @@ public class SocketConnection : MonoBehaviour
     {
         if (info.CheckData() && (string)info.Data == ZenretecCreate.Module.Login.ToString() && !IsConnected)
         {
-            ServerHostManager.instance.GetServerHostAndInit(() => Connect(ServerHostManager.instance.IP));
+            if (ServerHostManager.instance.IP != null)
+            {
+                Connect(ServerHostManager.instance.IP);
+            }
+            else
+            {
+                ServerHostManager.instance.GetServerHostAndInit(() => Connect(ServerHostManager.instance.IP));
+            }
         }
     }
 

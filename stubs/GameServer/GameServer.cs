@@ -159,28 +159,14 @@ public partial class GameServer
         try
         {
             Stream stream = client.Stream = client.Tcp.GetStream();
-            byte[] head = new byte[4];
-            if (!ReadFully(stream, head))
-            {
-                Close(client);
-                return;
-            }
-            if (Encoding.ASCII.GetString(head) == "GET ")
+            if (IsWebSocket(client.Tcp.Client))
             {
                 stream = client.Stream = WebSocketStream.Accept(stream);
                 Log(null, "socket #" + client.Id + " is a WebSocket");
-                Send(client, Encoding.UTF8.GetBytes(UserConnect));
-                if (!ReadFully(stream, head))
-                {
-                    Close(client);
-                    return;
-                }
             }
-            else
-            {
-                Send(client, Encoding.UTF8.GetBytes(UserConnect));
-            }
-            do
+            Send(client, Encoding.UTF8.GetBytes(UserConnect));
+            byte[] head = new byte[4];
+            while (running && ReadFully(stream, head))
             {
                 int length = BitConverter.ToInt32(head, 0);
                 if (length < 0 || length > MaxFrameLength)
@@ -195,7 +181,6 @@ public partial class GameServer
                 }
                 Handle(client, payload);
             }
-            while (running && ReadFully(stream, head));
         }
         catch (Exception e)
         {
@@ -205,6 +190,13 @@ public partial class GameServer
             }
         }
         Close(client);
+    }
+
+    /// <summary>A WebSocket client starts with its handshake ("GET "); a plain client waits for User.connect.</summary>
+    private static bool IsWebSocket(Socket socket)
+    {
+        byte[] start = new byte[4];
+        return socket.Poll(300000, SelectMode.SelectRead) && socket.Receive(start, SocketFlags.Peek) == 4 && Encoding.ASCII.GetString(start) == "GET ";
     }
 
     private static bool ReadFully(Stream stream, byte[] buffer)

@@ -19,7 +19,7 @@ public class WebSocketStream : Stream
         this.inner = inner;
     }
 
-    /// <summary>Answers the handshake whose "GET " is already read.</summary>
+    /// <summary>Reads the client's handshake and answers it.</summary>
     public static WebSocketStream Accept(Stream stream)
     {
         string key = null;

@@ -13,6 +13,17 @@ public class GameSocketTests : IClassFixture<SocketFixture>
     }
 
     [Fact]
+    public void StartRunsThroughLuaVersionCheckAndResourceUpdateToTheLogin()
+    {
+        Assert.Equal(StartUpLogic.Login, GameManager.Instance.mLogic);
+        Assert.Equal(ZenretecCreate.Module.Login, ZenretecCreate.main.CurrentModule);
+        Assert.True(System.IO.File.Exists(ResourceManager.GetResourceWritePath() + "res/notice.txt"));
+        Assert.Equal(ResourceManager.GetMD5HashFromFile(ResourceManager.GetResourceWritePath() + VersionManager.Instance.ResourceConfigName),
+            VersionManager.Instance.serverVersion.cur.version_config.res_md5);
+        Assert.Equal("Tips", LanguageManager.Instance.GetLanguageValue(PanelEnum.CommonTips, "10"));
+    }
+
+    [Fact]
     public void ChoosesTheServerAndLogsInWithTheSavedUser()
     {
         Assert.Equal(app.server.SocketPort, ServerHostManager.instance.IP.port);
@@ -60,12 +71,14 @@ public class GameSocketTests : IClassFixture<SocketFixture>
         var heartBeat = ZenretecCreate.main.GetComponent<SocketHeartBeat>();
         int heartbeats = app.server.ReceivedSnapshot().Count(r => r == "<heartbeat>");
         heartBeat.heatBeatInterval = 0;
+        SocketPing.IsOpenPing = true;
         SocketPing.Instance.pingInterval = 0;
         SocketPing.Instance.pingTimeout = 1;
         app.RunUntil(() => app.server.ReceivedSnapshot().Count(r => r == "<heartbeat>") > heartbeats && app.ServerGot("Server.ping1"), 10);
         heartBeat.heatBeatInterval = 30;
         SocketPing.Instance.pingInterval = 10;
         SocketPing.Instance.pingTimeout = 40;
+        SocketPing.IsOpenPing = false;
         app.RunUntil(() => SocketPing.Instance.PingCount > 0, 5);
     }
 }

@@ -7,13 +7,14 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The program started against the server stand-in, taken to the login scene and logged in on
-/// the game socket, as the start does once the update check is over.
+/// The program started against the server stand-in (with its sample resources): the start runs
+/// through Lua's version check and the resource update to the login scene, and logs in on the
+/// game socket with the saved user.
 /// </summary>
 public class SocketFixture : IDisposable
 {
     public const int UserId = 7;
-    public readonly GameServer server = new GameServer(0, 0, null) { Output = System.Console.WriteLine };
+    public readonly GameServer server = new GameServer(0, 0, FindFiles()) { Output = null };
     readonly string persistent = Path.Combine(Path.GetTempPath(), "game-socket-" + Guid.NewGuid().ToString("N"));
 
     public SocketFixture()
@@ -24,7 +25,6 @@ public class SocketFixture : IDisposable
         string settings = Path.Combine(Application.persistentDataPath, "settings.json");
         File.WriteAllText(settings, new JObject
         {
-            ["VersionManager"] = new JObject { ["clientType"] = "test" },
             ["ServerHostManager"] = new JObject
             {
                 ["defaultIP"] = "http://127.0.0.1:" + server.HttpPort + "/zenretec/0.1/actor/cgi1.php?",
@@ -38,9 +38,17 @@ public class SocketFixture : IDisposable
         UserManager.current = null;
 
         Player.LoadFirstScene(settings);
-        RunUntil(() => GameManager.hasInstance, 5);
-        VersionManager.Instance.GoToLogin();
-        RunUntil(() => SocketManager.Instance.IsSocketLogined, 40);
+        RunUntil(() => SocketManager.HasInstance.IsSocketLogined, 60);
+    }
+
+    static string FindFiles()
+    {
+        var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+        while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "GameServer", "files")))
+        {
+            dir = dir.Parent;
+        }
+        return Path.Combine(dir.FullName, "stubs", "GameServer", "files");
     }
 
     public void RunUntil(Func<bool> done, float seconds)
@@ -61,7 +69,6 @@ public class SocketFixture : IDisposable
 
     public void Dispose()
     {
-        System.Console.WriteLine(string.Join("\n", server.ReceivedSnapshot()));
         PlayerLoop.Reset();
         server.Stop();
         UserManager.current = null;

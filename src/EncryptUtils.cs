@@ -11,19 +11,9 @@ public static class EncryptUtils
     public static readonly byte[] KEY = Encoding.UTF8.GetBytes("ZenretecSocket16");
     public static readonly byte[] IV = Encoding.UTF8.GetBytes("ZenretecSocketIV");
 
-    private static Aes Create(byte[] key, byte[] iv)
-    {
-        Aes aes = Aes.Create();
-        aes.Key = key;
-        aes.IV = iv;
-        aes.Mode = CipherMode.CBC;
-        aes.Padding = PaddingMode.PKCS7;
-        return aes;
-    }
-
     public static byte[] Encrypt(byte[] data, byte[] key, byte[] iv)
     {
-        using (Aes aes = Create(key, iv))
+        using (Aes aes = ResourcesEncryption.CreateAes(key, iv))
         using (ICryptoTransform encryptor = aes.CreateEncryptor())
         {
             return encryptor.TransformFinalBlock(data, 0, data.Length);
@@ -35,7 +25,7 @@ public static class EncryptUtils
     {
         try
         {
-            using (Aes aes = Create(key, iv))
+            using (Aes aes = ResourcesEncryption.CreateAes(key, iv))
             using (ICryptoTransform decryptor = aes.CreateDecryptor())
             {
                 return decryptor.TransformFinalBlock(data, 0, data.Length);

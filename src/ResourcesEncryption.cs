@@ -14,7 +14,7 @@ public static class ResourcesEncryption
     private static readonly byte[] localKey = Encoding.UTF8.GetBytes("ZenretecLocalDataAesKey-32Bytes!");
     private static readonly byte[] localIV = Encoding.UTF8.GetBytes("ZenretecLocalIV!");
 
-    private static Aes CreateAes(byte[] key, byte[] iv)
+    internal static Aes CreateAes(byte[] key, byte[] iv)
     {
         Aes aes = Aes.Create();
         aes.Key = key;

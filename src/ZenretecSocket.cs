@@ -92,15 +92,6 @@ public abstract class ZenretecSocket
     /// </summary>
     public static byte[] Lencode(byte[] msg)
     {
-        if (msg == null || msg.Length == 0)
-        {
-            return null;
-        }
-
-        byte[] headbyte = BitConverter.GetBytes(msg.Length);
-        byte[] sendbyte = new byte[headbyte.Length + msg.Length];
-        headbyte.CopyTo(sendbyte, 0);
-        msg.CopyTo(sendbyte, headbyte.Length);
-        return sendbyte;
+        return ClientBase.Lencode(msg);
     }
 }

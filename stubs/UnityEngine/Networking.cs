@@ -14,8 +14,7 @@ namespace UnityEngine.Networking
 {
     public class UnityWebRequest : IDisposable
     {
-        public const string kHttpVerbGET = "GET", kHttpVerbHEAD = "HEAD", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT", kHttpVerbCREATE = "CREATE", kHttpVerbDELETE = "DELETE";
-        public enum Result { InProgress, Success, ConnectionError, ProtocolError, DataProcessingError }
+        public const string kHttpVerbGET = "GET", kHttpVerbHEAD = "HEAD", kHttpVerbPOST = "POST", kHttpVerbPUT = "PUT";
 
         const int ChunkSize = 16 * 1024;
 
@@ -37,9 +36,6 @@ namespace UnityEngine.Networking
         internal volatile string statusLine;
         long code = -1, received, expected = -1, sent, toSend;
 
-        public UnityWebRequest() { }
-        public UnityWebRequest(string url) { this.url = url; }
-        public UnityWebRequest(Uri uri) : this(uri.AbsoluteUri) { }
         public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler) : this(url, method)
         {
@@ -48,12 +44,10 @@ namespace UnityEngine.Networking
         }
 
         public string url { get; set; }
-        public Uri uri { get { return new Uri(url); } set { url = value.AbsoluteUri; } }
         public string method { get; set; } = kHttpVerbGET;
         /// <summary>Seconds for the whole request; 0 means no limit.</summary>
         public int timeout { get; set; }
         public int redirectLimit { get; set; } = 32;
-        public bool useHttpContinue { get; set; } = true;
         public bool chunkedTransfer { get; set; }
         public DownloadHandler downloadHandler { get; set; }
         public UploadHandler uploadHandler { get; set; }
@@ -61,15 +55,12 @@ namespace UnityEngine.Networking
         public bool disposeDownloadHandlerOnDispose { get; set; } = true;
         public bool disposeUploadHandlerOnDispose { get; set; } = true;
         public bool disposeCertificateHandlerOnDispose { get; set; } = true;
-        public bool isModifiable { get { return !started; } }
         public bool isDone { get { return done; } }
         public bool isNetworkError { get { return networkError; } }
         public bool isHttpError { get { return httpError; } }
-        public Result result { get { return !done ? Result.InProgress : networkError ? Result.ConnectionError : httpError ? Result.ProtocolError : Result.Success; } }
         public string error { get { return errorText; } }
         public long responseCode { get { return Interlocked.Read(ref code); } }
         public ulong downloadedBytes { get { return (ulong)Interlocked.Read(ref received); } }
-        public ulong uploadedBytes { get { return (ulong)Interlocked.Read(ref sent); } }
         public float downloadProgress
         {
             get
@@ -79,41 +70,13 @@ namespace UnityEngine.Networking
                 return total > 0 ? Math.Min(1f, (float)Interlocked.Read(ref received) / total) : 0f;
             }
         }
-        public float uploadProgress
-        {
-            get
-            {
-                if (done) return 1f;
-                long total = Interlocked.Read(ref toSend);
-                return total > 0 ? Math.Min(1f, (float)Interlocked.Read(ref sent) / total) : Interlocked.Read(ref code) > 0 ? 1f : 0f;
-            }
-        }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null); }
-        public static UnityWebRequest Get(Uri uri) { return Get(uri.AbsoluteUri); }
-        public static UnityWebRequest Head(string uri) { return new UnityWebRequest(uri, kHttpVerbHEAD); }
-        public static UnityWebRequest Delete(string uri) { return new UnityWebRequest(uri, kHttpVerbDELETE); }
-        public static UnityWebRequest Put(string uri, byte[] bodyData)
-        {
-            return new UnityWebRequest(uri, kHttpVerbPUT, new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData) { contentType = "application/octet-stream" });
-        }
-        public static UnityWebRequest Put(string uri, string bodyData) { return Put(uri, Encoding.UTF8.GetBytes(bodyData ?? "")); }
-        /// <summary>As Unity does, the string is escaped and sent form-urlencoded.</summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            var body = string.IsNullOrEmpty(postData) ? null : Encoding.ASCII.GetBytes(WebText.Encode(Encoding.UTF8.GetBytes(postData), "%20"));
-            return PostRaw(uri, body, "application/x-www-form-urlencoded");
-        }
-        public static UnityWebRequest Post(string uri, string postData, string contentType) { return PostRaw(uri, Encoding.UTF8.GetBytes(postData ?? ""), contentType); }
         public static UnityWebRequest Post(string uri, WWWForm formData)
         {
             var request = PostRaw(uri, formData?.data, "application/x-www-form-urlencoded");
             if (formData != null) foreach (var h in formData.headers) request.SetRequestHeader(h.Key, h.Value);
             return request;
-        }
-        public static UnityWebRequest Post(string uri, Dictionary<string, string> formFields)
-        {
-            return PostRaw(uri, SerializeSimpleForm(formFields), "application/x-www-form-urlencoded");
         }
         static UnityWebRequest PostRaw(string uri, byte[] body, string contentType)
         {
@@ -121,39 +84,11 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, kHttpVerbPOST, new DownloadHandlerBuffer(), upload);
         }
 
-        public static byte[] SerializeSimpleForm(Dictionary<string, string> formFields)
-        {
-            var sb = new StringBuilder();
-            if (formFields != null)
-            {
-                foreach (var f in formFields)
-                {
-                    if (sb.Length > 0) sb.Append('&');
-                    sb.Append(EscapeURL(f.Key)).Append('=').Append(EscapeURL(f.Value ?? ""));
-                }
-            }
-            return Encoding.ASCII.GetBytes(sb.ToString());
-        }
-        public static string EscapeURL(string s) { return EscapeURL(s, Encoding.UTF8); }
-        public static string EscapeURL(string s, Encoding e) { return s == null ? null : WebText.Encode(e.GetBytes(s), "+"); }
-        public static string UnEscapeURL(string s) { return UnEscapeURL(s, Encoding.UTF8); }
-        public static string UnEscapeURL(string s, Encoding e) { return s == null ? null : WebText.Decode(s, e); }
-        public static void ClearCookieCache() { }
-
         public void SetRequestHeader(string name, string value)
         {
             if (string.IsNullOrEmpty(name)) throw new ArgumentException("Cannot set a request header with a null or empty name");
             if (started) throw new InvalidOperationException("UnityWebRequest has already been sent and its request headers cannot be altered");
             requestHeaders[name] = value;
-        }
-        public string GetRequestHeader(string name) { return requestHeaders.TryGetValue(name, out var v) ? v : null; }
-        public string GetResponseHeader(string name)
-        {
-            lock (sync) return responseHeaders != null && name != null && responseHeaders.TryGetValue(name, out var v) ? v : null;
-        }
-        public Dictionary<string, string> GetResponseHeaders()
-        {
-            lock (sync) return responseHeaders == null ? null : new Dictionary<string, string>(responseHeaders, StringComparer.OrdinalIgnoreCase);
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
@@ -168,7 +103,6 @@ namespace UnityEngine.Networking
             new Thread(Run) { IsBackground = true, Name = "UnityWebRequest" }.Start();
             return operation;
         }
-        public UnityWebRequestAsyncOperation Send() { return SendWebRequest(); }
 
         public void Abort()
         {
@@ -496,7 +430,6 @@ namespace UnityEngine.Networking
 
         public DownloadHandler() { }
 
-        public bool isDone { get { return complete; } }
         public byte[] data { get { return GetData(); } }
         public string text { get { return GetText(); } }
 
@@ -517,12 +450,6 @@ namespace UnityEngine.Networking
         protected virtual void ReceiveContentLengthHeader(ulong contentLength) { ReceiveContentLength((int)Math.Min(contentLength, (ulong)int.MaxValue)); }
         protected virtual void ReceiveContentLength(int contentLength) { }
         protected virtual void CompleteContent() { }
-        protected virtual float GetProgress()
-        {
-            if (complete) return 1f;
-            long total = Interlocked.Read(ref expectedLength);
-            return total > 0 ? Math.Min(1f, (float)Interlocked.Read(ref receivedLength) / total) : 0f;
-        }
 
         public void Dispose()
         {
@@ -556,8 +483,6 @@ namespace UnityEngine.Networking
         readonly MemoryStream buffer = new MemoryStream();
         byte[] snapshot;
 
-        public static string GetContent(UnityWebRequest www) { return www.downloadHandler?.text; }
-
         protected override bool ReceiveData(byte[] data, int dataLength)
         {
             lock (buffer)
@@ -586,92 +511,10 @@ namespace UnityEngine.Networking
         }
     }
 
-    /// <summary>Writes the body to a file, creating its folder; the file is closed when the download ends.</summary>
-    public sealed class DownloadHandlerFile : DownloadHandler
-    {
-        readonly object gate = new object();
-        readonly string path;
-        readonly bool append;
-        FileStream file;
-        bool closed;
-
-        public DownloadHandlerFile(string path) : this(path, false) { }
-        public DownloadHandlerFile(string path, bool append)
-        {
-            if (string.IsNullOrEmpty(path)) throw new ArgumentNullException(nameof(path));
-            this.path = path;
-            this.append = append;
-        }
-
-        public bool removeFileOnAbort { get; set; }
-
-        FileStream Open()
-        {
-            if (file == null)
-            {
-                var dir = Path.GetDirectoryName(Path.GetFullPath(path));
-                if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
-                file = new FileStream(path, append ? FileMode.Append : FileMode.Create, FileAccess.Write, FileShare.ReadWrite);
-            }
-            return file;
-        }
-
-        void Close()
-        {
-            file?.Dispose();
-            file = null;
-        }
-
-        protected override bool ReceiveData(byte[] data, int dataLength)
-        {
-            lock (gate)
-            {
-                if (closed) return false;
-                Open().Write(data, 0, dataLength);
-            }
-            return true;
-        }
-        protected override void CompleteContent()
-        {
-            lock (gate)
-            {
-                if (closed) return;
-                Open();
-                Close();
-                closed = true;
-            }
-        }
-        protected override byte[] GetData() { throw new NotSupportedException("Raw data access is not supported"); }
-        protected override string GetText() { throw new NotSupportedException("String access is not supported"); }
-
-        internal override void Abandon()
-        {
-            lock (gate)
-            {
-                Close();
-                closed = true;
-                if (removeFileOnAbort)
-                {
-                    try { File.Delete(path); } catch (IOException) { } catch (UnauthorizedAccessException) { }
-                }
-            }
-        }
-        internal override void Release()
-        {
-            lock (gate)
-            {
-                Close();
-                closed = true;
-            }
-        }
-    }
-
     public class UploadHandler : IDisposable
     {
-        public byte[] data { get { return GetData(); } }
         /// <summary>Sent as Content-Type unless the request sets that header itself.</summary>
         public string contentType { get; set; }
-        public float progress { get; internal set; }
 
         protected virtual byte[] GetData() { return null; }
         internal virtual byte[] Payload() { return GetData(); }
@@ -683,13 +526,6 @@ namespace UnityEngine.Networking
         readonly byte[] payload;
         public UploadHandlerRaw(byte[] data) { payload = data; }
         protected override byte[] GetData() { return payload; }
-    }
-
-    public sealed class UploadHandlerFile : UploadHandler
-    {
-        readonly string path;
-        public UploadHandlerFile(string filePath) { path = filePath; }
-        internal override byte[] Payload() { return File.ReadAllBytes(path); }
     }
 
     /// <summary>Given to a request, it decides on the server certificate instead of the default checks.</summary>
@@ -716,30 +552,6 @@ namespace UnityEngine.Networking
             }
             return sb.ToString();
         }
-
-        internal static string Decode(string s, Encoding encoding)
-        {
-            var bytes = new List<byte>(s.Length);
-            for (int i = 0; i < s.Length; i++)
-            {
-                char c = s[i];
-                if (c == '+') bytes.Add((byte)' ');
-                else if (c == '%' && i + 2 < s.Length && IsHex(s[i + 1]) && IsHex(s[i + 2]))
-                {
-                    bytes.Add(Convert.ToByte(s.Substring(i + 1, 2), 16));
-                    i += 2;
-                }
-                else
-                {
-                    int n = char.IsHighSurrogate(c) && i + 1 < s.Length ? 2 : 1;
-                    bytes.AddRange(encoding.GetBytes(s.Substring(i, n)));
-                    i += n - 1;
-                }
-            }
-            return encoding.GetString(bytes.ToArray());
-        }
-
-        static bool IsHex(char c) { return c >= '0' && c <= '9' || c >= 'a' && c <= 'f' || c >= 'A' && c <= 'F'; }
     }
 }
 
@@ -747,67 +559,34 @@ namespace UnityEngine
 {
     using UnityEngine.Networking;
 
-    /// <summary>Form fields for a POST: url-encoded, or multipart/form-data once binary data is added.</summary>
+    /// <summary>Form fields for a POST, url-encoded.</summary>
     public class WWWForm
     {
-        readonly List<string> names = new List<string>(), fileNames = new List<string>(), types = new List<string>();
+        readonly List<string> names = new List<string>();
         readonly List<byte[]> values = new List<byte[]>();
-        readonly string boundary = "UnityFormBoundary" + Guid.NewGuid().ToString("N");
-        bool hasFiles;
 
-        public void AddField(string fieldName, string value) { AddField(fieldName, value, Encoding.UTF8); }
-        public void AddField(string fieldName, string value, Encoding e)
+        public void AddField(string fieldName, string value)
         {
-            Add(fieldName, e.GetBytes(value ?? ""), null, "text/plain; charset=\"" + e.WebName + "\"");
-        }
-        public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName = null, string mimeType = null)
-        {
-            hasFiles = true;
-            Add(fieldName, contents ?? new byte[0], fileName ?? fieldName + ".dat", mimeType ?? "application/octet-stream");
-        }
-
-        void Add(string name, byte[] value, string fileName, string type)
-        {
-            names.Add(name);
-            values.Add(value);
-            fileNames.Add(fileName);
-            types.Add(type);
+            names.Add(fieldName);
+            values.Add(Encoding.UTF8.GetBytes(value ?? ""));
         }
 
         public Dictionary<string, string> headers
         {
-            get
-            {
-                string type = hasFiles ? "multipart/form-data; boundary=" + boundary : "application/x-www-form-urlencoded";
-                return new Dictionary<string, string> { { "Content-Type", type } };
-            }
+            get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; }
         }
 
         public byte[] data
         {
             get
             {
-                var ms = new MemoryStream();
-                void Write(string s) { var b = Encoding.UTF8.GetBytes(s); ms.Write(b, 0, b.Length); }
+                var text = new StringBuilder();
                 for (int i = 0; i < names.Count; i++)
                 {
-                    if (hasFiles)
-                    {
-                        Write("--" + boundary + "\r\nContent-Type: " + types[i] + "\r\nContent-disposition: form-data; name=\"" + names[i] + "\"");
-                        if (fileNames[i] != null) Write("; filename=\"" + fileNames[i] + "\"");
-                        Write("\r\n\r\n");
-                        ms.Write(values[i], 0, values[i].Length);
-                        Write("\r\n");
-                    }
-                    else
-                    {
-                        if (i > 0) Write("&");
-                        Write(WebText.Encode(Encoding.UTF8.GetBytes(names[i]), "+") + "=" + WebText.Encode(values[i], "+"));
-                    }
+                    if (i > 0) text.Append("&");
+                    text.Append(WebText.Encode(Encoding.UTF8.GetBytes(names[i]), "+") + "=" + WebText.Encode(values[i], "+"));
                 }
-                if (hasFiles) Write("--" + boundary + "--\r\n");
-                return ms.ToArray();
+                return Encoding.UTF8.GetBytes(text.ToString());
             }
         }
     }
@@ -819,7 +598,6 @@ namespace UnityEngine
 
         public WWW(string url) : this(url, (byte[])null, null) { }
         public WWW(string url, WWWForm form) : this(url, form?.data ?? new byte[0], form?.headers) { }
-        public WWW(string url, byte[] postData) : this(url, postData, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             var upload = postData == null ? null : new UploadHandlerRaw(postData) { contentType = "application/x-www-form-urlencoded" };
@@ -828,17 +606,8 @@ namespace UnityEngine
             request.SendWebRequest();
         }
 
-        public static string EscapeURL(string s) { return UnityWebRequest.EscapeURL(s); }
-        public static string EscapeURL(string s, Encoding e) { return UnityWebRequest.EscapeURL(s, e); }
-        public static string UnEscapeURL(string s) { return UnityWebRequest.UnEscapeURL(s); }
-        public static string UnEscapeURL(string s, Encoding e) { return UnityWebRequest.UnEscapeURL(s, e); }
-
-        public string url { get { return request.url; } }
         public bool isDone { get { return request.isDone; } }
         public float progress { get { return request.downloadProgress; } }
-        public float uploadProgress { get { return request.uploadProgress; } }
-        public int bytesDownloaded { get { return (int)request.downloadedBytes; } }
-        public ThreadPriority threadPriority { get; set; } = ThreadPriority.Normal;
         public override bool keepWaiting { get { return !request.isDone; } }
 
         /// <summary>Null when fine; "404 Not Found" style for HTTP errors.</summary>
@@ -854,19 +623,6 @@ namespace UnityEngine
 
         public byte[] bytes { get { return Ready() ? request.downloadHandler.data ?? new byte[0] : new byte[0]; } }
         public string text { get { return Ready() ? request.downloadHandler.text ?? "" : ""; } }
-
-        public Dictionary<string, string> responseHeaders
-        {
-            get
-            {
-                var result = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-                if (!request.isDone) return result;
-                var h = request.GetResponseHeaders();
-                if (h != null) foreach (var kv in h) result[kv.Key] = kv.Value;
-                if (request.statusLine != null) result["STATUS"] = "HTTP/1.1 " + request.statusLine;
-                return result;
-            }
-        }
 
         /// <summary>A local file is waited for, as Unity does; a download still running gives nothing.</summary>
         bool Ready()

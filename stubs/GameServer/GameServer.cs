@@ -192,11 +192,11 @@ public partial class GameServer
         Close(client);
     }
 
-    /// <summary>A WebSocket client starts with its handshake ("GET "); a plain client waits for User.connect.</summary>
+    /// <summary>A WebSocket client starts with its handshake ("GET ") within 1.5 s; a plain client waits for User.connect.</summary>
     private static bool IsWebSocket(Socket socket)
     {
         byte[] start = new byte[4];
-        return socket.Poll(300000, SelectMode.SelectRead) && socket.Receive(start, SocketFlags.Peek) == 4 && Encoding.ASCII.GetString(start) == "GET ";
+        return socket.Poll(1500000, SelectMode.SelectRead) && socket.Receive(start, SocketFlags.Peek) == 4 && Encoding.ASCII.GetString(start) == "GET ";
     }
 
     private static bool ReadFully(Stream stream, byte[] buffer)

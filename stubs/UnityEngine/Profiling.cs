@@ -5,9 +5,5 @@ namespace UnityEngine.Profiling
     {
         public static bool supported { get { return true; } }
         public static long usedHeapSize { get { return System.GC.GetTotalMemory(false); } }
-        public static long usedHeapSizeLong { get { return usedHeapSize; } }
-        public static long GetTotalAllocatedMemoryLong() { return usedHeapSize; }
-        public static void BeginSample(string name) { }
-        public static void EndSample() { }
     }
 }

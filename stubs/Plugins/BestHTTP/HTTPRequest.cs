@@ -10,9 +10,9 @@ using UnityEngine;
 
 namespace BestHTTP
 {
-    public enum HTTPMethods { Get, Head, Post, Put, Delete }
+    public enum HTTPMethods { Get, Post }
 
-    public enum HTTPRequestStates { Initial, Queued, Processing, Finished, Error, Aborted, ConnectionTimedOut, TimedOut }
+    public enum HTTPRequestStates { Queued, Processing, Finished, Error, Aborted, TimedOut }
 
     public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
 
@@ -85,10 +85,8 @@ namespace BestHTTP
         public TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(60);
         public TimeSpan ConnectTimeout { get; set; } = TimeSpan.FromSeconds(20);
 
-        public HTTPRequest(Uri uri) : this(uri, HTTPMethods.Get, true, null) { }
         public HTTPRequest(Uri uri, OnRequestFinishedDelegate callback) : this(uri, HTTPMethods.Get, true, callback) { }
         public HTTPRequest(Uri uri, HTTPMethods methodType) : this(uri, methodType, true, null) { }
-        public HTTPRequest(Uri uri, HTTPMethods methodType, OnRequestFinishedDelegate callback) : this(uri, methodType, true, callback) { }
         public HTTPRequest(Uri uri, HTTPMethods methodType, bool isKeepAlive, OnRequestFinishedDelegate callback)
         {
             Uri = uri;

@@ -12,14 +12,6 @@ namespace LuaInterface
     [StructLayout(LayoutKind.Sequential)]
     public struct Lua_Debug
     {
-        public int eventcode;
-        public IntPtr name;
-        public IntPtr namewhat;
-        public IntPtr what;
-        public IntPtr source;
-        public int currentline;
-        public int linedefined;
-        public int lastlinedefined;
     }
 
     public static class LuaDLL

@@ -13,7 +13,6 @@ namespace LuaInterface
     public class LuaException : Exception
     {
         public LuaException(string message) : base(message) { }
-        public LuaException(string message, Exception inner) : base(message, inner) { }
     }
 
     /// <summary>
@@ -183,12 +182,6 @@ return cache, newclass('System.Object', nil), wrap, function(v) return function(
             }
         }
 
-        /// <summary>Runs a Lua file; a Lua error becomes a LuaException.</summary>
-        public void DoFile(string fileName)
-        {
-            DoString(File.ReadAllText(fileName), "@" + fileName);
-        }
-
         /// <summary>The function at a dotted global name ("GameManager.CheckVersion"), or null.</summary>
         public LuaFunction GetFunction(string name)
         {
@@ -209,19 +202,6 @@ return cache, newclass('System.Object', nil), wrap, function(v) return function(
                 return null;
             }
             return new LuaFunction(this, L.Ref(LuaRegistry.Index));
-        }
-
-        /// <summary>Pushes a C# value as its Lua value (C# objects become userdata).</summary>
-        public void Push(object value)
-        {
-            ToLua.Push(L.Handle, value);
-        }
-
-        /// <summary>The Lua value at index as a C# value: integers as long, other numbers as double,
-        /// functions as LuaFunction, userdata as their C# object, tables as object[].</summary>
-        public object ToObject(int index)
-        {
-            return ToLua.ToVar(L, index, true);
         }
 
         // ---- registration ----------------------------------------------------------------------

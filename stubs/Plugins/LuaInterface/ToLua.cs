@@ -458,10 +458,5 @@ namespace LuaInterface
         {
             return (T)ToLua.CheckObject(L, pos, typeof(T));
         }
-
-        public static void Push(IntPtr L, T value)
-        {
-            ToLua.Push(L, (object)value);
-        }
     }
 }

@@ -93,7 +93,7 @@ public static class Player
         Configure(data, persistent);
         LoadFirstScene(settings);
         int n = Run(frames);
-        PlayerLoop.Shutdown();
+        PlayerLoop.Reset();
         Console.WriteLine("Player: ended after " + n + " frames" + (PlayerLoop.quitRequested ? " (Application.Quit)" : ""));
         return 0;
     }

@@ -168,12 +168,9 @@ public class IOCPClient : ZenretecSocket
 
     public void Send(byte[] data)
     {
-        // One args object is created lazily and reused for every send.
-        if (sendAsynArgs == null)
-        {
-            sendAsynArgs = new System.Net.Sockets.SocketAsyncEventArgs();
-            sendAsynArgs.Completed += IO_Completed;
-        }
+        // Each send gets its own args object, so a frame still going out keeps its buffer.
+        sendAsynArgs = new System.Net.Sockets.SocketAsyncEventArgs();
+        sendAsynArgs.Completed += IO_Completed;
 
         sendAsynArgs.SetBuffer(data, 0, data.Length);
         sendAsynArgs.UserToken = mSocket;

@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The game's items: the item table (Resources "Config/ItemConfig", {"server_time", "data": [items]})
+/// The game's items: the item table (Resources "Config/ItemConfig", {"data": [items]})
 /// by item id, and the garage's car part modifiers by name.
 /// </summary>
 public class ItemManager : SingletonBehaviour<ItemManager>
@@ -15,9 +15,6 @@ public class ItemManager : SingletonBehaviour<ItemManager>
     private Dictionary<string, JObject> items;
 
     public Dictionary<string, CarPartModify> carPartmodify = new Dictionary<string, CarPartModify>();
-
-    /// <summary>The table's server_time, the version of the items.</summary>
-    public int ServerTime { get; private set; }
 
     /// <summary>Replaces the modifiers of the parts named in the list.</summary>
     public void InitPartModify(List<CarPartModify> list)
@@ -45,7 +42,6 @@ public class ItemManager : SingletonBehaviour<ItemManager>
             JObject config = text == null ? null : JObject.Parse(text.text);
             if (config != null)
             {
-                ServerTime = (int?)config["server_time"] ?? 0;
                 JArray data = config["data"] as JArray;
                 if (data != null)
                 {

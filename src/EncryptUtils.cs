@@ -11,15 +11,6 @@ public static class EncryptUtils
     public static readonly byte[] KEY = Encoding.UTF8.GetBytes("ZenretecSocket16");
     public static readonly byte[] IV = Encoding.UTF8.GetBytes("ZenretecSocketIV");
 
-    public static byte[] Encrypt(byte[] data, byte[] key, byte[] iv)
-    {
-        using (Aes aes = ResourcesEncryption.CreateAes(key, iv))
-        using (ICryptoTransform encryptor = aes.CreateEncryptor())
-        {
-            return encryptor.TransformFinalBlock(data, 0, data.Length);
-        }
-    }
-
     /// <summary>null when the data is not a packet made with this key.</summary>
     public static byte[] Decrypt(byte[] data, byte[] key, byte[] iv)
     {

@@ -18,8 +18,6 @@ public class GameManager : SingletonBehaviour<GameManager>
     public StartUpLogic mLogic;
     public LuaFunction OnPingServer;
 
-    private readonly List<string> logs = new List<string>();
-
     void Awake()
     {
         Instance = this;
@@ -189,19 +187,19 @@ public class GameManager : SingletonBehaviour<GameManager>
         VersionManager.Instance.GoToLogin();
     }
 
-    /// <summary>Opens the Lua side's views (Lua module GameManager, OpenMV).</summary>
+    /// <summary>The Lua side has no views of its own to open.</summary>
     public void OpenLuaMV()
     {
-        Util.CallMethod("GameManager", "OpenMV");
     }
 
+    /// <summary>A log line from Lua, to the console.</summary>
     public void Log(string condition, string stackTrace, LogType type)
     {
-        logs.Add("[" + type + "] " + condition + (string.IsNullOrEmpty(stackTrace) ? "" : "\n" + stackTrace));
+        Debug.Log("[" + type + "] " + condition);
     }
 
+    /// <summary>The console keeps no lines to clear.</summary>
     public void ClearLog()
     {
-        logs.Clear();
     }
 }

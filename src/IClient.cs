@@ -19,6 +19,4 @@ public interface IClient
     void Send(byte[] data);
 
     void Close(string msg = "");
-
-    void Dispose();
 }

@@ -184,6 +184,7 @@ public class IOCPClient : ZenretecSocket
 
     private void OnSendComplete(object sender, System.Net.Sockets.SocketAsyncEventArgs e)
     {
+        e.Dispose();
     }
 
     public void StartRecive(System.Net.Sockets.SocketAsyncEventArgs e)

@@ -40,11 +40,6 @@ public static class Json
         return JsonConvert.SerializeObject(obj, indented ? Formatting.Indented : Formatting.None, Settings(ignoreNull, ignoreDefault));
     }
 
-    public static string SerializerJson(object obj)
-    {
-        return SerializerJson<object>(obj);
-    }
-
     public static T ReadJsonFile<T>(string path, bool ignoreNull = false)
     {
         if (!File.Exists(path))

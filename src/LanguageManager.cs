@@ -94,8 +94,8 @@ public class LanguageManager :MonoEventBase
 	}
 	void UpdateLanguagePack(){
 		PhpManager.main.SelectLanguage (SingletonBehaviour<VersionManager>.Instance.languageToString, SingletonBehaviour<VersionManager>.Instance.languageVersion.ToString (), delegate (string txt) {
-            // An empty reply means no pack. The app falls back to English and loads the
-            // built-in pack that Init copied.
+            // An empty reply means no pack. The app language becomes English, and the table is
+            // read from the pack that Init copied, which holds the saved language's texts.
             if (string.IsNullOrEmpty(txt))
             {
                 SingletonBehaviour<VersionManager>.Instance.appLanguage = FenreLin.AppLanguage.en;

@@ -3,8 +3,8 @@ using FenreLin.AssetBundles;
 using UnityEngine;
 
 /// <summary>
-/// Where the app writes its files, and how it loads its assets (from Resources, or asset bundles
-/// when ABConst.isUseAB is set).
+/// Where the app writes its files, and how it loads its assets: always from Resources, whatever
+/// useAssetBundle says.
 /// </summary>
 public class ResourceManager : MonoBehaviour
 {

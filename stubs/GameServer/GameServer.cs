@@ -24,9 +24,6 @@ public partial class GameServer
     /// cmd, in order. Lock it to read it while the server runs, or call ReceivedSnapshot().</summary>
     public List<string> Received { get; } = new List<string>();
 
-    /// <summary>The decoded JSON of every web API request, in order. Lock it as Received.</summary>
-    public List<string> ApiRequests { get; } = new List<string>();
-
     /// <summary>Reply text by web API cmd, which a test may change. Lock it while the server runs.</summary>
     public Dictionary<string, string> ApiReplies { get; } = new Dictionary<string, string>
     {
@@ -35,9 +32,6 @@ public partial class GameServer
         { "Server.selectLanguage", "" },
         { "Server.getDownloadURL", "" },
     };
-
-    /// <summary>Called with (cmd, request JSON) before ApiReplies is read; a non-null result is the reply.</summary>
-    public Func<string, string, string> OnApiCmd { get; set; }
 
     /// <summary>When false, numbered socket messages get no "d.r" acknowledgement.</summary>
     public bool AckMessages { get; set; } = true;

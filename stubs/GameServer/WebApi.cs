@@ -99,10 +99,6 @@ public partial class GameServer
         }
         JToken cmdToken = message["cmd"];
         string cmd = cmdToken != null && cmdToken.Type == JTokenType.String ? (string)cmdToken : "";
-        lock (ApiRequests)
-        {
-            ApiRequests.Add(json);
-        }
         Log(cmd, "http " + json);
         WriteText(context.Response, 200, EncodeApi(ApiReply(cmd, json), key));
     }
@@ -114,11 +110,7 @@ public partial class GameServer
 
     private string ApiReply(string cmd, string json)
     {
-        string reply = OnApiCmd?.Invoke(cmd, json);
-        if (reply != null)
-        {
-            return reply;
-        }
+        string reply;
         lock (ApiReplies)
         {
             if (ApiReplies.TryGetValue(cmd, out reply))

@@ -35,7 +35,6 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         Color[] pixels;
-        byte[] encoded;
         CopyGuard guard;
         bool mipChain;
 
@@ -110,7 +109,6 @@ namespace UnityEngine
             return true;
         }
 
-        public byte[] EncodeToPNG() { return encoded != null ? (byte[])encoded.Clone() : new byte[0]; }
     }
 
     public class RenderTexture : Texture

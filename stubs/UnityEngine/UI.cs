@@ -444,72 +444,27 @@ namespace UnityEngine.UI
 
     public class Slider : Selectable
     {
-        public enum Direction { LeftToRight, RightToLeft, BottomToTop, TopToBottom }
-
         [Serializable]
         public class SliderEvent : UnityEvent<float> { }
 
-        [SerializeField] RectTransform m_FillRect;
-        [SerializeField] RectTransform m_HandleRect;
-        [SerializeField] Direction m_Direction = Direction.LeftToRight;
         [SerializeField] float m_MinValue;
         [SerializeField] float m_MaxValue = 1f;
-        [SerializeField] bool m_WholeNumbers;
         [SerializeField] protected float m_Value;
         SliderEvent m_OnValueChanged = new SliderEvent();
 
-        public float minValue { get { return m_MinValue; } set { if (m_MinValue != value) { m_MinValue = value; Set(m_Value); UpdateVisuals(); } } }
-        public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue != value) { m_MaxValue = value; Set(m_Value); UpdateVisuals(); } } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { if (m_WholeNumbers != value) { m_WholeNumbers = value; Set(m_Value); UpdateVisuals(); } } }
-        public virtual float value { get { return wholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
+        public float minValue { get { return m_MinValue; } set { m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; Set(m_Value); } }
+        public virtual float value { get { return m_Value; } set { Set(value); } }
         public SliderEvent onValueChanged { get { Own(); return m_OnValueChanged; } set { Own(); m_OnValueChanged = value; } }
         internal override void Renew() { base.Renew(); m_OnValueChanged = new SliderEvent(); }
-
-        float ClampValue(float input)
-        {
-            float v = Mathf.Clamp(input, minValue, maxValue);
-            return wholeNumbers ? Mathf.Round(v) : v;
-        }
 
         /// <summary>Keeps the value within [minValue, maxValue] and runs onValueChanged when it changes.</summary>
         protected virtual void Set(float input, bool sendCallback = true)
         {
-            float v = ClampValue(input);
+            float v = Mathf.Clamp(input, minValue, maxValue);
             if (m_Value == v) return;
             m_Value = v;
-            UpdateVisuals();
             if (sendCallback) onValueChanged.Invoke(v);
-        }
-
-        static Vector2 WithAxis(Vector2 v, int axis, float f) { return axis == 0 ? new Vector2(f, v.y) : new Vector2(v.x, f); }
-
-        // Unity's visuals: the fill's anchors (or a Filled image's fillAmount) and the handle's anchors follow the value.
-        void UpdateVisuals()
-        {
-            float nv = normalizedValue;
-            int axis = m_Direction == Direction.BottomToTop || m_Direction == Direction.TopToBottom ? 1 : 0;
-            bool reverse = m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom;
-            if (m_FillRect != null)
-            {
-                Vector2 min = Vector2.zero, max = Vector2.one;
-                var fillImage = m_FillRect.GetComponent<Image>();
-                if (fillImage != null && fillImage.type == Image.Type.Filled) fillImage.fillAmount = nv;
-                else if (reverse) min = WithAxis(min, axis, 1f - nv);
-                else max = WithAxis(max, axis, nv);
-                m_FillRect.anchorMin = min;
-                m_FillRect.anchorMax = max;
-            }
-            if (m_HandleRect != null)
-            {
-                float p = reverse ? 1f - nv : nv;
-                m_HandleRect.anchorMin = WithAxis(Vector2.zero, axis, p);
-                m_HandleRect.anchorMax = WithAxis(Vector2.one, axis, p);
-            }
         }
     }
 
@@ -762,71 +717,10 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
-        [Serializable]
-        public class OptionData
-        {
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
-            public string text { get; set; }
-            public Sprite image { get; set; }
-        }
-
-        [SerializeField] RectTransform m_Template;
-        [SerializeField] Text m_CaptionText;
-        [SerializeField] Image m_CaptionImage;
-        [SerializeField] int m_Value;
-        List<OptionData> m_Options = new List<OptionData>();
-
-        public bool IsExpanded { get; private set; }
-        public List<OptionData> options { get { Own(); return m_Options; } set { Own(); m_Options = value ?? new List<OptionData>(); RefreshShownValue(); } }
-        internal override void Renew()
-        {
-            base.Renew();
-            m_Options = m_Options.Select(o => new OptionData(o.text, o.image)).ToList();
-        }
-
-        protected override void Awake()
-        {
-            base.Awake();
-            if (m_Template != null) m_Template.gameObject.SetActive(false);
-        }
-        protected override void Start()
-        {
-            base.Start();
-            RefreshShownValue();
-        }
-        protected override void OnDisable()
-        {
-            Hide();
-            base.OnDisable();
-        }
-
-        /// <summary>Shows the chosen option's text and image in captionText / captionImage.</summary>
-        public void RefreshShownValue()
-        {
-            var data = options.Count > 0 ? options[Mathf.Clamp(m_Value, 0, options.Count - 1)] : null;
-            if (m_CaptionText != null) m_CaptionText.text = data != null && data.text != null ? data.text : "";
-            if (m_CaptionImage != null)
-            {
-                m_CaptionImage.sprite = data != null ? data.image : null;
-                m_CaptionImage.enabled = m_CaptionImage.sprite != null;
-            }
-        }
-
-        GameObject m_Dropdown;
-
-        public void Hide()
-        {
-            if (m_Dropdown != null) DestroyDropdownList(m_Dropdown);
-            m_Dropdown = null;
-            IsExpanded = false;
-        }
-
         protected virtual GameObject CreateDropdownList(GameObject template)
         {
-            if (template == null) return new GameObject("Dropdown List");
-            var list = (GameObject)Object.Instantiate((Object)template, transform, false);
+            var list = template == null ? new GameObject("Dropdown List") : (GameObject)Object.Instantiate((Object)template, transform, false);
             list.name = "Dropdown List";
-            list.SetActive(true);
             return list;
         }
         protected virtual void DestroyDropdownList(GameObject dropdownList) { Object.Destroy(dropdownList); }
@@ -845,52 +739,7 @@ namespace UnityEngine.UI
 
     public class CanvasScaler : UIBehaviour
     {
-        public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
-        public enum ScreenMatchMode { MatchWidthOrHeight = 0, Expand = 1, Shrink = 2 }
-        public enum Unit { Centimeters, Millimeters, Inches, Points, Picas }
-
-        [SerializeField] float m_ScaleFactor = 1f;
-
-        public ScaleMode uiScaleMode { get; set; } = ScaleMode.ConstantPixelSize;
-        public float referencePixelsPerUnit { get; set; } = 100f;
         public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
-        public ScreenMatchMode screenMatchMode { get; set; } = ScreenMatchMode.MatchWidthOrHeight;
-        public float matchWidthOrHeight { get; set; }
-        public Unit physicalUnit { get; set; } = Unit.Points;
-        public float fallbackScreenDPI { get; set; } = 96f;
-
-        protected override void OnEnable() { base.OnEnable(); Handle(); }
-        protected virtual void Update() { Handle(); }
-
-        /// <summary>Sets the Canvas's scaleFactor from the screen size, as Unity's scaler does.</summary>
-        protected virtual void Handle()
-        {
-            var canvas = GetComponent<Canvas>();
-            if (canvas == null || !canvas.isRootCanvas) return;
-            if (canvas.renderMode == RenderMode.WorldSpace) { canvas.scaleFactor = 1f; return; }
-            float scale = m_ScaleFactor;
-            if (uiScaleMode == ScaleMode.ScaleWithScreenSize)
-            {
-                float w = Screen.width / referenceResolution.x, h = Screen.height / referenceResolution.y;
-                switch (screenMatchMode)
-                {
-                    case ScreenMatchMode.MatchWidthOrHeight:
-                        float logW = (float)Math.Log(w, 2), logH = (float)Math.Log(h, 2);
-                        scale = (float)Math.Pow(2, logW + (logH - logW) * matchWidthOrHeight);
-                        break;
-                    case ScreenMatchMode.Expand: scale = Math.Min(w, h); break;
-                    case ScreenMatchMode.Shrink: scale = Math.Max(w, h); break;
-                }
-            }
-            else if (uiScaleMode == ScaleMode.ConstantPhysicalSize)
-            {
-                float dpi = Screen.dpi > 0 ? Screen.dpi : fallbackScreenDPI;
-                float target = physicalUnit == Unit.Centimeters ? 2.54f : physicalUnit == Unit.Millimeters ? 25.4f : physicalUnit == Unit.Inches ? 1f : physicalUnit == Unit.Points ? 72f : 6f;
-                scale = dpi / target;
-            }
-            canvas.scaleFactor = scale;
-            canvas.referencePixelsPerUnit = referencePixelsPerUnit;
-        }
     }
 }
 

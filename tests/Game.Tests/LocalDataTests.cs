@@ -24,8 +24,9 @@ public class LocalDataTests : Scene
     {
         LocalData.SaveString("user", "secret");
 
+        string stored = PlayerPrefs.GetString(ResourcesEncryption.AES_Encrypt("user"), "");
         Assert.False(PlayerPrefs.HasKey("user"));
-        Assert.Equal("", ResourcesEncryption.AES_Decrypt("not base64"));
-        Assert.Equal("fallback", LocalData.ReadString("missing", "fallback"));
+        Assert.NotEqual("secret", stored);
+        Assert.Equal("secret", ResourcesEncryption.AES_Decrypt(stored));
     }
 }

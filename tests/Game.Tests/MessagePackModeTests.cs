@@ -27,7 +27,11 @@ public class MessagePackModeTests
 
             int id = -1;
             manager.RegisterMsgCallBack<Login>(SocketConnection.LOGIN_MESSAGE, msg => { id = msg.ReadObject<Login>(true).id; return true; });
-            byte[] encrypted = EncryptUtils.Encrypt(sent, EncryptUtils.KEY, EncryptUtils.IV);
+            byte[] encrypted;
+            using (var aes = System.Security.Cryptography.Aes.Create())
+            {
+                encrypted = aes.CreateEncryptor(EncryptUtils.KEY, EncryptUtils.IV).TransformFinalBlock(sent, 0, sent.Length);
+            }
             typeof(SocketManager).GetMethod("OnReceiveMsg", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(manager, new object[] { encrypted });
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (id == -1 && clock.Elapsed.TotalSeconds < 5)

@@ -5,6 +5,9 @@ using UnityEngine;
 /// </summary>
 public static class Setting
 {
+    /// <summary>The player's game settings as the settings window changes them; it sends them on close.</summary>
+    public static GameSettingData newSettingData = new GameSettingData();
+
     /// <summary>Applies the saved frame rate (60 by default) and map fog (on by default) on entering the 3D world.</summary>
     public static void JoinTo3DScreen()
     {

@@ -5,12 +5,6 @@ using FenreLin.Event;
 using CString;
 using FenreLin.Language;
 
-public enum UICommonType
-{
-    Text,
-    Image,
-}
-
 public class UICommonTool : MonoBehaviour
 {
     public UICommonType commonType = UICommonType.Text;

@@ -159,6 +159,18 @@ public class UIManager : SingletonBehaviour<UIManager>
         return null;
     }
 
+    /// <summary>A component of a child of a loaded plane; null when either is missing.</summary>
+    public T GetObject<T>(PanelEnum panel, string childName) where T : Component
+    {
+        return GetObject<T>(panel.ToString(), childName);
+    }
+
+    public T GetObject<T>(string planeName, string childName) where T : Component
+    {
+        GameObject go = GetGameObject(planeName, childName);
+        return go == null ? null : go.GetComponent<T>();
+    }
+
     public void SetActive(PanelEnum panel, string childName, bool active)
     {
         GameObject go = GetGameObject(panel, childName);

@@ -180,7 +180,7 @@ public static class UIManagerLuaEx
     }
 
     /// <summary>Adds the function to the UI event of go that the type names; returns how to take it back (null when go has no such event).</summary>
-    private static Action BindMouseEvent(GameObject go, UIEventType type, ButtonEvent function)
+    internal static Action BindMouseEvent(GameObject go, UIEventType type, ButtonEvent function)
     {
         switch (type)
         {

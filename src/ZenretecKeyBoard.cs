@@ -1,4 +1,5 @@
 using System;
+using CustomUI;
 using UnityEngine;
 
 /// <summary>
@@ -9,4 +10,12 @@ public class ZenretecKeyBoard : MonoBehaviour
 {
     public static bool CHROME_BOOK = Application.platform == RuntimePlatform.Android
         && SystemInfo.deviceModel.IndexOf("chromebook", StringComparison.OrdinalIgnoreCase) >= 0;
+
+    /// <summary>The input field that the keyboard types into: the one the user selected last.</summary>
+    public static CustomInputField activeInputField;
+
+    public static void OnActiveCustionInputFiled(CustomInputField inputField)
+    {
+        activeInputField = inputField;
+    }
 }

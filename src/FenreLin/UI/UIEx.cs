@@ -17,6 +17,16 @@ namespace FenreLin.UI
             }
         }
 
+        /// <summary>Whether the object's button (or other Selectable) takes clicks.</summary>
+        public static void Interactable(this GameObject go, bool interactable)
+        {
+            Selectable selectable = go == null ? null : go.GetComponent<Selectable>();
+            if (selectable != null)
+            {
+                selectable.interactable = interactable;
+            }
+        }
+
         public static void SetText(this GameObject go, string text)
         {
             Text txt = go == null ? null : go.GetComponent<Text>();

@@ -8,7 +8,7 @@ namespace FenreLin.UI
     /// </summary>
     public static class ZenretecButtonEx
     {
-        /// <summary>Calls the function with the object when the user clicks it (the object gets a Button if it has none).</summary>
+        /// <summary>Calls the function with the object on its UI event of that type (a click gives the object a Button if it has none).</summary>
         public static void AddMouseEvent(this GameObject go, object listener, UIEventType type, ButtonEvent function)
         {
             if (go == null)
@@ -16,11 +16,7 @@ namespace FenreLin.UI
                 Debug.LogWarning("[ZenretecButtonEx.AddMouseEvent] no object for " + listener);
                 return;
             }
-            Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
-            if (type == UIEventType.mouseClick)
-            {
-                button.onClick.AddListener(() => function(go));
-            }
+            UIManagerLuaEx.BindMouseEvent(go, type, function);
         }
     }
 }

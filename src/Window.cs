@@ -1,0 +1,38 @@
+using UnityEngine;
+
+/// <summary>
+/// The base of the game's windows: a UI plane that opens (shows itself) and closes (hides itself,
+/// then OnCloseComplete, where a window usually destroys its plane). myPanelName is the plane's
+/// name, which UIManager finds its children by.
+/// </summary>
+public class Window : ZenretecPlane
+{
+    public PanelEnum myPanelName;
+
+    /// <summary>The object that opened the window (a trigger in the world), when there is one.</summary>
+    public GameObject currentTrigger;
+
+    protected virtual void Start()
+    {
+    }
+
+    protected virtual void OnDestroy()
+    {
+        currentTrigger = null;
+    }
+
+    public virtual void Open(params object[] args)
+    {
+        gameObject.SetActive(true);
+    }
+
+    public virtual void Close(params object[] args)
+    {
+        gameObject.SetActive(false);
+        OnCloseComplete();
+    }
+
+    protected virtual void OnCloseComplete()
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using System.Text.RegularExpressions;
+
+/// <summary>
+/// Text helpers of the game.
+/// </summary>
+public static class ZenretecTools
+{
+    private static readonly Regex richPart = new Regex("<(\\w+)[^>]*>(.*?)</\\1>");
+
+    /// <summary>
+    /// Splits a text into its plain part and the text of its first rich-text tag, e.g.
+    /// "Well done<b>Next</b>" gives { "Well done", "Next" }; without a tag the second part is "".
+    /// </summary>
+    public static string[] GetStrFromRichText(string text)
+    {
+        Match match = richPart.Match(text);
+        if (!match.Success)
+        {
+            return new string[] { text, "" };
+        }
+        return new string[] { text.Remove(match.Index, match.Length), match.Groups[2].Value };
+    }
+}

@@ -1,7 +1,12 @@
+using FenreLin.UI;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// The login screen's controller: it shows the login or the register form.
+/// The login screen's controller: it opens the plane LoginPlane, and its Btn_login logs the name
+/// and password of the input fields in on the web API. The user that the reply describes becomes
+/// the current user, is saved for the next start, and logs in on the game socket. A click on
+/// Txt_ChooseServer opens the server chooser.
 /// </summary>
 public class LoginControl : MonoBehaviour
 {
@@ -12,6 +17,19 @@ public class LoginControl : MonoBehaviour
     void Awake()
     {
         main = this;
+    }
+
+    void Start()
+    {
+        UIManager.Instance.LoadPlane(PanelEnum.LoginPlane, LayerEnum.InitCanvas, false);
+        UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Btn_login", this, UIEventType.mouseClick, OnLogin);
+        UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Txt_ChooseServer", this, UIEventType.mouseClick, OnChooseServer);
+    }
+
+    /// <summary>Opens the server chooser.</summary>
+    void OnChooseServer(GameObject go)
+    {
+        PingServerManager.Instance.DispatchEvent(PingServerEvent.OpenCP.ToString(), null);
     }
 
     void OnDestroy()
@@ -25,5 +43,27 @@ public class LoginControl : MonoBehaviour
     public void SwitchRegist(bool regist)
     {
         isRegist = regist;
+    }
+
+    void OnLogin(GameObject go)
+    {
+        string loginName = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, "Input_Name").text;
+        string password = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, "Input_Password").text;
+        PhpManager.main.Login(loginName, password, text =>
+        {
+            USER.Data data = Json.DeserializeJson<USER.Data>(text);
+            if (data == null || data.id == 0)
+            {
+                Debug.LogWarning("[LoginControl] login failed: " + text);
+                return;
+            }
+            Debug.Log("[LoginControl] logged in: " + data.login_name + " (" + data.id + ")");
+            UserManager.current = new USER(password, data);
+            UserManager.SetCurrentUser(UserManager.current);
+            if (SocketConnection.Instance.IsServerConnected)
+            {
+                SocketConnection.Instance.Login();
+            }
+        });
     }
 }

@@ -108,6 +108,12 @@ public class PhpManager : MonoBehaviour
         });
     }
 
+    /// <summary>Logs the user in; the reply is the user's data (USER.Data).</summary>
+    public void Login(string loginName, string password, Action<string> callback)
+    {
+        Send("User.login", new Dictionary<string, object> { { "login_name", loginName }, { "password", password } }, callback);
+    }
+
     public void LanguageConfig(Action<string> callback)
     {
         Send("Server.languageConfig", new Dictionary<string, object>(), callback);

@@ -1,9 +1,11 @@
 using System.Collections.Generic;
 using FenreLin.Event;
+using FenreLin.UI;
 using UnityEngine;
 
 /// <summary>
-/// The server chooser (plane ServerPanel): the socket servers being pinged and their results.
+/// The server chooser (plane ServerPanel): the socket servers being pinged and their results. It
+/// lists them as copies of its child ServerItem under Servers; a click on one chooses it.
 /// </summary>
 public class PingPanel : MonoBehaviour
 {
@@ -42,6 +44,32 @@ public class PingPanel : MonoBehaviour
             }
         }
         servers = list;
+        Transform holder = transform.Find("Servers");
+        GameObject item = holder.Find("ServerItem").gameObject;
+        foreach (Transform child in holder)
+        {
+            if (child.gameObject != item)
+            {
+                Destroy(child.gameObject);
+            }
+        }
+        for (int i = 0; i < servers.Count; i++)
+        {
+            int index = i;
+            GameObject entry = Instantiate(item, holder);
+            entry.name = "Server_" + i;
+            entry.SetActive(true);
+            entry.SetText(servers[i].name);
+            entry.AddMouseEvent(this, UIEventType.mouseClick, go => ChooseServer(index));
+        }
+    }
+
+    /// <summary>Makes the server the game's socket server, closes the chooser and shows the choice on the login screen.</summary>
+    public void ChooseServer(int index)
+    {
+        ServerHostManager.instance.SetIP(servers[index].data, index);
+        PingServerManager.Instance.DispatchEvent(PingServerEvent.CloseCP.ToString(), servers);
+        PingServerManager.Instance.DispatchEvent(PingServerEvent.ShowChooseServer.ToString(), null);
     }
 
     public void OpenChoosePanel()

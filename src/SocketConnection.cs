@@ -18,6 +18,9 @@ public class SocketConnection : MonoBehaviour
     /// <summary>While false the socket is not connected again after a drop.</summary>
     public bool IsSocketEnable { get; set; }
 
+    /// <summary>The server's User.connect has come on this connection: a login may be sent.</summary>
+    public bool IsServerConnected { get; private set; }
+
     public float reconnectInterval = 3f;
 
     private IP_Port server;
@@ -98,6 +101,13 @@ public class SocketConnection : MonoBehaviour
 
     bool OnServerConnect(MsgObject msg)
     {
+        IsServerConnected = true;
+        return Login();
+    }
+
+    /// <summary>Logs the current user (else the saved one) in on the connected socket; false when there is none.</summary>
+    public bool Login()
+    {
         if (UserManager.current == null)
         {
             UserManager.current = UserManager.GetCurrentUser();
@@ -126,6 +136,7 @@ public class SocketConnection : MonoBehaviour
         if (status == SocketStatus.Disconnected || status == SocketStatus.ConnectFail || status == SocketStatus.ConnectError)
         {
             SocketManager.Instance.IsSocketLogined = false;
+            IsServerConnected = false;
             if (IsSocketEnable && server != null)
             {
                 Debug.Log("[SocketConnection] " + status + ", connecting again in " + reconnectInterval + "s");

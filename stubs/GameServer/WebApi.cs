@@ -108,6 +108,9 @@ public partial class GameServer
         return Uri.UnescapeDataString(text.Replace('+', ' '));
     }
 
+    /// <summary>The id that the web API's login gave each name.</summary>
+    private readonly Dictionary<string, int> userIds = new Dictionary<string, int>();
+
     private string ApiReply(string cmd, string json)
     {
         string reply;
@@ -130,6 +133,21 @@ public partial class GameServer
                 { "test_url", "/client/dashboard/en/DB_0/chunk.html" },
                 { "source_url", "/client/" },
             }.ToString(Formatting.None);
+        }
+        if (cmd == "User.login")
+        {
+            // Any password does; each name gets its own id, the first one 1001.
+            string name = (string)JObject.Parse(json)["login_name"] ?? "";
+            int id;
+            lock (userIds)
+            {
+                if (!userIds.TryGetValue(name, out id))
+                {
+                    id = 1001 + userIds.Count;
+                    userIds[name] = id;
+                }
+            }
+            return new JObject { { "id", id }, { "login_name", name }, { "nickname", name }, { "token", Guid.NewGuid().ToString("N") } }.ToString(Formatting.None);
         }
         if (cmd == "Server.getVersion")
         {

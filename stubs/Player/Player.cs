@@ -1,13 +1,19 @@
 // Stand-in for Unity's player (the host program): it creates the objects that the first scene
 // holds, runs the player loop, and ends on Application.Quit() or after --frames N.
 // The scene's serialized values that name servers come from settings.json (or --settings FILE).
+// Standard input stands in for the user's hand on the screen: "type Plane.Child text" types into an
+// input field, "click Plane.Child" clicks a button; a line waits until its object is on the screen.
 // Usage: mono Player.exe [--frames N] [--persistent DIR] [--data DIR] [--settings FILE]
 using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 
 public static class Player
 {
@@ -27,9 +33,34 @@ public static class Player
         root.AddComponent<ServerHostManager>();
         root.AddComponent<PingServerManager>();
         root.AddComponent<SocketConnection>();
+        root.AddComponent<CommonResInit>();
         foreach (var component in root.GetComponents<Component>()) Apply(component, settings);
+        SceneManager.sceneUnloaded -= UnloadScene;
+        SceneManager.sceneUnloaded += UnloadScene;
+        SceneManager.sceneLoaded -= LoadScene;
+        SceneManager.sceneLoaded += LoadScene;
         root.SetActive(true);
         return root;
+    }
+
+    static readonly List<GameObject> sceneObjects = new List<GameObject>();
+
+    /// <summary>The scenes that the code loads by name (a module's name): their objects, one line per component.</summary>
+    static void LoadScene(Scene scene, LoadSceneMode mode)
+    {
+        switch (scene.name)
+        {
+            case "Login":
+                sceneObjects.Add(new GameObject("Login", typeof(LoginControl)));
+                break;
+        }
+    }
+
+    /// <summary>A scene's objects go when another scene is loaded in its place.</summary>
+    static void UnloadScene(Scene scene)
+    {
+        foreach (var go in sceneObjects) UnityEngine.Object.Destroy(go);
+        sceneObjects.Clear();
     }
 
     /// <summary>Sets a component's serialized fields (any access, static too) from its settings entry.</summary>
@@ -69,10 +100,27 @@ public static class Player
         while (!PlayerLoop.quitRequested && (frames < 0 || n < frames))
         {
             PlayerLoop.RunFrame();
+            Touch();
             n++;
             if (frameMilliseconds > 0) Thread.Sleep(frameMilliseconds);
         }
         return n;
+    }
+
+    static readonly ConcurrentQueue<string> hand = new ConcurrentQueue<string>();
+
+    /// <summary>Does the first line of standard input once its object is on the screen.</summary>
+    static void Touch()
+    {
+        string line;
+        if (!hand.TryPeek(out line)) return;
+        var words = line.Split(new[] { ' ' }, 3);
+        var go = words.Length > 1 && UIManager.hasInstance ? UIManager.Instance.GetGameObject(words[1]) : null;
+        if (go == null || !go.activeInHierarchy) return;
+        hand.TryDequeue(out line);
+        Console.WriteLine("Player: " + line);
+        if (words[0] == "type") go.GetComponent<InputField>().text = words.Length > 2 ? words[2] : "";
+        else if (words[0] == "click") go.GetComponent<Button>().onClick.Invoke();
     }
 
     public static int Main(string[] args)
@@ -91,6 +139,7 @@ public static class Player
             }
         }
         Configure(data, persistent);
+        new Thread(() => { string line; while ((line = Console.ReadLine()) != null) hand.Enqueue(line.Trim()); }) { IsBackground = true }.Start();
         LoadFirstScene(settings);
         int n = Run(frames);
         PlayerLoop.Reset();

@@ -52,15 +52,6 @@ namespace UnityEngine
 
         public TextureFormat format { get; private set; }
 
-        static Texture2D white;
-        public static Texture2D whiteTexture { get { return white ?? (white = Filled(Color.white, "white")); } }
-        static Texture2D Filled(Color c, string name)
-        {
-            var t = new Texture2D(4, 4) { name = name };
-            t.SetPixels(Enumerable.Repeat(c, 16).ToArray());
-            return t;
-        }
-
         /// <summary>The pixels, made on first use (clear) and owned by this texture, not by a copy it was made from.</summary>
         Color[] Pixels
         {
@@ -86,7 +77,6 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color) { Pixels[Coord(y, height) * width + Coord(x, width)] = color; }
         public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-        public void SetPixels(Color[] colors) { SetPixels(0, 0, width, height, colors); }
         public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
         {
             if (colors == null || colors.Length < blockWidth * blockHeight) throw new ArgumentException("Array size must be at least width*height");
@@ -178,7 +168,6 @@ namespace UnityEngine
     public class Material : Object
     {
         static readonly int ColorId = Shader.PropertyToID("_Color");
-        static readonly int MainTexId = Shader.PropertyToID("_MainTex");
 
         Dictionary<int, object> values = new Dictionary<int, object>();
         Dictionary<int, Vector2> offsets = new Dictionary<int, Vector2>();
@@ -221,7 +210,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public int renderQueue { get { return m_RenderQueue >= 0 ? m_RenderQueue : shader != null ? shader.renderQueue : 2000; } set { m_RenderQueue = value; } }
         public Color color { get { return GetColor(ColorId); } set { SetColor(ColorId, value); } }
-        public Texture mainTexture { get { return GetTexture(MainTexId); } set { SetTexture(MainTexId, value); } }
 
         public bool HasProperty(string name) { return HasProperty(Shader.PropertyToID(name)); }
         public bool HasProperty(int nameID) { Own(); return values.ContainsKey(nameID); }
@@ -230,8 +218,6 @@ namespace UnityEngine
         public void SetColor(int nameID, Color value) { Set(nameID, value); }
         public Color GetColor(int nameID) { return Get(nameID, nameID == ColorId ? Color.white : Color.clear); }
         public void SetFloat(string name, float value) { Set(Shader.PropertyToID(name), value); }
-        public void SetTexture(int nameID, Texture value) { Set(nameID, value); }
-        public Texture GetTexture(int nameID) { Own(); return values.TryGetValue(nameID, out var v) ? v as Texture : null; }
 
         public void EnableKeyword(string keyword) { Own(); keywords.Add(keyword); }
 
@@ -259,21 +245,12 @@ namespace UnityEngine
     {
         Vector3[] m_Vertices = new Vector3[0];
         Vector3[] m_Normals = new Vector3[0];
-        Vector4[] m_Tangents = new Vector4[0];
-        Vector2[] m_UV = new Vector2[0], m_UV2 = new Vector2[0], m_UV3 = new Vector2[0], m_UV4 = new Vector2[0];
+        Vector2[] m_UV = new Vector2[0];
         Color[] m_Colors = new Color[0];
         int[][] m_SubMeshes = { new int[0] };
 
         public Mesh() { }
 
-        static T[] Copy<T>(T[] a) { return a == null ? new T[0] : (T[])a.Clone(); }
-
-        public Vector3[] vertices { get { return Copy(m_Vertices); } set { m_Vertices = Copy(value); } }
-        public Vector3[] normals { get { return Copy(m_Normals); } set { m_Normals = Copy(value); } }
-        public Vector4[] tangents { get { return Copy(m_Tangents); } set { m_Tangents = Copy(value); } }
-        public Vector2[] uv { get { return Copy(m_UV); } set { m_UV = Copy(value); } }
-        public Color32[] colors32 { get { return m_Colors.Select(c => (Color32)c).ToArray(); } set { m_Colors = value == null ? new Color[0] : value.Select(c => (Color)c).ToArray(); } }
-        public int[] triangles { get { return m_SubMeshes.SelectMany(s => s).ToArray(); } set { m_SubMeshes = new[] { Copy(value) }; } }
         public Bounds bounds { get; set; }
 
         public void Clear() { Clear(true); }
@@ -281,8 +258,7 @@ namespace UnityEngine
         {
             m_Vertices = new Vector3[0];
             m_Normals = new Vector3[0];
-            m_Tangents = new Vector4[0];
-            m_UV = m_UV2 = m_UV3 = m_UV4 = new Vector2[0];
+            m_UV = new Vector2[0];
             m_Colors = new Color[0];
             m_SubMeshes = new[] { new int[0] };
             bounds = default(Bounds);
@@ -439,7 +415,6 @@ namespace UnityEngine
     {
         public Font() { }
 
-        public Material material { get; set; }
         public int fontSize { get; set; } = 14;
 
         public void RequestCharactersInTexture(string characters, int size = 0, FontStyle style = FontStyle.Normal) { }
@@ -596,8 +571,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public RenderTexture targetTexture { get; set; }
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
         public int pixelWidth { get { return targetTexture != null ? targetTexture.width : (int)(Screen.width * rect.width); } }

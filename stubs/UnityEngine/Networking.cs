@@ -419,7 +419,6 @@ namespace UnityEngine.Networking
         internal UnityWebRequestAsyncOperation(UnityWebRequest request) { webRequest = request; }
         public UnityWebRequest webRequest { get; internal set; }
         public override bool isDone { get { return webRequest == null || webRequest.isDone; } }
-        public override float progress { get { return webRequest == null ? 1f : webRequest.downloadProgress; } }
     }
 
     public class DownloadHandler : IDisposable

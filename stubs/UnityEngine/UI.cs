@@ -33,20 +33,7 @@ namespace UnityEngine
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }
         public int sortingOrder { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public float referencePixelsPerUnit { get; set; } = 100f;
         public float planeDistance { get; set; } = 100f;
-        public bool isRootCanvas { get { return ParentCanvas() == null; } }
-
-        Canvas ParentCanvas()
-        {
-            for (var t = transform.parent; t != null; t = t.parent)
-            {
-                var c = t.gameObject.GetComponent<Canvas>();
-                if (c != null) return c;
-            }
-            return null;
-        }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -206,13 +193,10 @@ namespace UnityEngine.UI
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
 
         public Sprite sprite { get { return m_Sprite; } set { if (m_Sprite != value) { m_Sprite = value; SetAllDirty(); } } }
-        public Type type { get; set; } = Type.Simple;
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); SetVerticesDirty(); } }
     }
 
@@ -364,7 +348,6 @@ namespace UnityEngine.UI
             }
         }
         protected bool isPointerDown { get; set; }
-        protected bool hasSelection { get; set; }
 
         /// <summary>Interactable, and no CanvasGroup above says otherwise.</summary>
         public virtual bool IsInteractable()
@@ -385,14 +368,13 @@ namespace UnityEngine.UI
         protected override void OnDisable()
         {
             isPointerDown = false;
-            hasSelection = false;
             base.OnDisable();
         }
 
         protected bool IsPressed() { return IsActive() && isPointerDown; }
 
-        public virtual void OnSelect(BaseEventData eventData) { hasSelection = true; }
-        public virtual void OnDeselect(BaseEventData eventData) { hasSelection = false; }
+        public virtual void OnSelect(BaseEventData eventData) { }
+        public virtual void OnDeselect(BaseEventData eventData) { }
     }
 
     public class Button : Selectable

@@ -24,6 +24,8 @@ public enum PanelEnum
     MainPlane,
     MainQuestDirectory,
     PersonProfile,
+    PopupAddTeacher,
+    PopupGender,
     QuestNPCName,
     QuestPanel,
     QuestPropertyPanel,

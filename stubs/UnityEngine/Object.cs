@@ -17,7 +17,7 @@ namespace UnityEngine
 
         public virtual string name { get { return objName; } set { objName = value; } }
 
-        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
         public static bool operator ==(Object a, Object b)
         {
             if (IsNull(a)) return IsNull(b);
@@ -34,9 +34,9 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             if (t > 0f) { PlayerLoop.Schedule(t, () => Destroy(obj)); return; }
-            obj.DestroyNow();
+            PlayerLoop.destroyLater.Add(obj);
         }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { Destroy(obj); }
+        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { if (!IsNull(obj)) obj.DestroyNow(); }
         internal virtual void DestroyNow() { destroyed = true; }
         public static void DontDestroyOnLoad(Object target) { }
 

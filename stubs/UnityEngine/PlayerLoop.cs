@@ -86,7 +86,21 @@ namespace UnityEngine
             RunInvocations();
             foreach (var b in Live()) if (b.started) Send(b, "LateUpdate");
             StepRoutines(true);
+            DestroyLater();
             behaviours.RemoveAll(b => b.destroyed);
+        }
+
+        /// <summary>What Object.Destroy was given goes at the end of the frame, as in Unity.</summary>
+        internal static readonly List<Object> destroyLater = new List<Object>();
+
+        static void DestroyLater()
+        {
+            while (destroyLater.Count > 0)
+            {
+                var obj = destroyLater[0];
+                destroyLater.RemoveAt(0);
+                if (!Object.IsNull(obj)) obj.DestroyNow();
+            }
         }
 
         static List<Behaviour> Live()
@@ -99,6 +113,7 @@ namespace UnityEngine
         {
             Shutdown();
             foreach (var go in GameObject.all.ToArray()) if (go.transform.parent == null) Object.Destroy(go);
+            DestroyLater();
             behaviours.Clear();
             routines.Clear();
             invocations.Clear();

@@ -79,6 +79,8 @@ namespace UnityEngine
                 var t = path == "" ? root.transform : root.transform.Find(path);
                 if (t == null) return null;
                 if (target == typeof(GameObject)) return t.gameObject;
+                if (target == typeof(RectTransform)) UI.RectTransformSwap.Of(t.gameObject);
+                if (target.IsInstanceOfType(t.gameObject.transform)) return t.gameObject.transform;
                 return t.gameObject.GetComponent(target);
             }
             if (value is JArray arr && target.IsArray)

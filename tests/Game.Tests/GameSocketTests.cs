@@ -1,5 +1,6 @@
 using System.Linq;
 using FenreLin.Event;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The game socket jobs, on one logged-in program (SocketFixture).</summary>
@@ -80,5 +81,34 @@ public class GameSocketTests : IClassFixture<SocketFixture>
         SocketPing.Instance.pingTimeout = 40;
         SocketPing.IsOpenPing = false;
         app.RunUntil(() => SocketPing.Instance.PingCount > 0, 5);
+    }
+
+    [Fact]
+    public void WrongTeacherCodeShowsItsError()
+    {
+        var popup = UIManager.Instance.LoadPlane(PanelEnum.PopupAddTeacher, LayerEnum.CentreLayer, false).GetComponent<PopupAddTeacher>();
+        popup.Open("p1");
+        UIManager.Instance.GetObject<Button>(PanelEnum.PopupAddTeacher, "AskBtnOk").onClick.Invoke();
+        UIManager.Instance.GetObject<CustomUI.CustomInputField>(PanelEnum.PopupAddTeacher, "InputCode").text = "ABC";
+        UIManager.Instance.GetObject<Button>(PanelEnum.PopupAddTeacher, "EnterBtnOk").onClick.Invoke();
+        app.RunUntil(() => app.ServerGot("WcUserTeam.getTeacherByTeamCode", "\"team_code\":\"ABC\""), 5);
+        app.server.SendToAll("{\"cmd\":\"WcUserTeam.getTeacherByTeamCode\",\"code\":300}");
+        Text error = UIManager.Instance.GetObject<Text>(PanelEnum.PopupAddTeacher, "Txt_ErrorCode");
+        app.RunUntil(() => error.text != "", 5);
+        Assert.Equal("No class has this code.", error.text);
+    }
+
+    [Fact]
+    public void ClosingTheSettingsSendsThemAndKeepsTheScrollBar()
+    {
+        var settings = UIManager.Instance.LoadPlane(PanelEnum.SettingPlane, LayerEnum.CentreLayer, false).GetComponent<SettingPlane>();
+        Setting.newSettingData.music_vlume = 40;
+        app.RunUntil(() => UIManager.Instance.GetObject<Text>(PanelEnum.SettingPlane, "Txt_ServerConnectUrl").text != "", 5);
+        UIManager.Instance.GetObject<Scrollbar>(PanelEnum.SettingPlane, "Scrollbar").value = 0.25f;
+        UIManager.Instance.GetObject<Button>(PanelEnum.SettingPlane, "Btn_Close").onClick.Invoke();
+        app.RunUntil(() => app.ServerGot("WcGameSetting.updateWcGameSetting", "\"music_vlume\":40", "\"user_id\":" + SocketFixture.UserId), 5);
+        float saved;
+        Assert.True(DataPool.GetWindowsRecord(out saved, "scrollbarValue", PanelEnum.SettingPlane));
+        Assert.Equal(0.25f, saved);
     }
 }

@@ -16,13 +16,19 @@ public class SocketFixture : IDisposable
     public const int UserId = 7;
     public readonly GameServer server = new GameServer(0, 0, FindFiles()) { Output = null };
     readonly string persistent = Path.Combine(Path.GetTempPath(), "game-socket-" + Guid.NewGuid().ToString("N"));
+    public readonly string settings;
 
-    public SocketFixture()
+    public SocketFixture() : this(true)
+    {
+    }
+
+    /// <summary>Without a saved user the program waits on the login screen, connected.</summary>
+    protected SocketFixture(bool savedUser)
     {
         PlayerLoop.Reset();
         server.Start();
         Player.Configure(null, persistent);
-        string settings = Path.Combine(Application.persistentDataPath, "settings.json");
+        settings = Path.Combine(Application.persistentDataPath, "settings.json");
         File.WriteAllText(settings, new JObject
         {
             ["ServerHostManager"] = new JObject
@@ -32,13 +38,16 @@ public class SocketFixture : IDisposable
                 ["socketStaticServersHostList"] = JArray.FromObject(new[] { new IP_Port("127.0.0.1", server.SocketPort) }),
             },
         }.ToString());
-        var user = new USER { ID = UserId, Login_Name = "tester" };
-        UserManager.current = user;
-        UserManager.SetCurrentUser(user);
-        UserManager.current = null;
+        if (savedUser)
+        {
+            var user = new USER { ID = UserId, Login_Name = "tester" };
+            UserManager.current = user;
+            UserManager.SetCurrentUser(user);
+            UserManager.current = null;
+        }
 
         Player.LoadFirstScene(settings);
-        RunUntil(() => SocketManager.HasInstance.IsSocketLogined, 60);
+        RunUntil(() => savedUser ? SocketManager.HasInstance.IsSocketLogined : SocketConnection.Instance.IsServerConnected, 60);
     }
 
     static string FindFiles()

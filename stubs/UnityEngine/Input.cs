@@ -1,0 +1,60 @@
+// Engine stand-in: Input. Nothing is read from a device: the host (stubs/Player, or a test) sets the keys,
+// mouse buttons, axes, mouse position and touches; a key or button set down or up between frames reads as
+// down or up this frame during the next frame the player loop runs.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum KeyCode
+    {
+        LeftControl = 306
+    }
+
+    public struct Touch
+    {
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+    }
+
+    public static class Input
+    {
+        static readonly Dictionary<KeyCode, int> keysDown = new Dictionary<KeyCode, int>();
+        static readonly Dictionary<KeyCode, int> keysUp = new Dictionary<KeyCode, int>();
+        static readonly HashSet<int> buttons = new HashSet<int>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        public static Vector3 mousePosition { get; set; }
+        public static Touch[] touches { get; set; } = new Touch[0];
+        public static int touchCount { get { return touches.Length; } }
+        public static Touch GetTouch(int index) { return touches[index]; }
+
+        public static float GetAxis(string axisName)
+        {
+            return axes.TryGetValue(axisName, out var value) ? value : 0f;
+        }
+        public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
+
+        public static bool GetKey(KeyCode key) { return keysDown.ContainsKey(key); }
+        public static bool GetKeyDown(KeyCode key) { return keysDown.TryGetValue(key, out var frame) && frame == Time.frameCount; }
+        public static bool GetKeyUp(KeyCode key) { return keysUp.TryGetValue(key, out var frame) && frame == Time.frameCount; }
+        public static void SetKey(KeyCode key, bool down)
+        {
+            if (down == keysDown.ContainsKey(key)) return;
+            if (down)
+            {
+                keysDown[key] = Time.frameCount + 1;
+            }
+            else
+            {
+                keysDown.Remove(key);
+                keysUp[key] = Time.frameCount + 1;
+            }
+        }
+
+        public static bool GetMouseButton(int button) { return buttons.Contains(button); }
+        public static void SetMouseButton(int button, bool down)
+        {
+            if (down) buttons.Add(button); else buttons.Remove(button);
+        }
+    }
+}

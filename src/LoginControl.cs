@@ -14,6 +14,8 @@ public class LoginControl : MonoBehaviour
 
     public bool isRegist { get; private set; }
 
+    private GameObject plane;
+
     void Awake()
     {
         main = this;
@@ -21,7 +23,7 @@ public class LoginControl : MonoBehaviour
 
     void Start()
     {
-        UIManager.Instance.LoadPlane(PanelEnum.LoginPlane, LayerEnum.InitCanvas, false);
+        plane = UIManager.Instance.LoadPlane(PanelEnum.LoginPlane, LayerEnum.InitCanvas, true);
         UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Btn_login", this, UIEventType.mouseClick, OnLogin);
         UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Txt_ChooseServer", this, UIEventType.mouseClick, OnChooseServer);
     }
@@ -32,12 +34,14 @@ public class LoginControl : MonoBehaviour
         PingServerManager.Instance.DispatchEvent(PingServerEvent.OpenCP.ToString(), null);
     }
 
+    /// <summary>The login screen goes with the login scene.</summary>
     void OnDestroy()
     {
         if (main == this)
         {
             main = null;
         }
+        Destroy(plane);
     }
 
     public void SwitchRegist(bool regist)

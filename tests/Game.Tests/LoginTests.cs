@@ -52,4 +52,17 @@ public class LoginTests : IClassFixture<LoginFixture>
         Assert.Equal(app.server.SocketPort, ServerHostManager.instance.IP.port);
         Assert.StartsWith("Local(", UIManager.Instance.GetObject<Text>(PanelEnum.LoginPlane, "Txt_ChooseServer").text);
     }
+
+    [Fact]
+    public void ErrorPopupsLoginButtonLogsOutToANewLoginScreen()
+    {
+        GameObject form = UIManager.Instance.GetPlaneGameObject("LoginPlane");
+        ErrorPopupManager.Instance.ShowNetworkErrorTips();
+        Assert.True(ErrorPopupManager.IsShow);
+        Click("ErrorPopPlane.Btn_login");
+        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("LoginPlane") != null && UIManager.Instance.GetPlaneGameObject("LoginPlane") != form, 5);
+        Assert.Null(UserManager.current);
+        Assert.Null(UIManager.Instance.GetPlaneGameObject("ErrorPopPlane"));
+        Assert.Equal(ZenretecCreate.Module.Login, ZenretecCreate.main.CurrentModule);
+    }
 }

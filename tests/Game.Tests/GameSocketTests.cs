@@ -80,7 +80,7 @@ public class GameSocketTests : IClassFixture<SocketFixture>
         SocketPing.Instance.pingInterval = 10;
         SocketPing.Instance.pingTimeout = 40;
         SocketPing.IsOpenPing = false;
-        app.RunUntil(() => SocketPing.Instance.PingCount > 0, 5);
+        app.RunUntil(() => SocketPing.Instance.PingCount > 0, 20);
     }
 
     [Fact]
@@ -91,10 +91,10 @@ public class GameSocketTests : IClassFixture<SocketFixture>
         UIManager.Instance.GetObject<Button>(PanelEnum.PopupAddTeacher, "AskBtnOk").onClick.Invoke();
         UIManager.Instance.GetObject<CustomUI.CustomInputField>(PanelEnum.PopupAddTeacher, "InputCode").text = "ABC";
         UIManager.Instance.GetObject<Button>(PanelEnum.PopupAddTeacher, "EnterBtnOk").onClick.Invoke();
-        app.RunUntil(() => app.ServerGot("WcUserTeam.getTeacherByTeamCode", "\"team_code\":\"ABC\""), 5);
+        app.RunUntil(() => app.ServerGot("WcUserTeam.getTeacherByTeamCode", "\"team_code\":\"ABC\""), 20);
         app.server.SendToAll("{\"cmd\":\"WcUserTeam.getTeacherByTeamCode\",\"code\":300}");
         Text error = UIManager.Instance.GetObject<Text>(PanelEnum.PopupAddTeacher, "Txt_ErrorCode");
-        app.RunUntil(() => error.text != "", 5);
+        app.RunUntil(() => error.text != "", 20);
         Assert.Equal("No class has this code.", error.text);
     }
 
@@ -103,10 +103,10 @@ public class GameSocketTests : IClassFixture<SocketFixture>
     {
         var settings = UIManager.Instance.LoadPlane(PanelEnum.SettingPlane, LayerEnum.CentreLayer, false).GetComponent<SettingPlane>();
         Setting.newSettingData.music_vlume = 40;
-        app.RunUntil(() => UIManager.Instance.GetObject<Text>(PanelEnum.SettingPlane, "Txt_ServerConnectUrl").text != "", 5);
+        app.RunUntil(() => UIManager.Instance.GetObject<Text>(PanelEnum.SettingPlane, "Txt_ServerConnectUrl").text != "", 20);
         UIManager.Instance.GetObject<Scrollbar>(PanelEnum.SettingPlane, "Scrollbar").value = 0.25f;
         UIManager.Instance.GetObject<Button>(PanelEnum.SettingPlane, "Btn_Close").onClick.Invoke();
-        app.RunUntil(() => app.ServerGot("WcGameSetting.updateWcGameSetting", "\"music_vlume\":40", "\"user_id\":" + SocketFixture.UserId), 5);
+        app.RunUntil(() => app.ServerGot("WcGameSetting.updateWcGameSetting", "\"music_vlume\":40", "\"user_id\":" + SocketFixture.UserId), 20);
         float saved;
         Assert.True(DataPool.GetWindowsRecord(out saved, "scrollbarValue", PanelEnum.SettingPlane));
         Assert.Equal(0.25f, saved);

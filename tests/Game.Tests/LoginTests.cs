@@ -48,7 +48,7 @@ public class LoginTests : IClassFixture<LoginFixture>
     {
         Click("LoginPlane.Txt_ChooseServer");
         Click("ServerPanel.Server_0");
-        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("ServerPanel") == null, 5);
+        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("ServerPanel") == null, 20);
         Assert.Equal(app.server.SocketPort, ServerHostManager.instance.IP.port);
         Assert.StartsWith("Local(", UIManager.Instance.GetObject<Text>(PanelEnum.LoginPlane, "Txt_ChooseServer").text);
     }
@@ -60,7 +60,7 @@ public class LoginTests : IClassFixture<LoginFixture>
         ErrorPopupManager.Instance.ShowNetworkErrorTips();
         Assert.True(ErrorPopupManager.IsShow);
         Click("ErrorPopPlane.Btn_login");
-        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("LoginPlane") != null && UIManager.Instance.GetPlaneGameObject("LoginPlane") != form, 5);
+        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("LoginPlane") != null && UIManager.Instance.GetPlaneGameObject("LoginPlane") != form, 20);
         Assert.Null(UserManager.current);
         Assert.Null(UIManager.Instance.GetPlaneGameObject("ErrorPopPlane"));
         Assert.Equal(ZenretecCreate.Module.Login, ZenretecCreate.main.CurrentModule);

@@ -180,20 +180,10 @@ public class UIManager : SingletonBehaviour<UIManager>
         }
     }
 
-    /// <summary>Calls the function with the child when the user clicks it.</summary>
+    /// <summary>Calls the function with the child on its UI event, in place of what the listener bound there before.</summary>
     public void AddMEvt(PanelEnum panel, string childName, object listener, UIEventType type, ButtonEvent function)
     {
-        GameObject go = GetGameObject(panel, childName);
-        if (go == null)
-        {
-            Debug.LogWarning("[UIManager.AddMEvt] no " + childName + " in " + panel);
-            return;
-        }
-        Button button = go.GetComponent<Button>() ?? go.AddComponent<Button>();
-        if (type == UIEventType.mouseClick)
-        {
-            button.onClick.AddListener(() => function(go));
-        }
+        UIManagerLuaEx.AddMEvt(this, panel.ToString(), childName, listener, type, function);
     }
 
     /// <summary>The plane's ZenretecPlane; with showIfNotActive a hidden plane is shown first.</summary>

@@ -9,16 +9,12 @@ public class Window : ZenretecPlane
 {
     public PanelEnum myPanelName;
 
-    /// <summary>The object that opened the window (a trigger in the world), when there is one.</summary>
-    public GameObject currentTrigger;
-
     protected virtual void Start()
     {
     }
 
     protected virtual void OnDestroy()
     {
-        currentTrigger = null;
     }
 
     public virtual void Open(params object[] args)

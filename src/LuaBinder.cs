@@ -29,6 +29,9 @@ public static class LuaBinder
         L.RegEnum(typeof(UpgradeScript.UpdateType));
         L.RegEnum(typeof(UpgradeScript.UpdateStep));
         L.EndModule();
+        L.BeginModule("UnityEngine");
+        UnityEngine_GameObjectWrap.Register(L);
+        L.EndModule();
         L.BeginModule("FenreLin");
         L.RegEnum(typeof(AppLanguage));
         L.RegEnum(typeof(ClientType));

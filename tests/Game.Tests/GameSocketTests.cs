@@ -22,6 +22,12 @@ public class GameSocketTests : IClassFixture<SocketFixture>
         Assert.Equal(ResourceManager.GetMD5HashFromFile(ResourceManager.GetResourceWritePath() + VersionManager.Instance.ResourceConfigName),
             VersionManager.Instance.serverVersion.cur.version_config.res_md5);
         Assert.Equal("Tips", LanguageManager.Instance.GetLanguageValue(PanelEnum.CommonTips, "10"));
+
+        // The update's progress panel, hidden for the login; its label from the language table.
+        var upgrade = UIManager.Instance.GetPlaneGameObject("UpgradePanel").GetComponent<UpgradeScript>();
+        Assert.Equal(UpgradeScript.UpdateStep.Complete, upgrade.updateStep);
+        Assert.False(upgrade.gameObject.activeSelf);
+        Assert.Equal("Updating the game files...", upgrade.UpgradeDownloadFiles.GetComponent<Text>().text);
     }
 
     [Fact]

@@ -9,10 +9,6 @@ local function versionManager()
     return LuaFramework.LuaHelper.GetVersionManager()
 end
 
-local function failed(step, err)
-    print("[GameManager.lua] " .. step .. " failed: " .. tostring(err))
-end
-
 function GameManager.CheckVersion()
     versionManager():CheckForceUpdate(function(force, data)
         -- A forced update is done by ForceUpdateProcess, which installs the new client and quits.
@@ -37,50 +33,21 @@ function GameManager.OnServerVersion(json)
     end
 end
 
+-- The update screen: its UpgradeScript runs the update's steps and shows their progress.
+local function upgradeScript()
+    local ui = LuaFramework.LuaHelper.GetUIManager()
+    local script = ui:LoadPlane(PanelEnum.UpgradePanel, LayerEnum.InitCanvas):GetComponent("UpgradeScript")
+    local download = ui:GetGameObject("UpgradePanel", "Btn_Download"):GetComponent("ZenretecButton")
+    UIManager.BindButtonEvent(script, download, function(go) script:StartDownloadFile() end)
+    return script
+end
+
 function GameManager.UpdateResources()
-    local vm = versionManager()
-    vm:DownloadResourceConfig(function(ok, err, length)
-        if not ok then
-            return failed("DownloadConfig", err)
-        end
-        vm:CheckingResourceFiles(function(ok, size)
-            if not ok then
-                return failed("CheckingFiles", size)
-            end
-            if size == 0 then
-                vm:SaveResourceConfig()
-                return vm:GotoLogin()
-            end
-            vm:StartDownLoadFiles(function(ok, err, length)
-                vm:SaveDownloadFilesProgress()
-                if not ok then
-                    return failed("DownloadFiles", err)
-                end
-                vm:SaveResourceConfig()
-                vm:GotoLogin()
-            end, function(done, total, text) end)
-        end, function(index, count, path) end)
-    end, function(done, total, text) end)
+    upgradeScript():StartUpdateResourceTask()
 end
 
 function GameManager.UpdateClient()
-    local vm = versionManager()
-    vm:DownloadMaxVersionClientConfig(function(ok, err, length)
-        if not ok then
-            return failed("DownloadConfig", err)
-        end
-        vm:CheckingMaxVersionClient(function(ok, size)
-            if not ok then
-                return failed("DownloadApp", size)
-            end
-            vm:StartDownLoadNewClient(nil, function(ok, err, length)
-                if not ok then
-                    return failed("DownloadApp", err)
-                end
-                vm:StartInstallClient(false)
-            end, function(done, total, text) end)
-        end)
-    end, function(done, total, text) end)
+    upgradeScript():StartUpdateVersionTask()
 end
 
 function GameManager.OnResUpgradeComplete()

@@ -20,6 +20,13 @@ public class CharacterManager : MonoBehaviour
         }
     }
 
+    /// <summary>The avatar of a user, or null when the user has none here.</summary>
+    public ZenretecPlayer GetZenretecPlayer(int id)
+    {
+        Transform avatar = transform.Find(id.ToString());
+        return avatar == null ? null : avatar.GetComponent<ZenretecPlayer>();
+    }
+
     /// <summary>Removes every avatar: at once when immediate, else at the end of the frame.</summary>
     public void Clear(bool immediate)
     {

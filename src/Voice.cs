@@ -222,7 +222,7 @@ public static class VoiceResources
         return resultPath;
     }
 
-    public static byte[] ReadVoiceInLocal(UploadVoiceData uvd)
+    public static byte[] ReadVoiceInLocal(UploadVoiceData uvd, Message msg)
     {
         VoiceAttribute vac = new VoiceAttribute() {
             myID = UserManager.current.ID,
@@ -232,7 +232,6 @@ public static class VoiceResources
             isGroupChat = uvd.isGroupChat,
             url = null
         };
-        Message msg = null;
         vac.time = msg.time;
         string path = VoiceResources.GetVoicePath(vac);
         if (System.IO.File.Exists(path))

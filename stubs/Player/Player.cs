@@ -17,7 +17,7 @@ using UnityEngine.UI;
 
 public static class Player
 {
-    /// <summary>The first scene: one line per component, on the root object, in the scene's order.</summary>
+    /// <summary>The first scene: one line per component, on the root object (the sound manager on its own), in the scene's order.</summary>
     public static GameObject LoadFirstScene(string settingsFile = null)
     {
         var settings = JObject.Parse(File.ReadAllText(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json")));
@@ -40,6 +40,7 @@ public static class Player
         SceneManager.sceneLoaded -= LoadScene;
         SceneManager.sceneLoaded += LoadScene;
         root.SetActive(true);
+        new GameObject("SoundManager", typeof(Sound.SoundManager));
         return root;
     }
 

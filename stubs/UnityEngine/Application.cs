@@ -155,6 +155,8 @@ namespace UnityEngine
         public static int systemMemorySize { get { return 8192; } }
         public static int graphicsMemorySize { get { return 1024; } }
         public static string graphicsDeviceName { get { return "None"; } }
+        public static int graphicsDeviceID { get { return 0; } }
+        public static UnityEngine.Rendering.GraphicsDeviceType graphicsDeviceType { get { return UnityEngine.Rendering.GraphicsDeviceType.Null; } }
         public static string graphicsDeviceVersion { get { return "None"; } }
         public static int graphicsShaderLevel { get { return 50; } }
         public static int processorCount { get { return Environment.ProcessorCount; } }
@@ -162,4 +164,10 @@ namespace UnityEngine
         public static string processorType { get { return "CPU"; } }
         public static int maxTextureSize { get { return 8192; } }
     }
+}
+
+namespace UnityEngine.Rendering
+{
+    /// <summary>Null: no renderer, as in a player started without graphics.</summary>
+    public enum GraphicsDeviceType { Null = 4 }
 }

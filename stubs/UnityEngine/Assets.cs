@@ -473,6 +473,14 @@ namespace UnityEngine
             return clip;
         }
 
+        /// <summary>Reads samples (interleaved by channel) from offsetSamples on; false when out of range.</summary>
+        public bool GetData(float[] data, int offsetSamples)
+        {
+            if (data == null || offsetSamples < 0 || offsetSamples * channels > this.data.Length) return false;
+            Array.Copy(this.data, offsetSamples * channels, data, 0, Math.Min(data.Length, this.data.Length - offsetSamples * channels));
+            return true;
+        }
+
         /// <summary>Writes samples (interleaved by channel) from offsetSamples on; false when out of range.</summary>
         public bool SetData(float[] data, int offsetSamples)
         {

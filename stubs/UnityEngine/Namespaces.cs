@@ -1,0 +1,20 @@
+// Engine stand-in: namespaces of the engine that the game's code imports and uses nothing from.
+namespace UnityEngine.Video
+{
+    internal static class VideoNamespace { }
+}
+
+namespace UnityEngine.AI
+{
+    internal static class AINamespace { }
+}
+
+namespace UnityEngine.Assertions
+{
+    internal static class AssertionsNamespace { }
+}
+
+namespace UnityEngine.Playables
+{
+    internal static class PlayablesNamespace { }
+}

@@ -6,6 +6,13 @@ using System.Collections.Generic;
 public static class DataPool
 {
     private static readonly Dictionary<string, float> windowsRecords = new Dictionary<string, float>();
+    private static readonly List<FriendDataModel> friendDataList = new List<FriendDataModel>();
+
+    /// <summary>The user's friends.</summary>
+    public static List<FriendDataModel> GetFriendDataList()
+    {
+        return friendDataList;
+    }
 
     public static void AddWindowsRecord(PanelEnum panel, string key, float value)
     {

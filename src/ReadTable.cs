@@ -326,6 +326,7 @@ public class ReadTable
                 continue;
 
             //解析键值
+            curIndex = 0;
             object key = ParseStruct(typeArguments[0], lineData[0]);
 
             // 判断数值数据是否为列表形式的数据

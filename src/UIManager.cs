@@ -201,6 +201,13 @@ public class UIManager : SingletonBehaviour<UIManager>
         return plane.GetComponent<ZenretecPlane>();
     }
 
+    /// <summary>The plane's component of type T, or null when the plane is not loaded.</summary>
+    public T GetPlane<T>(string name) where T : Component
+    {
+        GameObject plane = GetPlaneGameObject(name);
+        return plane == null ? null : plane.GetComponent<T>();
+    }
+
     public Transform GetPlaneTransform(string planeName)
     {
         GameObject plane = GetPlaneGameObject(planeName);

@@ -1,4 +1,4 @@
-// Stand-in for the DOTween plug-in (tweening): the game's code only imports its namespace so far.
+// Stand-in for the DOTween plug-in (tweening): its namespace; the tweens are in Tweener.cs.
 namespace DG.Tweening
 {
     internal static class DOTween

@@ -1,0 +1,45 @@
+// Stand-in for DOTween's tweens (the calls the game's code makes): nothing is drawn, so a tween
+// sets its end value at once; the settings chained to it change nothing then.
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public enum Ease
+    {
+        InBack = 26
+    }
+
+    public class Tweener
+    {
+        public Tweener SetUpdate(bool isIndependentUpdate)
+        {
+            return this;
+        }
+
+        public Tweener SetEase(Ease ease)
+        {
+            return this;
+        }
+    }
+
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOScaleX(this Transform target, float endValue, float duration)
+        {
+            target.localScale = new Vector3(endValue, target.localScale.y, target.localScale.z);
+            return new Tweener();
+        }
+
+        public static Tweener DOScaleY(this Transform target, float endValue, float duration)
+        {
+            target.localScale = new Vector3(target.localScale.x, endValue, target.localScale.z);
+            return new Tweener();
+        }
+
+        public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
+        {
+            target.alpha = endValue;
+            return new Tweener();
+        }
+    }
+}

@@ -91,11 +91,12 @@ public class ResourceManager : MonoBehaviour
         int seconds100 = 0, rate = 44100;
         if (start + 4 <= data.Length && data[start] == 0xff && (data[start + 1] & 0xe0) == 0xe0)
         {
-            bool mpeg1 = (data[start + 1] & 0x18) == 0x18;
+            int version = (data[start + 1] >> 3) & 3;
+            bool mpeg1 = version == 3;
             int[] kbps = mpeg1 ? new[] { 0, 32, 40, 48, 56, 64, 80, 96, 112, 128, 160, 192, 224, 256, 320, 0 }
                 : new[] { 0, 8, 16, 24, 32, 40, 48, 56, 64, 80, 96, 112, 128, 144, 160, 0 };
             int bitrate = kbps[data[start + 2] >> 4];
-            rate = new[] { 44100, 48000, 32000, 44100 }[(data[start + 2] >> 2) & 3] / (mpeg1 ? 1 : 2);
+            rate = new[] { 44100, 48000, 32000, 44100 }[(data[start + 2] >> 2) & 3] / (mpeg1 ? 1 : version == 2 ? 2 : 4);
             if (bitrate > 0)
             {
                 seconds100 = (data.Length - start) * 8 / (bitrate * 10);

@@ -61,7 +61,7 @@ public class ForceUpdateProcess : MonoBehaviour
         {
             PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName,
                                                VersionData.VersionInfo.platform.ToString(),
-                                               UserManager.current.ID, (int)VersionData.VersionInfo.number, "ForceUpdateProcess: Start >> " + ex.Message, (txt1) => { });
+                                               UserManager.current == null ? 0 : UserManager.current.ID, (int)VersionData.VersionInfo.number, "ForceUpdateProcess: Start >> " + ex.Message, (txt1) => { });
 
             //Popup and alert
             TipsManager.Instance.ShowCommonTips(LanguangeEx.Lang(this, PanelEnum.CommonTips, "10"),
@@ -77,7 +77,7 @@ public class ForceUpdateProcess : MonoBehaviour
         {
             PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName,
                                                VersionData.VersionInfo.platform.ToString(),
-                                               UserManager.current.ID,
+                                               UserManager.current == null ? 0 : UserManager.current.ID,
                                                (int)VersionData.VersionInfo.number,
                                                "ForceUpdateProcess: Start >> Do you want to update resource package withou Wifi? it is" ,
                                                (txt1) => { });
@@ -117,7 +117,7 @@ public class ForceUpdateProcess : MonoBehaviour
                 {
                     PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName,
                                                         VersionData.VersionInfo.platform.ToString(),
-                                                        UserManager.current.ID,
+                                                        UserManager.current == null ? 0 : UserManager.current.ID,
                                                         (int)VersionData.VersionInfo.number, "ForceUpdateProcess: Update >> " + download.error, (txt) => { });
 
                     TipsManager.Instance.ShowCommonTips(LanguangeEx.Lang(this, PanelEnum.CommonTips, "10"),

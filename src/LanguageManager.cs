@@ -161,14 +161,17 @@ public class LanguageManager :MonoEventBase
     /// <param name="lang"></param>
     public void Init( AppLanguage lang ,Action callback)
 	{
-		// Copies the built-in pack for the language from the app content into one fixed writable
-		// file, overwriting any earlier copy.
+		// Copies the built-in pack for the language (its texts and its style config.json) from the
+		// app content into fixed writable files, overwriting any earlier copy.
 		string langRes = LuaFramework.Util.AppContentPath()+string.Format(LanguageManager.langRes,lang.ToString ());
 		string outPath = ResourceManager.GetResourceWritePath()+outTempLangRes;
 		StartCoroutine(CopyFile(langRes, outPath, delegate
 		{
-			Init (outPath);
-			callback();
+			StartCoroutine(CopyFile(langRes.Replace("LocalConfig.json", "config.json"), outPath.Replace("LocalConfig.json", "config.json"), delegate
+			{
+				Init (outPath);
+				callback();
+			}));
 		}));
 	}
 	void Init( string path )

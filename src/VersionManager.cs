@@ -680,7 +680,7 @@ public class VersionManager : SingletonBehaviour<VersionManager>
                 OnDownloadOver(true, "OK", clientConfig.downloadProgress);
                 return;
             case DownloadNewResState.BreakPoint:
-                OnDownloadProgress(clientConfig.downloadProgress, localClientConfig.bytelen, "start BreakPoint.");
+                OnDownloadProgress(clientConfig.downloadProgress, (localClientConfig ?? clientConfig).bytelen, "start BreakPoint.");
                 break;
             case DownloadNewResState.ReDownload:
                 if (File.Exists(savePath))

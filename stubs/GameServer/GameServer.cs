@@ -24,14 +24,11 @@ public partial class GameServer
     /// cmd, in order. Lock it to read it while the server runs, or call ReceivedSnapshot().</summary>
     public List<string> Received { get; } = new List<string>();
 
-    /// <summary>Reply text by web API cmd, which a test may change. Lock it while the server runs.</summary>
-    public Dictionary<string, string> ApiReplies { get; } = new Dictionary<string, string>
-    {
-        { "Server.connectionTest", "ok" },
-        { "Server.languageConfig", "{\"code\":404}" },
-        { "Server.selectLanguage", "" },
-        { "Server.getDownloadURL", "" },
-    };
+    /// <summary>Reply text by web API cmd, from the settings' "replies", which a test may change. Lock it while the server runs.</summary>
+    public Dictionary<string, string> ApiReplies { get; } = new Dictionary<string, string>();
+
+    /// <summary>The settings' "version": the reply to Server.getVersion, without its res_md5.</summary>
+    public JObject Version { get; set; }
 
     /// <summary>When false, numbered socket messages get no "d.r" acknowledgement.</summary>
     public bool AckMessages { get; set; } = true;
@@ -52,11 +49,18 @@ public partial class GameServer
     private volatile bool running;
     private int nextClientId;
 
-    public GameServer(int httpPort, int socketPort, string filesDir)
+    /// <summary>settingsFile: the replies of a run (see server.json); null takes server.json beside the program.</summary>
+    public GameServer(int httpPort, int socketPort, string filesDir, string settingsFile = null)
     {
         HttpPort = httpPort;
         SocketPort = socketPort;
         FilesDir = filesDir;
+        JObject settings = JObject.Parse(File.ReadAllText(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server.json")));
+        foreach (JProperty reply in ((JObject)settings["replies"] ?? new JObject()).Properties())
+        {
+            ApiReplies[reply.Name] = (string)reply.Value;
+        }
+        Version = (JObject)settings["version"];
     }
 
     public void Start()

@@ -13,6 +13,7 @@ public partial class GameServer
         int httpPort = 8080;
         int socketPort = 6666;
         string files = null;
+        string settings = null;
         bool ok = true;
         for (int i = 0; i < args.Length && ok; i += 2)
         {
@@ -27,6 +28,9 @@ public partial class GameServer
                 case "--files":
                     files = args[i + 1];
                     break;
+                case "--settings":
+                    settings = args[i + 1];
+                    break;
                 default:
                     ok = false;
                     break;
@@ -34,10 +38,10 @@ public partial class GameServer
         }
         if (!ok)
         {
-            Console.Error.WriteLine("usage: mono GameServer.exe [--http-port N] [--socket-port N] [--files DIR]");
+            Console.Error.WriteLine("usage: mono GameServer.exe [--http-port N] [--socket-port N] [--files DIR] [--settings FILE]");
             return 2;
         }
-        GameServer server = new GameServer(httpPort, socketPort, files) { Output = Console.WriteLine };
+        GameServer server = new GameServer(httpPort, socketPort, files, settings) { Output = Console.WriteLine };
         server.Start();
         Console.WriteLine("GameServer: http://127.0.0.1:" + server.HttpPort + "/ socket 127.0.0.1:" + server.SocketPort + " files " + (files ?? "(none)"));
         for (string line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())

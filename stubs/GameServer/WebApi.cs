@@ -149,17 +149,14 @@ public partial class GameServer
             }
             return new JObject { { "id", id }, { "login_name", name }, { "nickname", name }, { "token", Guid.NewGuid().ToString("N") } }.ToString(Formatting.None);
         }
-        if (cmd == "Server.getVersion")
+        if (cmd == "Server.getVersion" && Version != null)
         {
+            // The settings' version, with the md5 of the resource config that the files hold.
             string config = Path.Combine(FilesDir ?? ".", ResourceConfigPath);
             string resMd5 = FilesDir != null && File.Exists(config) ? Md5Hex(File.ReadAllBytes(config)) : "";
-            return new JObject
-            {
-                { "min", new JObject { { "version", 100 } } },
-                { "max", new JObject { { "version", 126 }, { "config", new JObject { { "new_version", "126.14" } } } } },
-                { "cur", new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } } },
-                { "luapatches", "" },
-            }.ToString(Formatting.None);
+            JObject version = (JObject)Version.DeepClone();
+            version["cur"] = new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } };
+            return version.ToString(Formatting.None);
         }
         return "ok";
     }

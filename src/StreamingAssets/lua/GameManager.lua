@@ -3,6 +3,8 @@
 GameManager = {}
 
 -- VersionUpdateMode and ResUpdateMode
+local Normal = -1
+local NoMustUpdate = 1
 local MustUpdate = 2
 
 local function versionManager()
@@ -13,7 +15,10 @@ function GameManager.CheckVersion()
     versionManager():CheckForceUpdate(function(force, data)
         -- A forced update is done by ForceUpdateProcess, which installs the new client and quits.
         if not force then
-            versionManager():GetServerVersion(GameManager.OnServerVersion)
+            -- The current version's client config first: CheckNewVersion compares it with the saved one.
+            versionManager():GetServerClientConfig(function(config)
+                versionManager():GetServerVersion(GameManager.OnServerVersion)
+            end)
         end
     end)
 end
@@ -21,15 +26,23 @@ end
 function GameManager.OnServerVersion(json)
     local vm = versionManager()
     local mode = vm:CheckNewVersion(json)
-    if vm.serverVersion.IsNull then
-        return -- CheckNewVersion shows the retry pop-up, which calls CheckVersion again
+    if mode == Normal then
+        return -- no version read: CheckNewVersion shows the retry pop-up, which calls CheckVersion again
     end
     if mode == MustUpdate then
         GameManager.UpdateClient()
-    elseif vm.resUpdateMode == MustUpdate then
+    elseif mode == NoMustUpdate then
+        GameManager.AskUpdateClient()
+    else
+        GameManager.CheckResources()
+    end
+end
+
+function GameManager.CheckResources()
+    if versionManager().resUpdateMode == MustUpdate then
         GameManager.UpdateResources()
     else
-        vm:GotoLogin()
+        versionManager():GotoLogin()
     end
 end
 
@@ -48,6 +61,17 @@ end
 
 function GameManager.UpdateClient()
     upgradeScript():StartUpdateVersionTask()
+end
+
+-- A newer client that need not be installed: the user chooses to update it or to go on.
+function GameManager.AskUpdateClient()
+    local script = upgradeScript()
+    local ui = LuaFramework.LuaHelper.GetUIManager()
+    local update = ui:GetGameObject("UpgradePanel", "Btn_Update"):GetComponent("ZenretecButton")
+    local later = ui:GetGameObject("UpgradePanel", "Btn_Later"):GetComponent("ZenretecButton")
+    UIManager.BindButtonEvent(script, update, function(go) script:StartUpdateVersionTask() end)
+    UIManager.BindButtonEvent(script, later, function(go) GameManager.CheckResources() end)
+    script:ShowPopAskUpdateVersion()
 end
 
 function GameManager.OnResUpgradeComplete()

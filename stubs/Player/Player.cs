@@ -142,8 +142,9 @@ public static class Player
         new Thread(() => { string line; while ((line = Console.ReadLine()) != null) hand.Enqueue(line.Trim()); }) { IsBackground = true }.Start();
         LoadFirstScene(settings);
         int n = Run(frames);
+        bool quit = PlayerLoop.quitRequested;
         PlayerLoop.Reset();
-        Console.WriteLine("Player: ended after " + n + " frames" + (PlayerLoop.quitRequested ? " (Application.Quit)" : ""));
+        Console.WriteLine("Player: ended after " + n + " frames" + (quit ? " (Application.Quit)" : ""));
         return 0;
     }
 }

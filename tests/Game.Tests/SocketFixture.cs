@@ -50,7 +50,7 @@ public class SocketFixture : IDisposable
         RunUntil(() => savedUser ? SocketManager.HasInstance.IsSocketLogined : SocketConnection.Instance.IsServerConnected, 60);
     }
 
-    static string FindFiles()
+    public static string FindFiles()
     {
         var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
         while (!Directory.Exists(Path.Combine(dir.FullName, "stubs", "GameServer", "files")))

@@ -133,6 +133,7 @@ public class UpdateTests : Scene, IDisposable
     {
         Start(Settings("language-pack"));
         RunUntil(AtLogin);
+        Assert.True(File.Exists(Path.Combine(persistent, "lang/config.json")));
         Assert.True(File.Exists(Path.Combine(persistent, "lang/fr/config.json")));
         Assert.Equal("Conseils", LanguageManager.Instance.GetLanguageValue(PanelEnum.CommonTips, "10"));
         Assert.Equal("0.9", LanguageManager.Instance.GetLanguageConfig(PanelEnum.UpgradePanel, "33")["scale"]);

@@ -27,9 +27,6 @@ public partial class GameServer
     /// <summary>Reply text by web API cmd, from the settings' "replies", which a test may change. Lock it while the server runs.</summary>
     public Dictionary<string, string> ApiReplies { get; } = new Dictionary<string, string>();
 
-    /// <summary>The settings' "version": the reply to Server.getVersion, without its res_md5.</summary>
-    public JObject Version { get; set; }
-
     /// <summary>When false, numbered socket messages get no "d.r" acknowledgement.</summary>
     public bool AckMessages { get; set; } = true;
 
@@ -55,12 +52,7 @@ public partial class GameServer
         HttpPort = httpPort;
         SocketPort = socketPort;
         FilesDir = filesDir;
-        JObject settings = JObject.Parse(File.ReadAllText(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server.json")));
-        foreach (JProperty reply in ((JObject)settings["replies"] ?? new JObject()).Properties())
-        {
-            ApiReplies[reply.Name] = (string)reply.Value;
-        }
-        Version = (JObject)settings["version"];
+        LoadSettings(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server.json"));
     }
 
     public void Start()

@@ -19,6 +19,20 @@ public partial class GameServer
 
     private HttpListener httpListener;
 
+    /// <summary>The settings' "version": the reply to Server.getVersion, without its res_md5.</summary>
+    public JObject Version { get; set; }
+
+    /// <summary>A run's settings: "replies" (the reply text by cmd) and "version".</summary>
+    private void LoadSettings(string file)
+    {
+        JObject settings = JObject.Parse(File.ReadAllText(file));
+        foreach (JProperty reply in ((JObject)settings["replies"] ?? new JObject()).Properties())
+        {
+            ApiReplies[reply.Name] = (string)reply.Value;
+        }
+        Version = (JObject)settings["version"];
+    }
+
     private void StartHttp()
     {
         if (HttpPort == 0)

@@ -164,13 +164,14 @@ public class UpdateTests : Scene, IDisposable
     [Fact]
     public void ResourceUpdateThenNoUpdateOnTheNextStartThenAChangedFileIsDownloadedAgain()
     {
-        Start(null);
+        Start(null, null, false);
         RunUntil(AtLogin);
         Assert.True(Served("GET /client/res/notice.txt"));
 
-        served.Clear();
-        Start(null);
+        lock (served) served.Clear();
+        Start(null, null, false);
         RunUntil(AtLogin);
+        Assert.Equal((int)VersionUpdateMode.NoUpdate, VersionManager.updateMode);
         Assert.Equal((int)ResUpdateMode.NoUpdate, VersionManager.resUpdateMode);
         Assert.False(Served("GET /client/WCR_126/ResourceConfig") || Served("GET /client/res/"));
 

@@ -24,14 +24,8 @@ public partial class GameServer
     /// cmd, in order. Lock it to read it while the server runs, or call ReceivedSnapshot().</summary>
     public List<string> Received { get; } = new List<string>();
 
-    /// <summary>Reply text by web API cmd, which a test may change. Lock it while the server runs.</summary>
-    public Dictionary<string, string> ApiReplies { get; } = new Dictionary<string, string>
-    {
-        { "Server.connectionTest", "ok" },
-        { "Server.languageConfig", "{\"code\":404}" },
-        { "Server.selectLanguage", "" },
-        { "Server.getDownloadURL", "" },
-    };
+    /// <summary>Reply text by web API cmd, from the settings' "replies", which a test may change. Lock it while the server runs.</summary>
+    public Dictionary<string, string> ApiReplies { get; } = new Dictionary<string, string>();
 
     /// <summary>When false, numbered socket messages get no "d.r" acknowledgement.</summary>
     public bool AckMessages { get; set; } = true;
@@ -52,11 +46,13 @@ public partial class GameServer
     private volatile bool running;
     private int nextClientId;
 
-    public GameServer(int httpPort, int socketPort, string filesDir)
+    /// <summary>settingsFile: the replies of a run (see server.json); null takes server.json beside the program.</summary>
+    public GameServer(int httpPort, int socketPort, string filesDir, string settingsFile = null)
     {
         HttpPort = httpPort;
         SocketPort = socketPort;
         FilesDir = filesDir;
+        LoadSettings(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "server.json"));
     }
 
     public void Start()

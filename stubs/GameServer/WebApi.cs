@@ -19,6 +19,20 @@ public partial class GameServer
 
     private HttpListener httpListener;
 
+    /// <summary>The settings' "version": the reply to Server.getVersion, without its res_md5.</summary>
+    public JObject Version { get; set; }
+
+    /// <summary>A run's settings: "replies" (the reply text by cmd) and "version".</summary>
+    private void LoadSettings(string file)
+    {
+        JObject settings = JObject.Parse(File.ReadAllText(file));
+        foreach (JProperty reply in ((JObject)settings["replies"] ?? new JObject()).Properties())
+        {
+            ApiReplies[reply.Name] = (string)reply.Value;
+        }
+        Version = (JObject)settings["version"];
+    }
+
     private void StartHttp()
     {
         if (HttpPort == 0)
@@ -149,17 +163,14 @@ public partial class GameServer
             }
             return new JObject { { "id", id }, { "login_name", name }, { "nickname", name }, { "token", Guid.NewGuid().ToString("N") } }.ToString(Formatting.None);
         }
-        if (cmd == "Server.getVersion")
+        if (cmd == "Server.getVersion" && Version != null)
         {
+            // The settings' version, with the md5 of the resource config that the files hold.
             string config = Path.Combine(FilesDir ?? ".", ResourceConfigPath);
             string resMd5 = FilesDir != null && File.Exists(config) ? Md5Hex(File.ReadAllBytes(config)) : "";
-            return new JObject
-            {
-                { "min", new JObject { { "version", 100 } } },
-                { "max", new JObject { { "version", 126 }, { "config", new JObject { { "new_version", "126.14" } } } } },
-                { "cur", new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } } },
-                { "luapatches", "" },
-            }.ToString(Formatting.None);
+            JObject version = (JObject)Version.DeepClone();
+            version["cur"] = new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } };
+            return version.ToString(Formatting.None);
         }
         return "ok";
     }

@@ -1,11 +1,18 @@
+using System.Collections.Generic;
+using SocktProtocol.WcUserLevel;
+using SocktProtocol.WcUserPos;
 using UnityEngine;
+using ZenretecPlayerSpace;
 
 /// <summary>
-/// Holds the other players' avatars in the 3D world, each a child object named after its user id.
+/// Holds the other players' avatars in the 3D world, each a child object named after its user id,
+/// and the users' levels. An avatar stands where its user joined and goes where its user moves.
 /// </summary>
 public class CharacterManager : MonoBehaviour
 {
     public static CharacterManager main;
+
+    private readonly Dictionary<int, LevelData_Receive> levels = new Dictionary<int, LevelData_Receive>();
 
     void Awake()
     {
@@ -35,6 +42,111 @@ public class CharacterManager : MonoBehaviour
             {
                 Destroy(avatar);
             }
+        }
+    }
+
+    /// <summary>Another user's avatar, where the user is; the local player has none here.</summary>
+    public void AddCharacter(MoveData data)
+    {
+        if (UserManager.current != null && data.user_id == UserManager.current.ID)
+        {
+            return;
+        }
+        ZenretecPlayer player = GetZenretecPlayer(data.user_id);
+        if (player == null)
+        {
+            GameObject avatar = new GameObject(data.user_id.ToString(), typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecBody));
+            avatar.layer = LayerMask.NameToLayer("Zenretec");
+            avatar.transform.SetParent(transform);
+            player = avatar.GetComponent<ZenretecPlayer>();
+            Avatar3D.BuildAvatar.Instance.GetUserAttribute(data.user_id, attribute =>
+            {
+                if (player != null)
+                {
+                    player.Attribute = attribute;
+                    player.Body.Initialize(attribute);
+                }
+            });
+            Debug.Log("[CharacterManager.AddCharacter] user " + data.user_id + " at " + data.GetCurrentPosition());
+        }
+        player.transform.position = data.GetCurrentPosition();
+        player.transform.eulerAngles = data.GetRotation();
+    }
+
+    public ZenretecPlayer GetZenretecPlayer(int userId)
+    {
+        if (CharacterControl.main != null && CharacterControl.main.me != null && UserManager.current != null && userId == UserManager.current.ID)
+        {
+            return CharacterControl.main.me;
+        }
+        Transform avatar = transform.Find(userId.ToString());
+        return avatar == null ? null : avatar.GetComponent<ZenretecPlayer>();
+    }
+
+    /// <summary>Removes a user's avatar: at once when immediate, else at the end of the frame.</summary>
+    public void DestroyCharacter(int userId, bool immediate)
+    {
+        Transform avatar = transform.Find(userId.ToString());
+        if (avatar == null)
+        {
+            return;
+        }
+        Debug.Log("[CharacterManager.DestroyCharacter] user " + userId);
+        avatar.SetParent(null);
+        if (immediate)
+        {
+            DestroyImmediate(avatar.gameObject);
+        }
+        else
+        {
+            Destroy(avatar.gameObject);
+        }
+    }
+
+    /// <summary>Moves a user's avatar: data is [state, x, y, z, angle x, angle y, angle z].</summary>
+    public void SomeoneMove(int userId, float[] data)
+    {
+        ZenretecPlayer player = GetZenretecPlayer(userId);
+        if (player == null || data == null || data.Length < 4 || player == (CharacterControl.main == null ? null : CharacterControl.main.me))
+        {
+            return;
+        }
+        player.transform.position = new Vector3(data[1], data[2], data[3]);
+        if (data.Length >= 7)
+        {
+            player.transform.eulerAngles = new Vector3(data[4], data[5], data[6]);
+        }
+    }
+
+    /// <summary>Another user comes down from the sky at the given position.</summary>
+    public void SomeOneOnParachute(ResetPos data)
+    {
+        ZenretecPlayer player = GetZenretecPlayer(data.user_id);
+        if (player != null)
+        {
+            player.transform.position = Joined.ToVector3(data.user_pos);
+        }
+    }
+
+    /// <summary>The level kept for a user: level 1 with no experience until one is set.</summary>
+    public LevelData_Receive GetLevelDataFromLocal(int userId)
+    {
+        LevelData_Receive data;
+        if (!levels.TryGetValue(userId, out data))
+        {
+            data = new LevelData_Receive { user_id = userId, data = new int[] { 1, 0, 0, 0 } };
+            levels[userId] = data;
+        }
+        return data;
+    }
+
+    public void SetLevelData(LevelData_Receive data)
+    {
+        levels[data.user_id] = data;
+        ZenretecPlayer player = GetZenretecPlayer(data.user_id);
+        if (player != null)
+        {
+            player.LevelData = data;
         }
     }
 }

@@ -58,4 +58,20 @@ public class ItemManager : SingletonBehaviour<ItemManager>
             callback();
         }
     }
+
+    /// <summary>The item of that kind, colour and level in the item table; no item when there is none.</summary>
+    public MelvaVo.ItemData GetItemData(MelvaVo.ItemKind kind, MelvaVo.ItemColor color, int level)
+    {
+        if (items != null)
+        {
+            foreach (JObject item in items.Values)
+            {
+                if ((string)item["kind"] == kind.ToString() && (string)item["color"] == color.ToString() && (int?)item["level"] == level)
+                {
+                    return new MelvaVo.ItemData { id = (string)item["id"], name = (string)item["name"] };
+                }
+            }
+        }
+        return default(MelvaVo.ItemData);
+    }
 }

@@ -16,6 +16,9 @@ public class MapManager : MonoBehaviour
     /// <summary>The side of one area in world units.</summary>
     public static int areaSize = 64;
 
+    /// <summary>How many areas around the centre the game's messages reach, on each side.</summary>
+    public int MAP_RADIUS = 1;
+
     /// <summary>While paused (the app is in the background) the map does not follow Reference.</summary>
     public bool IsPause { get; set; }
 
@@ -85,5 +88,26 @@ public class MapManager : MonoBehaviour
             CenterArea = area;
             IsLoaded = true;
         }
+    }
+
+    /// <summary>The corners of the areas the game's messages reach: MAP_RADIUS areas around the centre on each side.</summary>
+    public WorldPos[] GetMessgeRange()
+    {
+        var areas = new System.Collections.Generic.List<WorldPos>();
+        for (int x = -MAP_RADIUS; x <= MAP_RADIUS; x++)
+        {
+            for (int z = -MAP_RADIUS; z <= MAP_RADIUS; z++)
+            {
+                areas.Add(new WorldPos(CenterArea.x + x * areaSize, 0, CenterArea.z + z * areaSize));
+            }
+        }
+        return areas.ToArray();
+    }
+
+    /// <summary>Whether pos is in one of the areas the game's messages reach.</summary>
+    public bool InMessageRange(Vector3 pos)
+    {
+        WorldPos area = GetNearestChunkPos(pos, areaSize);
+        return Mathf.Abs(area.x - CenterArea.x) <= MAP_RADIUS * areaSize && Mathf.Abs(area.z - CenterArea.z) <= MAP_RADIUS * areaSize;
     }
 }

@@ -47,6 +47,18 @@ public class RoomManager : MonoBehaviour
         RequestUsersInRoom();
     }
 
+    /// <summary>The server let the player into the room it names.</summary>
+    public void RequestToEnterSuccessful(SocktProtocol.WcUserPos.Joined data)
+    {
+        Enter((MapType)data.room_type, data.room_id, data.room_level);
+    }
+
+    /// <summary>Leaves the room for the outdoor world.</summary>
+    public void Quit()
+    {
+        Enter(MapType.WorldMap, 0, 0);
+    }
+
     public void RequestUsersInRoom()
     {
         var request = new SocktProtocol.WcUserPos.RequestUsersInRoom((int)TYPE, ID, Level);

@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using SocktProtocol.WcUserPos;
-using ZenretecCommon;
 using FenreLin.Language;
 
 public class SocketHandlerWcUserPos : MonoBehaviour {

@@ -6,12 +6,10 @@ using SocktProtocol.WcBuildingUpgrade;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using ZenretecAvatarCreate;
 using ZenretecBuildingCollect;
 using ZenretecPickUp;
 using FenreLin;
 using FenreLin.Language;
-using FenreLin.ModelData;
 using static DubaiScalffoldBehaviour;
 
 /// <summary>

@@ -16,7 +16,7 @@ public class SocketHandlerWcUserGet : SocketMessageHandler
     void Awake()
     {
         SocketManager.Instance.RegisterMsgCallBack(WcUserGet.collectItem, Collect);
-        SocketManager.Instance.RegisterMsgCallBack(WcUserGet.getUnreadSpoil, GetUnreadSpoil);
+        SocketManager.Instance.RegisterMsgCallBack(WcWorldSystemMessage.getUnreadSpoil, GetUnreadSpoil);
     }
     /// <summary>
     /// 捡到物品
@@ -45,7 +45,7 @@ public class SocketHandlerWcUserGet : SocketMessageHandler
     /// </summary>
     bool GetUnreadSpoil(MsgObject txt)
     {
-        ReceiveUnreadSpoil json = txt.ReadObject<ReceiveUnreadSpoil>();
+        SocktProtocol.WcWorldSystemMessage.ReceiveUnreadSpoil json = txt.ReadObject<SocktProtocol.WcWorldSystemMessage.ReceiveUnreadSpoil>();
         if (json != null)
         {
             StartCoroutine(Harvest(json.data));

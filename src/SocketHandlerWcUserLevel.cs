@@ -1,5 +1,6 @@
 using SocktProtocol;
 using SocktProtocol.WcUserLevel;
+using Quest;
 using UnityEngine;
 using FenreLin;
 using FenreLin.Language;

@@ -38,7 +38,7 @@ public class UIManager : SingletonBehaviour<UIManager>
         return LoadPlane(panel, layer.ToString(), bReLoadCanvas);
     }
 
-    public GameObject LoadPlane(PanelEnum panel, string layerName, bool bReLoadCanvas)
+    public GameObject LoadPlane(PanelEnum panel, string layerName, bool bReLoadCanvas = false)
     {
         return LoadPlane("Panel/" + panel, layerName, bReLoadCanvas);
     }
@@ -102,7 +102,7 @@ public class UIManager : SingletonBehaviour<UIManager>
         }
     }
 
-    public void DestroyPlane(PanelEnum panel, bool immediate)
+    public void DestroyPlane(PanelEnum panel, bool immediate = false)
     {
         DestroyPlane(panel.ToString(), immediate);
     }

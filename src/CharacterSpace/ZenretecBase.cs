@@ -1,17 +1,10 @@
 using UnityEngine;
 using BlockSpace;
 using SocktProtocol;
-using CSProtocol;
-using SocktProtocol.Skill;
 using Avatar3D;
-using SocktProtocol.Chat3D;
-using OfflineData;
 using LitJson;
-using UI.RacingUI;
-using RSG;
 using CustomDragFunction;
 using SocktProtocol.TrivialProtocol;
-using Wow;
 
 namespace CharacterSpace
 {

@@ -1,4 +1,5 @@
 using CharacterSpace;
+using SocktProtocol.WcUserLevel;
 using UnityEngine;
 
 namespace ZenretecPlayerSpace
@@ -9,6 +10,9 @@ namespace ZenretecPlayerSpace
     public class ZenretecBody : MonoBehaviour
     {
         public RoleAttribute attribute;
+
+        /// <summary>The level the body shows.</summary>
+        public LevelData_Receive levelData;
 
         /// <summary>Takes the role to show; null keeps the model's own look.</summary>
         public void Initialize(RoleAttribute attribute)

@@ -332,6 +332,8 @@ namespace UnityEngine
     {
         Material[] m_Materials = new Material[0];
 
+        public Matrix4x4 localToWorldMatrix { get { return transform.localToWorldMatrix; } }
+
         public Bounds bounds
         {
             get
@@ -394,6 +396,9 @@ namespace UnityEngine
 
     /// <summary>No particles are made.</summary>
     public sealed class ParticleSystem : Component { }
+
+    /// <summary>Legacy animation: no clip is played.</summary>
+    public sealed class Animation : Behaviour { }
 
     // ---------------------------------------------------------------- fonts
 

@@ -1,7 +1,146 @@
-// Engine stand-in: physics results. Nothing is simulated; RaycastHit is an empty hit that code passes around.
+// Engine stand-in: physics. Nothing is simulated (no forces, no trigger or collision messages):
+// colliders hold their values, and the queries (overlap, raycast) answer from the bounds of the
+// colliders on the active objects of the scene.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine
 {
     public struct RaycastHit
     {
+        public Vector3 point { get; set; }
+        public float distance { get; set; }
+        public Collider collider { get; set; }
+        public Transform transform { get { return collider == null ? null : collider.transform; } }
+    }
+
+    /// <summary>A set of layers. The layer names stand in for the project's tag manager settings.</summary>
+    public struct LayerMask
+    {
+        static readonly string[] names =
+        {
+            "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "",
+            "Chunk", "Zenretec", "MyZenretec", "NPC", "Pirate", "Trigger",
+        };
+
+        public int value { get; set; }
+
+        public static int NameToLayer(string layerName)
+        {
+            return System.Array.IndexOf(names, layerName);
+        }
+
+        public static implicit operator int(LayerMask mask) { return mask.value; }
+        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
+    }
+
+    /// <summary>A collider: a point at its object unless a kind of collider gives it a size.</summary>
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+        public bool isTrigger { get; set; }
+
+        public virtual Bounds bounds
+        {
+            get { return new Bounds(transform.position, Vector3.zero); }
+        }
+    }
+
+    [System.Flags]
+    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+
+    /// <summary>A capsule, as its bounds; Move moves its object by the motion, through anything.</summary>
+    public class CharacterController : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+        public float height { get; set; } = 2f;
+        public bool isGrounded { get; private set; }
+        public Vector3 velocity { get; private set; }
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, new Vector3(radius * 2f, Mathf.Max(height, radius * 2f), radius * 2f)); }
+        }
+
+        public CollisionFlags Move(Vector3 motion)
+        {
+            transform.position += motion;
+            velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
+            return CollisionFlags.None;
+        }
+    }
+
+    public static class Physics
+    {
+        public const int DefaultRaycastLayers = ~(1 << 2);
+
+        static IEnumerable<Collider> Colliders(int layerMask)
+        {
+            return GameObject.all
+                .Where(g => g && g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
+                .SelectMany(g => g.GetComponents<Collider>())
+                .Where(c => c.enabled);
+        }
+
+        /// <summary>The colliders whose bounds reach into the sphere.</summary>
+        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = -1)
+        {
+            return Colliders(layerMask).Where(c => DistanceTo(c.bounds, position) <= radius).ToArray();
+        }
+
+        /// <summary>The nearest collider whose bounds the ray enters within maxDistance.</summary>
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
+        {
+            hitInfo = default(RaycastHit);
+            Vector3 dir = direction.normalized;
+            float best = float.PositiveInfinity;
+            foreach (Collider c in Colliders(layerMask))
+            {
+                float d;
+                if (Enter(c.bounds, origin, dir, out d) && d <= maxDistance && d < best)
+                {
+                    best = d;
+                    hitInfo = new RaycastHit { collider = c, distance = d, point = origin + dir * d };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
+        static float DistanceTo(Bounds b, Vector3 p)
+        {
+            Vector3 min = b.center - b.extents, max = b.center + b.extents;
+            Vector3 q = new Vector3(Mathf.Clamp(p.x, min.x, max.x), Mathf.Clamp(p.y, min.y, max.y), Mathf.Clamp(p.z, min.z, max.z));
+            return Vector3.Distance(p, q);
+        }
+
+        /// <summary>The slab test: the distance along the ray at which it enters the box (0 inside it).</summary>
+        static bool Enter(Bounds b, Vector3 origin, Vector3 dir, out float distance)
+        {
+            float near = 0f, far = float.PositiveInfinity;
+            for (int axis = 0; axis < 3; axis++)
+            {
+                float o = Axis(origin, axis), d = Axis(dir, axis), min = Axis(b.center, axis) - Axis(b.extents, axis), max = Axis(b.center, axis) + Axis(b.extents, axis);
+                if (Mathf.Abs(d) < 1e-9f)
+                {
+                    if (o < min || o > max)
+                    {
+                        distance = 0f;
+                        return false;
+                    }
+                    continue;
+                }
+                float t1 = (min - o) / d, t2 = (max - o) / d;
+                near = System.Math.Max(near, System.Math.Min(t1, t2));
+                far = System.Math.Min(far, System.Math.Max(t1, t2));
+            }
+            distance = near;
+            return near <= far;
+        }
+
+        static float Axis(Vector3 v, int axis)
+        {
+            return axis == 0 ? v.x : axis == 1 ? v.y : v.z;
+        }
     }
 }

@@ -34,6 +34,11 @@ namespace CustomData.Map
             return (x * 397 ^ y) * 397 ^ z;
         }
 
+        public static WorldPos operator -(WorldPos a, WorldPos b)
+        {
+            return new WorldPos(a.x - b.x, a.y - b.y, a.z - b.z);
+        }
+
         public override string ToString()
         {
             return "(" + x + "," + y + "," + z + ")";

@@ -164,4 +164,53 @@ namespace SocktProtocol.WcUserPos
     {
         public MoveData[] data;
     }
+    /// <summary>
+    /// A user's move (WcUserPos.move1): data is [state, x, y, z, angle x, angle y, angle z]. The
+    /// server sends the same message, with the id of the user who moved, to the others.
+    /// </summary>
+    [MessagePackObject(true)]
+    public class Movement : Cmd
+    {
+        public int user_id;
+        public float[] data;
+
+        public Movement() { }
+
+        public Movement(float[] moveData)
+        {
+            this.cmd = "WcUserPos.move1";
+            this.data = moveData;
+        }
+    }
+
+    /// <summary>A user was put back at a position (WcUserPos.resetUserPos, resetUserToSky).</summary>
+    [MessagePackObject(true)]
+    public class ResetPos : Cmd
+    {
+        public int user_id;
+        public float[] user_pos;
+    }
+
+    /// <summary>A new village was made where the player stood (WcUserPos.forceReload): the places the player may go to instead.</summary>
+    [MessagePackObject(true)]
+    public class NewVillage : Cmd
+    {
+        public float[][] reset_pos;
+
+        /// <summary>One of the places, picked at random; Vector3.zero when there is none.</summary>
+        public Vector3 RandomResetPosition()
+        {
+            if (reset_pos == null || reset_pos.Length == 0)
+            {
+                return Vector3.zero;
+            }
+            return Joined.ToVector3(reset_pos[Random.Range(0, reset_pos.Length)]);
+        }
+    }
+
+    /// <summary>The positions of objects that the player asked for (WcUserPos.getPos, getPosForTransfer).</summary>
+    [MessagePackObject(true)]
+    public class ObjectsPos : Cmd
+    {
+    }
 }

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>The panel that tells why a building can't be upgraded (its child Txt_Content).</summary>
+public class BuildingUpgradeTips : MonoBehaviour
+{
+    public void OpenPlane(string text)
+    {
+        gameObject.SetActive(true);
+        UIManagerEx.Txt(UIManager.Instance, PanelEnum.BuildingUpgradeTips, "Txt_Content", text);
+    }
+}

@@ -1,0 +1,91 @@
+using System.Collections;
+using NormeRa;
+using SocktProtocol.WcUserPos;
+using SynchronizationBehavior;
+using UnityEngine;
+using ZenretecPlayerSpace;
+
+/// <summary>
+/// The local player in the 3D world: its avatar (me), which the map follows, walked by the
+/// Horizontal and Vertical axes while input is on; each move is sent to the server
+/// (WcUserPos.move1) at most every sendInterval seconds. The server may put the player back
+/// somewhere (a reset on the ground, or from the sky).
+/// </summary>
+public class CharacterControl : SingletonBehaviour<CharacterControl>
+{
+    public float speed = 4f;
+    public float sendInterval = 0.2f;
+
+    public ZenretecPlayer me;
+    public bool inputEnable = true;
+
+    private float lastSend;
+    private Vector3 lastSent;
+
+    void Awake()
+    {
+        Instance = this;
+        GameObject avatar = new GameObject("MyZenretec", typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecBody));
+        avatar.layer = LayerMask.NameToLayer("MyZenretec");
+        avatar.transform.SetParent(transform);
+        me = avatar.GetComponent<ZenretecPlayer>();
+        MapManager.Reference = me.transform;
+        lastSent = me.transform.position;
+    }
+
+    protected override void OnDestroy()
+    {
+        if (MapManager.Reference == (me == null ? null : me.transform))
+        {
+            MapManager.Reference = null;
+        }
+        base.OnDestroy();
+    }
+
+    void Update()
+    {
+        if (me == null)
+        {
+            return;
+        }
+        if (inputEnable)
+        {
+            Vector3 move = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
+            if (move != Vector3.zero)
+            {
+                me.GetComponent<CharacterController>().Move(move.normalized * speed * Time.deltaTime);
+                me.transform.eulerAngles = new Vector3(0f, (float)(System.Math.Atan2(move.x, move.z) * 180.0 / System.Math.PI), 0f);
+            }
+        }
+        Vector3 pos = me.transform.position;
+        if (pos != lastSent && Time.realtimeSinceStartup - lastSend >= sendInterval)
+        {
+            lastSend = Time.realtimeSinceStartup;
+            lastSent = pos;
+            Vector3 angles = me.transform.eulerAngles;
+            BehaviourState state = inputEnable ? BehaviourState.Run : BehaviourState.Idle;
+            SocketManager.Instance.SendNetworkMessage(new Movement(new float[] { (float)state, pos.x, pos.y, pos.z, angles.x, angles.y, angles.z }));
+        }
+    }
+
+    /// <summary>The server put the player back at a position.</summary>
+    public void ResetResult(ResetPos data)
+    {
+        me.transform.position = Joined.ToVector3(data.user_pos);
+    }
+
+    /// <summary>The server put the player back in the sky over a position: the player falls from 50 above it.</summary>
+    public void ResetSkyResult(ResetPos data)
+    {
+        me.transform.position = Joined.ToVector3(data.user_pos) + new Vector3(0f, 50f, 0f);
+    }
+
+    /// <summary>A debuff takes the player's input for duration seconds.</summary>
+    public IEnumerator Debuff(DebuffType debuff, int duration)
+    {
+        Debug.Log("[CharacterControl.Debuff] " + debuff + " for " + duration + "s");
+        inputEnable = false;
+        yield return new WaitForSeconds(duration);
+        inputEnable = true;
+    }
+}

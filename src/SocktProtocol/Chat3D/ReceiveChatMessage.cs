@@ -1,0 +1,10 @@
+using MessagePack;
+
+namespace SocktProtocol.Chat3D
+{
+    /// <summary>A chat message as the server sends it.</summary>
+    [MessagePackObject(true)]
+    public class ReceiveChatMessage : Cmd
+    {
+    }
+}

@@ -1,0 +1,50 @@
+using System.Collections.Generic;
+using CustomData.Map;
+using UnityEngine;
+
+/// <summary>
+/// The world's terrain of blocks, in chunks of a given size: chunk positions, the blocks of a
+/// chunk from the server's data, and the blocks loaded so far by world position.
+/// </summary>
+public static class World
+{
+    private static readonly Dictionary<WorldPos, Block> blocks = new Dictionary<WorldPos, Block>();
+
+    /// <summary>The corner of the size-wide chunk that holds pos: (17, -1, 3) with size 16 gives (16, -16, 0).</summary>
+    public static WorldPos GetChunkWorldPos(WorldPos pos, int size)
+    {
+        return new WorldPos(Mathf.FloorToInt(pos.x / (float)size) * size, Mathf.FloorToInt(pos.y / (float)size) * size, Mathf.FloorToInt(pos.z / (float)size) * size);
+    }
+
+    /// <summary>
+    /// The blocks of the chunk at chunkPos from the server's data: one value per block, indexed
+    /// x*size*size + y*size + z as the edits pack them; 0 is air and gives no block.
+    /// </summary>
+    public static ChunkData[] GetEditBlocks(WorldPos chunkPos, int size, int[] values)
+    {
+        var edits = new List<BlockEdit>();
+        for (int i = 0; i < values.Length; i++)
+        {
+            if (values[i] != 0)
+            {
+                edits.Add(new BlockEdit { x = chunkPos.x + i / (size * size), y = chunkPos.y + i % (size * size) / size, z = chunkPos.z + i % size, value = values[i] });
+            }
+        }
+        return new[] { new ChunkData { chunkPos = chunkPos, blocks = edits.ToArray() } };
+    }
+
+    /// <summary>The loaded block at a world position, or null.</summary>
+    public static Block GetBlock(Vector3 pos)
+    {
+        Block block;
+        blocks.TryGetValue(new WorldPos(Mathf.FloorToInt(pos.x), Mathf.FloorToInt(pos.y), Mathf.FloorToInt(pos.z)), out block);
+        return block;
+    }
+
+    /// <summary>Whether something at pos would fall: no solid block under it (liquid counts as solid when liquidIsGround).</summary>
+    public static bool ComeDown(Vector3 pos, bool liquidIsGround)
+    {
+        Block below = GetBlock(pos - new Vector3(0f, 0.5f, 0f));
+        return below == null || (below.Liquid && !liquidIsGround);
+    }
+}

@@ -7,8 +7,8 @@ using ZenretecPlayerSpace;
 
 /// <summary>
 /// The local player in the 3D world: its avatar (me), which the map follows, walked by the
-/// Horizontal and Vertical axes while input is on; each move is sent to the server
-/// (WcUserPos.move1) at most every sendInterval seconds. The server may put the player back
+/// Horizontal and Vertical axes while input is on; each move, and the stop after it, is sent to
+/// the server (WcUserPos.move1) at most every sendInterval seconds. The server may put the player back
 /// somewhere (a reset on the ground, or from the sky).
 /// </summary>
 public class CharacterControl : SingletonBehaviour<CharacterControl>
@@ -21,6 +21,7 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
 
     private float lastSend;
     private Vector3 lastSent;
+    private BehaviourState lastState = BehaviourState.Idle;
 
     void Awake()
     {
@@ -48,22 +49,24 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
         {
             return;
         }
+        BehaviourState state = BehaviourState.Idle;
         if (inputEnable)
         {
             Vector3 move = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
             if (move != Vector3.zero)
             {
+                state = BehaviourState.Run;
                 me.GetComponent<CharacterController>().Move(move.normalized * speed * Time.deltaTime);
                 me.transform.eulerAngles = new Vector3(0f, (float)(System.Math.Atan2(move.x, move.z) * 180.0 / System.Math.PI), 0f);
             }
         }
         Vector3 pos = me.transform.position;
-        if (pos != lastSent && Time.realtimeSinceStartup - lastSend >= sendInterval)
+        if ((pos != lastSent || state != lastState) && Time.realtimeSinceStartup - lastSend >= sendInterval)
         {
             lastSend = Time.realtimeSinceStartup;
             lastSent = pos;
+            lastState = state;
             Vector3 angles = me.transform.eulerAngles;
-            BehaviourState state = inputEnable ? BehaviourState.Run : BehaviourState.Idle;
             SocketManager.Instance.SendNetworkMessage(new Movement(new float[] { (float)state, pos.x, pos.y, pos.z, angles.x, angles.y, angles.z }));
         }
     }

@@ -112,6 +112,7 @@ public class CharacterManager : MonoBehaviour
             return;
         }
         player.transform.position = new Vector3(data[1], data[2], data[3]);
+        Debug.Log("[CharacterManager.SomeoneMove] user " + userId + " to " + player.transform.position);
         if (data.Length >= 7)
         {
             player.transform.eulerAngles = new Vector3(data[4], data[5], data[6]);

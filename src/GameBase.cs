@@ -34,9 +34,9 @@ public class GameBase : MonoBehaviour
            TradeRequestUI.instance.HideDialog();
         }
         RemoveGameRegist();
-        Debug.Log(" the user [" + response.sender_id + "] in busy :gameType= [" + (GameType)response.type + "]");
         if (response != null)
         {
+            Debug.Log(" the user [" + response.sender_id + "] in busy :gameType= [" + (GameType)response.type + "]");
             ZenretecPlayer player = CharacterManager.main.GetZenretecPlayer(response.sender_id);
             if (player != null)
             {

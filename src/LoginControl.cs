@@ -1,3 +1,4 @@
+using FenreLin.Event;
 using FenreLin.UI;
 using UnityEngine;
 using UnityEngine.UI;
@@ -5,8 +6,9 @@ using UnityEngine.UI;
 /// <summary>
 /// The login screen's controller: it opens the plane LoginPlane, and its Btn_login logs the name
 /// and password of the input fields in on the web API. The user that the reply describes becomes
-/// the current user, is saved for the next start, and logs in on the game socket. A click on
-/// Txt_ChooseServer opens the server chooser.
+/// the current user, is saved for the next start, and logs in on the game socket; once the socket
+/// has logged in, the player goes to the 3D world. A click on Txt_ChooseServer opens the server
+/// chooser.
 /// </summary>
 public class LoginControl : MonoBehaviour
 {
@@ -26,6 +28,13 @@ public class LoginControl : MonoBehaviour
         plane = UIManager.Instance.LoadPlane(PanelEnum.LoginPlane, LayerEnum.InitCanvas, true);
         UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Btn_login", this, UIEventType.mouseClick, OnLogin);
         UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Txt_ChooseServer", this, UIEventType.mouseClick, OnChooseServer);
+        EventDispatcher.Instance.AddEventListener(CommonEventType.SOCKET_LOGIN_SUCCESSFUL, this, OnSocketLogin);
+    }
+
+    /// <summary>Once the socket has logged in, the player goes to the 3D world.</summary>
+    void OnSocketLogin(EventMessage info)
+    {
+        ZenretecCreate.main.GotoTargetModule(ZenretecCreate.Module.Zenretec3D);
     }
 
     /// <summary>Opens the server chooser.</summary>
@@ -41,6 +50,7 @@ public class LoginControl : MonoBehaviour
         {
             main = null;
         }
+        EventDispatcher.Instance.RemoveAllEventListener(this);
         Destroy(plane);
     }
 

@@ -92,7 +92,7 @@ public class SocketHandlerWcUserPos : MonoBehaviour {
                 var data = new MoveData();
                 data.user_id = d.user_id;
                 data.SetCurrentPosition(d.GetUserPos());
-                data.SetCurrentPosition(d.GetUserAngles());
+                data.SetRotation(d.GetUserAngles());
                 data.cmd = "WcUserPos.join1";
                 CharacterManager.main.AddCharacter(data);
             }
@@ -140,11 +140,15 @@ public class SocketHandlerWcUserPos : MonoBehaviour {
     }
 
     void OnDestroy() {
+        SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.user_join);
+        SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.leave);
         SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.move1);
         SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.resetUserPos);
         SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.enterRoom);
         SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.forceReload);
         SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.allocate);
         SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.getPos);
+        SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.getPosForTransfer);
+        SocketManager.Instance.UnRegisterMessageHandler(WcUserPos.resetUserToSky);
     }
 }

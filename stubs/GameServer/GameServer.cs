@@ -31,6 +31,7 @@ public partial class GameServer
         { "Server.languageConfig", "{\"code\":404}" },
         { "Server.selectLanguage", "" },
         { "Server.getDownloadURL", "" },
+        { "WcRacingGame.getScores", "[]" },
     };
 
     /// <summary>When false, numbered socket messages get no "d.r" acknowledgement.</summary>
@@ -242,6 +243,9 @@ public partial class GameServer
                 JToken id = message["id"] ?? 0;
                 Send(client, new JObject { { "cmd", "User.login" }, { "online", new JArray(id) }, { "online_group", new JArray() } });
                 break;
+            default:
+                HandleWorld(client, name, message);
+                break;
         }
     }
 
@@ -277,6 +281,7 @@ public partial class GameServer
         }
         if (removed)
         {
+            LeaveWorld(client);
             client.Tcp.Close();
             Log(null, "socket #" + client.Id + " closed");
         }

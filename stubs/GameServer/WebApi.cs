@@ -149,6 +149,10 @@ public partial class GameServer
             }
             return new JObject { { "id", id }, { "login_name", name }, { "nickname", name }, { "token", Guid.NewGuid().ToString("N") } }.ToString(Formatting.None);
         }
+        if (cmd == "User.getRoleAttribute")
+        {
+            return RoleAttribute((int?)JObject.Parse(json)["user_id"] ?? 0);
+        }
         if (cmd == "Server.getVersion")
         {
             string config = Path.Combine(FilesDir ?? ".", ResourceConfigPath);

@@ -3,6 +3,7 @@
 // The scene's serialized values that name servers come from settings.json (or --settings FILE).
 // Standard input stands in for the user's hand on the screen: "type Plane.Child text" types into an
 // input field, "click Plane.Child" clicks a button; a line waits until its object is on the screen.
+// "axis Name value" holds an input axis (Horizontal, Vertical) at a value, as a stick held there.
 // Usage: mono Player.exe [--frames N] [--persistent DIR] [--data DIR] [--settings FILE]
 using System;
 using System.Collections.Concurrent;
@@ -20,7 +21,7 @@ public static class Player
     /// <summary>The first scene: one line per component, on the root object, in the scene's order.</summary>
     public static GameObject LoadFirstScene(string settingsFile = null)
     {
-        var settings = JObject.Parse(File.ReadAllText(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json")));
+        settings = JObject.Parse(File.ReadAllText(settingsFile ?? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.json")));
         var root = new GameObject("ZenretecCreate");
         root.SetActive(false);
         root.AddComponent<ZenretecCreate>();
@@ -44,6 +45,7 @@ public static class Player
     }
 
     static readonly List<GameObject> sceneObjects = new List<GameObject>();
+    static JObject settings;
 
     /// <summary>The scenes that the code loads by name (a module's name): their objects, one line per component.</summary>
     static void LoadScene(Scene scene, LoadSceneMode mode)
@@ -52,6 +54,37 @@ public static class Player
         {
             case "Login":
                 sceneObjects.Add(new GameObject("Login", typeof(LoginControl)));
+                break;
+            case "Zenretec3D":
+                var world = new GameObject("Zenretec3D");
+                world.SetActive(false);
+                var outDoor = new GameObject("OutDoor");
+                var inDoor = new GameObject("InDoor");
+                outDoor.transform.SetParent(world.transform);
+                inDoor.transform.SetParent(world.transform);
+                var control = world.AddComponent<Zenretec3DControl>();
+                control.outDoor = outDoor;
+                control.inDoor = inDoor;
+                world.AddComponent<RoomManager>();
+                world.AddComponent<MapManager>();
+                world.AddComponent<CharacterManager>();
+                world.AddComponent<MobileNPCManager>();
+                world.AddComponent<ModelManager>();
+                world.AddComponent<ZenretecPickUp.PickUpManager>();
+                world.AddComponent<ZenretecBuildingCollect.BuildingManager>();
+                world.AddComponent<CharacterControl>();
+                world.AddComponent<GameBase>();
+                world.AddComponent<SocketHandlerWcUserPos>();
+                world.AddComponent<SocketHandlerWcAttack>();
+                world.AddComponent<SocketHandlerWcBuildingUpgrade>();
+                world.AddComponent<SocketHandlerWcNpcControl>();
+                world.AddComponent<SocketHandlerWcUserGet>();
+                world.AddComponent<SocketHandlerWcUserInformation>();
+                var camera = new GameObject("Main Camera", typeof(Camera), typeof(CameraController));
+                camera.transform.SetParent(world.transform);
+                foreach (var component in world.GetComponentsInChildren<Component>(true)) Apply(component, settings);
+                world.SetActive(true);
+                sceneObjects.Add(world);
                 break;
         }
     }
@@ -115,6 +148,13 @@ public static class Player
         string line;
         if (!hand.TryPeek(out line)) return;
         var words = line.Split(new[] { ' ' }, 3);
+        if (words[0] == "axis" && words.Length > 2)
+        {
+            hand.TryDequeue(out line);
+            Console.WriteLine("Player: " + line);
+            Input.SetAxis(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+            return;
+        }
         var go = words.Length > 1 && UIManager.hasInstance ? UIManager.Instance.GetGameObject(words[1]) : null;
         if (go == null || !go.activeInHierarchy) return;
         hand.TryDequeue(out line);

@@ -17,7 +17,6 @@ public class GameSocketTests : IClassFixture<SocketFixture>
     public void StartRunsThroughLuaVersionCheckAndResourceUpdateToTheLogin()
     {
         Assert.Equal(StartUpLogic.Login, GameManager.Instance.mLogic);
-        Assert.Equal(ZenretecCreate.Module.Login, ZenretecCreate.main.CurrentModule);
         Assert.True(System.IO.File.Exists(ResourceManager.GetResourceWritePath() + "res/notice.txt"));
         Assert.Equal(ResourceManager.GetMD5HashFromFile(ResourceManager.GetResourceWritePath() + VersionManager.Instance.ResourceConfigName),
             VersionManager.Instance.serverVersion.cur.version_config.res_md5);

@@ -1,0 +1,76 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The program logged in and gone on to the 3D world; others are the server's messages to it.</summary>
+public class WorldFixture : SocketFixture
+{
+    public WorldFixture()
+    {
+        RunUntil(() => MapManager.main != null && MapManager.main.IsLoaded, 30);
+    }
+
+    public void Send(string json)
+    {
+        server.SendToAll(json);
+    }
+
+    public GameObject Avatar(int userId)
+    {
+        Transform avatar = CharacterManager.main.transform.Find(userId.ToString());
+        return avatar == null ? null : avatar.gameObject;
+    }
+}
+
+/// <summary>The 3D world: joining it, the local player's moves, and the other players.</summary>
+public class WorldTests : IClassFixture<WorldFixture>
+{
+    readonly WorldFixture app;
+
+    public WorldTests(WorldFixture app)
+    {
+        this.app = app;
+    }
+
+    [Fact]
+    public void AfterTheLoginTheProgramJoinsTheWorldAndSendsThePlayersMoves()
+    {
+        Assert.Equal(ZenretecCreate.Module.Zenretec3D, ZenretecCreate.main.CurrentModule);
+        Assert.True(app.ServerGot("\"cmd\":\"WcUserPos.join1\"", "\"user_id\":" + SocketFixture.UserId));
+        Assert.True(RoomManager.main.In3DWorld);
+
+        Input.SetAxis("Vertical", 1f);
+        app.RunUntil(() => app.ServerGot("\"cmd\":\"WcUserPos.move1\"", "[1.0,0.0,0.0,"), 10);
+        Input.SetAxis("Vertical", 0f);
+        app.RunUntil(() => app.ServerGot("\"cmd\":\"WcUserPos.move1\"", "[0.0,0.0,0.0,"), 10);
+        Assert.True(CharacterControl.main.me.transform.position.z > 0f);
+    }
+
+    [Fact]
+    public void AnotherPlayerAppearsMovesAndLeaves()
+    {
+        app.Send("{\"cmd\":\"WcUserPos.user_join\",\"user_id\":99,\"current_position\":[1.0,0.0,2.0],\"rotation\":[0.0,90.0,0.0]}");
+        app.RunUntil(() => app.Avatar(99) != null, 10);
+        Assert.Equal(new Vector3(1f, 0f, 2f), app.Avatar(99).transform.position);
+
+        app.Send("{\"cmd\":\"WcUserPos.move1\",\"user_id\":99,\"data\":[1.0,5.0,0.0,6.0,0.0,180.0,0.0]}");
+        app.RunUntil(() => app.Avatar(99).transform.position == new Vector3(5f, 0f, 6f), 10);
+
+        app.Send("{\"cmd\":\"WcUserPos.leave\",\"user_id\":99}");
+        app.RunUntil(() => app.Avatar(99) == null, 10);
+    }
+
+    [Fact]
+    public void EnteringARoomMovesThePlayerThereAndPlacesOthersAsTheyFace()
+    {
+        app.Send("{\"cmd\":\"WcUserPos.enterRoom\",\"user_id\":98,\"room_type\":3,\"room_id\":5,\"room_level\":1,\"user_pos\":[4.0,0.0,4.0],\"user_angles\":[0.0,45.0,0.0]}");
+        app.RunUntil(() => app.Avatar(98) != null, 10);
+        Assert.Equal(new Vector3(4f, 0f, 4f), app.Avatar(98).transform.position);
+        Assert.Equal(45f, app.Avatar(98).transform.eulerAngles.y, 3);
+
+        app.Send("{\"cmd\":\"WcUserPos.enterRoom\",\"user_id\":" + SocketFixture.UserId + ",\"room_type\":3,\"room_id\":5,\"room_level\":1}");
+        app.RunUntil(() => RoomManager.main.ID == 5, 10);
+        Assert.False(RoomManager.main.In3DWorld);
+        Assert.True(app.ServerGot("WcUserPos.getCurrentRoomUsersPos", "\"room_id\":5"));
+        RoomManager.main.Quit();
+    }
+}

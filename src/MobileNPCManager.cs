@@ -47,7 +47,7 @@ public class MobileNPCManager : MonoBehaviour
         return npc == null ? null : npc.gameObject;
     }
 
-    /// <summary>Creates the NPCs that are not here yet, where the server says they stand.</summary>
+    /// <summary>Creates the NPCs that are not here yet, where the server says they stand; their walks come from the server.</summary>
     public void AddMobileNPCs(List<CreateNPC> list)
     {
         if (list == null)
@@ -68,7 +68,9 @@ public class MobileNPCManager : MonoBehaviour
             {
                 npc.transform.position = new Vector3(data.pos[0], data.pos[1], data.pos[2]);
             }
-            npc.AddComponent<MobileNPCController>().info = data;
+            MobileNPCController controller = npc.AddComponent<MobileNPCController>();
+            controller.info = data;
+            controller.openMoveAI = false;
             Debug.Log("[MobileNPCManager.AddMobileNPCs] " + data.type + " " + data.id + " at " + npc.transform.position);
         }
     }

@@ -136,7 +136,7 @@ public class PhpManager : MonoBehaviour
 
     public void GetZenretecRoleAttribute(int userId, Action<string> callback)
     {
-        Send("User.getRoleAttribute", new Dictionary<string, object> { { "user_id", userId } }, callback);
+        Send("User.getRoleAttribute", new Dictionary<string, object> { { "uid", userId } }, callback);
     }
 
     public void GetServerList(int uid, Action<string> callback)

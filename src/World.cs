@@ -41,9 +41,16 @@ public static class World
         return block;
     }
 
-    /// <summary>Whether something at pos would fall: no solid block under it (liquid counts as solid when liquidIsGround).</summary>
+    /// <summary>
+    /// Whether something at pos would fall: above the world's floor (y 0) with no solid block
+    /// under it (liquid counts as solid when liquidIsGround).
+    /// </summary>
     public static bool ComeDown(Vector3 pos, bool liquidIsGround)
     {
+        if (pos.y <= 0f)
+        {
+            return false;
+        }
         Block below = GetBlock(pos - new Vector3(0f, 0.5f, 0f));
         return below == null || (below.Liquid && !liquidIsGround);
     }

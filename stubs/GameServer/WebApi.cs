@@ -151,7 +151,7 @@ public partial class GameServer
         }
         if (cmd == "User.getRoleAttribute")
         {
-            return RoleAttribute((int?)JObject.Parse(json)["user_id"] ?? 0);
+            return RoleAttribute((int?)JObject.Parse(json)["uid"] ?? 0);
         }
         if (cmd == "Server.getVersion")
         {

@@ -58,35 +58,41 @@ public static class Player
             case "Zenretec3D":
                 var world = new GameObject("Zenretec3D");
                 world.SetActive(false);
-                var outDoor = new GameObject("OutDoor");
-                var inDoor = new GameObject("InDoor");
-                outDoor.transform.SetParent(world.transform);
-                inDoor.transform.SetParent(world.transform);
+                var outDoor = Child(world, "OutDoor");
+                var inDoor = Child(world, "InDoor");
                 var control = world.AddComponent<Zenretec3DControl>();
                 control.outDoor = outDoor;
                 control.inDoor = inDoor;
                 world.AddComponent<RoomManager>();
                 world.AddComponent<MapManager>();
-                world.AddComponent<CharacterManager>();
-                world.AddComponent<MobileNPCManager>();
-                world.AddComponent<ModelManager>();
-                world.AddComponent<ZenretecPickUp.PickUpManager>();
                 world.AddComponent<ZenretecBuildingCollect.BuildingManager>();
-                world.AddComponent<CharacterControl>();
                 world.AddComponent<GameBase>();
+                Child(world, "Characters").AddComponent<CharacterManager>();
+                Child(world, "MobileNPCs").AddComponent<MobileNPCManager>();
+                Child(world, "Models").AddComponent<ModelManager>();
+                Child(world, "PickUps").AddComponent<ZenretecPickUp.PickUpManager>();
+                Child(world, "Player").AddComponent<CharacterControl>();
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();
                 world.AddComponent<SocketHandlerWcBuildingUpgrade>();
                 world.AddComponent<SocketHandlerWcNpcControl>();
                 world.AddComponent<SocketHandlerWcUserGet>();
                 world.AddComponent<SocketHandlerWcUserInformation>();
-                var camera = new GameObject("Main Camera", typeof(Camera), typeof(CameraController));
-                camera.transform.SetParent(world.transform);
+                var camera = Child(world, "Main Camera");
+                camera.AddComponent<Camera>();
+                camera.AddComponent<CameraController>();
                 foreach (var component in world.GetComponentsInChildren<Component>(true)) Apply(component, settings);
                 world.SetActive(true);
                 sceneObjects.Add(world);
                 break;
         }
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child;
     }
 
     /// <summary>A scene's objects go when another scene is loaded in its place.</summary>

@@ -5,6 +5,7 @@ public class BuildingUpgradeTips : MonoBehaviour
 {
     public void OpenPlane(string text)
     {
+        Debug.Log("[BuildingUpgradeTips.OpenPlane] " + text);
         gameObject.SetActive(true);
         UIManagerEx.Txt(UIManager.Instance, PanelEnum.BuildingUpgradeTips, "Txt_Content", text);
     }

@@ -80,6 +80,7 @@ public class MobileNPCManager : MonoBehaviour
         GameObject npc = GetMobileNPC(id);
         if (npc != null)
         {
+            Debug.Log("[MobileNPCManager.MobileNPCMove] " + id + ": " + path.Count + " points");
             npc.GetComponent<MobileNPCMovement>().SetPath(path);
         }
     }
@@ -129,6 +130,7 @@ public class MobileNPCManager : MonoBehaviour
         GameObject npc = GetMobileNPC(id);
         if (npc != null)
         {
+            Debug.Log("[MobileNPCManager] " + id + (control ? " controlled here" : " controlled by the server"));
             npc.GetComponent<MobileNPCMovement>().isControl = control;
         }
     }

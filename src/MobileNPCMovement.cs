@@ -39,6 +39,7 @@ public class MobileNPCMovement : MonoBehaviour
     /// <summary>No uploads for duration seconds.</summary>
     public void Forbidden(float duration)
     {
+        Debug.Log("[MobileNPCMovement.Forbidden] " + name + " for " + duration + "s");
         forbiddenUntil = Time.realtimeSinceStartup + duration;
     }
 

@@ -65,7 +65,7 @@ public class NPCController : MonoBehaviour
 
     protected virtual void Update()
     {
-        if (useHP && info != null && info.hp < maxHP && Time.realtimeSinceStartup - lastRecoveryHPTime >= 1f)
+        if (useHP && info != null && hpRecovery > 0 && info.hp < maxHP && Time.realtimeSinceStartup - lastRecoveryHPTime >= 1f)
         {
             lastRecoveryHPTime = Time.realtimeSinceStartup;
             IncreaseHP(hpRecovery);
@@ -127,6 +127,7 @@ public class NPCController : MonoBehaviour
             return;
         }
         info.hp = Mathf.Clamp(info.hp + value, 0, maxHP);
+        Debug.Log("[NPCController.IncreaseHP] " + info.id + ": " + info.hp + "/" + maxHP);
         if (info.hp == 0)
         {
             ToDestroyNPC(info.id, false);

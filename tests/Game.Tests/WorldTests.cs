@@ -73,4 +73,12 @@ public class WorldTests : IClassFixture<WorldFixture>
         Assert.True(app.ServerGot("WcUserPos.getCurrentRoomUsersPos", "\"room_id\":5"));
         RoomManager.main.Quit();
     }
+
+    [Fact]
+    public void WhileTheSocketIsDownTheReconnectPanelShows()
+    {
+        app.server.DropAll();
+        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("ServerReconnectPlane") != null, 10);
+        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("ServerReconnectPlane") == null && SocketManager.Instance.IsSocketLogined, 20);
+    }
 }

@@ -30,7 +30,7 @@ public static class AttackControl
     public static void BeAttacked(RoleType attackerType, int attackerId, RoleType targetType, int targetId, int hurt, DebuffType debuff, int duration)
     {
         CompleteAttack(attackerType, attackerId, targetType, targetId, hurt);
-        if (debuff != DebuffType.No && IsMe(targetType, targetId) && CharacterControl.main != null)
+        if (debuff != DebuffType.No && IsMe(targetType, targetId) && CharacterControl.hasInstance)
         {
             CharacterControl.main.StartCoroutine(CharacterControl.main.Debuff(debuff, duration));
         }

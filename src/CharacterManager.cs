@@ -27,6 +27,17 @@ public class CharacterManager : MonoBehaviour
         }
     }
 
+    /// <summary>The avatar of a user, or null when the user has none here; the local player's is CharacterControl's.</summary>
+    public ZenretecPlayer GetZenretecPlayer(int id)
+    {
+        if (CharacterControl.hasInstance && CharacterControl.main.me != null && UserManager.current != null && id == UserManager.current.ID)
+        {
+            return CharacterControl.main.me;
+        }
+        Transform avatar = transform.Find(id.ToString());
+        return avatar == null ? null : avatar.GetComponent<ZenretecPlayer>();
+    }
+
     /// <summary>Removes every avatar: at once when immediate, else at the end of the frame.</summary>
     public void Clear(bool immediate)
     {
@@ -73,16 +84,6 @@ public class CharacterManager : MonoBehaviour
         player.transform.eulerAngles = data.GetRotation();
     }
 
-    public ZenretecPlayer GetZenretecPlayer(int userId)
-    {
-        if (CharacterControl.main != null && CharacterControl.main.me != null && UserManager.current != null && userId == UserManager.current.ID)
-        {
-            return CharacterControl.main.me;
-        }
-        Transform avatar = transform.Find(userId.ToString());
-        return avatar == null ? null : avatar.GetComponent<ZenretecPlayer>();
-    }
-
     /// <summary>Removes a user's avatar: at once when immediate, else at the end of the frame.</summary>
     public void DestroyCharacter(int userId, bool immediate)
     {
@@ -107,7 +108,7 @@ public class CharacterManager : MonoBehaviour
     public void SomeoneMove(int userId, float[] data)
     {
         ZenretecPlayer player = GetZenretecPlayer(userId);
-        if (player == null || data == null || data.Length < 4 || player == (CharacterControl.main == null ? null : CharacterControl.main.me))
+        if (player == null || data == null || data.Length < 4 || player == (CharacterControl.hasInstance ? CharacterControl.main.me : null))
         {
             return;
         }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A swing of the world: a player gets on (sits on it, moving with it), the rider's moves swing it
-/// (data[0] is its angle), and the player gets down where the swing is.
+/// A swing of the world: a player gets on (and sits on it, going where it goes), the rider's moves
+/// swing it (data[0] is its angle), and the player gets down.
 /// </summary>
 public class Swing : MonoBehaviour
 {
@@ -10,30 +10,34 @@ public class Swing : MonoBehaviour
 
     public void GetOn(ZenretecPlayer player)
     {
-        if (player == null)
+        if (player != null)
         {
-            return;
+            rider = player;
+            player.transform.position = transform.position;
         }
-        rider = player;
-        player.transform.SetParent(transform);
-        player.transform.localPosition = Vector3.zero;
     }
 
     public void GetDown(ZenretecPlayer player)
     {
-        if (player == null || player != rider)
+        if (player != null && player == rider)
         {
-            return;
+            rider = null;
         }
-        rider = null;
-        player.transform.SetParent(CharacterManager.main == null ? null : CharacterManager.main.transform);
     }
 
     public void UpdateMovement(int userId, float[] data)
     {
-        if (rider != null && rider.name == userId.ToString() && data != null && data.Length > 0)
+        if (rider != null && CharacterManager.main != null && CharacterManager.main.GetZenretecPlayer(userId) == rider && data != null && data.Length > 0)
         {
             transform.localEulerAngles = new Vector3(data[0], 0f, 0f);
+        }
+    }
+
+    void LateUpdate()
+    {
+        if (rider != null)
+        {
+            rider.transform.position = transform.position;
         }
     }
 }

@@ -238,6 +238,9 @@ public partial class GameServer
                 JToken id = message["id"] ?? 0;
                 Send(client, new JObject { { "cmd", "User.login" }, { "online", new JArray(id) }, { "online_group", new JArray() } });
                 break;
+            default:
+                HandleWorld(client, name, message);
+                break;
         }
     }
 
@@ -273,6 +276,7 @@ public partial class GameServer
         }
         if (removed)
         {
+            LeaveWorld(client);
             client.Tcp.Close();
             Log(null, "socket #" + client.Id + " closed");
         }

@@ -163,6 +163,10 @@ public partial class GameServer
             }
             return new JObject { { "id", id }, { "login_name", name }, { "nickname", name }, { "token", Guid.NewGuid().ToString("N") } }.ToString(Formatting.None);
         }
+        if (cmd == "User.getRoleAttribute")
+        {
+            return RoleAttribute((int?)JObject.Parse(json)["uid"] ?? 0);
+        }
         if (cmd == "Server.getVersion" && Version != null)
         {
             // The settings' version, with the md5 of the resource config that the files hold.

@@ -70,6 +70,8 @@ public class WorldTests : IClassFixture<WorldFixture>
         app.Send("{\"cmd\":\"WcUserPos.enterRoom\",\"user_id\":" + SocketFixture.UserId + ",\"room_type\":3,\"room_id\":5,\"room_level\":1}");
         app.RunUntil(() => RoomManager.main.ID == 5, 10);
         Assert.False(RoomManager.main.In3DWorld);
+        app.RunUntil(() => Zenretec3DControl.pos.z == 5, 10);
+        Assert.Equal(new[] { -1, 5 }, new Cmd().worker_area);
         Assert.True(app.ServerGot("WcUserPos.getCurrentRoomUsersPos", "\"room_id\":5"));
         RoomManager.main.Quit();
     }

@@ -79,6 +79,8 @@ public static class Player
                 world.AddComponent<SocketHandlerWcNpcControl>();
                 world.AddComponent<SocketHandlerWcUserGet>();
                 world.AddComponent<SocketHandlerWcUserInformation>();
+                world.AddComponent<SocketHandlerWcControlObject>();
+                world.AddComponent<SocketHandlerWcUserLevel>();
                 var camera = Child(world, "Main Camera");
                 camera.AddComponent<Camera>();
                 camera.AddComponent<CameraController>();

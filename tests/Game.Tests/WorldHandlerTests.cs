@@ -183,4 +183,44 @@ public class WorldHandlerTests : IClassFixture<WorldFixture>
         EventDispatcher.Instance.RemoveAllEventListener(listener);
         Assert.Equal(1, got.user_age);
     }
+
+    [Fact]
+    public void StoolsAndSwingsAreUsedByOnePlayerAtATime()
+    {
+        int stool = 0, user = 0;
+        SocketHandlerWcControlObject.useStoolOutput = (o, u) => { stool = o; user = u; };
+        app.Send("{\"cmd\":\"WcControlObject.useObject\",\"type\":\"Stool\",\"available\":1,\"object_id\":3,\"user_id\":95}");
+        app.RunUntil(() => stool == 3 && user == 95, 10);
+        app.Send("{\"cmd\":\"WcControlObject.useObject\",\"type\":\"Stool\",\"available\":0,\"object_id\":3,\"user_id\":95}");
+        app.RunUntil(() => Tip().Contains("Someone is on the stool."), 10);
+
+        ModelManager.main.AddModels(new[] { 6 });
+        Swing swing = ModelManager.main.GetModel(6).AddComponent<Swing>();
+        app.Send("{\"cmd\":\"WcUserPos.user_join\",\"user_id\":95,\"current_position\":[1.0,0.0,1.0],\"rotation\":[0.0,0.0,0.0]}");
+        app.RunUntil(() => app.Avatar(95) != null, 10);
+        app.Send("{\"cmd\":\"WcControlObject.useObject\",\"type\":\"Swing\",\"available\":1,\"object_id\":6,\"user_id\":95}");
+        app.RunUntil(() => swing.rider != null, 10);
+        app.Send("{\"cmd\":\"WcControlObject.updateObjectPos\",\"object_id\":6,\"user_id\":95,\"data\":[30.0]}");
+        app.RunUntil(() => Mathf.Abs(swing.transform.localEulerAngles.x - 30f) < 0.01f, 10);
+        app.Send("{\"cmd\":\"WcControlObject.leaveObject\",\"object_id\":6,\"user_id\":95}");
+        app.RunUntil(() => swing.rider == null, 10);
+    }
+
+    [Fact]
+    public void ExperienceAndLevelUpOfThePlayer()
+    {
+        float xp = -1f;
+        var listener = new object();
+        EventDispatcher.Instance.AddEventListener(UserEventType.USEREVENT_UPDATE_XP, listener, info => xp = (float)info.Data);
+        app.Send("{\"cmd\":\"WcUserLevel.userUpdateExp\",\"data\":[30,120,500,5],\"text_id\":7}");
+        app.RunUntil(() => xp == 0.25f, 10);
+        EventDispatcher.Instance.RemoveAllEventListener(listener);
+        Assert.Equal(500, CharacterManager.main.GetLevelDataFromLocal(SocketFixture.UserId).data[1]);
+        app.RunUntil(() => app.ServerGot("WcUserLocalMessage.sendMessageToLocal", "systemMessageTips_7"), 10);
+
+        app.Send("{\"cmd\":\"WcUserLevel.userLevelUp\",\"user_id\":" + SocketFixture.UserId + ",\"data\":[3,600,0,200]}");
+        app.RunUntil(() => Tip().Contains("Level up! You are level 3 now."), 10);
+        Assert.Equal(3, CharacterControl.main.me.LevelData.GetLevel());
+        Assert.Same(CharacterControl.main.me.LevelData, CharacterControl.main.me.Body.levelData);
+    }
 }

@@ -107,12 +107,13 @@ public class ZenretecCreate : MonoBehaviour
         Application.Quit();
     }
 
-    /// <summary>Forgets the user and goes back to the login scene.</summary>
+    /// <summary>Goes back to the login scene, whose load ends the old scene's objects (the world's leave names the user),
+    /// then forgets the user.</summary>
     public void Logout()
     {
-        UserManager.current = null;
         lastModules.Clear();
         EventDispatcher.Instance.DispatchEvent(CommonEventType.LOG_OUT);
         LoadModule(Module.Login);
+        UserManager.current = null;
     }
 }

@@ -101,7 +101,8 @@ public static class Player
     /// <summary>A scene's objects go when another scene is loaded in its place.</summary>
     static void UnloadScene(Scene scene)
     {
-        foreach (var go in sceneObjects) UnityEngine.Object.Destroy(go);
+        // As in Unity, the old scene's objects are gone (OnDestroy run) when the next scene loads.
+        foreach (var go in sceneObjects) UnityEngine.Object.DestroyImmediate(go);
         sceneObjects.Clear();
     }
 

@@ -84,3 +84,23 @@ public class WorldTests : IClassFixture<WorldFixture>
         app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("ServerReconnectPlane") == null && SocketManager.Instance.IsSocketLogined, 20);
     }
 }
+
+/// <summary>A logout from the world, on its own program: the others are told that the player left.</summary>
+public class WorldLogoutTests : IClassFixture<WorldFixture>
+{
+    readonly WorldFixture app;
+
+    public WorldLogoutTests(WorldFixture app)
+    {
+        this.app = app;
+    }
+
+    [Fact]
+    public void LogoutFromTheWorldSendsTheLeaveThenForgetsTheUser()
+    {
+        ZenretecCreate.main.Logout();
+        app.RunUntil(() => app.ServerGot("\"cmd\":\"WcUserPos.leave\"", "\"user_id\":" + SocketFixture.UserId), 10);
+        Assert.Null(UserManager.current);
+        Assert.Equal(ZenretecCreate.Module.Login, ZenretecCreate.main.CurrentModule);
+    }
+}

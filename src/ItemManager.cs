@@ -74,4 +74,10 @@ public class ItemManager : SingletonBehaviour<ItemManager>
         }
         return default(MelvaVo.ItemData);
     }
+
+    /// <summary>The goods (item) id of a reward: a reward's id is its item's id, whatever its type.</summary>
+    public static string GetGoodsId(int rewardId, int rewardType)
+    {
+        return rewardId.ToString();
+    }
 }

@@ -164,4 +164,10 @@ public class PhpManager : MonoBehaviour
     {
         Send("Server.uploadErrorLog", new Dictionary<string, object> { { "app", app }, { "platform", platform }, { "uid", uid }, { "version", version }, { "msg", msg } }, callback);
     }
+
+    /// <summary>Asks whether the model (a building) is the user's; the reply is {"error":200} when it is.</summary>
+    public void CheckUserUseModel(int modelId, int userId, Action<string> callback)
+    {
+        Send("WcWorldChunk.checkUserUseModel", new Dictionary<string, object> { { "model_id", modelId }, { "user_id", userId } }, callback);
+    }
 }

@@ -6,6 +6,7 @@ using UnityEngine;
 using Quest;
 using QuestCheck;
 using SocktProtocol;
+using SocktProtocol.WcQuestSystem;
 
 /// <summary>
 /// Holds static state for the quest being accepted and hands each unmet condition to its check,

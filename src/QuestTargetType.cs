@@ -107,5 +107,17 @@ public enum QuestTargetType
     COORDINATE_BR_COLLECT_BUFFER = 240006,
     COORDINATE_DUBAI_OPENDONATEPLANE = 250001,
     COORDINATE_ACCEPT_OTHERQUEST = 260001,
-    COORDINATE_VB_JOIN = 270001
+    COORDINATE_VB_JOIN = 270001,
+    /// <summary>
+    /// The names that the QuestCheck triggers compare with: the same codes as the COORDINATE_
+    /// members that QuestReceiveProcess sends to each; the stone NPC (the puzzle NPC's other kind)
+    /// has a code of its own, which no quest is routed with yet.
+    /// </summary>
+    TYPE_TOUCH_SPECIFIED_PROPS_NPC = COORDINATE_STOREFRONT_NPC,
+    TYPE_TOUCH_SPECIFIED_PUZZLE_NPC = COORDINATE_PUZZLE_NPC,
+    TYPE_TOUCH_SPECIFIED_STONE_NPC = 50018,
+    TYPE_TOUCH_SPECIFIED_RACE_NPC = COORDINATE_RACE_NPC,
+    TYPE_TOUCH_SPECCIED_SEEDSTROE_NPC = COORDINATE_SEEDSTORE_NPC,
+    TYPE_TOUCH_SPECIFIED_STALL = COORDINATE_STALL,
+    TYPE_TOUCH_SPECIFIED_STORE_NPC = COORDINATE_SALESMAN_NPC
 }

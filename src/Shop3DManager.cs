@@ -30,4 +30,10 @@ public class Shop3DManager : SingletonBehaviour<Shop3DManager>
     {
         SocketManager.Instance.SendNetworkMessage(new RequestBagData(UserManager.current.ID, 0, new List<string>(), 0, 0));
     }
+
+    /// <summary>The icon of an item (Resources "Icons/Items/&lt;id&gt;").</summary>
+    public Sprite GetIconByItemID(string itemId)
+    {
+        return UIManager.Instance.GetIcon("Items/" + itemId);
+    }
 }

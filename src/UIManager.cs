@@ -22,6 +22,13 @@ public class UIManager : SingletonBehaviour<UIManager>
         return ResourceManager.Load<Sprite>("Icons/" + path);
     }
 
+    /// <summary>A component of the canvas layer, added where the layer has none.</summary>
+    public T GetCanvas<T>(string layerName) where T : Component
+    {
+        GameObject layer = GetCanvasGo(layerName);
+        return layer.GetComponent<T>() ?? layer.AddComponent<T>();
+    }
+
     public GameObject GetCanvasGo(string layerName)
     {
         GameObject layer;

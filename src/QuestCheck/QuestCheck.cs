@@ -107,7 +107,7 @@ namespace QuestCheck
         }
         void OnCheckUseModelOver(string txt)
         {
-            WcWorldChunk.UseModel model = Json.DeserializeJson<WcWorldChunk.UseModel>(txt, false, false);
+            SocktProtocol.WcWorldChunk.UseModel model = Json.DeserializeJson<SocktProtocol.WcWorldChunk.UseModel>(txt, false, false);
             // Only an error code of 200 counts as owning this model. An unparsable reply or any
             // other code clears the flag.
             if (model != null && model.error == 200)
@@ -201,7 +201,7 @@ namespace QuestCheck
         }
         void OnCheckUseModelOver(string txt)
         {
-            WcWorldChunk.UseModel model = Json.DeserializeJson<WcWorldChunk.UseModel>(txt, false, false);
+            SocktProtocol.WcWorldChunk.UseModel model = Json.DeserializeJson<SocktProtocol.WcWorldChunk.UseModel>(txt, false, false);
             // Only error code 200 marks the model as the player's own.
             if (model != null && model.error == 200)
             {
@@ -283,7 +283,7 @@ namespace QuestCheck
         }
         void OnCheckUseModelOver(string txt)
         {
-            WcWorldChunk.UseModel model = Json.DeserializeJson<WcWorldChunk.UseModel>(txt, false, false);
+            SocktProtocol.WcWorldChunk.UseModel model = Json.DeserializeJson<SocktProtocol.WcWorldChunk.UseModel>(txt, false, false);
             if (model != null && model.error == 200)
             {
                 isMyCityBuilding = true;
@@ -365,7 +365,7 @@ namespace QuestCheck
         }
         void OnCheckUseModelOver(string txt)
         {
-            WcWorldChunk.UseModel model = Json.DeserializeJson<WcWorldChunk.UseModel>(txt, false, false);
+            SocktProtocol.WcWorldChunk.UseModel model = Json.DeserializeJson<SocktProtocol.WcWorldChunk.UseModel>(txt, false, false);
             if (model != null && model.error == 200)
             {
                 isMyCityBuilding = true;
@@ -444,7 +444,7 @@ namespace QuestCheck
         }
         void OnCheckUseModelOver(string txt)
         {
-            WcWorldChunk.UseModel model = Json.DeserializeJson<WcWorldChunk.UseModel>(txt, false, false);
+            SocktProtocol.WcWorldChunk.UseModel model = Json.DeserializeJson<SocktProtocol.WcWorldChunk.UseModel>(txt, false, false);
             if (model != null && model.error == 200)
             {
                 isMyCityBuilding = true;
@@ -523,7 +523,7 @@ namespace QuestCheck
         }
         void OnCheckUseModelOver(string txt)
         {
-            WcWorldChunk.UseModel model = Json.DeserializeJson<WcWorldChunk.UseModel>(txt, false, false);
+            SocktProtocol.WcWorldChunk.UseModel model = Json.DeserializeJson<SocktProtocol.WcWorldChunk.UseModel>(txt, false, false);
             if (model != null && model.error == 200)
             {
                 isMyCityBuilding = true;

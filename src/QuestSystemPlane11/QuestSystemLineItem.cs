@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using FenreLin.Event;
 using FenreLin.Language;
+using SocktProtocol.WcQuestSystem;
 
 namespace QuestSystemPlane11
 {

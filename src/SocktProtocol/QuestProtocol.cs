@@ -307,4 +307,24 @@ namespace SocktProtocol
         public QuestProgressData quest = new QuestProgressData();
         public int to_user_id;
     }
+
+    /// <summary>
+    /// 任务线的任务列表
+    /// </summary>
+    public class getUserQuestListResponse
+    {
+        public List<QuestConfigData> data = new List<QuestConfigData>();
+        public List<QuestBranch.QuestBranchData> branch_data = new List<QuestBranch.QuestBranchData>();
+    }
+
+    /// <summary>
+    /// 任务进度数据
+    /// </summary>
+    [MessagePackObject(true)]
+    public class QuestProgressData
+    {
+        public int quest_id;
+        public int status;
+        public int[] progress;
+    }
 }

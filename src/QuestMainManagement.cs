@@ -1,0 +1,35 @@
+using System.Collections.Generic;
+using SocktProtocol.WcQuestSystem;
+
+/// <summary>
+/// The main quest line: the main quests of the quest list, accepting one and its progress.
+/// </summary>
+public class QuestMainManagement : Singleton<QuestMainManagement>
+{
+    public QuestConfigData GetMainQuestDataByID(int id)
+    {
+        var data = QuestProcess.configData == null ? null : QuestProcess.configData.GetData(id);
+        return data != null && data.quest_type == QuestKind.MainLine ? data : null;
+    }
+
+    public List<QuestConfigData> GetMainQuestDataByType(int lineType)
+    {
+        var list = new List<QuestConfigData>();
+        if (QuestProcess.configData != null)
+        {
+            list.AddRange(QuestProcess.configData.data.FindAll(item => item.quest_type == QuestKind.MainLine && item.line_type == lineType));
+        }
+        return list;
+    }
+
+    /// <summary>Accepts a main quest in START: sent again every 30 s until the server answers.</summary>
+    public void AcceptMainQuestToServer(int id)
+    {
+        QuestReceiveProcess.CheckOpen(id);
+    }
+
+    public bool ChangeMainQuestProgress(MsgObject msg)
+    {
+        return QuestProcess.ChangeQuestProgress(msg);
+    }
+}

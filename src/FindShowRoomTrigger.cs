@@ -17,6 +17,7 @@ public class FindShowRoomTrigger : MonoBehaviour
         mgs.user_id = UserManager.current.ID;
         mgs.target_type = QuestFarmCheck.data.target_type;
         mgs.value = modleID;
+        mgs.quest_id = QuestFarmCheck.quest_id;
         SocketManager.Instance.SendNetworkMessage(mgs, WcQuestSystem.checkPoint, QuestProcess.ChangeQuestProgress);
         // Clearing with index -1 runs right after the send, so the data fields must already have
         // been read into the message above.

@@ -7,27 +7,19 @@ using Newtonsoft.Json.Linq;
 
 namespace Quest
 {
-    /// <summary>
-    /// Registers through the QuestMakeItemInFactory base type, so its singleton and event
-    /// bookkeeping are shared with that quest line.
-    /// </summary>
-    public class QuestUseItem : QuestLineBase<QuestMakeItemInFactory>
+    public class QuestUseItem : QuestLineBase<QuestUseItem>
     {
         public override void Regist()
         {
             base.AddEvent(QuestUserItemType.userItem.ToString(), OnUseItemCheck);
             base.Regist();
         }
-        /// <summary>
-        /// The payload is cast before info is checked for null, so a null message throws here
-        /// instead of being skipped.
-        /// </summary>
         private void OnUseItemCheck(EventMessage info)
         {
             if (base.CheckQuest(QuestTargetType.ITEM_USE))
             {
                 List<QuestConfigData> currentTypeData = base.GetCurrentQuestData(QuestTargetType.ITEM_USE);
-                CheckProductStatusClass productData = (CheckProductStatusClass)info.Data;
+                CheckProductStatusClass productData = info != null ? info.Data as CheckProductStatusClass : null;
                 if (QuestBranchManagement.Instance != null)
                 {
                     if (info != null && productData != null)

@@ -19,16 +19,12 @@ namespace Quest
             base.AddEvent(QuestWatchVideoType.answerVideoQuestion.ToString(), OnAnswerVideoQuestionCheck);
             base.Regist();
         }
-        /// <summary>
-        /// The payload is cast before the null test on info, so a null message throws rather than
-        /// being ignored.
-        /// </summary>
         private void OnAnswerVideoQuestionCheck(EventMessage info)
         {
             if (base.CheckQuest(QuestTargetType.COORDINATE_OPEN_VIDEO))
             {
                 List<QuestConfigData> currentTypeData = base.GetCurrentQuestData(QuestTargetType.COORDINATE_OPEN_VIDEO);
-                AnsweredBackData answeredBackData = (AnsweredBackData)info.Data;
+                AnsweredBackData answeredBackData = info != null ? info.Data as AnsweredBackData : null;
                 if (info != null && answeredBackData != null && currentTypeData != null)
                 {
                     CheckAnswerVideoQuestion(currentTypeData, answeredBackData);
@@ -71,16 +67,12 @@ namespace Quest
             }
         }
 
-        /// <summary>
-        /// Unboxing info.Data to int throws if the message or its data is null, before the guard
-        /// below can run.
-        /// </summary>
         private void OnWatchVideoCheck(EventMessage info)
         {
             if (base.CheckQuest(QuestTargetType.QUESTION_VIDEO))
             {
                 List<QuestConfigData> currentTypeData = base.GetCurrentQuestData(QuestTargetType.QUESTION_VIDEO);
-                int videoId = (int)info.Data;
+                int videoId = info != null && info.Data is int ? (int)info.Data : 0;
                 // Ids of zero or less are treated as no video and produce no report.
                 if (info != null && videoId > 0 && currentTypeData != null)
                 {

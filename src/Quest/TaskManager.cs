@@ -48,6 +48,8 @@ namespace Quest
             QuestLineBase<QuestDigMineInWorld>.instance.Regist();
             QuestLineBase<VBGameQuestCheckFunction>.instance.Regist();
             QuestLineBase<QuestCheckAccpetNewQuest>.instance.Regist();
+            QuestLineBase<QuestWatchVideo>.instance.Regist();
+            QuestLineBase<QuestUseItem>.instance.Regist();
         }
 
 
@@ -155,6 +157,8 @@ namespace Quest
             QuestLineBase<QuestCatchPiratesInWorld>.instance.Dispose();
             QuestLineBase<VBGameQuestCheckFunction>.instance.Dispose();
             QuestLineBase<QuestDigMineInWorld>.instance.Dispose();
+            QuestLineBase<QuestWatchVideo>.instance.Dispose();
+            QuestLineBase<QuestUseItem>.instance.Dispose();
 
             // Lists are cleared rather than replaced, because the statics are shared and other
             // code may hold references to them.

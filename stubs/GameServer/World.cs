@@ -31,6 +31,9 @@ public partial class GameServer
             case "WcUserPos.leave":
                 LeaveWorld(client);
                 break;
+            default:
+                HandleQuests(client, cmd, message);
+                break;
         }
     }
 

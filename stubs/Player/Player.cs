@@ -73,6 +73,7 @@ public static class Player
                 Child(world, "Models").AddComponent<ModelManager>();
                 Child(world, "PickUps").AddComponent<ZenretecPickUp.PickUpManager>();
                 Child(world, "Player").AddComponent<CharacterControl>();
+                Child(world, "Quests").AddComponent<QuestProcess>();
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();
                 world.AddComponent<SocketHandlerWcBuildingUpgrade>();

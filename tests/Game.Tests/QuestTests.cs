@@ -2,6 +2,7 @@ using System.Reflection;
 using Quest;
 using SocktProtocol.WcQuestSystem;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -75,5 +76,75 @@ public class QuestTests : IClassFixture<WorldFixture>
         Assert.True(app.ServerGot("\"cmd\":\"WcQuestSystem.checkPoint\"", "\"target_type\":50002", "\"value\":42", "\"quest_id\":103"));
         Object.Destroy(showRoom);
         QuestReceiveProcess.ReceiveQuest(Quest(101));
+    }
+
+    static T Child<T>(GameObject parent, string name) where T : Component
+    {
+        var child = new GameObject(name);
+        child.transform.SetParent(parent.transform);
+        return child.AddComponent<T>();
+    }
+
+    [Fact]
+    public void TheJournalsLineListsItsQuestsAndARowInStartIsAccepted()
+    {
+        var lineObject = new GameObject("QuestLine3");
+        var line = lineObject.AddComponent<QuestSystemPlane11.QuestSystemLineItem>();
+        line.itemBtn = Child<Button>(lineObject, "itemBtn");
+        line.selsetIcon = Child<Image>(lineObject, "selsetIcon").gameObject;
+        line.icon = Child<Image>(lineObject, "icon");
+        line.des = Child<Text>(lineObject, "des");
+        line.progress = Child<Text>(lineObject, "progress");
+        line.QuestContent = Child<RectTransform>(Child<RectTransform>(lineObject, "Content").gameObject, "QuestContent").gameObject;
+        line.questItemPrefab = new GameObject("questItem");
+        line.questItemPrefab.AddComponent<Button>();
+        Child<Text>(line.questItemPrefab, "title");
+        Child<Image>(line.questItemPrefab, "state");
+        QuestSystemPlane11.QuestItemObjectData clicked = null;
+        line.InitQuestLine(new QuestCategoryData { line_type = 3 }, true, data => clicked = data, go => { }, true);
+        Player.Run(1, 10);
+        Assert.Equal(1, line.QuestContent.transform.childCount);
+        var row = line.QuestContent.transform.GetChild(0);
+        Assert.Equal("Meet the mayor", row.GetComponentInChildren<Text>().text);
+        row.GetComponent<Button>().onClick.Invoke();
+        app.RunUntil(() => Quest(104).StatusData.status == QuestStatus.PROGRESS, 10);
+        Assert.True(app.ServerGot("\"cmd\":\"WcQuestSystem.acceptQuest\"", "\"quest_id\":104"));
+        Assert.Equal(104, clicked.data.id);
+        Assert.Equal("Mayor", QuestReceiveProcess.npcName);
+        Object.Destroy(lineObject);
+        Object.Destroy(line.questItemPrefab);
+    }
+
+    [Fact]
+    public void TheBranchPanelListsTheLinesQuestsAndHandsOnTheOneTapped()
+    {
+        var panel = UIManager.Instance.LoadPlane(PanelEnum.BranchQuestProcessPanel, "CentreLayer").GetComponent<QuestBranchProcessPanel>();
+        panel.InitQuestBranchPlane(QuestBranchManagement.Instance.GetAllBranchQuestDataByType1(2));
+        Assert.False(panel.loadingObj.activeSelf);
+        Assert.Equal(2, panel.questContent.childCount);
+        var row = panel.questContent.Find("questItem001");
+        Assert.Equal("Watch a video", row.Find("title").GetComponent<Text>().text);
+        object tapped = null;
+        var listener = new object();
+        EventDispatcher.Instance.AddEventListener("Quest_Item_change", listener, info => tapped = info.Data);
+        row.Find("itemBtn").GetComponent<Button>().onClick.Invoke();
+        EventDispatcher.Instance.RemoveAllEventListener(listener);
+        Assert.Same(Quest(202), tapped);
+        Player.Run(1, 10);
+        panel.closeBtn.onClick.Invoke();
+        Player.Run(1, 10);
+        Assert.Null(UIManager.Instance.GetPlaneGameObject("BranchQuestProcessPanel"));
+    }
+
+    [Fact]
+    public void ARewardCellShowsTheItemsIconAndAmount()
+    {
+        var cell = new GameObject("Reward").AddComponent<QuestRewardItem>();
+        cell.icon = Child<Image>(cell.gameObject, "icon");
+        cell.number = Child<Text>(cell.gameObject, "number");
+        cell.InitRewardItem(Quest(101).rewards[0]);
+        Assert.Equal("5", cell.number.text);
+        Assert.NotNull(cell.icon.sprite);
+        Object.Destroy(cell.gameObject);
     }
 }

@@ -14,11 +14,6 @@ using SocktProtocol.WcQuestSystem;
 /// </summary>
 public class QuestReceiveProcess : MonoBehaviour
 {
-    public class QuestID : Cmd
-    {
-        public int quest_id;
-    }
-
     public static QuestConfigData data = null;
     public static List<QuestConfigData> currentProgressQuestData = new List<QuestConfigData>();
     public static string npcName = "";

@@ -6,6 +6,7 @@ using UnityEngine;
 using Quest;
 using QuestCheck;
 using SocktProtocol;
+using SocktProtocol.WcQuestSystem;
 
 /// <summary>
 /// Holds static state for the quest being accepted and hands each unmet condition to its check,
@@ -13,11 +14,6 @@ using SocktProtocol;
 /// </summary>
 public class QuestReceiveProcess : MonoBehaviour
 {
-    public class QuestID : Cmd
-    {
-        public int quest_id;
-    }
-
     public static QuestConfigData data = null;
     public static List<QuestConfigData> currentProgressQuestData = new List<QuestConfigData>();
     public static string npcName = "";

@@ -18,6 +18,7 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
 
     public ZenretecPlayer me;
     public bool inputEnable = true;
+    public bool OpenFly;
 
     private float lastSend;
     private Vector3 lastSent;
@@ -26,7 +27,7 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
     void Awake()
     {
         Instance = this;
-        GameObject avatar = new GameObject("MyZenretec", typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecBody));
+        GameObject avatar = new GameObject("MyZenretec", typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecBody), typeof(AudioSource), typeof(ZenretecMovement), typeof(ZenretecUseProps), typeof(ZenretecBehaviour), typeof(PlayerProps));
         avatar.layer = LayerMask.NameToLayer("MyZenretec");
         avatar.transform.SetParent(transform);
         me = avatar.GetComponent<ZenretecPlayer>();
@@ -50,12 +51,14 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
             return;
         }
         BehaviourState state = BehaviourState.Idle;
+        moving = false;
         if (inputEnable)
         {
             Vector3 move = new Vector3(Input.GetAxis("Horizontal"), 0f, Input.GetAxis("Vertical"));
             if (move != Vector3.zero)
             {
                 state = BehaviourState.Run;
+                moving = true;
                 me.GetComponent<CharacterController>().Move(move.normalized * speed * Time.deltaTime);
                 me.transform.eulerAngles = new Vector3(0f, (float)(System.Math.Atan2(move.x, move.z) * 180.0 / System.Math.PI), 0f);
             }
@@ -69,6 +72,20 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
             Vector3 angles = me.transform.eulerAngles;
             SocketManager.Instance.SendNetworkMessage(new Movement(new float[] { (float)state, pos.x, pos.y, pos.z, angles.x, angles.y, angles.z }));
         }
+    }
+
+    private bool moving;
+
+    /// <summary>Whether the stick moved the player in the last frame.</summary>
+    public bool InMovement(bool includeJump)
+    {
+        return moving;
+    }
+
+    /// <summary>The local player takes the item (an empty one: nothing) in the hand or rides it.</summary>
+    public void SetUseProp(MelvaVo.ItemData item, System.Action<bool> callback)
+    {
+        me.Props.SetUseProp(item, true, true, callback);
     }
 
     /// <summary>The server put the player back at a position.</summary>

@@ -130,6 +130,25 @@ public class CharacterManager : MonoBehaviour
         }
     }
 
+    /// <summary>The player's shadow ("Shadow" under the avatar) takes the size of what the player stands on.</summary>
+    public void DoZenretecShadow(ZenretecPlayer player, bool mySelf)
+    {
+        if (player == null)
+        {
+            return;
+        }
+        Transform shadow = player.transform.Find("Shadow");
+        if (shadow == null)
+        {
+            shadow = new GameObject("Shadow").transform;
+            shadow.SetParent(player.transform);
+            shadow.localPosition = Vector3.zero;
+        }
+        CharacterController cc = player.GetComponent<CharacterController>();
+        float size = cc != null ? cc.radius * 2f : 1f;
+        shadow.localScale = new Vector3(size, 1f, size);
+    }
+
     /// <summary>The level kept for a user: level 1 with no experience until one is set.</summary>
     public LevelData_Receive GetLevelDataFromLocal(int userId)
     {

@@ -11,6 +11,9 @@ public static class Configuration
 
     public static Dictionary<string, Dictionary<string, string>> AvatarColorList { get; private set; }
 
+    /// <summary>The vehicles' configs by "Kind_level" ("No": on foot), from Resources "Config/VehicleConfig".</summary>
+    public static Dictionary<string, CalteNex.VehicleConfig> vehicleConfig { get; private set; }
+
     /// <summary>A missing or unreadable table leaves an empty list.</summary>
     public static void Init()
     {
@@ -25,5 +28,7 @@ public static class Configuration
             AvatarColorList = new Dictionary<string, Dictionary<string, string>>();
         }
         Debug.Log("[Configuration.Init] avatar colour sets: " + AvatarColorList.Count);
+        TextAsset vehicles = ResourceManager.Load<TextAsset>("Config/VehicleConfig");
+        vehicleConfig = vehicles == null ? null : Json.DeserializeJson<Dictionary<string, CalteNex.VehicleConfig>>(vehicles.text);
     }
 }

@@ -68,10 +68,29 @@ public class ItemManager : SingletonBehaviour<ItemManager>
             {
                 if ((string)item["kind"] == kind.ToString() && (string)item["color"] == color.ToString() && (int?)item["level"] == level)
                 {
-                    return new MelvaVo.ItemData { id = (string)item["id"], name = (string)item["name"] };
+                    return ToItemData(item);
                 }
             }
         }
         return default(MelvaVo.ItemData);
+    }
+
+    /// <summary>The item of that id in the item table; no item when there is none.</summary>
+    public MelvaVo.ItemData GetItemDataById(string id)
+    {
+        JObject item;
+        if (items != null && id != null && items.TryGetValue(id, out item))
+        {
+            return ToItemData(item);
+        }
+        return default(MelvaVo.ItemData);
+    }
+
+    private static MelvaVo.ItemData ToItemData(JObject item)
+    {
+        MelvaVo.ItemData data = new MelvaVo.ItemData { id = (string)item["id"], name = (string)item["name"], level = (int?)item["level"] ?? 0 };
+        Enum.TryParse((string)item["kind"], out data.kind);
+        Enum.TryParse((string)item["color"], out data.color);
+        return data;
     }
 }

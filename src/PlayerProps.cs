@@ -1,9 +1,7 @@
 using UnityEngine;
 using WelvoNor;
 using MelvaVo;
-using MelvaVo.Server;
 using CalteNex;
-using FenreLin.Animators;
 using FenreLin.Language;
 using SocktProtocol;
 

@@ -11,7 +11,7 @@ using SocktProtocol;
 /// Holds static state for the quest being accepted and hands each unmet condition to its check,
 /// search point or NPC goal.
 /// </summary>
-public class QuestReceiveProcess : MonoBehaviour
+public partial class QuestReceiveProcess : MonoBehaviour
 {
     public class QuestID : Cmd
     {
@@ -26,7 +26,6 @@ public class QuestReceiveProcess : MonoBehaviour
     public static int npc_city_id = 0;
     public static QuestTarget npcTarget = null;
     public static int npc_QuestID = 0;
-    public static bool questState = false;
     public static QuestTarget currenTarget = null;
     public static bool canCloseTrigger = false;
 

@@ -384,7 +384,7 @@ public class ZenretecBehaviour : MonoBehaviour
     { }
     protected virtual void SetAnimaInteger(BehaviourState _state)
     { }
-    protected void PlayerStateInt(BehaviourState startState, BehaviourState endState, bool isVehicle = false)
+    protected void PlayerStateInt(BehaviourState startState, BehaviourState endState)
     {
         if (isVehicle)
         {

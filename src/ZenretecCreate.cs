@@ -21,6 +21,15 @@ public class ZenretecCreate : MonoBehaviour
 
     public static ZenretecCreate main;
 
+    /// <summary>Every how many frames a class's periodic check runs, by class name (none: every frame).</summary>
+    public System.Collections.Generic.Dictionary<string, int> intervalDic = new System.Collections.Generic.Dictionary<string, int>();
+
+    public int GetIntervalDicByClassName(string className)
+    {
+        int interval;
+        return intervalDic.TryGetValue(className, out interval) ? interval : 0;
+    }
+
     public Module CurrentModule { get; private set; }
 
     public bool IsLoading { get; set; }

@@ -8,6 +8,14 @@ using UnityEngine;
 /// </summary>
 public class ZenretecKeyBoard : MonoBehaviour
 {
+    /// <summary>Whether the animation (emote) button shows.</summary>
+    public bool animationShown;
+
+    public void ShowOrHideAnimation(bool show)
+    {
+        animationShown = show;
+    }
+
     public static bool CHROME_BOOK = Application.platform == RuntimePlatform.Android
         && SystemInfo.deviceModel.IndexOf("chromebook", StringComparison.OrdinalIgnoreCase) >= 0;
 

@@ -13,4 +13,29 @@ public class ZenretecPlayer : MonoBehaviour
     {
         get { return GetComponentInChildren<ZenretecBody>(); }
     }
+
+    public bool isWater;
+    public bool isOnParachute;
+
+    public PlayerProps Props { get { return GetComponent<PlayerProps>(); } }
+    public ZenretecBehaviour Behavior { get { return GetComponent<ZenretecBehaviour>(); } }
+    public ZenretecUseProps UseProp { get { return GetComponent<ZenretecUseProps>(); } }
+
+    /// <summary>The controller that moves the player: the local player's, none for the others.</summary>
+    public CharacterControl Controller
+    {
+        get { return CharacterControl.hasInstance && CharacterControl.Instance.me == this ? CharacterControl.Instance : null; }
+    }
+
+    /// <summary>The capsule of the controller takes the vehicle's size (or the one on foot).</summary>
+    public void UpdateController(CalteNex.VehicleConfig config, bool onVehicle)
+    {
+        CharacterController cc = GetComponent<CharacterController>();
+        if (cc != null && config != null)
+        {
+            cc.center = config.GetCenter;
+            cc.height = config.height;
+            cc.radius = config.radius;
+        }
+    }
 }

@@ -7,10 +7,19 @@ namespace MelvaVo
     {
         public string id;
         public string name;
+        public ItemKind kind;
+        public ItemColor color;
+        public int level;
 
         public bool IsNull
         {
             get { return string.IsNullOrEmpty(id); }
+        }
+
+        /// <summary>The category of the kind: kinds go in blocks of 10000.</summary>
+        public ItemType GetItemType()
+        {
+            return (ItemType)((int)kind / 10000);
         }
     }
 }

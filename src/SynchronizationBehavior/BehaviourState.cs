@@ -141,6 +141,34 @@ namespace SynchronizationBehavior
         Parachute_1_Loop = 149,
 
         /// <summary>
+        /// Riding a vehicle at a stop (150 on), and the battle royale's cars, karts and trikes (165 on).
+        /// </summary>
+        BikeRide = 150,
+        BuggyRide = 151,
+        Gokart1Ride = 152,
+        Gokart2Ride = 153,
+        Gokart3Ride = 154,
+        SoloWheelRide = 155,
+        TwoWheelsRide = 156,
+        ScooterRide = 157,
+        UnicycleRide = 158,
+        SkateboardRide = 159,
+        CylinderRide = 160,
+        AWDRide = 161,
+        SmallCarRide = 162,
+        PogoStickRide = 163,
+        FidgetSpinnerRide = 164,
+        CarRun = 165,
+        CarJump = 166,
+        CarIdle = 167,
+        GokartRun = 168,
+        GokartJump = 169,
+        GokartIdle = 170,
+        TrikeRun = 171,
+        TrikeJump = 172,
+        TrikeIdle = 173,
+
+        /// <summary>
         /// Facial and idle expression states start at 200.
         /// </summary>
         pant = 200,

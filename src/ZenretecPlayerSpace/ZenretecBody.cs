@@ -14,6 +14,43 @@ namespace ZenretecPlayerSpace
         /// <summary>The level the body shows.</summary>
         public LevelData_Receive levelData;
 
+        /// <summary>The hand's bone that holds props, and the body's middle where body effects go.</summary>
+        public Transform prop;
+        public Transform Body2;
+
+        /// <summary>The eyes' animators, apart from the body's.</summary>
+        public Animator[] eyeAnimator = new Animator[0];
+
+        /// <summary>Whether the bag's effect shows (while jumping) and whether the hats are hidden.</summary>
+        public bool bagEffectShown;
+        public bool hatsHidden;
+
+        /// <summary>The body's animators.</summary>
+        public Animator[] anima
+        {
+            get { return GetComponentsInChildren<Animator>(); }
+        }
+
+        void Awake()
+        {
+            // The blank model has no bones: the body's own place stands for them.
+            if (prop == null)
+                prop = transform;
+            if (Body2 == null)
+                Body2 = transform;
+        }
+
+        public void isShowBagEffect(bool show)
+        {
+            bagEffectShown = show;
+        }
+
+        /// <summary>Hides the hats (in a closed car), or shows them again on foot.</summary>
+        public void ShowOrHideHats(bool hide, bool onFoot)
+        {
+            hatsHidden = hide && !onFoot;
+        }
+
         /// <summary>Takes the role to show; null keeps the model's own look.</summary>
         public void Initialize(RoleAttribute attribute)
         {

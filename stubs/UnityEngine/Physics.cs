@@ -71,9 +71,29 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A mesh collider: the bounds of its shared mesh at its object.</summary>
+    public class MeshCollider : Collider
+    {
+        public Mesh sharedMesh { get; set; }
+
+        public override Bounds bounds
+        {
+            get { return sharedMesh == null ? base.bounds : new Bounds(transform.position + sharedMesh.bounds.center, sharedMesh.bounds.size); }
+        }
+    }
+
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
+
+        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+
+        /// <summary>Whether a collider's bounds reach into the box (its rotation is not used).</summary>
+        public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = DefaultRaycastLayers)
+        {
+            var box = new Bounds(center, halfExtents * 2f);
+            return Colliders(layerMask).Any(c => !c.isTrigger && c.bounds.Intersects(box));
+        }
 
         static IEnumerable<Collider> Colliders(int layerMask)
         {

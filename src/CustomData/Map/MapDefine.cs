@@ -63,7 +63,8 @@ namespace CustomData.Map
         Library = 13,
         LivingRoom = 14,
         BedRoom = 15,
-        MiniFarm = 16
+        MiniFarm = 16,
+        Camp = 17
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Linq;
 using NormeRa;
 using SocktProtocol.WcUserPos;
 using SynchronizationBehavior;
@@ -23,6 +24,9 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
     private float lastSend;
     private Vector3 lastSent;
     private BehaviourState lastState = BehaviourState.Idle;
+    private BehaviourState behaviourState = BehaviourState.Idle;
+    public float parachuteSpeed = 5f;
+    private float landY;
 
     void Awake()
     {
@@ -30,6 +34,7 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
         GameObject avatar = new GameObject("MyZenretec", typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecBody), typeof(AudioSource), typeof(ZenretecMovement), typeof(ZenretecUseProps), typeof(ZenretecBehaviour), typeof(PlayerProps));
         avatar.layer = LayerMask.NameToLayer("MyZenretec");
         avatar.transform.SetParent(transform);
+        new GameObject("Model", typeof(Animator)).transform.SetParent(avatar.transform);
         me = avatar.GetComponent<ZenretecPlayer>();
         MapManager.Reference = me.transform;
         lastSent = me.transform.position;
@@ -63,6 +68,17 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
                 me.transform.eulerAngles = new Vector3(0f, (float)(System.Math.Atan2(move.x, move.z) * 180.0 / System.Math.PI), 0f);
             }
         }
+        if (state != behaviourState)
+        {
+            // A state of its own (sitting, drinking) lasts until the player moves or stops.
+            behaviourState = state;
+            me.Behavior.State = state;
+            Debug.Log("[CharacterControl] state " + me.Behavior.State);
+        }
+        if (me.isOnParachute)
+        {
+            Land();
+        }
         Vector3 pos = me.transform.position;
         if ((pos != lastSent || state != lastState) && Time.realtimeSinceStartup - lastSend >= sendInterval)
         {
@@ -70,7 +86,10 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
             lastSent = pos;
             lastState = state;
             Vector3 angles = me.transform.eulerAngles;
-            SocketManager.Instance.SendNetworkMessage(new Movement(new float[] { (float)state, pos.x, pos.y, pos.z, angles.x, angles.y, angles.z }));
+            // The special events' data (a drink, a drone ride) goes along after the position.
+            float[] added = me.GetComponent<ZenretecMovement>().GetAddedData();
+            float[] data = new float[] { (float)state, pos.x, pos.y, pos.z, angles.x, angles.y, angles.z };
+            SocketManager.Instance.SendNetworkMessage(new Movement(added.Length == 0 ? data : data.Concat(added).ToArray()));
         }
     }
 
@@ -97,7 +116,23 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
     /// <summary>The server put the player back in the sky over a position: the player falls from 50 above it.</summary>
     public void ResetSkyResult(ResetPos data)
     {
+        landY = Joined.ToVector3(data.user_pos).y;
         me.transform.position = Joined.ToVector3(data.user_pos) + new Vector3(0f, 50f, 0f);
+        me.Props.SetUseParachute(true);
+    }
+
+    /// <summary>Under the parachute the player sinks at parachuteSpeed; on the ground it lands.</summary>
+    private void Land()
+    {
+        Vector3 pos = me.transform.position;
+        pos.y = Mathf.Max(landY, pos.y - parachuteSpeed * Time.deltaTime);
+        me.transform.position = pos;
+        if (pos.y <= landY)
+        {
+            me.Props.OnParachuteLand();
+            me.Props.DestroyUserParachute();
+            Debug.Log("[CharacterControl] landed at " + pos);
+        }
     }
 
     /// <summary>A debuff takes the player's input for duration seconds.</summary>

@@ -15,7 +15,7 @@ public class ParabolaMove2 : MonoBehaviour
 	private Action callback;            //call back after move to the point
 
 	public float speedScale = 1;
-	public float g = Physics.gravity.y;
+	public float g = -Physics.gravity.y;
 	public float speed = 10;
 	private List<Vector3> path = new List<Vector3>();
 	private float tempTime = -2;

@@ -25,10 +25,15 @@ namespace ZenretecPlayerSpace
         public bool bagEffectShown;
         public bool hatsHidden;
 
-        /// <summary>The body's animators.</summary>
+        /// <summary>The body's animators (not those of the vehicle it rides).</summary>
         public Animator[] anima
         {
-            get { return GetComponentsInChildren<Animator>(); }
+            get
+            {
+                PlayerProps props = GetComponentInParent<PlayerProps>();
+                Transform vehicle = props != null ? props.Vehicle : null;
+                return System.Array.FindAll(GetComponentsInChildren<Animator>(), a => vehicle == null || !a.transform.IsChildOf(vehicle));
+            }
         }
 
         void Awake()

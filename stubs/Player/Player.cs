@@ -73,6 +73,9 @@ public static class Player
                 Child(world, "Models").AddComponent<ModelManager>();
                 Child(world, "PickUps").AddComponent<ZenretecPickUp.PickUpManager>();
                 Child(world, "Player").AddComponent<CharacterControl>();
+                var sky = Child(world, "Sky");
+                sky.AddComponent<TOD_Sky>();
+                sky.AddComponent<TOD_Time>();
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();
                 world.AddComponent<SocketHandlerWcBuildingUpgrade>();

@@ -218,6 +218,7 @@ namespace UnityEngine
         public void SetColor(int nameID, Color value) { Set(nameID, value); }
         public Color GetColor(int nameID) { return Get(nameID, nameID == ColorId ? Color.white : Color.clear); }
         public void SetFloat(string name, float value) { Set(Shader.PropertyToID(name), value); }
+        public float GetFloat(string name) { return Get(Shader.PropertyToID(name), 0f); }
 
         public void EnableKeyword(string keyword) { Own(); keywords.Add(keyword); }
 

@@ -81,6 +81,12 @@ namespace UnityEngine
             {
                 if (!b.started) { b.started = true; Send(b, "Start"); }
             }
+            // FixedUpdate runs as often as fixed steps fit into the time gone by, with deltaTime the step.
+            while (Time.BeginFixedStep())
+            {
+                foreach (var b in Live()) if (b.started) Send(b, "FixedUpdate");
+            }
+            Time.EndFixedSteps();
             foreach (var b in Live()) if (b.started) Send(b, "Update");
             StepRoutines(false);
             RunInvocations();
@@ -303,6 +309,23 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
+
+        static float fixedTime, frameDelta;
+
+        internal static bool BeginFixedStep()
+        {
+            if (fixedTime + fixedDeltaTime > time) return false;
+            if (frameDelta == 0f) frameDelta = deltaTime;
+            fixedTime += fixedDeltaTime;
+            deltaTime = fixedDeltaTime;
+            return true;
+        }
+
+        internal static void EndFixedSteps()
+        {
+            if (frameDelta != 0f) deltaTime = frameDelta;
+            frameDelta = 0f;
+        }
 
         internal static void BeginFrame()
         {

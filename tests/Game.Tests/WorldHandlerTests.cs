@@ -105,7 +105,7 @@ public class WorldHandlerTests : IClassFixture<WorldFixture>
         app.Send("{\"cmd\":\"WcUserPos.resetUserPos\",\"user_id\":" + SocketFixture.UserId + ",\"user_pos\":[3.0,0.0,3.0]}");
         app.RunUntil(() => CharacterControl.main.me.transform.position == new Vector3(3f, 0f, 3f), 10);
         app.Send("{\"cmd\":\"WcUserPos.resetUserToSky\",\"user_id\":" + SocketFixture.UserId + ",\"user_pos\":[3.0,0.0,3.0]}");
-        app.RunUntil(() => CharacterControl.main.me.transform.position == new Vector3(3f, 50f, 3f), 10);
+        app.RunUntil(() => CharacterControl.main.me.isOnParachute && CharacterControl.main.me.transform.position.y > 40f, 10);
 
         object got = null;
         var listener = new object();

@@ -633,7 +633,6 @@ public class PlayerProps : MonoBehaviour
 		}
 		
 		useResult = null;
-		food = null;
 		StopDrinkEffect();
 		player.Behavior.State = SynchronizationBehavior.BehaviourState.Idle;
 		var item = ItemManager.main.GetItemDataById(prePorpId.ToString());

@@ -118,7 +118,7 @@ public class AvatarTests : IClassFixture<WorldFixture>
         int energy = ZenretecBufferManager.Instance.energy;
         Me.Props.DrinkOver();
         Assert.Equal(BehaviourState.Idle, Me.Behavior.State);
-        app.RunUntil(() => ZenretecBufferManager.Instance.buffers.Count == 0, 5);
+        app.RunUntil(() => ZenretecBufferManager.Instance.buffers.Count == 0 && Me.Body.prop.GetComponentInChildren<WelvoNor.Food>() == null, 5);
         Assert.Equal(energy + 5, ZenretecBufferManager.Instance.energy);
     }
 

@@ -1,9 +1,7 @@
 using UnityEngine;
 using WelvoNor;
 using MelvaVo;
-using MelvaVo.Server;
 using CalteNex;
-using FenreLin.Animators;
 using FenreLin.Language;
 using SocktProtocol;
 
@@ -635,7 +633,6 @@ public class PlayerProps : MonoBehaviour
 		}
 		
 		useResult = null;
-		food = null;
 		StopDrinkEffect();
 		player.Behavior.State = SynchronizationBehavior.BehaviourState.Idle;
 		var item = ItemManager.main.GetItemDataById(prePorpId.ToString());

@@ -74,6 +74,9 @@ public static class Player
                 Child(world, "PickUps").AddComponent<ZenretecPickUp.PickUpManager>();
                 Child(world, "Player").AddComponent<CharacterControl>();
                 Child(world, "Quests").AddComponent<QuestProcess>();
+                var sky = Child(world, "Sky");
+                sky.AddComponent<TOD_Sky>();
+                sky.AddComponent<TOD_Time>();
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();
                 world.AddComponent<SocketHandlerWcBuildingUpgrade>();

@@ -1,8 +1,10 @@
+using System;
 using FenreLin.Language;
 using UnityEngine;
 
 /// <summary>
-/// The chat: it writes the game's system messages to the chat's log.
+/// The chat: it writes the game's system messages to the chat's log, and plays the voice messages
+/// downloaded under voice/ of the resources (named by their client_id).
 /// </summary>
 public class ChatManager : SingletonBehaviour<ChatManager>
 {
@@ -26,5 +28,32 @@ public class ChatManager : SingletonBehaviour<ChatManager>
         {
             PopupEx.ShowTips(this, text);
         }
+    }
+
+    /// <summary>The voice message's file under the resources' folder.</summary>
+    public static string VoicePath(string clientId)
+    {
+        return "voice/" + clientId + ".mp3";
+    }
+
+    /// <summary>True when the voice message is downloaded.</summary>
+    public bool CheckAudio(string clientId)
+    {
+        return ResourceManager.FindFile(ResourceManager.GetResourceWritePath() + VoicePath(clientId));
+    }
+
+    /// <summary>Plays the voice message, when it is downloaded.</summary>
+    public void GetVoice(string clientId)
+    {
+        if (CheckAudio(clientId))
+        {
+            PlaySound.Play2DSound(ResourceManager.ReadAudioClip(VoicePath(clientId)), clientId);
+        }
+    }
+
+    /// <summary>The local time of a unix time stamp given as text.</summary>
+    public DateTime StampToDateTime(string time)
+    {
+        return TimeTool.UnixTimeStampToDateTime(time);
     }
 }

@@ -18,7 +18,7 @@ public static class Json
         };
     }
 
-    public static T DeserializeJson<T>(string json, bool ignoreNull = false, bool ignoreDefault = false)
+    public static T DeserializeJson<T>(this string json, bool ignoreNull = false, bool ignoreDefault = false)
     {
         if (string.IsNullOrEmpty(json))
         {

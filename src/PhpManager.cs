@@ -139,6 +139,18 @@ public class PhpManager : MonoBehaviour
         Send("User.getRoleAttribute", new Dictionary<string, object> { { "uid", userId } }, callback);
     }
 
+    /// <summary>Finds a user by name; the reply is the user's FriendDataModel, or "404" when none has it.</summary>
+    public void SearchFriend(string name, Action<string> callback)
+    {
+        Send("Friend.searchFriend", new Dictionary<string, object> { { "name", name } }, callback);
+    }
+
+    /// <summary>A user's data (FriendDataModel) by id.</summary>
+    public void GetUserInfo(int userId, Action<string> callback, string fields)
+    {
+        Send("User.getUserInfo", new Dictionary<string, object> { { "uid", userId }, { "fields", fields } }, callback);
+    }
+
     public void GetServerList(int uid, Action<string> callback)
     {
         Send("Server.getServerList", new Dictionary<string, object> { { "uid", uid } }, callback);

@@ -33,6 +33,11 @@ public class UIManager : SingletonBehaviour<UIManager>
         return layer;
     }
 
+    public GameObject LoadPlane(PanelEnum panel)
+    {
+        return LoadPlane(panel, LayerEnum.CentreLayer, false);
+    }
+
     public GameObject LoadPlane(PanelEnum panel, LayerEnum layer, bool bReLoadCanvas)
     {
         return LoadPlane(panel, layer.ToString(), bReLoadCanvas);
@@ -184,6 +189,16 @@ public class UIManager : SingletonBehaviour<UIManager>
     public void AddMEvt(PanelEnum panel, string childName, object listener, UIEventType type, ButtonEvent function)
     {
         UIManagerLuaEx.AddMEvt(this, panel.ToString(), childName, listener, type, function);
+    }
+
+    public void AddMEvt(string planeName, string childName, object listener, UIEventType type, ButtonEvent function)
+    {
+        UIManagerLuaEx.AddMEvt(this, planeName, childName, listener, type, function);
+    }
+
+    public void Txt(PanelEnum panel, string childName, string txt)
+    {
+        UIManagerEx.Txt(this, panel, childName, txt);
     }
 
     /// <summary>The plane's ZenretecPlane; with showIfNotActive a hidden plane is shown first.</summary>

@@ -12,6 +12,11 @@ public static class UIManagerEx
         return UIManagerLuaEx.GetGameObject(uiManager, panel.ToString(), childName);
     }
 
+    public static RectTransform GetRectTransform(UIManager uiManager, PanelEnum panel, string childName)
+    {
+        return uiManager.GetObject<RectTransform>(panel, childName);
+    }
+
     public static void SetActive(UIManager uiManager, PanelEnum panel, string childName, bool active)
     {
         UIManagerLuaEx.SetActive(uiManager, panel.ToString(), childName, active);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using CustomUI;
 using UnityEngine;
 
@@ -17,5 +18,29 @@ public class ZenretecKeyBoard : MonoBehaviour
     public static void OnActiveCustionInputFiled(CustomInputField inputField)
     {
         activeInputField = inputField;
+    }
+
+    /// <summary>The objects over which a tap doesn't reach the 3D world, and the virtual keyboard's.</summary>
+    public static readonly List<GameObject> forbid3DScreen = new List<GameObject>();
+    public static readonly List<GameObject> forbidVirtualKeyboard = new List<GameObject>();
+
+    public static void AddForbid3DScreenEventAnswer(GameObject go)
+    {
+        forbid3DScreen.Add(go);
+    }
+
+    public static void AddForbidVirtualKeyboardEventAnswer(GameObject go, bool value = true)
+    {
+        forbidVirtualKeyboard.Add(go);
+    }
+
+    public static void Remove3DScreenEventAnswer(GameObject go)
+    {
+        forbid3DScreen.Remove(go);
+    }
+
+    public static void RemoveVirtualKeyboardEventAnswer(GameObject go)
+    {
+        forbidVirtualKeyboard.Remove(go);
     }
 }

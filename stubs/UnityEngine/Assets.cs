@@ -398,7 +398,16 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component { }
 
     /// <summary>Legacy animation: no clip is played.</summary>
-    public sealed class Animation : Behaviour { }
+    public sealed class Animation : Behaviour
+    {
+        public WrapMode wrapMode { get; set; }
+        public string playing;
+        public bool Play() { playing = ""; return true; }
+        public bool Play(string animation) { playing = animation; return true; }
+        public void Stop() { playing = null; }
+    }
+
+    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
     // ---------------------------------------------------------------- fonts
 

@@ -7,6 +7,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
+        Tab = 9,
         LeftControl = 306
     }
 

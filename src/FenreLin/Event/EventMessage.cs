@@ -35,6 +35,11 @@ namespace FenreLin.Event
             return Data != null;
         }
 
+        public T Read<T>()
+        {
+            return (T)Data;
+        }
+
         public bool CheckNewData()
         {
             return NewData != null && NewData.Length > 0;

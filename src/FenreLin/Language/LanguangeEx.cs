@@ -5,12 +5,12 @@ namespace FenreLin.Language
     /// </summary>
     public static class LanguangeEx
     {
-        public static string Lang(object caller, string key)
+        public static string Lang(this object caller, string key)
         {
             return LanguageManager.Instance.GetLanguageValue(caller.GetType().Name, key);
         }
 
-        public static string Lang(object caller, PanelEnum panel, string key)
+        public static string Lang(this object caller, PanelEnum panel, string key)
         {
             if (panel == PanelEnum.None)
             {

@@ -20,10 +20,34 @@ namespace DG.Tweening
         {
             return this;
         }
+
+        /// <summary>The tween is done at once, so its callback runs now.</summary>
+        public Tweener OnComplete(TweenCallback action)
+        {
+            action();
+            return this;
+        }
+
+        public void Kill()
+        {
+        }
     }
+
+    public delegate void TweenCallback();
 
     public static class ShortcutExtensions
     {
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration)
+        {
+            target.anchoredPosition = endValue;
+            return new Tweener();
+        }
+
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return 0;
+        }
+
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
             target.localScale = new Vector3(endValue, target.localScale.y, target.localScale.z);

@@ -1,0 +1,8 @@
+/// <summary>The channel of a conversation.</summary>
+public enum ChatChannelType
+{
+    None,
+    localChat,
+    privateChat,
+    TeamChat
+}

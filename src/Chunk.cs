@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>A chunk of the world's blocks; chunkSize is the side of every chunk in blocks.</summary>
+public class Chunk : MonoBehaviour
+{
+    public static int chunkSize = 16;
+}

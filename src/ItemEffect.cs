@@ -1,0 +1,5 @@
+/// <summary>The animation of a minimap icon (its Animator's "Type").</summary>
+public enum ItemEffect
+{
+    None
+}

@@ -237,9 +237,11 @@ public partial class GameServer
             case "User.login":
                 JToken id = message["id"] ?? 0;
                 Send(client, new JObject { { "cmd", "User.login" }, { "online", new JArray(id) }, { "online_group", new JArray() } });
+                ChatLogin(client, (int)id);
                 break;
             default:
                 HandleWorld(client, name, message);
+                HandleChat(client, name, message);
                 break;
         }
     }
@@ -277,6 +279,7 @@ public partial class GameServer
         if (removed)
         {
             LeaveWorld(client);
+            ChatLogout(client);
             client.Tcp.Close();
             Log(null, "socket #" + client.Id + " closed");
         }

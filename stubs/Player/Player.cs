@@ -79,6 +79,7 @@ public static class Player
                 world.AddComponent<SocketHandlerWcNpcControl>();
                 world.AddComponent<SocketHandlerWcUserGet>();
                 world.AddComponent<SocketHandlerWcUserInformation>();
+                world.AddComponent<SocketHandlerWcMessage>();
                 var camera = Child(world, "Main Camera");
                 camera.AddComponent<Camera>();
                 camera.AddComponent<CameraController>();

@@ -15,11 +15,10 @@ namespace SocktProtocol.Chat3D
         public string message;
     }
 
-    /// <summary>A chat message a user sends: to a user (private), to a team or to the local world.</summary>
+    /// <summary>A private chat message a user sends to another (target); client_id is its own id.</summary>
     [MessagePackObject(true)]
     public class SendChatMessage : Cmd
     {
-        public ChatChannelType channel;
         public int target;
         public ChatMessageType type;
         public string message;
@@ -27,7 +26,22 @@ namespace SocktProtocol.Chat3D
 
         public SendChatMessage()
         {
-            cmd = "WcChatMessage.sendMessage";
+            cmd = "PrivateMessage.sendMessage";
+        }
+    }
+
+    /// <summary>A message to the city's chat (city_id).</summary>
+    [MessagePackObject(true)]
+    public class SendCityChatMessage : Cmd
+    {
+        public int city_id;
+        public ChatMessageType type;
+        public string message;
+        public string client_id;
+
+        public SendCityChatMessage()
+        {
+            cmd = "WcCityGroupMessage.sendMessage";
         }
     }
 

@@ -1,0 +1,157 @@
+// The stand-in for the game's servers: the chat and the friends. The socket's logged-in users
+// (User.login) are known by their client. A private message (PrivateMessage.sendMessage) is kept
+// and relayed to its target's clients and back to its sender (WcMessage.fromCreatePrivateMsg); a
+// city message (WcCityGroupMessage.sendMessage) goes to every logged-in user
+// (WcCityGroupMessage.receiveMessage); PrivateMessage.getHistory1 answers with the kept messages
+// of a pair (WcPrivateMessage.historyMessage). Each user's friends are kept; a user's friends hear
+// when the user comes online or goes (WcChatList.online).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+public partial class GameServer
+{
+    /// <summary>The logged-in users, by their client.</summary>
+    private readonly Dictionary<Client, int> chatUsers = new Dictionary<Client, int>();
+    /// <summary>The private messages, oldest first.</summary>
+    private readonly List<JObject> privateMessages = new List<JObject>();
+    /// <summary>Each user's friends.</summary>
+    private readonly Dictionary<int, HashSet<int>> friends = new Dictionary<int, HashSet<int>>();
+
+    private void ChatLogin(Client client, int userId)
+    {
+        lock (chatUsers)
+        {
+            chatUsers[client] = userId;
+        }
+        TellFriends(userId, true);
+    }
+
+    private void ChatLogout(Client client)
+    {
+        int userId;
+        lock (chatUsers)
+        {
+            if (!chatUsers.TryGetValue(client, out userId))
+            {
+                return;
+            }
+            chatUsers.Remove(client);
+        }
+        if (!IsOnline(userId))
+        {
+            TellFriends(userId, false);
+        }
+    }
+
+    private void HandleChat(Client client, string cmd, JObject message)
+    {
+        int sender;
+        lock (chatUsers)
+        {
+            if (!chatUsers.TryGetValue(client, out sender))
+            {
+                return;
+            }
+        }
+        switch (cmd)
+        {
+            case "PrivateMessage.sendMessage":
+                SendPrivateMessage(sender, message);
+                break;
+            case "PrivateMessage.getHistory1":
+                SendHistory(client, sender, message);
+                break;
+            case "WcCityGroupMessage.sendMessage":
+                JObject city = ChatMessage("WcCityGroupMessage.receiveMessage", sender, message);
+                city["city_id"] = message["city_id"];
+                SendToUsers(city, null);
+                break;
+        }
+    }
+
+    private static JObject ChatMessage(string cmd, int sender, JObject message)
+    {
+        return new JObject
+        {
+            { "cmd", cmd }, { "client_id", message["client_id"] }, { "sender_id", sender }, { "type", message["type"] ?? 0 },
+            { "message", message["message"] },
+            { "time", (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0).ToString("R", CultureInfo.InvariantCulture) },
+        };
+    }
+
+    private void SendPrivateMessage(int sender, JObject message)
+    {
+        int target = (int?)message["target"] ?? 0;
+        JObject relayed = ChatMessage("WcMessage.fromCreatePrivateMsg", sender, message);
+        relayed["target"] = target;
+        lock (privateMessages)
+        {
+            privateMessages.Add(relayed);
+        }
+        SendToUsers(relayed, new[] { sender, target });
+    }
+
+    /// <summary>The newest "number" messages between the user and friend_id before before_time (0: the newest), oldest first.</summary>
+    private void SendHistory(Client client, int user, JObject message)
+    {
+        int partner = (int?)message["friend_id"] ?? 0;
+        int number = (int?)message["number"] ?? 0;
+        double before = (double?)message["before_time"] ?? 0;
+        List<JObject> page;
+        lock (privateMessages)
+        {
+            page = privateMessages.Where(m =>
+                ((int)m["sender_id"] == user && (int)m["target"] == partner || (int)m["sender_id"] == partner && (int)m["target"] == user)
+                && (before <= 0 || double.Parse((string)m["time"], CultureInfo.InvariantCulture) < before)).ToList();
+        }
+        var list = new JArray(page.Skip(Math.Max(0, page.Count - number)).Select(m => new JObject
+        {
+            { "id", m["client_id"] }, { "sender", m["sender_id"] }, { "target", m["target"] }, { "type", m["type"] },
+            { "message", m["message"] }, { "client_id", m["client_id"] }, { "time", double.Parse((string)m["time"], CultureInfo.InvariantCulture) },
+        }));
+        Send(client, new JObject { { "cmd", "WcPrivateMessage.historyMessage" }, { "list", list } });
+    }
+
+    /// <summary>Sends to the clients of these users (null: of every logged-in user).</summary>
+    private void SendToUsers(JObject message, int[] users)
+    {
+        List<Client> to;
+        lock (chatUsers)
+        {
+            to = chatUsers.Where(p => users == null || users.Contains(p.Value)).Select(p => p.Key).ToList();
+        }
+        foreach (Client client in to)
+        {
+            Send(client, message);
+        }
+    }
+
+    private bool IsOnline(int userId)
+    {
+        lock (chatUsers)
+        {
+            return chatUsers.ContainsValue(userId);
+        }
+    }
+
+    private HashSet<int> FriendsOf(int userId)
+    {
+        lock (friends)
+        {
+            HashSet<int> set;
+            if (!friends.TryGetValue(userId, out set))
+            {
+                set = friends[userId] = new HashSet<int>();
+            }
+            return new HashSet<int>(set);
+        }
+    }
+
+    private void TellFriends(int userId, bool online)
+    {
+        SendToUsers(new JObject { { "cmd", "WcChatList.online" }, { "id", userId }, { "isOnline", online } }, FriendsOf(userId).ToArray());
+    }
+}

@@ -4,7 +4,10 @@
 // city message (WcCityGroupMessage.sendMessage) goes to every logged-in user
 // (WcCityGroupMessage.receiveMessage); PrivateMessage.getHistory1 answers with the kept messages
 // of a pair (WcPrivateMessage.historyMessage). Each user's friends are kept; a user's friends hear
-// when the user comes online or goes (WcChatList.online).
+// when the user comes online or goes (WcChatList.online). WcFriend.request (to a target) goes to
+// the target; WcFriend.addFriend and WcFriend.rejected (the answer to a sender's request) and
+// WcFriend.deleteFriend (of a target) change the friends and go to both. The web API finds a user
+// by name (Friend.searchFriend: the user, or 404) and gives a user's data (User.getUserInfo).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -63,6 +66,12 @@ public partial class GameServer
                 break;
             case "PrivateMessage.getHistory1":
                 SendHistory(client, sender, message);
+                break;
+            case "WcFriend.request":
+            case "WcFriend.addFriend":
+            case "WcFriend.rejected":
+            case "WcFriend.deleteFriend":
+                FriendMessage(sender, cmd, message);
                 break;
             case "WcCityGroupMessage.sendMessage":
                 JObject city = ChatMessage("WcCityGroupMessage.receiveMessage", sender, message);
@@ -153,5 +162,73 @@ public partial class GameServer
     private void TellFriends(int userId, bool online)
     {
         SendToUsers(new JObject { { "cmd", "WcChatList.online" }, { "id", userId }, { "isOnline", online } }, FriendsOf(userId).ToArray());
+    }
+
+    private void FriendMessage(int from, string cmd, JObject message)
+    {
+        // A request and a deletion name their target; an answer names the request's sender.
+        bool answer = cmd == "WcFriend.addFriend" || cmd == "WcFriend.rejected";
+        int other = (int?)message[answer ? "sender" : "target"] ?? 0;
+        int sender = answer ? other : from;
+        int target = answer ? from : other;
+        if (cmd == "WcFriend.addFriend" || cmd == "WcFriend.deleteFriend")
+        {
+            lock (friends)
+            {
+                FriendsOf(sender);
+                FriendsOf(target);
+                if (cmd == "WcFriend.addFriend")
+                {
+                    friends[sender].Add(target);
+                    friends[target].Add(sender);
+                }
+                else
+                {
+                    friends[sender].Remove(target);
+                    friends[target].Remove(sender);
+                }
+            }
+        }
+        var request = new JObject
+        {
+            { "cmd", cmd }, { "sender", sender }, { "target", target }, { "sender_name", UserName(sender) }, { "target_name", UserName(target) },
+            { "sender_online", IsOnline(sender) ? 1 : 0 }, { "target_online", IsOnline(target) ? 1 : 0 },
+            { "time", DateTimeOffset.UtcNow.ToUnixTimeSeconds() },
+        };
+        SendToUsers(request, cmd == "WcFriend.request" ? new[] { target } : new[] { sender, target });
+    }
+
+    private string FriendApiReply(string cmd, string json)
+    {
+        if (cmd == "Friend.searchFriend")
+        {
+            string name = (string)JObject.Parse(json)["name"] ?? "";
+            int id;
+            lock (userIds)
+            {
+                if (!userIds.TryGetValue(name, out id))
+                {
+                    return "404";
+                }
+            }
+            return UserInfo(id);
+        }
+        if (cmd == "User.getUserInfo")
+        {
+            return UserInfo((int?)JObject.Parse(json)["uid"] ?? 0);
+        }
+        return null;
+    }
+
+    /// <summary>A user's data as the friend calls give it: id, nickname and whether online.</summary>
+    private string UserInfo(int id)
+    {
+        return new JObject { { "id", id }, { "nickname", UserName(id) }, { "online", IsOnline(id) } }.ToString(Newtonsoft.Json.Formatting.None);
+    }
+
+    /// <summary>The name a user logged in with on the web API, else "user&lt;id&gt;".</summary>
+    private string UserName(int userId)
+    {
+        return (string)JArray.Parse(RoleAttribute(userId))[0]["nickname"];
     }
 }

@@ -176,7 +176,7 @@ public partial class GameServer
             version["cur"] = new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } };
             return version.ToString(Formatting.None);
         }
-        return "ok";
+        return FriendApiReply(cmd, json) ?? "ok";
     }
 
     /// <summary>Serves a file under FilesDir; "Range: bytes=N-" gets 206 and the rest of the file.</summary>

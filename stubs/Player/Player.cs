@@ -80,6 +80,7 @@ public static class Player
                 world.AddComponent<SocketHandlerWcUserGet>();
                 world.AddComponent<SocketHandlerWcUserInformation>();
                 world.AddComponent<SocketHandlerWcMessage>();
+                world.AddComponent<SocketHandlerWcFriend>();
                 var camera = Child(world, "Main Camera");
                 camera.AddComponent<Camera>();
                 camera.AddComponent<CameraController>();

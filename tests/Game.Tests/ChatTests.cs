@@ -4,6 +4,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using SocktProtocol.Chat3D;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Another user's program, as the server stand-in sees it: a socket logged in with a user id.</summary>
@@ -97,5 +98,65 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
             app.RunUntil(() => History(8, 10, 0).Count == 2, 10);
             Assert.Equal(new[] { "hi bob", "hi alice" }, History(8, 10, 0));
         }
+    }
+
+    static string Tip()
+    {
+        return UIManager.Instance.GetObject<Text>(PanelEnum.TipText, "Txt_Tip").text;
+    }
+
+    [Fact]
+    public void AFriendIsAddedGoesOfflineComesOnlineIsRejectedAndDeleted()
+    {
+        Friend3DManager.Instance.OpenFriendList();
+        using (var bob = new ChatPeer(app.server.SocketPort, 8))
+        {
+            bob.WaitFor("User.login");
+            bob.Send("{\"cmd\":\"WcFriend.request\",\"target\":7}");
+            app.RunUntil(() => Friend3DManager.Instance.friendlist.requests.Count == 1, 10);
+            SocketManager.Instance.SendNetworkMessage(new SocktProtocol.FriendRequest { cmd = "WcFriend.addFriend", sender = 8, target = 7 });
+            app.RunUntil(() => DataPool.GetFriendData(8) != null, 10);
+            Assert.True(DataPool.GetFriendData(8).online);
+            Assert.Equal("user8 is your friend now.", Tip());
+        }
+        app.RunUntil(() => !DataPool.GetFriendData(8).online, 10);
+        Assert.Equal("user8 is offline.", Tip());
+
+        using (var bob = new ChatPeer(app.server.SocketPort, 8))
+        {
+            app.RunUntil(() => DataPool.GetFriendData(8).online, 10);
+            Assert.Equal("user8 is online.", Tip());
+            SocketManager.Instance.SendNetworkMessage(new SocktProtocol.FriendRequest { cmd = "WcFriend.rejected", sender = 8, target = 7 });
+            app.RunUntil(() => Tip() == "You did not accept user8's friend request.", 10);
+            bob.Send("{\"cmd\":\"WcFriend.deleteFriend\",\"target\":7}");
+            app.RunUntil(() => DataPool.GetFriendData(8) == null, 10);
+            Assert.Equal("user8 is no longer your friend.", Tip());
+        }
+        Friend3DManager.Instance.friendlist.Close();
+    }
+
+    [Fact]
+    public void AFriendSearchShowsTheUserOrThatNoneHasTheName()
+    {
+        Friend3DManager.Instance.OpenAddList();
+        Player.Run(1, 10);
+        var input = UIManager.Instance.GetObject<CustomUI.CustomInputField>(PanelEnum.FindFriends, "Input_Search");
+        input.text = "nobody";
+        UIManager.Instance.GetObject<Button>(PanelEnum.FindFriends, "Btn_Searchadd").onClick.Invoke();
+        var error = UIManager.Instance.GetObject<Text>(PanelEnum.FindFriends, "Txt_Error");
+        app.RunUntil(() => error.text != "", 10);
+        Assert.Equal("No user has this name.", error.text);
+
+        string login = null;
+        PhpManager.main.Login("dave", "pw", reply => login = reply);
+        app.RunUntil(() => login != null, 10);
+        input.text = "dave";
+        UIManager.Instance.GetObject<Button>(PanelEnum.FindFriends, "Btn_Searchadd").onClick.Invoke();
+        var result = UIManager.Instance.GetObject<Button>(PanelEnum.FindFriends, "SearchResult");
+        app.RunUntil(() => result.gameObject.activeSelf, 10);
+        Assert.Equal("dave", UIManager.Instance.GetObject<Text>(PanelEnum.FindFriends, "Txt_Name").text);
+        result.onClick.Invoke();
+        Assert.Equal(Newtonsoft.Json.Linq.JObject.Parse(login)["id"], Friend3DManager.Instance.profile.userId);
+        Friend3DManager.Instance.profile.Close();
     }
 }

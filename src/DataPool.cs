@@ -82,12 +82,12 @@ public static class DataPool
 
     /// <summary>
     /// The private chat with uid: the newest limit messages before beforeTime (0: the newest of
-    /// all), oldest first, with the server's time.
+    /// all), oldest first (messages of the same time in the order they came), with the server's time.
     /// </summary>
     public static void GetHistroyRecordMessage(int uid, int limit, double beforeTime, System.Action<List<ReceiveChatMessage>, double> callback)
     {
         List<ReceiveChatMessage> page = new List<ReceiveChatMessage>();
-        foreach (ChatHistoryRow row in ChatDatabase().ReadAll<ChatHistoryRow>("chat_" + uid, new ChatHistoryRow(), "time", true))
+        foreach (ChatHistoryRow row in ChatDatabase().ReadAll<ChatHistoryRow>("chat_" + uid, new ChatHistoryRow(), "time desc, rowid", true))
         {
             if (page.Count < limit && (beforeTime == 0 || row.time < beforeTime))
             {

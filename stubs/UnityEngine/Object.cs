@@ -230,7 +230,11 @@ namespace UnityEngine
                 {
                     foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        if (f.GetValue(c) is Object v && map.TryGetValue(v, out var mapped)) f.SetValue(c, mapped);
+                        var value = f.GetValue(c);
+                        if (value is Object v && map.TryGetValue(v, out var mapped)) f.SetValue(c, mapped);
+                        // A copy has collections of its own: a list keeps its items, a dictionary (never serialized) starts empty.
+                        else if (value is System.Collections.IDictionary) f.SetValue(c, Activator.CreateInstance(value.GetType()));
+                        else if (value is System.Collections.IList list && !(value is Array)) f.SetValue(c, Activator.CreateInstance(value.GetType(), list));
                     }
                 }
             }

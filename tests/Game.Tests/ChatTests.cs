@@ -4,6 +4,7 @@ using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using SocktProtocol.Chat3D;
+using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
@@ -16,6 +17,7 @@ public sealed class ChatPeer : IDisposable
 
     public ChatPeer(int port, int userId)
     {
+        tcp.NoDelay = true;
         tcp.Connect("127.0.0.1", port);
         stream = tcp.GetStream();
         Send("{\"cmd\":\"User.login\",\"id\":" + userId + "}");
@@ -158,5 +160,37 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         result.onClick.Invoke();
         Assert.Equal(Newtonsoft.Json.Linq.JObject.Parse(login)["id"], Friend3DManager.Instance.profile.userId);
         Friend3DManager.Instance.profile.Close();
+    }
+
+    [Fact]
+    public void TheHistoryShowsTheNewestPageThenOlderOnesWithEmoticonAndVoiceRows()
+    {
+        using (var carol = new ChatPeer(app.server.SocketPort, 9))
+        {
+            carol.WaitFor("User.login");
+            // Messages a few milliseconds apart: the history pages by time.
+            for (int i = 0; i < 12; i++)
+            {
+                string message = i == 0 ? "\"type\":1,\"message\":\"1\"" : i == 1 ? "\"type\":2,\"message\":\"3^http://127.0.0.1:1/v.mp3\"" : "\"message\":\"m" + i + "\"";
+                carol.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7," + message + ",\"client_id\":\"c" + i + "\"}");
+                System.Threading.Thread.Sleep(5);
+            }
+            app.RunUntil(() => History(9, 20, 0).Count == 12, 10);
+        }
+        Friend3DManager.Instance.OpenHistroy(9);
+        Transform rows = UIManager.Instance.GetObject<Transform>(PanelEnum.ChatHistory, "histroyLayout");
+        Assert.Equal(10, rows.childCount);
+        Assert.Equal("m2", rows.GetChild(0).GetComponent<MessageItem>().str.text.text);
+        Assert.Equal("m11", rows.GetChild(9).GetComponent<MessageItem>().str.text.text);
+
+        UIManager.Instance.GetObject<RectTransform>(PanelEnum.ChatHistory, "histroyLayout").anchoredPosition = new Vector2(0, -200);
+        app.RunUntil(() => rows.childCount == 12, 10);
+        MessageItem emoticon = rows.GetChild(0).GetComponent<MessageItem>();
+        Assert.True(emoticon.shortcut.gameObject.activeSelf);
+        Assert.Equal("Thank you!", emoticon.shortcut.txtEn.text);
+        MessageItem voice = rows.GetChild(1).GetComponent<MessageItem>();
+        Assert.True(voice.voice.gameObject.activeSelf);
+        Assert.Equal("3\"", voice.voice.txtLength.text);
+        UIManager.Instance.GetObject<Button>(PanelEnum.ChatHistory, "Btn_Closehistroy").onClick.Invoke();
     }
 }

@@ -8,8 +8,8 @@ using UnityEngine.Networking;
 /// <summary>
 /// The chat's messages between the game socket and the chat screens. A message that comes in is
 /// kept as its conversation's last (with the count of unread ones) and dispatched to the
-/// conversation's listeners ("&lt;channel&gt;.&lt;id&gt;", a ChatMsg), and UPDATEPHONE_UI tells the
-/// chat directory. History asks the server for older messages of a private chat and dispatches them
+/// conversation's listeners ("&lt;channel&gt;.&lt;id&gt;", a ChatMsg), and UPDATEPHONE_UI (with that
+/// name) tells the chat directory. History asks the server for older messages of a private chat and dispatches them
 /// ("&lt;channel&gt;.&lt;id&gt;.history", a list of ChatMsg, oldest first). Voice messages are downloaded
 /// to the resources' voice/ folder.
 /// </summary>
@@ -63,7 +63,7 @@ public class ChatMessageProxyV2 : EventDispatcher
         msg.unread = unread;
         conversations[key] = msg;
         DispatchEvent(key, ToChatMsg(msg));
-        DispatchEvent(CommonEventType.UPDATEPHONE_UI);
+        DispatchEvent(CommonEventType.UPDATEPHONE_UI, key);
     }
 
     /// <summary>Every message of the conversation is read.</summary>
@@ -73,7 +73,7 @@ public class ChatMessageProxyV2 : EventDispatcher
         if (conversations.TryGetValue(channel + "." + id, out last) && last.unread != 0)
         {
             last.unread = 0;
-            DispatchEvent(CommonEventType.UPDATEPHONE_UI);
+            DispatchEvent(CommonEventType.UPDATEPHONE_UI, channel + "." + id);
         }
     }
 

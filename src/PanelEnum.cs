@@ -24,6 +24,7 @@ public enum PanelEnum
     MainPlane,
     MainQuestDirectory,
     PersonProfile,
+    PhoneChat,
     PopupAddTeacher,
     PopupGender,
     QuestNPCName,

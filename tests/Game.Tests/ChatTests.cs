@@ -193,4 +193,36 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         Assert.Equal("3\"", voice.voice.txtLength.text);
         UIManager.Instance.GetObject<Button>(PanelEnum.ChatHistory, "Btn_Closehistroy").onClick.Invoke();
     }
+
+    [Fact]
+    public void TheRecentChatsOpenAConversationWithItsHistoryAndItsNewMessages()
+    {
+        using (var dan = new ChatPeer(app.server.SocketPort, 10))
+        {
+            dan.WaitFor("User.login");
+            // The program reads its socket's messages on worker threads, so the next one waits for this one.
+            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7,\"message\":\"d1\",\"client_id\":\"d1\"}");
+            app.RunUntil(() => ChatMessageProxyV2.Instance.GetMsgRecentlyList().Exists(m => m.message == "d1"), 10);
+            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7,\"message\":\"d2\",\"client_id\":\"d2\"}");
+            app.RunUntil(() => ChatMessageProxyV2.Instance.GetMsgRecentlyList().Exists(m => m.message == "d2"), 10);
+
+            GameObject phone = UIManager.Instance.LoadPlane(PanelEnum.PhoneChat, LayerEnum.CentreLayer, false);
+            var directory = phone.transform.Find("Directory/List").GetComponent<LoopVerticalScrollRect>();
+            app.RunUntil(() => directory.Cells.Count == 1, 10);
+            Assert.Equal("2", directory.Cells[0].Find("Txt_Unread").GetComponent<Text>().text);
+            directory.Cells[0].GetComponent<Button>().onClick.Invoke();
+
+            var view = phone.transform.Find("ChatView/List").GetComponent<LoopVerticalScrollRect>();
+            Assert.True(phone.transform.Find("ChatView").gameObject.activeSelf);
+            Assert.Equal("10", UIManager.Instance.GetObject<Text>(PanelEnum.PhoneChat, "txtTitle").text);
+            app.RunUntil(() => view.Cells.Count == 2, 10);
+            Assert.Equal("d1", view.Cells[0].Find("Txt_Message").GetComponent<Text>().text);
+            app.RunUntil(() => directory.Cells[0].Find("Txt_Unread").GetComponent<Text>().text == "", 10);
+
+            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7,\"message\":\"d3\",\"client_id\":\"d3\"}");
+            app.RunUntil(() => view.Cells.Count == 3, 10);
+            Assert.Equal("d3", view.Cells[2].Find("Txt_Message").GetComponent<Text>().text);
+            UIManager.Instance.DestroyPlane(PanelEnum.PhoneChat, false);
+        }
+    }
 }

@@ -85,6 +85,8 @@ public static class Player
                 world.AddComponent<SocketHandlerWcUserInformation>();
                 world.AddComponent<SocketHandlerWcControlObject>();
                 world.AddComponent<SocketHandlerWcUserLevel>();
+                world.AddComponent<SocketHandlerWcMessage>();
+                world.AddComponent<SocketHandlerWcFriend>();
                 var camera = Child(world, "Main Camera");
                 camera.AddComponent<Camera>();
                 camera.AddComponent<CameraController>();

@@ -158,7 +158,7 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         app.RunUntil(() => result.gameObject.activeSelf, 10);
         Assert.Equal("dave", UIManager.Instance.GetObject<Text>(PanelEnum.FindFriends, "Txt_Name").text);
         result.onClick.Invoke();
-        Assert.Equal(Newtonsoft.Json.Linq.JObject.Parse(login)["id"], Friend3DManager.Instance.profile.userId);
+        Assert.Equal((int)Newtonsoft.Json.Linq.JObject.Parse(login)["id"], Friend3DManager.Instance.profile.userId);
         Friend3DManager.Instance.profile.Close();
     }
 

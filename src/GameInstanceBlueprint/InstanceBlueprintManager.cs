@@ -1,9 +1,7 @@
 using GameInstanceBlueprint;
 using LitJson;
 using MapCopySpace;
-using OfflineData;
 using SocktProtocol;
-using SocktProtocol.Fuben;
 using UnityEngine;
 using UnityEngine.Networking;
  

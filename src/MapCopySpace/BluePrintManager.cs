@@ -9,8 +9,6 @@ using MapCopySpace;
 using BlockSpace;
 
 using SG;
-using GameMapCore.DesignMap;
-using SocktProtocol.Fuben;
 
 namespace MapCopySpace
 {

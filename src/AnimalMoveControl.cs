@@ -191,6 +191,7 @@ public class AnimalMoveControl : MonoBehaviour
 		SocketManager.Instance.RegisterMsgCallBack(WcAnimalPos.control, DealAnimalMaster);
 		SocketManager.Instance.RegisterMsgCallBack(WcAnimalPos.animalMoving, ChangePostion);
 		SocketManager.Instance.RegisterMsgCallBack(WcAnimalPos.createNpcMover, DealNpc);
+		StartCoroutine(RandomNewPostion());
 	}
 	void Update()
 	{

@@ -75,6 +75,13 @@ public class MapManager : MonoBehaviour
         IsPause = false;
     }
 
+    /// <summary>Centres the map on the area that holds pos, so the users and movers of that area are the ones the messages reach.</summary>
+    public void UpdateUsersInChunk(Vector3 pos)
+    {
+        CenterArea = GetNearestChunkPos(pos, areaSize);
+        IsLoaded = true;
+    }
+
     /// <summary>Centres the map on Reference's area when it has changed, or always when forced.</summary>
     public void UpdateMap(bool force)
     {

@@ -10,6 +10,9 @@ public static class World
 {
     private static readonly Dictionary<WorldPos, Block> blocks = new Dictionary<WorldPos, Block>();
 
+    /// <summary>The Resources folder of the world's models.</summary>
+    public static string modelPath = "Models/";
+
     /// <summary>The corner of the size-wide chunk that holds pos: (17, -1, 3) with size 16 gives (16, -16, 0).</summary>
     public static WorldPos GetChunkWorldPos(WorldPos pos, int size)
     {
@@ -53,5 +56,22 @@ public static class World
         }
         Block below = GetBlock(pos - new Vector3(0f, 0.5f, 0f));
         return below == null || (below.Liquid && !liquidIsGround);
+    }
+
+    /// <summary>
+    /// The height of the ground at x, z: one above the highest loaded solid block of that column,
+    /// 0 (the world's floor) where none is loaded.
+    /// </summary>
+    public static int GetDirtHeight(int x, int z, int chunkSize)
+    {
+        int top = 0;
+        foreach (KeyValuePair<WorldPos, Block> block in blocks)
+        {
+            if (block.Key.x == x && block.Key.z == z && !block.Value.Liquid && block.Key.y + 1 > top)
+            {
+                top = block.Key.y + 1;
+            }
+        }
+        return top;
     }
 }

@@ -31,6 +31,16 @@ public class ZenretecCreate : MonoBehaviour
     /// <summary>A new player is doing the first tasks; the 3D world then starts in their bedroom.</summary>
     public bool IsNewUserTaskMode { get; set; }
 
+    /// <summary>How many frames apart a class does its periodic work, by class name; none set gives 0 (the class's own default).</summary>
+    public Dictionary<string, int> intervalDic = new Dictionary<string, int>();
+
+    public int GetIntervalDicByClassName(string className)
+    {
+        int interval;
+        intervalDic.TryGetValue(className, out interval);
+        return interval;
+    }
+
     /// <summary>The modules gone through, the last one on top.</summary>
     private readonly Stack<Module> lastModules = new Stack<Module>();
 

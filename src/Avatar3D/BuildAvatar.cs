@@ -8,7 +8,7 @@ namespace Avatar3D
     /// Builds the players' avatars from their role attributes, which it fetches from the web API
     /// once per user and keeps.
     /// </summary>
-    public class BuildAvatar : Singleton<BuildAvatar>
+    public partial class BuildAvatar : Singleton<BuildAvatar>
     {
         private readonly Dictionary<int, RoleAttribute> attributes = new Dictionary<int, RoleAttribute>();
         private readonly Dictionary<int, Action<RoleAttribute>> waiting = new Dictionary<int, Action<RoleAttribute>>();

@@ -24,12 +24,18 @@ public partial class GameServer
         {
             case "WcUserPos.join1":
                 JoinWorld(client, (int?)message["user_id"] ?? 0);
+                SendAnimals(client);
                 break;
             case "WcUserPos.move1":
                 MoveInWorld(client, message["data"] as JArray);
                 break;
             case "WcUserPos.leave":
                 LeaveWorld(client);
+                break;
+            case "WcAnimalPos.foundAnimal":
+            case "WcAnimalPos.animalMoving":
+            case "WcAnimalPos.releaseAnimal":
+                HandleAnimals(client, cmd, message);
                 break;
             default:
                 HandleQuests(client, cmd, message);

@@ -74,6 +74,7 @@ public static class Player
                 Child(world, "PickUps").AddComponent<ZenretecPickUp.PickUpManager>();
                 Child(world, "Player").AddComponent<CharacterControl>();
                 Child(world, "Quests").AddComponent<QuestProcess>();
+                Child(world, "Animals").AddComponent<AnimalMoveControl>();
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();
                 world.AddComponent<SocketHandlerWcBuildingUpgrade>();

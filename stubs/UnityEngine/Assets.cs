@@ -398,7 +398,37 @@ namespace UnityEngine
     public sealed class ParticleSystem : Component { }
 
     /// <summary>Legacy animation: no clip is played.</summary>
-    public sealed class Animation : Behaviour { }
+    public sealed class Animation : Behaviour
+    {
+        private readonly System.Collections.Generic.Dictionary<string, AnimationState> states = new System.Collections.Generic.Dictionary<string, AnimationState>();
+
+        /// <summary>The clip played last; nothing is animated.</summary>
+        public string clip { get; private set; }
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState state;
+                if (!states.TryGetValue(name, out state))
+                {
+                    state = new AnimationState { name = name };
+                    states.Add(name, state);
+                }
+                return state;
+            }
+        }
+
+        public bool Play(string animation) { clip = animation; return true; }
+    }
+
+    public class AnimationState
+    {
+        public string name;
+        public WrapMode wrapMode;
+    }
+
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
     // ---------------------------------------------------------------- fonts
 

@@ -47,7 +47,7 @@ namespace UnityEngine
     }
 
     [System.Flags]
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
 
     /// <summary>A capsule, as its bounds; Move moves its object by the motion, through anything.</summary>
     public class CharacterController : Collider
@@ -57,6 +57,7 @@ namespace UnityEngine
         public float height { get; set; } = 2f;
         public bool isGrounded { get; private set; }
         public Vector3 velocity { get; private set; }
+        public CollisionFlags collisionFlags { get; private set; }
 
         public override Bounds bounds
         {

@@ -77,6 +77,7 @@ public static class Player
                 var sky = Child(world, "Sky");
                 sky.AddComponent<TOD_Sky>();
                 sky.AddComponent<TOD_Time>();
+                Child(world, "Animals").AddComponent<AnimalMoveControl>();
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();
                 world.AddComponent<SocketHandlerWcBuildingUpgrade>();

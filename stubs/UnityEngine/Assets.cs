@@ -401,14 +401,38 @@ namespace UnityEngine
     /// <summary>Legacy animation: no clip is played.</summary>
     public sealed class Animation : Behaviour
     {
+        private readonly System.Collections.Generic.Dictionary<string, AnimationState> states = new System.Collections.Generic.Dictionary<string, AnimationState>();
+
         public WrapMode wrapMode { get; set; }
+        /// <summary>The clip played last; nothing is animated.</summary>
         public string playing;
+
+        public AnimationState this[string name]
+        {
+            get
+            {
+                AnimationState state;
+                if (!states.TryGetValue(name, out state))
+                {
+                    state = new AnimationState { name = name };
+                    states.Add(name, state);
+                }
+                return state;
+            }
+        }
+
         public bool Play() { playing = ""; return true; }
         public bool Play(string animation) { playing = animation; return true; }
         public void Stop() { playing = null; }
     }
 
-    public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
+    public class AnimationState
+    {
+        public string name;
+        public WrapMode wrapMode;
+    }
+
+    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
     // ---------------------------------------------------------------- fonts
 

@@ -74,4 +74,21 @@ public class ItemManager : SingletonBehaviour<ItemManager>
         }
         return default(MelvaVo.ItemData);
     }
+
+    /// <summary>The item with that id in the item table; no item when there is none.</summary>
+    public MelvaVo.ItemData GetItemDataById(string id)
+    {
+        JObject item;
+        if (items == null || id == null || !items.TryGetValue(id, out item))
+        {
+            return default(MelvaVo.ItemData);
+        }
+        MelvaVo.ItemKind kind;
+        Enum.TryParse((string)item["kind"], out kind);
+        return new MelvaVo.ItemData
+        {
+            id = id, name = (string)item["name"], kind = kind, level = (int?)item["level"] ?? 0,
+            price_buy = (int?)item["price_buy"] ?? 0, price_sell = (int?)item["price_sell"] ?? 0,
+        };
+    }
 }

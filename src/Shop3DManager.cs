@@ -5,7 +5,7 @@ using UnityEngine;
 /// The player's shop and backpack: the amount of each item in the backpack, and the tips that
 /// show what the player got.
 /// </summary>
-public class Shop3DManager : SingletonBehaviour<Shop3DManager>
+public partial class Shop3DManager : SingletonBehaviour<Shop3DManager>
 {
     /// <summary>The backpack: item id to amount.</summary>
     public readonly Dictionary<int, int> bag = new Dictionary<int, int>();

@@ -22,6 +22,11 @@ public static class UIManagerEx
         UIManagerLuaEx.Txt(uiManager, panel.ToString(), childName, txt);
     }
 
+    public static void SetImage(UIManager uiManager, PanelEnum panel, string childName, Sprite sp)
+    {
+        UIManagerLuaEx.SetImage(uiManager, panel.ToString(), childName, sp);
+    }
+
     public static void AddMEvt(UIManager uiManager, PanelEnum panel, string childName, object listener, UIEventType type, ButtonEvent function)
     {
         UIManagerLuaEx.AddMEvt(uiManager, panel.ToString(), childName, listener, type, function);

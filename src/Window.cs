@@ -9,6 +9,9 @@ public class Window : ZenretecPlane
 {
     public PanelEnum myPanelName;
 
+    /// <summary>The trigger in the world that opened this window.</summary>
+    public GameObject currentTrigger;
+
     protected virtual void Start()
     {
     }

@@ -1,4 +1,3 @@
-using LaunchSetEntrySpace;
 using UnityEngine;
 
 namespace AnsweringSystem

@@ -7,10 +7,26 @@ namespace MelvaVo
     {
         public string id;
         public string name;
+        public ItemKind kind;
+        public int level;
+        public int price_buy;
+        public int price_sell;
 
         public bool IsNull
         {
             get { return string.IsNullOrEmpty(id); }
+        }
+
+        /// <summary>Makes this no item.</summary>
+        public void clear()
+        {
+            this = default(ItemData);
+        }
+
+        /// <summary>The item's icon under Resources.</summary>
+        public string GetIconPath()
+        {
+            return "ItemIcon/" + id;
         }
     }
 }

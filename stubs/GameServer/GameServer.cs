@@ -240,6 +240,7 @@ public partial class GameServer
                 break;
             default:
                 HandleWorld(client, name, message);
+                HandleShop(client, name, message);
                 break;
         }
     }

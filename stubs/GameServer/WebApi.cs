@@ -31,6 +31,7 @@ public partial class GameServer
             ApiReplies[reply.Name] = (string)reply.Value;
         }
         Version = (JObject)settings["version"];
+        shop = (JObject)settings["shop"] ?? shop;
     }
 
     private void StartHttp()

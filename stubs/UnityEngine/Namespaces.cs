@@ -1,9 +1,4 @@
 // Engine stand-in: namespaces of the engine that the game's code imports and uses nothing from.
-namespace UnityEngine.Video
-{
-    internal static class VideoNamespace { }
-}
-
 namespace UnityEngine.AI
 {
     internal static class AINamespace { }

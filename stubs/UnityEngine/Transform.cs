@@ -128,7 +128,8 @@ namespace UnityEngine
         internal void ForEachInHierarchy(System.Action<GameObject> action, bool includeInactive = true)
         {
             action(gameObject);
-            foreach (var c in children.ToArray())
+            // The action may have swapped this Transform for a RectTransform, which took the children.
+            foreach (var c in gameObject.transform.children.ToArray())
             {
                 if (includeInactive || c.gameObject.activeSelf) c.ForEachInHierarchy(action, includeInactive);
             }

@@ -3,7 +3,6 @@ using Quest;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using ZenretecDataEnum;
 using MelvaVo;
 using FenbeNex;
 using FenreLin.Language;

@@ -101,4 +101,55 @@ public class ShopTests : IClassFixture<WorldFixture>
         Click("Btn_Close");
         app.RunUntil(() => UIManager.Instance.GetGameObject(PanelEnum.ShopBuy, "Txt_Gold") == null, 5);
     }
+
+    static T Part<T>(GameObject parent, string name) where T : Component
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<T>();
+    }
+
+    [Fact]
+    public void TheStallCounterPutsOnTakesOffAndReprices()
+    {
+        GameObject go = new GameObject("StandCountSetting");
+        go.SetActive(false);
+        ZenretecStandCountSetting counter = go.AddComponent<ZenretecStandCountSetting>();
+        counter.tex_GoodsPrice = Part<Text>(go, "Price");
+        counter.tex_TotalPrice = Part<Text>(go, "Total");
+        counter.infd_Count = Part<InputField>(go, "Count");
+        counter.btn_PlusCount = Part<Button>(go, "PlusCount");
+        counter.btn_MinusCount = Part<Button>(go, "MinusCount");
+        counter.btn_PlusPrice = Part<Button>(go, "PlusPrice");
+        counter.btn_OK = Part<Button>(go, "OK");
+        ItemData wood = ItemManager.main.GetItemDataById("20001");
+        StoreGoodsItem shelf = go.AddComponent<StoreGoodsItem>();
+        shelf.BagItemData = new BagItemData { slot_id = 2, item_id = "20001", amount = 4, unique_id = "u1" };
+        BagItemData submitted = null;
+        System.Action<ItemData, BagItemData, object> submit = (item, data, param) => submitted = data;
+
+        counter.Open(wood, new BagItemData { item_id = "20001", amount = 5 }, shelf, submit, ZenretecStandCountSetting.PanelName.PutOn);
+        Player.Run(1, 10);
+        Assert.Equal("--", counter.tex_GoodsPrice.text);
+        counter.btn_PlusCount.onClick.Invoke();
+        counter.btn_PlusCount.onClick.Invoke();
+        Assert.Equal("30", counter.tex_TotalPrice.text);
+        counter.btn_OK.onClick.Invoke();
+        Assert.Equal(7, submitted.amount);
+        Assert.Equal(10, submitted.price);
+        Assert.Equal("u1", submitted.unique_id);
+
+        counter.Open(wood, new BagItemData { item_id = "20001", amount = 10, price = 12 }, shelf, submit, ZenretecStandCountSetting.PanelName.PutOff);
+        counter.btn_MinusCount.onClick.Invoke();
+        counter.btn_MinusCount.onClick.Invoke();
+        counter.btn_OK.onClick.Invoke();
+        Assert.Equal(2, submitted.amount);
+
+        counter.Open(wood, new BagItemData { item_id = "20001", amount = 4, price = 12 }, shelf, submit, ZenretecStandCountSetting.PanelName.Update);
+        counter.btn_PlusPrice.onClick.Invoke();
+        counter.btn_OK.onClick.Invoke();
+        Assert.Equal(13, submitted.price);
+        Assert.Equal(4, submitted.amount);
+        Object.Destroy(go);
+    }
 }

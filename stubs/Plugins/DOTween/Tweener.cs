@@ -9,8 +9,20 @@ namespace DG.Tweening
         InBack = 26
     }
 
+    public delegate void TweenCallback();
+
     public class Tweener
     {
+        /// <summary>The tween has ended already, so the callback runs at once.</summary>
+        public Tweener OnComplete(TweenCallback action)
+        {
+            if (action != null)
+            {
+                action();
+            }
+            return this;
+        }
+
         public Tweener SetUpdate(bool isIndependentUpdate)
         {
             return this;

@@ -3,11 +3,9 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine.UI;
-using FenreLin.Function;
 using FenreLin;
 using FenreLin.Language;
 using SocktProtocol.TrivialProtocol;
-using SnsSdk;
 using FenreLin.UI;
 
 /// <summary>

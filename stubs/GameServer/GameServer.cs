@@ -241,6 +241,7 @@ public partial class GameServer
             default:
                 HandleWorld(client, name, message);
                 HandleShop(client, name, message);
+                HandleTrivia(client, name, message);
                 break;
         }
     }

@@ -32,6 +32,7 @@ public partial class GameServer
         }
         Version = (JObject)settings["version"];
         shop = (JObject)settings["shop"] ?? shop;
+        ScheduleMelee(settings["melee"] as JObject);
     }
 
     private void StartHttp()

@@ -68,6 +68,7 @@ public static class Player
                 world.AddComponent<MapManager>();
                 world.AddComponent<ZenretecBuildingCollect.BuildingManager>();
                 world.AddComponent<GameBase>();
+                Child(world, "Trivia").AddComponent<TriviaGame>();
                 Child(world, "Characters").AddComponent<CharacterManager>();
                 Child(world, "MobileNPCs").AddComponent<MobileNPCManager>();
                 Child(world, "Models").AddComponent<ModelManager>();

@@ -55,4 +55,31 @@ public class TriviaTests : IClassFixture<WorldFixture>
             TimeTool.SetDeltaTime(Time.realtimeSinceStartup);
         }
     }
+
+    static Text Field(GameObject parent, string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parent.transform, false);
+        return go.AddComponent<Text>();
+    }
+
+    [Fact]
+    public void ARankingRowShowsThePlayersShortenedNameScoreTimeAndCoins()
+    {
+        GameObject go = new GameObject("Row");
+        RankingListInfo row = go.AddComponent<RankingListInfo>();
+        row.rankingNum = Field(go, "No");
+        row.name = Field(go, "Name");
+        row.correctNum = Field(go, "Correct");
+        row.wrongNum = Field(go, "Rest");
+        row.rewardCoins = Field(go, "Coins");
+        row.Initilize(new RankingUserData { user_id = 123456, score = 8, rest_time = 12, rank_coins = 50 }, 2);
+        Assert.Equal("2", row.rankingNum.text);
+        Assert.Equal("8", row.correctNum.text);
+        Assert.Equal("12", row.wrongNum.text);
+        Assert.Equal(" x 50", row.rewardCoins.text);
+        app.RunUntil(() => row.name.text != "", 10);
+        Assert.Equal("user1234...", row.name.text);
+        Object.Destroy(go);
+    }
 }

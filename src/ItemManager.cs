@@ -97,6 +97,8 @@ public class ItemManager : SingletonBehaviour<ItemManager>
         MelvaVo.ItemData data = new MelvaVo.ItemData { id = (string)item["id"], name = (string)item["name"], level = (int?)item["level"] ?? 0 };
         Enum.TryParse((string)item["kind"], out data.kind);
         Enum.TryParse((string)item["color"], out data.color);
+        data.price_buy = (int?)item["price_buy"] ?? 0;
+        data.price_sell = (int?)item["price_sell"] ?? 0;
         return data;
     }
 }

@@ -10,6 +10,8 @@ namespace MelvaVo
         public ItemKind kind;
         public ItemColor color;
         public int level;
+        public int price_buy;
+        public int price_sell;
 
         public bool IsNull
         {
@@ -20,6 +22,18 @@ namespace MelvaVo
         public ItemType GetItemType()
         {
             return (ItemType)((int)kind / 10000);
+        }
+
+        /// <summary>Makes this no item.</summary>
+        public void clear()
+        {
+            this = default(ItemData);
+        }
+
+        /// <summary>The item's icon under Resources.</summary>
+        public string GetIconPath()
+        {
+            return "ItemIcon/" + id;
         }
     }
 }

@@ -1,11 +1,9 @@
 namespace Quest
 {
-    /// <summary>
-    /// The goods put in a stall, as the putItemInStallStand event carries them.
-    /// </summary>
+    /// <summary>Goods put on a stall's shelf: the item and the shelf's amount, told to the stall quests.</summary>
     public class QuestStallGoodsItemData
     {
-        public int itemId;
+        public string itemId;
         public int amount;
     }
 }

@@ -242,6 +242,8 @@ public partial class GameServer
             default:
                 HandleWorld(client, name, message);
                 HandleChat(client, name, message);
+                HandleShop(client, name, message);
+                HandleTrivia(client, name, message);
                 break;
         }
     }

@@ -31,6 +31,8 @@ public partial class GameServer
             ApiReplies[reply.Name] = (string)reply.Value;
         }
         Version = (JObject)settings["version"];
+        shop = (JObject)settings["shop"] ?? shop;
+        ScheduleMelee(settings["melee"] as JObject);
     }
 
     private void StartHttp()

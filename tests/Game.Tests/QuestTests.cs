@@ -53,7 +53,7 @@ public class QuestTests : IClassFixture<WorldFixture>
     [Fact]
     public void TheGamesEventsReachTheServerAndMoveTheQuestsOn()
     {
-        EventDispatcher.Instance.DispatchEvent(QuestStallStandType.putItemInStallStand.ToString(), new QuestStallGoodsItemData { itemId = 5, amount = 3 });
+        EventDispatcher.Instance.DispatchEvent(QuestStallStandType.putItemInStallStand.ToString(), new QuestStallGoodsItemData { itemId = "5", amount = 3 });
         EventDispatcher.Instance.DispatchEvent(QuestVBGameCheckType.finishedGame.ToString());
         EventDispatcher.Instance.DispatchEvent(QuestWatchVideoType.watchVideo.ToString(), 7);
         app.RunUntil(() => Quest(201).StatusData.status == QuestStatus.FINISHED && Quest(102).StatusData.status == QuestStatus.FINISHED && Quest(202).StatusData.status == QuestStatus.FINISHED, 10);

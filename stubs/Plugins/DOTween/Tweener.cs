@@ -9,8 +9,20 @@ namespace DG.Tweening
         InBack = 26
     }
 
+    public delegate void TweenCallback();
+
     public class Tweener
     {
+        /// <summary>The tween has ended already, so the callback runs at once.</summary>
+        public Tweener OnComplete(TweenCallback action)
+        {
+            if (action != null)
+            {
+                action();
+            }
+            return this;
+        }
+
         public Tweener SetUpdate(bool isIndependentUpdate)
         {
             return this;
@@ -21,19 +33,10 @@ namespace DG.Tweening
             return this;
         }
 
-        /// <summary>The tween is done at once, so its callback runs now.</summary>
-        public Tweener OnComplete(TweenCallback action)
-        {
-            action();
-            return this;
-        }
-
         public void Kill()
         {
         }
     }
-
-    public delegate void TweenCallback();
 
     public static class ShortcutExtensions
     {

@@ -57,7 +57,7 @@ public class QuestTests : IClassFixture<WorldFixture>
         EventDispatcher.Instance.DispatchEvent(QuestVBGameCheckType.finishedGame.ToString());
         EventDispatcher.Instance.DispatchEvent(QuestWatchVideoType.watchVideo.ToString(), 7);
         app.RunUntil(() => Quest(201).StatusData.status == QuestStatus.FINISHED && Quest(102).StatusData.status == QuestStatus.FINISHED && Quest(202).StatusData.status == QuestStatus.FINISHED, 10);
-        Assert.True(app.ServerGot("\"cmd\":\"WcBranchQuest.checkQuest\"", "\"quest_id\":201", "\"item_id\":5", "\"amount\":3"));
+        Assert.True(app.ServerGot("\"cmd\":\"WcBranchQuest.checkQuest\"", "\"quest_id\":201", "\"item_id\":\"5\"", "\"amount\":3"));
         Assert.True(app.ServerGot("\"cmd\":\"WcQuestSystem.checkPoint\"", "\"target_type\":270001", "\"quest_id\":102"));
         Assert.True(app.ServerGot("\"cmd\":\"WcBranchQuest.checkQuest\"", "\"quest_id\":202"));
     }

@@ -23,7 +23,8 @@ public class AnimalTests : IClassFixture<WorldFixture>
         // The server's cow is made where it stands, reported found, and this client, its master, walks it.
         app.RunUntil(() => Cow() != null, 10);
         Assert.True(app.ServerGot("\"cmd\":\"WcAnimalPos.foundAnimal\"", "\"model_id\":9001"));
-        app.RunUntil(() => app.ServerGot("\"cmd\":\"WcAnimalPos.animalMoving\"", "\"model_name\":\"Farm/Cow\""), 30);
+        // An idle animal sets off on a one in three chance every few seconds: a long wait keeps that from failing the test.
+        app.RunUntil(() => app.ServerGot("\"cmd\":\"WcAnimalPos.animalMoving\"", "\"model_name\":\"Farm/Cow\""), 90);
 
         // Another player takes control: the cow now only takes the poses it is sent, one a frame.
         app.Send("{\"cmd\":\"WcAnimalPos.control\",\"model_id\":9001,\"user_id\":99}");

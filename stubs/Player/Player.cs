@@ -4,7 +4,9 @@
 // Standard input stands in for the user's hand on the screen: "type Plane.Child text" types into an
 // input field, "click Plane.Child" clicks a button; a line waits until its object is on the screen.
 // "axis Name value" holds an input axis (Horizontal, Vertical) at a value, as a stick held there.
-// Usage: mono Player.exe [--frames N] [--persistent DIR] [--data DIR] [--settings FILE]
+// --scene NAME: once the login is done (the world's scene is on), the player loads that scene, as the
+// game's menus, which the first commit lacks, would (a module: BattleRoyale, CTFGame...).
+// Usage: mono Player.exe [--frames N] [--persistent DIR] [--data DIR] [--settings FILE] [--scene NAME]
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -152,11 +154,19 @@ public static class Player
         {
             PlayerLoop.RunFrame();
             Touch();
+            if (sceneAfterLogin != null && SceneManager.GetActiveScene().name == "Zenretec3D")
+            {
+                Console.WriteLine("Player: scene " + sceneAfterLogin);
+                SceneManager.LoadScene(sceneAfterLogin);
+                sceneAfterLogin = null;
+            }
             n++;
             if (frameMilliseconds > 0) Thread.Sleep(frameMilliseconds);
         }
         return n;
     }
+
+    static string sceneAfterLogin;
 
     static readonly ConcurrentQueue<string> hand = new ConcurrentQueue<string>();
 
@@ -193,6 +203,7 @@ public static class Player
                 case "--persistent": persistent = args[++i]; break;
                 case "--data": data = args[++i]; break;
                 case "--settings": settings = args[++i]; break;
+                case "--scene": sceneAfterLogin = args[++i]; break;
                 default: Console.Error.WriteLine("unknown argument " + args[i]); return 2;
             }
         }

@@ -1,6 +1,7 @@
-// Engine stand-in: physics. Nothing is simulated (no forces, no trigger or collision messages):
-// colliders hold their values, and the queries (overlap, raycast) answer from the bounds of the
-// colliders on the active objects of the scene.
+// Engine stand-in: physics. Nothing is simulated (no forces, no collision messages): colliders hold
+// their values, and the queries (overlap, raycast) answer from the bounds of the colliders on the
+// active objects of the scene. A trigger whose bounds meet another collider's sends OnTriggerEnter,
+// OnTriggerStay while they meet and OnTriggerExit when they part, to both objects.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -94,6 +95,35 @@ namespace UnityEngine
         {
             var box = new Bounds(center, halfExtents * 2f);
             return Colliders(layerMask).Any(c => !c.isTrigger && c.bounds.Intersects(box));
+        }
+
+        static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
+
+        /// <summary>Sends the trigger messages for the bounds that meet or part since the last step.</summary>
+        internal static void SendTriggers()
+        {
+            var all = Colliders(-1).ToList();
+            var now = new HashSet<KeyValuePair<Collider, Collider>>();
+            foreach (Collider trigger in all.Where(c => c.isTrigger))
+            {
+                foreach (Collider other in all)
+                {
+                    if (other.gameObject != trigger.gameObject && trigger.bounds.Intersects(other.bounds)) now.Add(new KeyValuePair<Collider, Collider>(trigger, other));
+                }
+            }
+            foreach (var pair in now) Message(pair, touching.Contains(pair) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var pair in touching.Where(p => !now.Contains(p)).ToList())
+            {
+                if (!Object.IsNull(pair.Key) && !Object.IsNull(pair.Value)) Message(pair, "OnTriggerExit");
+            }
+            touching.Clear();
+            touching.UnionWith(now);
+        }
+
+        static void Message(KeyValuePair<Collider, Collider> pair, string message)
+        {
+            foreach (var b in pair.Key.GetComponents<MonoBehaviour>()) if (!Object.IsNull(pair.Key) && b.isActiveAndEnabled) PlayerLoop.Send(b, message, pair.Value);
+            foreach (var b in pair.Value.GetComponents<MonoBehaviour>()) if (!Object.IsNull(pair.Value) && b.isActiveAndEnabled) PlayerLoop.Send(b, message, pair.Key);
         }
 
         static IEnumerable<Collider> Colliders(int layerMask)

@@ -87,6 +87,7 @@ namespace UnityEngine
                 foreach (var b in Live()) if (b.started) Send(b, "FixedUpdate");
             }
             Time.EndFixedSteps();
+            Physics.SendTriggers();
             foreach (var b in Live()) if (b.started) Send(b, "Update");
             StepRoutines(false);
             RunInvocations();

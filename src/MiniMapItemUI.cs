@@ -153,9 +153,9 @@ public class MiniMapItemUI : MonoBehaviour,
     {  
         var info = MapItem.GetInfo();
         Vector2 pos;//local position convert from screenpoint...
-        // Others-group items are treated as OreMapItem, and the press point in icon-local space
-        // chooses the text. That cast throws for any other item type in this group.
-        if (MapItem.ItemGroup == MMItemGroupEnum.Others
+        // Ores-group items are the chunks' OreMapItems, and the press point in icon-local space
+        // chooses the text.
+        if (MapItem.ItemGroup == MMItemGroupEnum.Ores
             && RectTransformUtility.ScreenPointToLocalPointInRectangle(
             this.GetComponent<RectTransform>(), eventData.pressPosition, eventData.pressEventCamera, out pos))
         {

@@ -3,6 +3,8 @@
 // The scene's serialized values that name servers come from settings.json (or --settings FILE).
 // Standard input stands in for the user's hand on the screen: "type Plane.Child text" types into an
 // input field, "click Plane.Child" clicks a button; a line waits until its object is on the screen.
+// An object that is no plane's child is found by its path in the scene ("click Zenretec3D/MiniMap/BtnOpen").
+// "wait S" waits S seconds of the game's time before the next line.
 // "axis Name value" holds an input axis (Horizontal, Vertical) at a value, as a stick held there.
 // --scene NAME: once the login is done (the world's scene is on), the player loads that scene, as the
 // game's menus, which the first commit lacks, would (a module: BattleRoyale, CTFGame...).
@@ -63,6 +65,15 @@ public static class Player
                 world.SetActive(false);
                 var outDoor = Child(world, "OutDoor");
                 var inDoor = Child(world, "InDoor");
+                // The world's HUD (MainPlane), the minimap's canvas (a prefab in the scene) and a city's
+                // landmark on the minimap, outdoors.
+                sceneObjects.Add(UIManager.Instance.LoadPlane(PanelEnum.MainPlane, LayerEnum.CentreLayer, false));
+                var miniMap = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Perfabs/UI/Maps/MiniMap/MiniMap"), world.transform).GetComponent<MiniMap>();
+                miniMap.gameObject.name = "MiniMap";
+                var city = Child(outDoor, "City").AddComponent<MiniMapItem>();
+                city.transform.position = new Vector3(5f, 0f, 2f);
+                city.IconEnum = MMIconEnum.City;
+                city.ItemGroup = MMItemGroupEnum.Buildings;
                 var control = world.AddComponent<Zenretec3DControl>();
                 control.outDoor = outDoor;
                 control.inDoor = inDoor;
@@ -96,6 +107,7 @@ public static class Player
                 camera.AddComponent<CameraController>();
                 foreach (var component in world.GetComponentsInChildren<Component>(true)) Apply(component, settings);
                 world.SetActive(true);
+                miniMap.m_Target = CharacterControl.main.me.transform;
                 sceneObjects.Add(world);
                 break;
         }
@@ -168,6 +180,8 @@ public static class Player
 
     static string sceneAfterLogin;
 
+    static float waitUntil = -1f;
+
     static readonly ConcurrentQueue<string> hand = new ConcurrentQueue<string>();
 
     /// <summary>Does the first line of standard input once its object is on the screen.</summary>
@@ -183,7 +197,16 @@ public static class Player
             Input.SetAxis(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
             return;
         }
-        var go = words.Length > 1 && UIManager.hasInstance ? UIManager.Instance.GetGameObject(words[1]) : null;
+        if (words[0] == "wait" && words.Length > 1)
+        {
+            if (waitUntil < 0f) waitUntil = Time.time + float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
+            if (Time.time < waitUntil) return;
+            waitUntil = -1f;
+            hand.TryDequeue(out line);
+            Console.WriteLine("Player: " + line);
+            return;
+        }
+        var go = words.Length > 1 && UIManager.hasInstance ? UIManager.Instance.GetGameObject(words[1]) ?? GameObject.Find(words[1]) : null;
         if (go == null || !go.activeInHierarchy) return;
         hand.TryDequeue(out line);
         Console.WriteLine("Player: " + line);

@@ -103,6 +103,7 @@ public static class Player
                 world.AddComponent<SocketHandlerWcMessage>();
                 world.AddComponent<SocketHandlerWcFriend>();
                 var camera = Child(world, "Main Camera");
+                camera.tag = "MainCamera";
                 camera.AddComponent<Camera>();
                 camera.AddComponent<CameraController>();
                 foreach (var component in world.GetComponentsInChildren<Component>(true)) Apply(component, settings);

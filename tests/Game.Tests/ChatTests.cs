@@ -116,6 +116,7 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
             bob.WaitFor("User.login");
             bob.Send("{\"cmd\":\"WcFriend.request\",\"target\":7}");
             app.RunUntil(() => Friend3DManager.Instance.friendlist.requests.Count == 1, 10);
+            Assert.True(UIManager.Instance.GetGameObject(PanelEnum.MainPlane, "Image_friend").activeSelf);
             SocketManager.Instance.SendNetworkMessage(new SocktProtocol.FriendRequest { cmd = "WcFriend.addFriend", sender = 8, target = 7 });
             app.RunUntil(() => DataPool.GetFriendData(8) != null, 10);
             Assert.True(DataPool.GetFriendData(8).online);

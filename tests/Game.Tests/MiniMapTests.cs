@@ -27,6 +27,11 @@ public class MiniMapTests : IClassFixture<WorldFixture>
         MiniMapItemUI icon = map.StaticsMarkerTransform.GetComponentInChildren<MiniMapItemUI>();
         Assert.Equal(new Vector2(50f, 20f), icon.Graphic.rectTransform.anchoredPosition);
         Assert.Equal("City", icon.transform.Find("Text").GetComponent<Text>().text);
+        // The arrows, the minimap's and the HUD's, turn with the camera.
+        Camera.main.transform.eulerAngles = new Vector3(0f, 90f, 0f);
+        Player.Run(1, 10);
+        Assert.Equal(270f, UIManager.Instance.GetObject<RectTransform>(PanelEnum.MainPlane, "PlayerIcon").eulerAngles.z, 1);
+        Assert.Equal(270f, map.PlayerIcon.rectTransform.eulerAngles.z, 1);
 
         bar.zoomInBtn.onClick.Invoke();
         Assert.Equal(1.1f, map.ZoomValue, 3);

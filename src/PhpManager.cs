@@ -177,6 +177,18 @@ public class PhpManager : MonoBehaviour
         Send("Server.uploadErrorLog", new Dictionary<string, object> { { "app", app }, { "platform", platform }, { "uid", uid }, { "version", version }, { "msg", msg } }, callback);
     }
 
+    /// <summary>The help videos' topics, a JSON list of RalteDex.RaltedexData.</summary>
+    public void GetHelpContentData(int userId, Action<string> callback)
+    {
+        Send("Help.getHelpContent", new Dictionary<string, object> { { "uid", userId } }, callback);
+    }
+
+    /// <summary>A city's (village's) data, CustomData.Map.Village.</summary>
+    public void GetCityInfo(int id, Action<string> callback)
+    {
+        Send("City.getCityInfo", new Dictionary<string, object> { { "id", id } }, callback);
+    }
+
     /// <summary>Asks whether the model (a building) is the user's; the reply is {"error":200} when it is.</summary>
     public void CheckUserUseModel(int modelId, int userId, Action<string> callback)
     {

@@ -67,6 +67,21 @@ public class PictureDrawManager : SingletonBehaviour<PictureDrawManager>
         requests.Add(new DrawRequest { id = pictureId.id, attribute = attribute, callback = callback });
     }
 
+    /// <summary>The head picture of a user's avatar, drawn from the user's role (null when none).</summary>
+    public void GetAvataIcon(int userId, Action<Sprite> callback)
+    {
+        Avatar3D.BuildAvatar.Instance.GetUserAttribute(userId, (attribute) =>
+        {
+            if (attribute == null)
+            {
+                callback(null);
+                return;
+            }
+            string id = attribute.GetHeadIconId();
+            AddDraw(new PictureId(id), attribute, () => callback(GetSprite(id)));
+        });
+    }
+
     void Update()
     {
         if (requests.Count == 0)

@@ -34,7 +34,7 @@ public class UIManager : SingletonBehaviour<UIManager>
         GameObject layer;
         if (!layers.TryGetValue(layerName, out layer) || layer == null)
         {
-            layer = GameObject.Find(layerName) ?? new GameObject(layerName);
+            layer = GameObject.Find(layerName) ?? new GameObject(layerName, typeof(Canvas));
             layers[layerName] = layer;
         }
         return layer;
@@ -206,6 +206,21 @@ public class UIManager : SingletonBehaviour<UIManager>
     public void Txt(PanelEnum panel, string childName, string txt)
     {
         UIManagerEx.Txt(this, panel, childName, txt);
+    }
+
+    public void SetActive(string planeName, string childName, bool active)
+    {
+        UIManagerLuaEx.SetActive(this, planeName, childName, active);
+    }
+
+    public void Txt(string planeName, string childName, string txt)
+    {
+        UIManagerLuaEx.Txt(this, planeName, childName, txt);
+    }
+
+    public void SetImage(PanelEnum panel, string childName, Sprite sp)
+    {
+        UIManagerEx.SetImage(this, panel, childName, sp);
     }
 
     /// <summary>The plane's ZenretecPlane; with showIfNotActive a hidden plane is shown first.</summary>

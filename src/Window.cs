@@ -34,4 +34,17 @@ public class Window : ZenretecPlane
     protected virtual void OnCloseComplete()
     {
     }
+
+    /// <summary>While the window is open, the 3D world and the virtual keyboard take no input.</summary>
+    protected void LockInputLimit()
+    {
+        ZenretecKeyBoard.AddForbid3DScreenEventAnswer(gameObject);
+        ZenretecKeyBoard.AddForbidVirtualKeyboardEventAnswer(gameObject);
+    }
+
+    protected void UnlockInputLimit()
+    {
+        ZenretecKeyBoard.Remove3DScreenEventAnswer(gameObject);
+        ZenretecKeyBoard.RemoveVirtualKeyboardEventAnswer(gameObject);
+    }
 }

@@ -34,6 +34,15 @@ public class ZenretecCreate : MonoBehaviour
 
     public bool IsLoading { get; set; }
 
+    /// <summary>A video plays (the education or help videos).</summary>
+    public bool IsVideoPlaying { get; set; }
+
+    /// <summary>Raises the frame rate (to 60) while a video plays; false puts it back (30).</summary>
+    public static void SetFpsTargetFrameRate(bool high)
+    {
+        Application.targetFrameRate = high ? 60 : 30;
+    }
+
     /// <summary>A new player is going through the first story (the avatar is not made yet).</summary>
     public bool IsNewCommerMode { get; set; }
 

@@ -5,6 +5,23 @@ using System.Text.RegularExpressions;
 /// </summary>
 public static class ZenretecTools
 {
+    /// <summary>
+    /// A URL as this network reaches it: on a network without IPv4 an IPv4 host goes through its
+    /// IPv4-mapped IPv6 address; otherwise the URL is unchanged.
+    /// </summary>
+    public static string GetNewWebV6Url(string url)
+    {
+        System.Uri uri;
+        System.Net.IPAddress address;
+        if (System.Net.Sockets.Socket.OSSupportsIPv4 || !System.Uri.TryCreate(url, System.UriKind.Absolute, out uri)
+            || !System.Net.IPAddress.TryParse(uri.Host, out address) || address.AddressFamily != System.Net.Sockets.AddressFamily.InterNetwork)
+        {
+            return url;
+        }
+        System.UriBuilder builder = new System.UriBuilder(uri) { Host = "[" + address.MapToIPv6() + "]" };
+        return builder.Uri.ToString();
+    }
+
     private static readonly Regex richPart = new Regex("<(\\w+)[^>]*>(.*?)</\\1>");
 
     /// <summary>

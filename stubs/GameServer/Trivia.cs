@@ -1,7 +1,8 @@
 // The stand-in for the game's servers: the trivia melee of the game socket. The settings' "melee"
 // ({"id", "start_in" seconds, "question_amount", "each_time"}) schedules one melee, start_in
-// seconds after the server starts, on the clock of unix seconds. WcTrivialGame.getLastMelee
-// answers it (already_join for the asking connection); joinMelee joins (406 when joined already;
+// seconds after the server starts, on the clock of unix seconds (a new schedule has nobody joined).
+// WcTrivialGame.getLastMelee answers it (already_join for the asking connection; with none
+// scheduled, an empty reply); joinMelee joins (406 when joined already;
 // the reply names the user who joined the world on that connection),
 // cancelMelee leaves (407 when not joined); checkTimeIsUp answers whether the start has come, and
 // once it has, pushes WcTrivialGame.meleeStart to those who joined.
@@ -26,12 +27,24 @@ public partial class GameServer
     {
         melee = settings;
         meleeStart = melee == null ? 0 : UnixNow() + ((double?)melee["start_in"] ?? 0);
+        lock (meleeJoined)
+        {
+            meleeJoined.Clear();
+        }
     }
 
     private void HandleTrivia(Client client, string cmd, JObject message)
     {
-        if (!cmd.StartsWith("WcTrivialGame.") || melee == null)
+        if (!cmd.StartsWith("WcTrivialGame."))
         {
+            return;
+        }
+        if (melee == null)
+        {
+            if (cmd == "WcTrivialGame.getLastMelee")
+            {
+                Send(client, new JObject { { "cmd", cmd } });
+            }
             return;
         }
         int id = (int?)melee["id"] ?? 0;

@@ -145,7 +145,7 @@ public partial class GameServer
                 { "http", new JArray("127.0.0.1:" + HttpPort) },
                 { "socket", new JArray("127.0.0.1:" + SocketPort + ":0:Local:Local-Loopback") },
                 { "resources", new JArray("http://127.0.0.1:" + HttpPort) },
-                { "videos", new JArray() },
+                { "videos", new JArray("http://127.0.0.1:" + HttpPort + "/video") },
                 { "test_url", "/client/dashboard/en/DB_0/chunk.html" },
                 { "source_url", "/client/" },
             }.ToString(Formatting.None);
@@ -178,7 +178,7 @@ public partial class GameServer
             version["cur"] = new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } };
             return version.ToString(Formatting.None);
         }
-        return QuestApiReply(cmd, JObject.Parse(json)) ?? FriendApiReply(cmd, json) ?? "ok";
+        return QuestApiReply(cmd, JObject.Parse(json)) ?? FriendApiReply(cmd, json) ?? EduApiReply(cmd) ?? "ok";
     }
 
     /// <summary>Serves a file under FilesDir; "Range: bytes=N-" gets 206 and the rest of the file.</summary>

@@ -92,8 +92,7 @@ public static class Player
                 world.AddComponent<SocketHandlerWcMessage>();
                 world.AddComponent<SocketHandlerWcFriend>();
                 var camera = Child(world, "Main Camera");
-                camera.AddComponent<Camera>();
-                camera.AddComponent<CameraController>();
+                camera.AddComponent<CameraController>().m_Camera = camera.AddComponent<Camera>();
                 foreach (var component in world.GetComponentsInChildren<Component>(true)) Apply(component, settings);
                 world.SetActive(true);
                 sceneObjects.Add(world);

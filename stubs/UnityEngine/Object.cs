@@ -329,7 +329,7 @@ namespace UnityEngine
             if (!awoken)
             {
                 awoken = true;
-                if (this is MonoBehaviour) PlayerLoop.Register(this);
+                if (this is MonoBehaviour || this is Video.VideoPlayer) PlayerLoop.Register(this);
                 PlayerLoop.Send(this, "Awake");
             }
             if (enabledState && !destroyed) PlayerLoop.Send(this, "OnEnable");

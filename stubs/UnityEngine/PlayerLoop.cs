@@ -245,7 +245,8 @@ namespace UnityEngine
                 if (i.repeat > 0f) i.due += i.repeat; else invocations.Remove(i);
                 if (i.action != null) { i.action(); continue; }
                 if (i.owner.destroyed) { invocations.Remove(i); continue; }
-                if (i.owner.isActiveAndEnabled) Send(i.owner, i.method);
+                // As in Unity, an Invoke also runs on a disabled behaviour or an inactive object.
+                Send(i.owner, i.method);
             }
         }
     }

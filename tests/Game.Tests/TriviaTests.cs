@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 using SocktProtocol.TrivialProtocol;
 using UnityEngine;
@@ -27,7 +29,7 @@ public class TriviaTests : IClassFixture<WorldFixture>
         try
         {
             app.server.ScheduleMelee(JObject.Parse("{\"id\":7,\"start_in\":6,\"question_amount\":10,\"each_time\":15}"));
-            UIManager.Instance.LoadPlane("Panel/GameTipsPlane", "TipsLayer", false);
+            UIManager.Instance.LoadPlane("Panel/GameTipsPlane", "TipsLayer", true);
             GameObject go = new GameObject("Melee");
             go.AddComponent<TrivialMeleeChallenge>();
             app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.nomal, 10);
@@ -81,5 +83,84 @@ public class TriviaTests : IClassFixture<WorldFixture>
         app.RunUntil(() => row.name.text != "", 10);
         Assert.Equal("user1234...", row.name.text);
         Object.Destroy(go);
+    }
+    int ScheduleAsks()
+    {
+        return app.server.ReceivedSnapshot().Count(r => r.Contains("\"cmd\":\"WcTrivialGame.getLastMelee\""));
+    }
+
+    [Fact]
+    public void AnEmptyScheduleIsAskedForAgainAndAJoinRefusedWithAnErrorCodeShowsItsTip()
+    {
+        double unixNow = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
+        TimeTool.SetDeltaTime(unixNow);
+        try
+        {
+            app.server.ScheduleMelee(null);
+            UIManager.Instance.LoadPlane("Panel/GameTipsPlane", "TipsLayer", true);
+            GameObject go = new GameObject("Melee");
+            go.AddComponent<TrivialMeleeChallenge>();
+            int asks = ScheduleAsks();
+            app.RunUntil(() => ScheduleAsks() >= asks + 2, 10);
+
+            app.server.ScheduleMelee(JObject.Parse("{\"id\":8,\"start_in\":60,\"question_amount\":10,\"each_time\":15}"));
+            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.nomal, 10);
+            bool joinedElsewhere = false;
+            SocketManager.Instance.SendNetworkMessage(new JObject { { "cmd", "WcTrivialGame.joinMelee" }, { "challenge_id", 8 } }, msg => joinedElsewhere = true);
+            app.RunUntil(() => joinedElsewhere, 10);
+
+            Click("GameTipsPlane", "meleeTipIcon");
+            Click("TriviaNotice", "Btn_accept");
+            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
+            Assert.Equal("You have joined already.", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
+            Object.Destroy(go);
+        }
+        finally
+        {
+            TimeTool.SetDeltaTime(Time.realtimeSinceStartup);
+        }
+    }
+
+    [Fact]
+    public void APromptCountsDownAndThenAnswersItself()
+    {
+        var answers = new List<bool>();
+        TrivialNotice notice = TriviaGame.instance.ShowTriviaNotice("");
+        notice.TipsTwoBtn("Ready?", "Yes", TrivialNotice.NoticeBtnColor.Green, "No", TrivialNotice.NoticeBtnColor.Red, answers.Add, 2);
+        Assert.Equal("2 s", notice.noticeTimer.text);
+        app.RunUntil(() => notice.noticeTimer.text == "1 s", 3);
+        app.RunUntil(() => answers.Count == 1, 5);
+        Assert.Equal("0 s", notice.noticeTimer.text);
+        Assert.True(answers[0]);
+        Click("TriviaNotice", "Btn_refuse");
+        Assert.Equal(new[] { true, false }, answers);
+        TriviaGame.instance.CloseNotice();
+    }
+
+    [Fact]
+    public void TheRankingsListEveryRowAndShowThePlayersOwnReward()
+    {
+        GameObject plane = UIManager.Instance.LoadPlane("Panel/TriviaReward", "CentreLayer", false);
+        plane.GetComponent<RewardRanking>().Initilize(new RankingListData
+        {
+            ranking_type = 1, win = 1,
+            ranking_data = new List<RankingUserData>
+            {
+                new RankingUserData { user_id = 1005, score = 9, rest_time = 4, rank_coins = 30 },
+                new RankingUserData { user_id = SocketFixture.UserId, score = 7, rest_time = 3, rank_coins = 20, total_coins = 120 },
+                new RankingUserData { user_id = 1006, score = 2, rest_time = 1, rank_coins = 5 },
+            },
+        });
+        RankingListInfo[] rows = UIManager.Instance.GetGameObject("TriviaReward", "List").GetComponentsInChildren<RankingListInfo>();
+        Assert.Equal(new[] { "1", "2", "3" }, rows.Select(row => row.rankingNum.text));
+        Assert.Equal(new[] { "9", "7", "2" }, rows.Select(row => row.correctNum.text));
+        Assert.Equal("x20", UIManager.Instance.GetObject<Text>("TriviaReward", "RankCoins").text);
+        Assert.Equal("x120", UIManager.Instance.GetObject<Text>("TriviaReward", "TotalCoins").text);
+        Assert.False(UIManager.Instance.GetGameObject("TriviaReward", "WinOrLoss").activeSelf);
+        app.RunUntil(() => UIManager.Instance.GetObject<Image>("TriviaReward", "ShowYourRewardAvatar").sprite != null, 10);
+
+        Click("TriviaReward", "RewardCancel");
+        app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") == null, 5);
+        Assert.False(ZenretecCreate.main.IsLoading);
     }
 }

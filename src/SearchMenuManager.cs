@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>The search menu: the place or building the player is shown the way to.</summary>
+public class SearchMenuManager : Singleton<SearchMenuManager>
+{
+    public SearchInfo currentInfo;
+
+    public void ShowSearchTips(SearchInfo info)
+    {
+        currentInfo = info;
+        Debug.Log("[SearchMenuManager] the way to " + (info.searchkey ?? info.targetPos.ToString()) + ": " + info.showName);
+    }
+}

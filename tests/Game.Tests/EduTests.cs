@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using UnityEngine.Video;
 using Xunit;
 
-/// <summary>The education videos and their quizzes, a quest's quiz, and the help videos, from the server stand-in.</summary>
+/// <summary>The education videos and their quizzes, a quest's quiz and the help videos, from the server stand-in; the new player's guide.</summary>
 public class EduTests : IClassFixture<WorldFixture>
 {
     readonly WorldFixture app;
@@ -117,5 +117,43 @@ public class EduTests : IClassFixture<WorldFixture>
         Assert.Equal(fieldOfView, CameraController.main.m_Camera.fieldOfView);
         Click(PanelEnum.RalteDexPlane, "closeBtn");
         app.RunUntil(() => UIManager.Instance.GetGameObject("RalteDexPlane") == null, 5);
+    }
+    static ZenretecGuidePanel OpenGuide(string id, ZenretecGuideManager.GuideType type)
+    {
+        ZenretecGuidePanel guide = UIManager.Instance.LoadPlane(PanelEnum.ZenretecGuidePanel, LayerEnum.CentreLayer, false).GetComponent<ZenretecGuidePanel>();
+        guide.InitInfo(id, type);
+        Player.Run(1, 10);
+        return guide;
+    }
+
+    [Fact]
+    public void TheGuidesChoiceOfTheFarmShowsTheWayThereAndAFailedHintTakesTheNetBack()
+    {
+        OpenGuide("g1", ZenretecGuideManager.GuideType.select);
+        Assert.False(Shown(PanelEnum.ZenretecGuidePanel, "AccetpBtn"));
+        Click(PanelEnum.ZenretecGuidePanel, "guide_4");
+        Assert.True(UIManager.Instance.GetGameObject(PanelEnum.ZenretecGuidePanel, "guide_4").transform.Find("selectTips").gameObject.activeSelf);
+        Assert.False(UIManager.Instance.GetGameObject(PanelEnum.ZenretecGuidePanel, "guide_2").transform.Find("selectTips").gameObject.activeSelf);
+        Click(PanelEnum.ZenretecGuidePanel, "AccetpBtn");
+        Assert.True(Shown(PanelEnum.ZenretecGuidePanel, "ChoosePanel"));
+        Assert.Equal("Go to the farm and plant seeds?", UIManager.Instance.GetObject<Text>(PanelEnum.ZenretecGuidePanel, "ChooseTxt").text);
+        Assert.Equal("farm", UIManager.Instance.GetObject<Image>(PanelEnum.ZenretecGuidePanel, "ChoosePanel").sprite.name);
+
+        Click(PanelEnum.ZenretecGuidePanel, "agreeBtn");
+        Assert.Equal("Farm", SearchMenuManager.Instance.currentInfo.searchkey);
+        Assert.False(Shown(PanelEnum.ZenretecGuidePanel, "ChoosePanel"));
+        Assert.False(Shown(PanelEnum.ZenretecGuidePanel, "Guides"));
+        Assert.Equal("Follow the arrow to the farm.", UIManager.Instance.GetObject<Text>(PanelEnum.ZenretecGuidePanel, "ShowTxt").text);
+        Click(PanelEnum.ZenretecGuidePanel, "okBtn");
+        app.RunUntil(() => UIManager.Instance.GetGameObject("ZenretecGuidePanel") == null, 5);
+
+        var nets = new List<ZenretecGuideManager.GuideData>();
+        EventDispatcher.Instance.AddEventListener(CommonEventType.SetNetProp, this, info => nets.Add((ZenretecGuideManager.GuideData)info.Data));
+        OpenGuide("g2", ZenretecGuideManager.GuideType.failed);
+        Assert.Equal("The pirates got away. Try again with a new net.", UIManager.Instance.GetObject<Text>(PanelEnum.ZenretecGuidePanel, "ShowTxt").text);
+        Click(PanelEnum.ZenretecGuidePanel, "okBtn");
+        Assert.False(Assert.Single(nets).isNewGuide);
+        app.RunUntil(() => UIManager.Instance.GetGameObject("ZenretecGuidePanel") == null, 5);
+        EventDispatcher.Instance.RemoveEventListener(CommonEventType.SetNetProp, this);
     }
 }

@@ -104,8 +104,7 @@ public static class Player
                 world.AddComponent<SocketHandlerWcFriend>();
                 var camera = Child(world, "Main Camera");
                 camera.tag = "MainCamera";
-                camera.AddComponent<Camera>();
-                camera.AddComponent<CameraController>();
+                camera.AddComponent<CameraController>().m_Camera = camera.AddComponent<Camera>();
                 foreach (var component in world.GetComponentsInChildren<Component>(true)) Apply(component, settings);
                 world.SetActive(true);
                 miniMap.m_Target = CharacterControl.main.me.transform;

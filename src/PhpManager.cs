@@ -182,4 +182,22 @@ public class PhpManager : MonoBehaviour
     {
         Send("WcWorldChunk.checkUserUseModel", new Dictionary<string, object> { { "model_id", modelId }, { "user_id", userId } }, callback);
     }
+
+    /// <summary>The UDP relays ("ip:port", a JSON list) that lead to a game server's UDP port.</summary>
+    public void GetUdpServerTunnels(string host, int port, Action<string> callback)
+    {
+        Send("Server.getUdpServerTunnels", new Dictionary<string, object> { { "host", host }, { "port", port } }, callback);
+    }
+
+    /// <summary>The UDP servers, a JSON list of {id, host, udp_port}.</summary>
+    public void GetUDPServerList(Action<string> callback)
+    {
+        Send("Server.getUdpServerList", new Dictionary<string, object>(), callback);
+    }
+
+    /// <summary>Reports the UDP server a game took (SendUDPResultToServer as JSON).</summary>
+    public void SendUdpResultToServer(string result)
+    {
+        Send("Server.sendUdpResult", new Dictionary<string, object> { { "result", result } }, null);
+    }
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using com.tencent;
 using KartingRacing;
 using RaceSpace;
 using UdpProtocol;
@@ -431,7 +430,7 @@ public class SocketUDP : MonoBehaviour
 		                        Array.Copy(recvdata.body, pos, _bs, 0, _len);
 		                        
 		                        RaceData _recvdata = new RaceData();
-		                        _recvdata.getData(_bytes,ref _recvdata);
+		                        _recvdata.getData(_bs,ref _recvdata);
 		                        lock (recListLocker)
 		                        {
 		                            recList.Add(_recvdata);

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -19,5 +21,14 @@ public static class ZenretecTools
             return new string[] { text, "" };
         }
         return new string[] { text.Remove(match.Index, match.Length), match.Groups[2].Value };
+    }
+
+    /// <summary>
+    /// The address to reach a server at and its family: an IPv4 or IPv6 address is kept as it is.
+    /// </summary>
+    public static void getIPType(string serverIp, string serverPort, out string newServerIp, out AddressFamily ipType)
+    {
+        newServerIp = serverIp;
+        ipType = IPAddress.Parse(serverIp).AddressFamily;
     }
 }

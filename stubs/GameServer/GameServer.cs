@@ -63,6 +63,7 @@ public partial class GameServer
         SocketPort = ((IPEndPoint)socketListener.LocalEndpoint).Port;
         new Thread(AcceptLoop) { IsBackground = true, Name = "GameServer socket" }.Start();
         StartHttp();
+        StartUdp();
     }
 
     public void Stop()
@@ -70,6 +71,7 @@ public partial class GameServer
         running = false;
         httpListener?.Close();
         socketListener?.Stop();
+        udp?.Close();
         DropAll();
     }
 

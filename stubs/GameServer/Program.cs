@@ -12,6 +12,7 @@ public partial class GameServer
     {
         int httpPort = 8080;
         int socketPort = 6666;
+        int udpPort = 0;
         string files = null;
         string settings = null;
         bool ok = true;
@@ -24,6 +25,9 @@ public partial class GameServer
                     break;
                 case "--socket-port":
                     ok = int.TryParse(args[i + 1], out socketPort);
+                    break;
+                case "--udp-port":
+                    ok = int.TryParse(args[i + 1], out udpPort);
                     break;
                 case "--files":
                     files = args[i + 1];
@@ -38,12 +42,12 @@ public partial class GameServer
         }
         if (!ok)
         {
-            Console.Error.WriteLine("usage: mono GameServer.exe [--http-port N] [--socket-port N] [--files DIR] [--settings FILE]");
+            Console.Error.WriteLine("usage: mono GameServer.exe [--http-port N] [--socket-port N] [--udp-port N] [--files DIR] [--settings FILE]");
             return 2;
         }
-        GameServer server = new GameServer(httpPort, socketPort, files, settings) { Output = Console.WriteLine };
+        GameServer server = new GameServer(httpPort, socketPort, files, settings) { Output = Console.WriteLine, UdpPort = udpPort };
         server.Start();
-        Console.WriteLine("GameServer: http://127.0.0.1:" + server.HttpPort + "/ socket 127.0.0.1:" + server.SocketPort + " files " + (files ?? "(none)"));
+        Console.WriteLine("GameServer: http://127.0.0.1:" + server.HttpPort + "/ socket 127.0.0.1:" + server.SocketPort + " udp 127.0.0.1:" + server.UdpPort + " files " + (files ?? "(none)"));
         for (string line = Console.ReadLine(); line != null && line.Trim() != "quit"; line = Console.ReadLine())
         {
             line = line.Trim();

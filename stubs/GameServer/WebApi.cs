@@ -178,7 +178,7 @@ public partial class GameServer
             version["cur"] = new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } };
             return version.ToString(Formatting.None);
         }
-        return QuestApiReply(cmd, JObject.Parse(json)) ?? FriendApiReply(cmd, json) ?? "ok";
+        return QuestApiReply(cmd, JObject.Parse(json)) ?? FriendApiReply(cmd, json) ?? RacingApiReply(cmd, JObject.Parse(json)) ?? "ok";
     }
 
     /// <summary>Serves a file under FilesDir; "Range: bytes=N-" gets 206 and the rest of the file.</summary>

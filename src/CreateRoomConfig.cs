@@ -1,9 +1,9 @@
 using UnityEngine;
 using CustomData;
-using TeltaBex.BaseController;
+using Map = CustomData.Map;
+using Config = CustomData.Config;
 using System.Collections.Generic;
 using System.IO;
-using WebSocket4Net;
 using System.Runtime.InteropServices;
 using SocktProtocol;
 using MessagePack;

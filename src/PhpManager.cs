@@ -200,4 +200,22 @@ public class PhpManager : MonoBehaviour
     {
         Send("Server.sendUdpResult", new Dictionary<string, object> { { "result", result } }, null);
     }
+
+    /// <summary>A car's value (a number) by its unique id.</summary>
+    public void GetCarNetData(string uniqueId, Action<string> callback)
+    {
+        Send("WcRacingGame.getCarValue", new Dictionary<string, object> { { "unique_id", uniqueId } }, callback);
+    }
+
+    /// <summary>The garage's cars' parts and their levels (a JSON list of ReceiveGarageHttpData), or "404".</summary>
+    public void GetGarageLvData(SendGarageLvHttpData data, Action<string> callback)
+    {
+        Send(data.cmd, new Dictionary<string, object> { { "data", data.data } }, callback);
+    }
+
+    /// <summary>The parts' attributes (a JSON list of PartAttriData).</summary>
+    public void GetParams(PartParameter data, Action<string> callback)
+    {
+        Send(data.cmd, new Dictionary<string, object> { { "item_ids", data.item_ids } }, callback);
+    }
 }

@@ -28,7 +28,7 @@ public class RoadPointProcess : MonoBehaviour
     public int circleNum=1;
     public int allCircleNum=2;
 
-    public LapTimeCounter lapTime;
+    public LapTimeCounter lapTime = new LapTimeCounter();
     private void Awake()
     {
         Instance = this;

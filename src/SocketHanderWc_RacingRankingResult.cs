@@ -18,8 +18,10 @@ public class SocketHanderWc_RacingRankingResult : SocketMessageHandler
     {
         ReceiveRacingRewardsData data = netDataModel.ReadObject<ReceiveRacingRewardsData>();
 
-        // data is used here without a null check, so a message that cannot be read fails at this
-        // point.
+        if (data == null)
+        {
+            return true;
+        }
         switch (data.error)
         {
             case 200:
@@ -113,11 +115,11 @@ public class SocketHanderWc_RacingRankingResult : SocketMessageHandler
 
                     gameObj.transform.localPosition = Vector3.zero;
                     gameObj.transform.localScale = Vector3.one;
-                }
-                RacingRankingSmallPlane racingRankingSmallPanle = gameObj.GetComponent<RacingRankingSmallPlane>();
-                if (racingRankingSmallPanle != null)
-                {
-                    racingRankingSmallPanle.InitSmallPlanData(rankingData);
+                    RacingRankingSmallPlane racingRankingSmallPanle = gameObj.GetComponent<RacingRankingSmallPlane>();
+                    if (racingRankingSmallPanle != null)
+                    {
+                        racingRankingSmallPanle.InitSmallPlanData(rankingData);
+                    }
                 }
             }
         }

@@ -2,17 +2,11 @@ using UnityEngine;
 using CustomData;
 using SocktProtocol;
 using Random = UnityEngine.Random;
-using CSProtocol;
 using CustomDragFunction;
-using SocktProtocol.Skill;
 using LuaFramework;
-using UI.RacingUI;
 using Avatar3D;
-using RSG;
 using LuaInterface;
 using SocktProtocol.TrivialProtocol;
-using Wow;
-using Data;
 
 namespace RaceSpace
 {
@@ -51,4 +45,13 @@ namespace RaceSpace
         Rival
     }
     #endregion
+}
+
+namespace RaceSpace
+{
+    /// <summary>The race under way: whether its ranking has come (the race is over).</summary>
+    public class RaceManager : Singleton<RaceManager>
+    {
+        public bool IsGameFinished { get; set; }
+    }
 }

@@ -246,6 +246,7 @@ public partial class GameServer
                 HandleChat(client, name, message);
                 HandleShop(client, name, message);
                 HandleTrivia(client, name, message);
+                HandleRacing(client, name, message);
                 break;
         }
     }

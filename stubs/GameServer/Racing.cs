@@ -3,9 +3,16 @@
 // ([1][1] comes back) and a user's join of a room's race ([10][2][game][room][user] comes back),
 // and relays each race packet ([len][10][game][user][counter][body]) to the others of the room;
 // and the web API's UDP calls: the tunnels to a game server (this UDP server), the UDP servers,
-// and the report of the UDP server a game took.
+// and the report of the UDP server a game took. The karting rooms of the game socket: the room
+// list (WcRacingConf.getAvailableRoomList), create, join (403 when the room is full or racing),
+// the members' state (ready), leave (the next member becomes the host), and the host's start
+// (WcRacingRoom.startGame to the room); the race: each racer's best time, each finish
+// (WcRacing.newRacingEnd: the rank to the racer, WcRacing.racingEnd to the others) and, once all
+// are through or the time is out (WcRacing.timeOut), the ranking (WcRacing.getRanking) and each
+// racer's reward (WcRacing.reward: coins by rank). Each room's UDP server is this one.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -136,5 +143,201 @@ public partial class GameServer
                 return new JArray(new JObject { { "id", 1 }, { "host", "127.0.0.1" }, { "udp_port", UdpPort } }).ToString(Formatting.None);
         }
         return null;
+    }
+
+    private class KartMember
+    {
+        public int UserId;
+        public string Name;
+        public int VehicleId;
+        public int State = -1;
+        public Client Client;
+        public float BestTime;
+    }
+
+    private class KartRoom
+    {
+        public int Id;
+        public int HostId;
+        public int MapId = 1;
+        public int Round = 2;
+        public int People = 4;
+        public int Kind;
+        public int Level;
+        public int State;
+        public readonly List<KartMember> Members = new List<KartMember>();
+        public readonly List<int> Finished = new List<int>();
+    }
+
+    private readonly Dictionary<int, KartRoom> kartRooms = new Dictionary<int, KartRoom>();
+    private int lastKartRoom;
+
+    private int UserOf(Client client)
+    {
+        int id;
+        lock (chatUsers)
+        {
+            chatUsers.TryGetValue(client, out id);
+        }
+        return id;
+    }
+
+    private JObject RoomInfo(KartRoom room)
+    {
+        KartMember host = room.Members.FirstOrDefault(m => m.UserId == room.HostId);
+        return new JObject
+        {
+            { "id", room.Id }, { "type", room.Kind }, { "level", room.Level }, { "state", room.State },
+            { "server_id", "127.0.0.1&" + UdpPort }, { "map_id", room.MapId }, { "round", room.Round },
+            { "people_number", room.People }, { "current_people", room.Members.Count },
+            { "user_id", room.HostId }, { "user_name", host == null ? "" : host.Name },
+        };
+    }
+
+    private static JObject MemberInfo(KartMember member)
+    {
+        return new JObject { { "user_id", member.UserId }, { "user_name", member.Name }, { "vehicle_id", member.VehicleId }, { "state", member.State } };
+    }
+
+    private void SendRoom(KartRoom room, JObject message, KartMember except = null)
+    {
+        foreach (KartMember member in room.Members.ToList())
+        {
+            if (member != except)
+            {
+                Send(member.Client, message);
+            }
+        }
+    }
+
+    private void HandleRacing(Client client, string cmd, JObject message)
+    {
+        if (!cmd.StartsWith("WcRacing"))
+        {
+            return;
+        }
+        int user = UserOf(client);
+        lock (kartRooms)
+        {
+            KartRoom room = null;
+            int roomId = (int?)message["room_id"] ?? 0;
+            if (!kartRooms.TryGetValue(roomId, out room))
+            {
+                room = kartRooms.Values.FirstOrDefault(r => r.Members.Any(m => m.Client == client));
+            }
+            KartMember me = room == null ? null : room.Members.FirstOrDefault(m => m.Client == client);
+            switch (cmd)
+            {
+                case "WcRacingConf.getAvailableRoomList":
+                    Send(client, new JObject { { "cmd", cmd }, { "list", new JArray(kartRooms.Values.Select(RoomInfo)) } });
+                    break;
+                case "WcRacingRoom.createRoom":
+                    room = new KartRoom
+                    {
+                        Id = ++lastKartRoom, HostId = user, MapId = (int?)message["map_id"] ?? 1, Round = (int?)message["round"] ?? 2,
+                        People = (int?)message["people_number"] ?? 4, Kind = (int?)message["type"] ?? 0, Level = (int?)message["level"] ?? 0,
+                    };
+                    room.Members.Add(new KartMember { UserId = user, Name = (string)message["user_name"] ?? "user" + user, VehicleId = (int?)message["vehicle_id"] ?? 0, Client = client });
+                    kartRooms[room.Id] = room;
+                    Send(client, new JObject { { "cmd", cmd }, { "code", 200 }, { "data", RoomInfo(room) } });
+                    break;
+                case "WcRacingRoom.joinRoom":
+                    if (room == null || room.State != 0 || room.Members.Count >= room.People)
+                    {
+                        Send(client, new JObject { { "cmd", cmd }, { "code", room == null ? 404 : 403 } });
+                        break;
+                    }
+                    var others = new JArray(room.Members.Select(MemberInfo));
+                    me = new KartMember { UserId = user, Name = (string)message["user_name"] ?? "user" + user, VehicleId = (int?)message["vehicle_id"] ?? 0, Client = client };
+                    room.Members.Add(me);
+                    Send(client, new JObject { { "cmd", cmd }, { "code", 200 }, { "data", new JObject { { "rent", ((int?)message["rent"] ?? 0) == 1 }, { "room_detail", others } } } });
+                    SendRoom(room, new JObject { { "cmd", "WcRacingRoom.newUserJoinRoom" }, { "user_id", me.UserId }, { "user_name", me.Name }, { "vehicle_id", me.VehicleId } }, me);
+                    break;
+                case "WcRacingRoom.updateStatus":
+                    if (me != null)
+                    {
+                        me.State = (int?)message["state"] ?? 1;
+                        SendRoom(room, new JObject { { "cmd", "WcRacingRoom.userUpdateStatus" }, { "user_id", user }, { "state", me.State } });
+                    }
+                    break;
+                case "WcRacingRoom.leaveRoom":
+                    if (me != null)
+                    {
+                        room.Members.Remove(me);
+                        SendRoom(room, new JObject { { "cmd", "WcRacingRoom.userLeaveRoom" }, { "user_id", user } });
+                        if (room.Members.Count == 0)
+                        {
+                            kartRooms.Remove(room.Id);
+                        }
+                        else if (room.HostId == user)
+                        {
+                            room.HostId = room.Members[0].UserId;
+                            SendRoom(room, new JObject { { "cmd", "WcRacingRoom.newHostControlRoom" }, { "host_id", room.HostId } });
+                        }
+                    }
+                    break;
+                case "WcRacingRoom.startGame":
+                    if (me != null && room.HostId == user)
+                    {
+                        room.State = 1;
+                        SendRoom(room, new JObject { { "cmd", cmd }, { "room_id", room.Id } });
+                    }
+                    break;
+                case "WcRacing.setBestTime":
+                    if (me != null)
+                    {
+                        me.BestTime = (float?)message["best_time"] ?? 0f;
+                    }
+                    break;
+                case "WcRacing.newRacingEnd":
+                    if (room == null)
+                    {
+                        // A race without a room (alone): the racer is the room.
+                        room = new KartRoom { Id = roomId, HostId = user, Round = 1 };
+                        room.Members.Add(me = new KartMember { UserId = user, Name = "user" + user, Client = client });
+                    }
+                    if (me != null && !room.Finished.Contains(user))
+                    {
+                        room.Finished.Add(user);
+                        var end = new JObject { { "user_id", user }, { "message", me.Name }, { "ranking", room.Finished.Count } };
+                        Send(client, new JObject(end) { { "cmd", cmd } });
+                        SendRoom(room, new JObject(end) { { "cmd", "WcRacing.racingEnd" } }, me);
+                        if (room.Finished.Count == room.Members.Count)
+                        {
+                            EndRace(room);
+                        }
+                    }
+                    break;
+                case "WcRacing.timeOut":
+                    if (room != null)
+                    {
+                        EndRace(room);
+                    }
+                    break;
+            }
+        }
+    }
+
+    /// <summary>The ranking (those through first, in their order, then the others) to the room, then each one's reward.</summary>
+    private void EndRace(KartRoom room)
+    {
+        if (room.State == 4)
+        {
+            return;
+        }
+        room.State = 4;
+        kartRooms.Remove(room.Id);
+        List<KartMember> order = room.Members.OrderBy(m => room.Finished.Contains(m.UserId) ? room.Finished.IndexOf(m.UserId) : int.MaxValue).ToList();
+        var list = new JArray();
+        for (int i = 0; i < order.Count; i++)
+        {
+            list.Add(new JObject { { "id", i + 1 }, { "room_id", room.Id }, { "user_id", order[i].UserId }, { "round", room.Round }, { "coins", (order.Count - i) * 10 }, { "best_lap_time", order[i].BestTime } });
+        }
+        SendRoom(room, new JObject { { "cmd", "WcRacing.getRanking" }, { "room_id", room.Id }, { "list", list } });
+        for (int i = 0; i < order.Count; i++)
+        {
+            Send(order[i].Client, new JObject { { "cmd", "WcRacing.reward" }, { "error", 200 }, { "room_id", room.Id }, { "user_id", order[i].UserId }, { "ranking", i + 1 }, { "coins", (order.Count - i) * 10 } });
+        }
+        Log(null, "race of room " + room.Id + " over: " + string.Join(",", order.Select(m => m.UserId)));
     }
 }

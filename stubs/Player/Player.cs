@@ -98,6 +98,53 @@ public static class Player
                 world.SetActive(true);
                 sceneObjects.Add(world);
                 break;
+            case "Racing":
+                // The karting track: a loop of four checkpoints that a car held at full throttle and
+                // full left steering goes round (a booster on the way), a reset zone straight ahead of
+                // the start, the racers, the ranking, the race's socket handler and its UI.
+                var race = new GameObject("Racing");
+                race.SetActive(false);
+                var road = Child(race, "Road").AddComponent<RoadPointProcess>();
+                road.PointArray = new Transform[4];
+                var places = new[] { new Vector3(0f, 0f, 0f), new Vector3(-16f, 0f, 16f), new Vector3(-32f, 0f, 0f), new Vector3(-16f, 0f, -16f) };
+                for (int i = 0; i < 4; i++)
+                {
+                    var point = Child(road.gameObject, i.ToString("d3"));
+                    point.transform.position = places[i];
+                    point.transform.eulerAngles = new Vector3(0f, -90f * i, 0f);
+                    point.AddComponent<BoxCollider>().size = new Vector3(12f, 4f, 12f);
+                    point.GetComponent<BoxCollider>().isTrigger = true;
+                    point.AddComponent<RoadTrriger>();
+                    road.PointArray[i] = point.transform;
+                }
+                var resetZone = Child(race, "ResetZone");
+                resetZone.transform.position = new Vector3(0f, 0f, 30f);
+                resetZone.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
+                resetZone.AddComponent<RaceResetTrigger>();
+                var booster = Child(race, "Booster");
+                booster.transform.position = new Vector3(-4.7f, 0f, 11.3f);
+                booster.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
+                booster.GetComponent<BoxCollider>().isTrigger = true;
+                booster.AddComponent<RacePropsTrigger>().props = new RaceSpace.RaceProps { m_propsType = RaceSpace.RaceSkillsType.Accelerator, m_duration = 1f, m_force = 20f };
+                var players = Child(race, "Players").AddComponent<RacePlayerManager>();
+                players.startPoints = new[] { Child(players.gameObject, "Start0").transform, Child(players.gameObject, "Start1").transform };
+                players.startPoints[1].position = new Vector3(3f, 0f, -3f);
+                race.AddComponent<RaceRankController>();
+                race.AddComponent<CarEffectController>();
+                race.AddComponent<SocketHanderWc_RacingRankingResult>();
+                var ui = Child(race, "RacingUI");
+                var gameUI = ui.AddComponent<RacingGameUI>();
+                gameUI.txtRank = Child(ui, "TxtRank").AddComponent<Text>();
+                gameUI.txtLap = Child(ui, "TxtLap").AddComponent<Text>();
+                gameUI.txtAutoReset = Child(ui, "TxtAutoReset").AddComponent<Text>();
+                gameUI.wrongWayWarning = Child(ui, "WrongWay");
+                gameUI.wrongWayWarning.SetActive(false);
+                ui.AddComponent<CarGameStartTime>();
+                ui.AddComponent<DelayTimer>().txtDelay = Child(ui, "TxtDelay").AddComponent<Text>();
+                foreach (var component in race.GetComponentsInChildren<Component>(true)) Apply(component, settings);
+                race.SetActive(true);
+                sceneObjects.Add(race);
+                break;
         }
     }
 

@@ -8,6 +8,7 @@ namespace UnityEngine
     public enum KeyCode
     {
         Tab = 9,
+        P = 112,
         LeftControl = 306
     }
 

@@ -73,6 +73,30 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A box: its size around its center, at its object (its rotation and scale are not used).</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, size); }
+        }
+    }
+
+    /// <summary>A sphere, as its bounds.</summary>
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, Vector3.one * radius * 2f); }
+        }
+    }
+
     /// <summary>A mesh collider: the bounds of its shared mesh at its object.</summary>
     public class MeshCollider : Collider
     {
@@ -126,7 +150,7 @@ namespace UnityEngine
             foreach (var b in pair.Value.GetComponents<MonoBehaviour>()) if (!Object.IsNull(pair.Value) && b.isActiveAndEnabled) PlayerLoop.Send(b, message, pair.Key);
         }
 
-        static IEnumerable<Collider> Colliders(int layerMask)
+        internal static IEnumerable<Collider> Colliders(int layerMask)
         {
             return GameObject.all
                 .Where(g => g && g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)

@@ -85,6 +85,7 @@ namespace UnityEngine
             while (Time.BeginFixedStep())
             {
                 foreach (var b in Live()) if (b.started) Send(b, "FixedUpdate");
+                Rigidbody.Simulate(Time.deltaTime);
             }
             Time.EndFixedSteps();
             Physics.SendTriggers();

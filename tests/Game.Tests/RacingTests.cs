@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using KartingRacing;
@@ -86,6 +87,69 @@ public class RacingTests : IClassFixture<WorldFixture>
         {
             other.Close();
             UnityEngine.Object.Destroy(SocketUDP.Instance.gameObject);
+            KartingRoomControl.Instance.Dispose();
+        }
+    }
+
+    void DriveTo(GameObject car, Vector3 place, Func<bool> done)
+    {
+        car.transform.position = place;
+        app.RunUntil(done, 10);
+    }
+
+    [Fact]
+    public void TheRaceCountsCheckpointsAndLapsRanksTheCarsAndEndsWithTheRankingAndTheReward()
+    {
+        KartingRoomControl room = KartingRoomControl.Instance;
+        room.MapId = 1;
+        room.Round = 1;
+        room.MenberList.Add(new TeamMenberData { user_id = SocketFixture.UserId, user_name = "tester" });
+        room.MenberList.Add(new TeamMenberData { user_id = 99, user_name = "other" });
+        try
+        {
+            UnityEngine.SceneManagement.SceneManager.LoadScene("Racing");
+            app.RunUntil(() => RacePlayerManager.main != null && RacePlayerManager.main.isReady, 10);
+            GameObject car = RacePlayerManager.mySelfCar;
+            Assert.Equal(LayerMask.NameToLayer("MyZenretec"), car.layer);
+            Assert.Equal(LayerMask.NameToLayer("Zenretec"), RacePlayerManager.main.RacePlayers[99].layer);
+
+            // The booster pushes the car forward for a second (no throttle held).
+            Rigidbody body = car.GetComponent<Rigidbody>();
+            DriveTo(car, new Vector3(-4.7f, 0f, 11.3f), () => body.velocity.z > 5f);
+            float boosted = Time.time;
+            app.RunUntil(() => Time.time > boosted + 1.5f, 10);
+            body.velocity = Vector3.zero;
+
+            // Checkpoints: the next one counts, a backward one does not.
+            RoadPointProcess road = RoadPointProcess.Instance;
+            DriveTo(car, new Vector3(-16f, 0f, 16f), () => road.lastPoint.name == "001");
+            car.transform.position = Vector3.zero;
+            app.RunUntil(() => Time.frameCount % 30 == 0, 10);
+            Assert.Equal("001", road.lastPoint.name);
+            DriveTo(car, new Vector3(-32f, 0f, 0f), () => road.lastPoint.name == "002");
+            DriveTo(car, new Vector3(-16f, 0f, -16f), () => road.lastPoint.name == "003");
+            app.RunUntil(() => RacingGameUI.instance.ranking.Count == 2 && RacingGameUI.instance.ranking[0] == SocketFixture.UserId, 10);
+
+            // The reset zone puts the car back at the last checkpoint.
+            DriveTo(car, new Vector3(0f, 0f, 30f), () => car.transform.position == road.lastPoint.position);
+
+            // The lap is done: the race ends, the server ranks it and rewards it.
+            DriveTo(car, Vector3.zero, () => road.isFinish);
+            Assert.False(car.GetComponent<UnityStandardAssets.Vehicles.Car.CarUserControl>().IsControl);
+            app.RunUntil(() => UnityEngine.Object.FindObjectOfType<RacingFinishTip>() != null, 10);
+            Assert.True(app.ServerGot("\"cmd\":\"WcRacing.setBestTime\""));
+            Assert.True(app.ServerGot("\"cmd\":\"WcRacing.newRacingEnd\"", "\"user_id\":" + SocketFixture.UserId));
+            Assert.True(RaceManager.Instance.IsGameFinished);
+            Assert.Equal(new List<int> { SocketFixture.UserId }, RacingGameUI.instance.ranking);
+            Assert.StartsWith("1. user " + SocketFixture.UserId, UnityEngine.Object.FindObjectOfType<RacingRankingSmallPlane>().txtList.text);
+            Assert.Equal("10", UnityEngine.Object.FindObjectOfType<RacingFinishTip>().txtCoins.text);
+
+            // A reward that comes with error 404 goes back to the world.
+            app.Send("{\"cmd\":\"WcRacing.reward\",\"error\":404}");
+            app.RunUntil(() => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Zenretec3D" && RacePlayerManager.main == null, 10);
+        }
+        finally
+        {
             KartingRoomControl.Instance.Dispose();
         }
     }

@@ -37,6 +37,16 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
         new GameObject("Model", typeof(Animator)).transform.SetParent(avatar.transform);
         me = avatar.GetComponent<ZenretecPlayer>();
         MapManager.Reference = me.transform;
+        if (UserManager.current != null)
+        {
+            Avatar3D.BuildAvatar.Instance.GetUserAttribute(UserManager.current.ID, attribute =>
+            {
+                if (me != null)
+                {
+                    me.Attribute = attribute;
+                }
+            });
+        }
         lastSent = me.transform.position;
     }
 

@@ -75,6 +75,22 @@ public class ItemManager : SingletonBehaviour<ItemManager>
         return default(MelvaVo.ItemData);
     }
 
+    /// <summary>The first item of that kind (and level; -1 any level) in the item table, whatever its colour; no item when there is none.</summary>
+    public MelvaVo.ItemData GetItemDataIdByKindDefuatColor(MelvaVo.ItemKind kind, int level)
+    {
+        if (items != null)
+        {
+            foreach (JObject item in items.Values)
+            {
+                if ((string)item["kind"] == kind.ToString() && (level == -1 || (int?)item["level"] == level))
+                {
+                    return ToItemData(item);
+                }
+            }
+        }
+        return default(MelvaVo.ItemData);
+    }
+
     /// <summary>The goods (item) id of a reward: a reward's id is its item's id, whatever its type.</summary>
     public static string GetGoodsId(int rewardId, int rewardType)
     {

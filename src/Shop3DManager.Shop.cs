@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using FenbeNex;
 using MelvaVo;
 using UnityEngine;
@@ -23,6 +24,22 @@ public partial class Shop3DManager
     void Awake()
     {
         SocketManager.Instance.RegisterMsgCallBack<BagData>(bagDataCmd, OnBagData);
+    }
+
+    /// <summary>The backpack's items by their kind (from the item table).</summary>
+    public static Dictionary<ItemKind, List<BagItemData>> GetBagDataList()
+    {
+        Dictionary<ItemKind, List<BagItemData>> list = new Dictionary<ItemKind, List<BagItemData>>();
+        foreach (BagItemData item in BagData.inventory)
+        {
+            ItemKind kind = ItemManager.main.GetItemDataById(item.item_id).kind;
+            if (!list.ContainsKey(kind))
+            {
+                list[kind] = new List<BagItemData>();
+            }
+            list[kind].Add(item);
+        }
+        return list;
     }
 
     /// <summary>The amount of an item in the backpack.</summary>

@@ -15,6 +15,8 @@ namespace KartingRacing
         public int MapId;
         public int Round;
         public List<TeamMenberData> MenberList = new List<TeamMenberData>();
+        public bool Rent;
+        public bool isDebug;
 
         private List<MapData> maps;
 
@@ -26,6 +28,13 @@ namespace KartingRacing
                 maps = config == null ? new List<MapData>() : Json.DeserializeJson<List<MapData>>(config.text);
             }
             return maps.Find(map => map.id == id);
+        }
+
+        /// <summary>The cars of this kind that can be rented (Resources/Config/CarRentalConfig).</summary>
+        public List<CarRentalData> GetCarRentalData(MelvaVo.ItemKind kind)
+        {
+            TextAsset config = Resources.Load<TextAsset>("Config/CarRentalConfig");
+            return config == null ? null : Json.DeserializeJson<List<CarRentalData>>(config.text).FindAll(car => car.type == kind);
         }
     }
 
@@ -43,5 +52,22 @@ namespace KartingRacing
         public string user_name;
         public int vehicle_id;
         public TeamMemberState state;
+
+        /// <summary>Ready or not, the other way round.</summary>
+        public void ChangeState()
+        {
+            state = GetState() ? TeamMemberState.normal : TeamMemberState.ready;
+        }
+
+        public void ChangeState(TeamMemberState state)
+        {
+            this.state = state;
+        }
+
+        /// <summary>Whether the member is ready.</summary>
+        public bool GetState()
+        {
+            return state == TeamMemberState.ready;
+        }
     }
 }

@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using FenreLin.Language;
-using KartManager;
 using MelvaVo;
 using RaceSpace;
 using UdpProtocol;

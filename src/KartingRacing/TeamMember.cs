@@ -1,7 +1,5 @@
-using DataCommunicateServiceClass;
 using System;
 using System.Collections.Generic;
-using ZenretecEM;
 using MelvaVo;
 using FenreLin;
 using FenreLin.Language;

@@ -1,4 +1,3 @@
-using ZenretecEM;
 using FenreLin;
 using MelvaVo;
 using UnityEngine;

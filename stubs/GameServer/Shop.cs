@@ -1,8 +1,9 @@
 // The stand-in for the game's servers: the shop of the game socket. Each connection has a
-// backpack: the coins and prices come from the settings' "shop" ({"coins": N, "prices": {item id:
-// price}}). WcUserItemTrade.getInventoryByTime2 answers the backpack; WcUserTrade.buy takes the
-// price of the amount from the coins and puts the items in the backpack, or answers an error when
-// the item has no price or the coins are short.
+// backpack: the coins, the items it starts with and the prices come from the settings' "shop"
+// ({"coins": N, "items": {item id: amount}, "prices": {item id: price}}).
+// WcUserItemTrade.getInventoryByTime2 answers the backpack; WcUserTrade.buy takes the price of
+// the amount from the coins and puts the items in the backpack, or answers an error when the item
+// has no price or the coins are short.
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
@@ -38,6 +39,10 @@ public partial class GameServer
         if (!bags.TryGetValue(client, out bag))
         {
             bag = bags[client] = new Bag { Coins = (int?)shop["coins"] ?? 0 };
+            foreach (var item in (JObject)shop["items"] ?? new JObject())
+            {
+                bag.Items[item.Key] = (int)item.Value;
+            }
         }
         return bag;
     }

@@ -4,6 +4,8 @@
 // Standard input stands in for the user's hand on the screen: "type Plane.Child text" types into an
 // input field, "click Plane.Child" clicks a button; a line waits until its object is on the screen.
 // "axis Name value" holds an input axis (Horizontal, Vertical) at a value, as a stick held there.
+// "open Panel" opens a panel (PanelEnum) once the player is in the world, as the game's missing
+// menus would (KartingRoomPanel).
 // --scene NAME: once the login is done (the world's scene is on), the player loads that scene, as the
 // game's menus, which the first commit lacks, would (a module: BattleRoyale, CTFGame...).
 // Usage: mono Player.exe [--frames N] [--persistent DIR] [--data DIR] [--settings FILE] [--scene NAME]
@@ -228,6 +230,14 @@ public static class Player
             hand.TryDequeue(out line);
             Console.WriteLine("Player: " + line);
             Input.SetAxis(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+            return;
+        }
+        if (words[0] == "open" && words.Length > 1)
+        {
+            if (SceneManager.GetActiveScene().name != "Zenretec3D" || CharacterControl.main == null || CharacterControl.main.me == null) return;
+            hand.TryDequeue(out line);
+            Console.WriteLine("Player: " + line);
+            UIManager.Instance.LoadPlane((PanelEnum)Enum.Parse(typeof(PanelEnum), words[1]));
             return;
         }
         var go = words.Length > 1 && UIManager.hasInstance ? UIManager.Instance.GetGameObject(words[1]) : null;

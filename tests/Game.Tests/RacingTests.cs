@@ -153,4 +153,103 @@ public class RacingTests : IClassFixture<WorldFixture>
             KartingRoomControl.Instance.Dispose();
         }
     }
+
+    static GameObject Panel(string child)
+    {
+        return UIManager.Instance.GetGameObject(PanelEnum.KartingRoomPanel, child);
+    }
+
+    static void Click(GameObject go)
+    {
+        go.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+    }
+
+    static TeamMemberItem Row(int userId)
+    {
+        foreach (TeamMemberItem row in Panel("Content").GetComponentsInChildren<TeamMemberItem>())
+        {
+            if (row.userData != null && row.userData.user_id == userId)
+            {
+                return row;
+            }
+        }
+        return null;
+    }
+
+    [Fact]
+    public void TheRoomListPingsEachRoomJoinsWithAKartOrARentalOrIsRefusedAndTheTeamFollowsItsMembers()
+    {
+        const string create = "{\"cmd\":\"WcRacingRoom.createRoom\",\"map_id\":1,\"round\":2,\"people_number\":PEOPLE,\"type\":40005,\"level\":2,\"vehicle_id\":40051,\"user_name\":\"NAME\"}";
+        using (var host = new ChatPeer(app.server.SocketPort, 20))
+        using (var late = new ChatPeer(app.server.SocketPort, 21))
+        using (var third = new ChatPeer(app.server.SocketPort, 22))
+        {
+            host.Send(create.Replace("PEOPLE", "4").Replace("NAME", "host"));
+            int roomA = (int)Newtonsoft.Json.Linq.JObject.Parse(host.WaitFor("createRoom"))["data"]["id"];
+            third.Send(create.Replace("PEOPLE", "2").Replace("NAME", "third"));
+            int roomB = (int)Newtonsoft.Json.Linq.JObject.Parse(third.WaitFor("createRoom"))["data"]["id"];
+            try
+            {
+                UIManager.Instance.LoadPlane(PanelEnum.KartingRoomPanel);
+                app.RunUntil(() => Panel("RaceRoomItem_1") != null, 10);
+                var items = Panel("RoomList").GetComponentsInChildren<RaceRoomItem>();
+                RaceRoomItem itemA = Array.Find(items, r => r.raceRoomInfo.id == roomA);
+                RaceRoomItem itemB = Array.Find(items, r => r.raceRoomInfo.id == roomB);
+                app.RunUntil(() => itemA.txtNetworkStata.text.EndsWith(" ms") && itemA.txtNetworkStata.text != "-- ms", 15);
+                Assert.Equal("1/4", itemA.txtAmount.text);
+
+                // Room B fills before this user's join: the server refuses it with 403.
+                late.Send("{\"cmd\":\"WcRacingRoom.joinRoom\",\"room_id\":" + roomB + ",\"vehicle_id\":40051,\"rent\":0}");
+                late.WaitFor("joinRoom", "200");
+                Shop3DManager.BagData.inventory.Clear();
+                Shop3DManager.BagData.inventory.Add(new FenbeNex.BagItemData { item_id = "40051", amount = 1 });
+                Click(itemB.btnJoin.gameObject);
+                app.RunUntil(() => UIManager.Instance.GetObject<UnityEngine.UI.Text>(PanelEnum.TipText, "Txt_Tip") != null && UIManager.Instance.GetObject<UnityEngine.UI.Text>(PanelEnum.TipText, "Txt_Tip").text.Contains("The room is full or racing."), 10);
+
+                // Without a kart, the room offers a rental; its yes joins with the rented kart.
+                Shop3DManager.BagData.inventory.Clear();
+                Click(itemA.btnJoin.gameObject);
+                app.RunUntil(() => UIManager.Instance.ActiveSelfPanel("CommonTips"), 10);
+                UIManager.Instance.GetGameObject(PanelEnum.CommonTips, "Btn_Ok").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+                app.RunUntil(() => Row(SocketFixture.UserId) != null, 10);
+                Assert.True(app.ServerGot("\"cmd\":\"WcRacingRoom.joinRoom\"", "\"rent\":1"));
+                Assert.True(KartingRoomControl.Instance.Rent);
+                Assert.Equal("127.0.0.1&" + app.server.UdpPort, KartingRoomControl.Instance.ServerId);
+                host.WaitFor("newUserJoinRoom", "\"user_id\":" + SocketFixture.UserId);
+                Assert.True(Row(20).toggleHost.isOn);
+                Assert.Equal(Color.green, Row(SocketFixture.UserId).txtName.color);
+
+                // The roster: another joins, gets ready and leaves; the host leaves and this user is the host.
+                third.Send("{\"cmd\":\"WcRacingRoom.joinRoom\",\"room_id\":" + roomA + ",\"vehicle_id\":40051,\"rent\":0,\"user_name\":\"third\"}");
+                app.RunUntil(() => Row(22) != null, 10);
+                Assert.Contains("3", Panel("TxtMumber").GetComponent<UnityEngine.UI.Text>().text);
+                third.Send("{\"cmd\":\"WcRacingRoom.updateStatus\",\"room_id\":" + roomA + ",\"state\":1}");
+                app.RunUntil(() => Row(22).toggleReady.isOn, 10);
+                third.Send("{\"cmd\":\"WcRacingRoom.leaveRoom\",\"room_id\":" + roomA + "}");
+                app.RunUntil(() => Row(22) == null, 10);
+                host.Send("{\"cmd\":\"WcRacingRoom.leaveRoom\",\"room_id\":" + roomA + "}");
+                app.RunUntil(() => Row(SocketFixture.UserId).toggleHost.isOn, 10);
+                Assert.Null(Row(20));
+
+                // Back to the list, then in again with this user's own kart.
+                host.Send(create.Replace("PEOPLE", "4").Replace("NAME", "host"));
+                host.WaitFor("createRoom");
+                Click(Panel("BtnLeave"));
+                app.RunUntil(() => Panel("RoomList").activeSelf, 10);
+                Shop3DManager.BagData.inventory.Add(new FenbeNex.BagItemData { item_id = "40051", amount = 1 });
+                RaceRoomItem itemC = null;
+                app.RunUntil(() => (itemC = Array.Find(Panel("RoomList").GetComponentsInChildren<RaceRoomItem>(), r => r.raceRoomInfo != null && r.raceRoomInfo.user_id == 20 && r.raceRoomInfo.id != roomA)) != null, 10);
+                Click(itemC.btnJoin.gameObject);
+                app.RunUntil(() => Row(SocketFixture.UserId) != null && Panel("Team").activeSelf, 10);
+                Assert.True(app.ServerGot("\"cmd\":\"WcRacingRoom.joinRoom\"", "\"vehicle_id\":40051,\"rent\":0"));
+                Assert.False(KartingRoomControl.Instance.Rent);
+            }
+            finally
+            {
+                UIManager.Instance.DestroyPlane(PanelEnum.KartingRoomPanel, true);
+                Shop3DManager.BagData.inventory.Clear();
+                KartingRoomControl.Instance.Dispose();
+            }
+        }
+    }
 }

@@ -87,6 +87,12 @@ public class UIManager : SingletonBehaviour<UIManager>
         return plane;
     }
 
+    /// <summary>Registers a plane loaded apart from LoadPlane under its name.</summary>
+    public void AddPlane(string planeName, GameObject plane)
+    {
+        planes[planeName] = plane;
+    }
+
     public GameObject GetPlaneGameObject(string planeName)
     {
         GameObject plane;

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using FenreLin.Language;
 using MelvaVo;
@@ -159,9 +160,16 @@ namespace KartingRacing
         {
             KartingRoomControl.Instance.MenberList = team.GetMember();
             Debug.Log("[KartingRoomPanel] the race of room " + KartingRoomControl.Instance.RoomId + " starts");
+            StartCoroutine(LoadRace());
+            return true;
+        }
+
+        /// <summary>The race's scene comes once this frame is over, as Unity loads a scene.</summary>
+        IEnumerator LoadRace()
+        {
+            yield return new WaitForEndOfFrame();
             UIManager.Instance.DestroyPlane(PanelEnum.KartingRoomPanel);
             SceneManager.LoadScene("Racing");
-            return true;
         }
     }
 }

@@ -9,7 +9,10 @@
 // (WcRacingRoom.startGame to the room); the race: each racer's best time, each finish
 // (WcRacing.newRacingEnd: the rank to the racer, WcRacing.racingEnd to the others) and, once all
 // are through or the time is out (WcRacing.timeOut), the ranking (WcRacing.getRanking) and each
-// racer's reward (WcRacing.reward: coins by rank). Each room's UDP server is this one.
+// racer's reward (WcRacing.reward: coins by rank). Each room's UDP server is this one. The
+// garage: each car's (by unique id) six parts at level 1 to 3, answered to the web API's
+// WcRacingGame.getCurrentParts; WcRacingUpgrade.upgrade raises a part a level (code 200), or
+// answers 403 when it is at level 3.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -141,6 +144,21 @@ public partial class GameServer
                 return new JArray("127.0.0.1:" + UdpPort).ToString(Formatting.None);
             case "Server.getUdpServerList":
                 return new JArray(new JObject { { "id", 1 }, { "host", "127.0.0.1" }, { "udp_port", UdpPort } }).ToString(Formatting.None);
+            case "WcRacingGame.getCurrentParts":
+                var cars = new JArray();
+                foreach (JToken id in (JArray)message["data"] ?? new JArray())
+                {
+                    string car = (string)id["unique_id"] ?? "";
+                    var current = new JObject();
+                    var parts = new JArray();
+                    foreach (string part in CarParts)
+                    {
+                        current[part] = PartLevel(car, part, 0);
+                        parts.Add(new JObject { { "name", part }, { "max_level", 3 } });
+                    }
+                    cars.Add(new JObject { { "unique_id", car }, { "current", current }, { "parts", parts } });
+                }
+                return cars.ToString(Formatting.None);
         }
         return null;
     }
@@ -214,6 +232,15 @@ public partial class GameServer
     {
         if (!cmd.StartsWith("WcRacing"))
         {
+            return;
+        }
+        if (cmd == "WcRacingUpgrade.upgrade")
+        {
+            string car = (string)message["unique_id"] ?? "";
+            string part = (string)message["part_name"] ?? "";
+            int level = PartLevel(car, part, 0);
+            bool raised = level < 3 && Array.IndexOf(CarParts, part) >= 0;
+            Send(client, new JObject { { "cmd", cmd }, { "item_id", message["item_id"] }, { "code", raised ? 200 : 403 }, { "current", raised ? PartLevel(car, part, 1) : level } });
             return;
         }
         int user = UserOf(client);
@@ -339,5 +366,24 @@ public partial class GameServer
             Send(order[i].Client, new JObject { { "cmd", "WcRacing.reward" }, { "error", 200 }, { "room_id", room.Id }, { "user_id", order[i].UserId }, { "ranking", i + 1 }, { "coins", (order.Count - i) * 10 } });
         }
         Log(null, "race of room " + room.Id + " over: " + string.Join(",", order.Select(m => m.UserId)));
+    }
+
+    private static readonly string[] CarParts = { "suspend", "brake", "engine", "gearbox", "turbo", "nitro" };
+
+    /// <summary>The garage's part levels by car and part (level 1 at first).</summary>
+    private readonly Dictionary<string, int> partLevels = new Dictionary<string, int>();
+
+    /// <summary>Raises a car's part by so many levels and gives its level.</summary>
+    private int PartLevel(string car, string part, int raise)
+    {
+        lock (partLevels)
+        {
+            int level;
+            if (!partLevels.TryGetValue(car + "/" + part, out level))
+            {
+                level = 1;
+            }
+            return partLevels[car + "/" + part] = level + raise;
+        }
     }
 }

@@ -102,8 +102,8 @@ public static class Player
                 break;
             case "Racing":
                 // The karting track: a loop of four checkpoints that a car held at full throttle and
-                // full left steering goes round (a booster on the way), a reset zone straight ahead of
-                // the start, the racers, the ranking, the race's socket handler and its UI.
+                // full left steering goes round; straight ahead of the start, off the loop, a booster
+                // and then a reset zone; the racers, the ranking, the race's socket handler, its UI.
                 var race = new GameObject("Racing");
                 race.SetActive(false);
                 var road = Child(race, "Road").AddComponent<RoadPointProcess>();
@@ -120,11 +120,11 @@ public static class Player
                     road.PointArray[i] = point.transform;
                 }
                 var resetZone = Child(race, "ResetZone");
-                resetZone.transform.position = new Vector3(0f, 0f, 30f);
+                resetZone.transform.position = new Vector3(0f, 0f, 40f);
                 resetZone.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
                 resetZone.AddComponent<RaceResetTrigger>();
                 var booster = Child(race, "Booster");
-                booster.transform.position = new Vector3(-4.7f, 0f, 11.3f);
+                booster.transform.position = new Vector3(0f, 0f, 15f);
                 booster.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 4f);
                 booster.GetComponent<BoxCollider>().isTrigger = true;
                 booster.AddComponent<RacePropsTrigger>().props = new RaceSpace.RaceProps { m_propsType = RaceSpace.RaceSkillsType.Accelerator, m_duration = 1f, m_force = 20f };

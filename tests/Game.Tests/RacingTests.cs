@@ -115,7 +115,7 @@ public class RacingTests : IClassFixture<WorldFixture>
 
             // The booster pushes the car forward for a second (no throttle held).
             Rigidbody body = car.GetComponent<Rigidbody>();
-            DriveTo(car, new Vector3(-4.7f, 0f, 11.3f), () => body.velocity.z > 5f);
+            DriveTo(car, new Vector3(0f, 0f, 15f), () => body.velocity.z > 5f);
             float boosted = Time.time;
             app.RunUntil(() => Time.time > boosted + 1.5f, 10);
             body.velocity = Vector3.zero;
@@ -131,7 +131,7 @@ public class RacingTests : IClassFixture<WorldFixture>
             app.RunUntil(() => RacingGameUI.instance.ranking.Count == 2 && RacingGameUI.instance.ranking[0] == SocketFixture.UserId, 10);
 
             // The reset zone puts the car back at the last checkpoint.
-            DriveTo(car, new Vector3(0f, 0f, 30f), () => car.transform.position == road.lastPoint.position);
+            DriveTo(car, new Vector3(0f, 0f, 40f), () => car.transform.position == road.lastPoint.position);
 
             // The lap is done: the race ends, the server ranks it and rewards it.
             DriveTo(car, Vector3.zero, () => road.isFinish);
@@ -250,6 +250,72 @@ public class RacingTests : IClassFixture<WorldFixture>
                 Shop3DManager.BagData.inventory.Clear();
                 KartingRoomControl.Instance.Dispose();
             }
+        }
+    }
+
+    [Fact]
+    public void TheGarageRatesACarsPartsInStarsAndAnUpgradeAboveTheTopLevelIsRefused()
+    {
+        List<ReceiveGarageHttpData> cars = null;
+        Garage.GarageModel.SendGarageRequest(new List<IDData> { new IDData("kart-1", "40051") }, list => cars = list);
+        app.RunUntil(() => cars != null, 10);
+        Assert.Equal(6, cars[0].parts.Count);
+
+        // Six parts at level 1 of 3: 5 stars * (6 * 2) / (6 * 4) = 2.5.
+        var stars = new GameObject("Stars");
+        for (int i = 0; i < 5; i++)
+        {
+            new GameObject("Star" + i, typeof(UnityEngine.UI.Image)).transform.SetParent(stars.transform);
+        }
+        Assert.Equal(2.5f, Garage.GarageModel.RefreshStar(cars[0], "40051", stars.transform), 3);
+        Assert.Equal(1f, stars.transform.GetChild(1).GetComponent<UnityEngine.UI.Image>().fillAmount);
+        Assert.Equal(0.5f, stars.transform.GetChild(2).GetComponent<UnityEngine.UI.Image>().fillAmount, 3);
+        Assert.False(stars.transform.GetChild(3).gameObject.activeSelf);
+
+        var upgraded = new List<int>();
+        string refused = null;
+        for (int i = 0; i < 3; i++)
+        {
+            Garage.GarageModel.UpgradeParts("40051", "kart-1", "engine", 0, part => upgraded.Add(part.current), error => refused = error);
+            app.RunUntil(() => upgraded.Count + (refused == null ? 0 : 1) == i + 1, 10);
+        }
+        Assert.Equal(new List<int> { 2, 3 }, upgraded);
+        Assert.Equal("This part is at its highest level.", refused);
+        UnityEngine.Object.Destroy(stars);
+    }
+
+    [Fact]
+    public void CreateRoomConfigWritesTheRoomFileFromItsChildren()
+    {
+        string data = Application.dataPath;
+        Application.dataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "room-config-" + Guid.NewGuid().ToString("N"));
+        System.IO.Directory.CreateDirectory(Application.streamingAssetsPath);
+        try
+        {
+            var room = new GameObject("Room");
+            room.SetActive(false);
+            var config = room.AddComponent<CreateRoomConfig>();
+            config.room = CustomData.Map.MapType.Factory;
+            config.level = 2;
+            config.rootPath = "Rooms/Factory";
+            new GameObject("Hall_main").transform.SetParent(room.transform);
+            var chair = new GameObject("Chair_7");
+            chair.transform.SetParent(room.transform);
+            chair.transform.position = new Vector3(1f, 0f, 2f);
+            room.SetActive(true);
+            Player.Run(1, 0);
+
+            var written = Json.ReadJsonFile<CustomData.Config.RoomConfig>(System.IO.Path.Combine(Application.streamingAssetsPath, "RoomConfig_Factory_LV2.json"));
+            Assert.Equal("Rooms/Factory", written.rootPath);
+            Assert.Equal("Hall", written.main.name);
+            Assert.Equal(7, written.models[0].id);
+            Assert.Equal(new float[] { 1f, 0f, 2f }, written.models[0].position);
+            UnityEngine.Object.Destroy(room);
+        }
+        finally
+        {
+            System.IO.Directory.Delete(Application.dataPath, true);
+            Application.dataPath = data;
         }
     }
 }

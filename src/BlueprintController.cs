@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using FenreLin.Language;
 using DG.Tweening;
-using ProtoBuf;
 using MapCopySpace;
 using BlockSpace;
 

@@ -1,7 +1,10 @@
+using CustomData.Map;
 using UnityEngine;
 
-/// <summary>A chunk of the world's terrain: a cube of chunkSize blocks on each side.</summary>
+/// <summary>A chunk of the world's terrain: a cube of chunkSize blocks on each side, whose corner is pos.</summary>
 public class Chunk : MonoBehaviour
 {
     public static int chunkSize = EditTerrain.serverChunkSize;
+
+    public WorldPos pos;
 }

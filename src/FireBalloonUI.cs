@@ -1,7 +1,6 @@
 using UnityEngine;
 using SocktProtocol.Balloon;
 using UnityEngine.UI;
-using SinSocket;
 using SocktProtocol.WcWorldChunk;
 
 /// <summary>

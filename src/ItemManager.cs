@@ -75,6 +75,36 @@ public class ItemManager : SingletonBehaviour<ItemManager>
         return default(MelvaVo.ItemData);
     }
 
+    /// <summary>An item's name for number of it: the plural for any number but one when plural is asked for and the item has one.</summary>
+    public static string GetItemName(string name, string plural, int number, bool usePlural)
+    {
+        return usePlural && number != 1 && !string.IsNullOrEmpty(plural) ? plural : name;
+    }
+
+    /// <summary>
+    /// Takes one item of that kind, colour and level from the backpack (add: puts one in); the
+    /// callback hears whether there was one to take.
+    /// </summary>
+    public void UseItem(bool add, MelvaVo.ItemKind kind, Action<bool> callback, MelvaVo.ItemColor color, int level)
+    {
+        MelvaVo.ItemData item = GetItemData(kind, color, level);
+        int id = 0, had = 0;
+        bool done = !item.IsNull && int.TryParse(item.id, out id) && Shop3DManager.hasInstance;
+        if (done)
+        {
+            Shop3DManager.Instance.bag.TryGetValue(id, out had);
+            done = add || had > 0;
+            if (done)
+            {
+                Shop3DManager.Instance.bag[id] = had + (add ? 1 : -1);
+            }
+        }
+        if (callback != null)
+        {
+            callback(done);
+        }
+    }
+
     /// <summary>The goods (item) id of a reward: a reward's id is its item's id, whatever its type.</summary>
     public static string GetGoodsId(int rewardId, int rewardType)
     {
@@ -94,7 +124,7 @@ public class ItemManager : SingletonBehaviour<ItemManager>
 
     private static MelvaVo.ItemData ToItemData(JObject item)
     {
-        MelvaVo.ItemData data = new MelvaVo.ItemData { id = (string)item["id"], name = (string)item["name"], level = (int?)item["level"] ?? 0 };
+        MelvaVo.ItemData data = new MelvaVo.ItemData { id = (string)item["id"], name = (string)item["name"], plural = (string)item["plural"], level = (int?)item["level"] ?? 0 };
         Enum.TryParse((string)item["kind"], out data.kind);
         Enum.TryParse((string)item["color"], out data.color);
         data.price_buy = (int?)item["price_buy"] ?? 0;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The outdoor world around the player: it places the player where the server joined them and
 /// keeps track of the area (a square of areaSize world units) that Reference stands in, which is
-/// the area the game's messages are sent for.
+/// the area the game's messages are sent for, and keeps the terrain's chunks around the player.
 /// </summary>
 public class MapManager : MonoBehaviour
 {
@@ -27,9 +27,16 @@ public class MapManager : MonoBehaviour
     /// <summary>The corner of the area the map is centred on.</summary>
     public WorldPos CenterArea { get; private set; }
 
+    /// <summary>How many chunks around the player's chunk the terrain is kept, on each side.</summary>
+    public int chunkRadius = 1;
+
+    /// <summary>The corner of the chunk the player was last in.</summary>
+    private WorldPos playerChunk;
+
     void Awake()
     {
         main = this;
+        World.Initialize(transform);
     }
 
     void OnDestroy()
@@ -38,6 +45,7 @@ public class MapManager : MonoBehaviour
         {
             main = null;
         }
+        World.DestroyAll();
     }
 
     void Update()
@@ -73,6 +81,8 @@ public class MapManager : MonoBehaviour
         CenterArea = GetNearestChunkPos(position, areaSize);
         IsLoaded = true;
         IsPause = false;
+        playerChunk = GetNearestChunkPos(position, Chunk.chunkSize);
+        World.SetChunksAround(position, chunkRadius);
     }
 
     /// <summary>Centres the map on the area that holds pos, so the users and movers of that area are the ones the messages reach.</summary>
@@ -94,6 +104,12 @@ public class MapManager : MonoBehaviour
         {
             CenterArea = area;
             IsLoaded = true;
+        }
+        WorldPos chunk = GetNearestChunkPos(Reference.position, Chunk.chunkSize);
+        if (force || !chunk.Equals(playerChunk))
+        {
+            playerChunk = chunk;
+            World.SetChunksAround(Reference.position, chunkRadius);
         }
     }
 

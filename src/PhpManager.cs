@@ -182,4 +182,22 @@ public class PhpManager : MonoBehaviour
     {
         Send("WcWorldChunk.checkUserUseModel", new Dictionary<string, object> { { "model_id", modelId }, { "user_id", userId } }, callback);
     }
+
+    /// <summary>The balloons' timings and speeds (ZenretecBalloon.BalloonConfig).</summary>
+    public void GetBalloonConfig(Action<string> callback)
+    {
+        Send("Balloon.getBalloonConfig", new Dictionary<string, object>(), callback);
+    }
+
+    /// <summary>The open entrances of a balloon station: a JSON list of their names, or "409" when none is open.</summary>
+    public void GetOpeningSituation(int stationId, Action<string> callback)
+    {
+        Send("Balloon.getOpeningSituation", new Dictionary<string, object> { { "station_id", stationId } }, callback);
+    }
+
+    /// <summary>The elevators' settings of a balloon station (FirBallonElevatorConfigData).</summary>
+    public void GetFireBalloonStationElevatorConfig2(int stationId, Action<string> callback)
+    {
+        Send("Balloon.getStationElevatorConfig2", new Dictionary<string, object> { { "station_id", stationId } }, callback);
+    }
 }

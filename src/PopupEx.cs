@@ -17,7 +17,7 @@ public static class PopupEx
     /// A tip raised by owner; the string type colours the text (positive green, warning orange,
     /// error red).
     /// </summary>
-    public static void ShowTips(object owner, string text, StringType type = StringType.normal)
+    public static void ShowTips(this object owner, string text, StringType type = StringType.normal)
     {
         string color = GetColor(type);
         if (color != null)

@@ -28,6 +28,24 @@ public class QuestMainManagement : Singleton<QuestMainManagement>
         QuestReceiveProcess.CheckOpen(id);
     }
 
+    /// <summary>Whether the main quest of that id has a condition of that target type.</summary>
+    public bool CheckQuestTargetTypeByID(int id, QuestTargetType type)
+    {
+        QuestConfigData data = GetMainQuestDataByID(id);
+        return data != null && data.conditions != null && System.Array.Exists(data.conditions, target => target.target_type == (int)type);
+    }
+
+    /// <summary>The main quests under way (PROGRESS) that have a condition of that target type.</summary>
+    public List<QuestConfigData> GetMainQuestCurrentProcessDataByTargetType(QuestTargetType type)
+    {
+        var list = new List<QuestConfigData>();
+        if (QuestProcess.configData != null)
+        {
+            list.AddRange(QuestProcess.configData.data.FindAll(item => item.StatusData != null && item.StatusData.status == QuestStatus.PROGRESS && CheckQuestTargetTypeByID(item.id, type)));
+        }
+        return list;
+    }
+
     public bool ChangeMainQuestProgress(MsgObject msg)
     {
         return QuestProcess.ChangeQuestProgress(msg);

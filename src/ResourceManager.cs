@@ -24,6 +24,19 @@ public class ResourceManager : MonoBehaviour
         return asset;
     }
 
+    /// <summary>
+    /// Unloads the scene of that asset path ("NewStoryBoard/NewStoryBoard"): its objects, which
+    /// hang under one root named after the scene, go.
+    /// </summary>
+    public static void UnloadSceneAsset(string path, bool unloadAllLoadedObjects)
+    {
+        GameObject root = GameObject.Find(System.IO.Path.GetFileName(path));
+        if (root != null)
+        {
+            Object.Destroy(root);
+        }
+    }
+
     /// <summary>Lower-case hex md5 of a file, or "" when the file is missing.</summary>
     public static string GetMD5HashFromFile(string fileName)
     {

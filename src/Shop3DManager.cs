@@ -10,10 +10,14 @@ public partial class Shop3DManager : SingletonBehaviour<Shop3DManager>
     /// <summary>The backpack: item id to amount.</summary>
     public readonly Dictionary<int, int> bag = new Dictionary<int, int>();
 
-    /// <summary>Shows what the player got: the text, the item and the amount.</summary>
+    /// <summary>The last harvest pop-up, which the next one pushes along.</summary>
+    private Harvest lastHarvest;
+
+    /// <summary>Shows what the player got: the text, the item and the amount, with its pop-up in front of the player.</summary>
     public void Harvest(int itemId, string text, int amount)
     {
-        PopupEx.ShowTips(this, text + " " + itemId + " x" + amount);
+        Vector3 pos = CharacterControl.hasInstance && CharacterControl.Instance.me != null ? CharacterControl.Instance.me.transform.position : Vector3.zero;
+        Harvest(itemId, pos, text, amount);
     }
 
     /// <summary>An item picked up at pos goes into the backpack.</summary>
@@ -22,7 +26,29 @@ public partial class Shop3DManager : SingletonBehaviour<Shop3DManager>
         int had;
         bag.TryGetValue(itemId, out had);
         bag[itemId] = had + amount;
-        Harvest(itemId, text, amount);
+        Harvest(itemId, pos, text, amount);
+    }
+
+    /// <summary>
+    /// The tip, and the harvest pop-up (Perfabs/UI/Harvest on the tips' canvas) for an item of the
+    /// item table: it shows the item and the amount at pos and flies to the bag, which it then
+    /// asks the server for.
+    /// </summary>
+    private void Harvest(int itemId, Vector3 pos, string text, int amount)
+    {
+        PopupEx.ShowTips(this, text + " " + itemId + " x" + amount);
+        ItemManager.main.InitData(null);
+        MelvaVo.ItemData item = ItemManager.main.GetItemDataById(itemId.ToString());
+        GameObject canvas = item.IsNull ? null : UIManager.Instance.GetCanvasGo("TipsLayer");
+        GameObject go = canvas == null ? null : UIManager.Instance.LoadGameObject("Perfabs/UI/Harvest", canvas.transform);
+        if (go == null)
+        {
+            return;
+        }
+        Harvest harvest = go.GetComponent<Harvest>();
+        harvest.Init(lastHarvest, item, pos, text, amount, true);
+        harvest.ShowHarvest(harvest.rectf.position, Vector3.zero);
+        lastHarvest = harvest;
     }
 
     /// <summary>Asks the server for the backpack's items.</summary>

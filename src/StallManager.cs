@@ -227,12 +227,12 @@ public class StallManager : MonoBehaviour {
                     bool isCoordinateNPC = QuestMainManagement.Instance.CheckQuestTargetTypeByID(currentNextQuestId,
                         QuestTargetType.COORDINATE_VENDOR_ITEM);
                     if (isCoordinateNPC && questConfig.conditions != null) {
+                        // A reset times the booth anew: the countdowns of an earlier reset stop.
+                        StopAllCoroutines();
                         for (int i = 0; i < questConfig.conditions.Length; i++) {
                             if (questConfig.conditions[i].target_amount > 0) {
                                 double totleTime = questConfig.conditions[i].target_amount;
-                                // Each qualifying condition starts its own coroutine, and a
-                                // repeated reset adds more coroutines without stopping the earlier
-                                // ones.
+                                // Each qualifying condition starts its own coroutine.
                                 StartCoroutine(StallCutDown(currentNextQuestId, totleTime));
                             }
                         }

@@ -39,6 +39,11 @@ public class StoryBoardAnimProcessController : MonoBehaviour {
         // Instance is set in Start, not Awake, so GetObject and FindObject return null for calls
         // made during other objects' Awake.
         StoryBoardAnimProcessController.Instance = this;
+        // The last picture lets the models of the pictures before it go.
+        if (myPic == StoryBoardSpace.PictureState.Picture6 && StoryBoardManager.main != null)
+        {
+            StartCoroutine(_UnLoadMulRes());
+        }
 	}
     /// <summary>
     /// 静态方法获取控制器中某些物体

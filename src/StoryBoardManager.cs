@@ -294,8 +294,9 @@ public class StoryBoardManager : MonoBehaviour
             {
                 DestroyImmediate(StoryBoardAnimProcessController.Instance.transform.parent.gameObject);
                 // Depends on PictureState values being consecutive. For example, Picture3 + 1
-                // loads "Picture4".
-                StoryBoardAnimProcessController.LoadNextAnimation(((PictureState)((int)StoryBoardAnimProcessController.currentPic + 1)).ToString());
+                // loads "Picture4"; 6 has several names, and its picture is "Picture6_City".
+                PictureState next = (PictureState)((int)StoryBoardAnimProcessController.currentPic + 1);
+                StoryBoardAnimProcessController.LoadNextAnimation(next == PictureState.Picture6 ? "Picture6_City" : next.ToString());
             }
         }
         else

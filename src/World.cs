@@ -1,14 +1,184 @@
 using System.Collections.Generic;
+using BlockSpace;
 using CustomData.Map;
+using SocktProtocol.WcWorldChunk;
 using UnityEngine;
 
 /// <summary>
-/// The world's terrain of blocks, in chunks of a given size: chunk positions, the blocks of a
-/// chunk from the server's data, and the blocks loaded so far by world position.
+/// The world's terrain of blocks, in chunks of a given size: chunk positions, the chunks made
+/// (objects under the world's root) whose blocks the server sends (WcWorldChunk.getNetMapDataV2),
+/// and the blocks loaded so far by world position. A block value's base (BlockBase) is its value
+/// modulo 100.
 /// </summary>
 public static class World
 {
     private static readonly Dictionary<WorldPos, Block> blocks = new Dictionary<WorldPos, Block>();
+    private static readonly Dictionary<WorldPos, Chunk> chunks = new Dictionary<WorldPos, Chunk>();
+    private static Transform root;
+
+    /// <summary>Chunks are made under parent from now on; the server's map data fills them.</summary>
+    public static void Initialize(Transform parent)
+    {
+        root = parent;
+        if (SocketManager.HasInstance)
+        {
+            SocketManager.Instance.RegisterMsgCallBack(WcWorldChunk.getNetMapDataV2, ReceiveMapData);
+        }
+    }
+
+    /// <summary>Makes the chunk at pos (a chunk's corner), when it isn't there, and asks the server for its blocks.</summary>
+    public static void SetChunk(WorldPos pos)
+    {
+        Chunk chunk;
+        if (chunks.TryGetValue(pos, out chunk) && chunk != null)
+        {
+            return;
+        }
+        var go = new GameObject("Chunk" + pos);
+        if (root != null)
+        {
+            go.transform.SetParent(root);
+        }
+        go.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        chunk = go.AddComponent<Chunk>();
+        chunk.pos = pos;
+        chunks[pos] = chunk;
+        if (SocketManager.HasInstance)
+        {
+            SocketManager.Instance.SendNetworkMessage(new RequestMapData(new[] { pos }, new[] { "" }, pos));
+        }
+    }
+
+    /// <summary>The chunk that holds the block at x, y, z, or null when it isn't made.</summary>
+    public static Chunk GetChunk(int x, int y, int z)
+    {
+        Chunk chunk;
+        chunks.TryGetValue(GetChunkWorldPos(new WorldPos(x, y, z), Chunk.chunkSize), out chunk);
+        return chunk;
+    }
+
+    /// <summary>Keeps the chunks within radius chunks of pos (across; the ground's and the one above it), makes those missing, destroys the others.</summary>
+    public static void SetChunksAround(Vector3 pos, int radius)
+    {
+        int size = Chunk.chunkSize;
+        WorldPos center = GetChunkWorldPos(new WorldPos(Mathf.FloorToInt(pos.x), Mathf.FloorToInt(pos.y), Mathf.FloorToInt(pos.z)), size);
+        var keep = new WorldPosSort<WorldPos>(center, p => p, true);
+        for (int x = -radius; x <= radius; x++)
+        {
+            for (int z = -radius; z <= radius; z++)
+            {
+                for (int y = -1; y <= 0; y++)
+                {
+                    keep.Add(new WorldPos(center.x + x * size, center.y + y * size, center.z + z * size));
+                }
+            }
+        }
+        foreach (WorldPos old in new List<WorldPos>(chunks.Keys))
+        {
+            if (!keep.DataList.Contains(old))
+            {
+                DestroyChunk(old);
+            }
+        }
+        foreach (WorldPos p in keep.DataList)
+        {
+            SetChunk(p);
+        }
+    }
+
+    public static void DestroyChunk(WorldPos pos)
+    {
+        Chunk chunk;
+        if (!chunks.TryGetValue(pos, out chunk))
+        {
+            return;
+        }
+        chunks.Remove(pos);
+        int size = Chunk.chunkSize;
+        foreach (WorldPos p in new List<WorldPos>(blocks.Keys))
+        {
+            if (p.x >= pos.x && p.x < pos.x + size && p.y >= pos.y && p.y < pos.y + size && p.z >= pos.z && p.z < pos.z + size)
+            {
+                blocks.Remove(p);
+            }
+        }
+        if (chunk != null)
+        {
+            Object.Destroy(chunk.gameObject);
+        }
+    }
+
+    public static void DestroyAll()
+    {
+        foreach (WorldPos pos in new List<WorldPos>(chunks.Keys))
+        {
+            DestroyChunk(pos);
+        }
+        blocks.Clear();
+    }
+
+    /// <summary>Sets the blocks of the edits (value 0 takes the block away) in the chunks that are made.</summary>
+    public static void SetBlocks(BlockEdit[] edits)
+    {
+        foreach (BlockEdit edit in edits)
+        {
+            var pos = new WorldPos(edit.x, edit.y, edit.z);
+            if (edit.value == 0)
+            {
+                blocks.Remove(pos);
+            }
+            else if (GetChunk(edit.x, edit.y, edit.z) != null)
+            {
+                blocks[pos] = new Block { blockPos = pos, blockBase = (BlockBase)(edit.value % 100) };
+            }
+        }
+    }
+
+    /// <summary>The server's blocks of the chunks asked for: each chunk's blocks are all of them, so the old ones go first.</summary>
+    private static bool ReceiveMapData(MsgObject msg)
+    {
+        NetMapData map = msg.ReadObject<NetMapData>();
+        if (map == null || map.data == null)
+        {
+            return true;
+        }
+        foreach (MapData data in map.data)
+        {
+            WorldPos pos = data.GetChunkPos();
+            Chunk chunk;
+            if (!chunks.TryGetValue(pos, out chunk) || chunk == null)
+            {
+                continue;
+            }
+            int size = EditTerrain.serverChunkSize;
+            foreach (WorldPos p in new List<WorldPos>(blocks.Keys))
+            {
+                if (p.x >= pos.x && p.x < pos.x + size && p.y >= pos.y && p.y < pos.y + size && p.z >= pos.z && p.z < pos.z + size)
+                {
+                    blocks.Remove(p);
+                }
+            }
+            ChunkData[] updates = data.GetUpdateDatas(size);
+            int count = 0;
+            if (updates != null)
+            {
+                foreach (ChunkData update in updates)
+                {
+                    SetBlocks(update.blocks);
+                    count += update.blocks.Length;
+                }
+            }
+            Debug.Log("[World] chunk " + pos + ": " + count + " blocks");
+            if (data.models != null && ModelManager.main != null)
+            {
+                foreach (ModelData model in data.models)
+                {
+                    ModelManager.main.AddModel(model);
+                }
+            }
+        }
+        return true;
+    }
 
     /// <summary>The Resources folder of the world's models.</summary>
     public static string modelPath = "Models/";

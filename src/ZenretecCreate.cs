@@ -37,6 +37,9 @@ public class ZenretecCreate : MonoBehaviour
     /// <summary>A new player is going through the first story (the avatar is not made yet).</summary>
     public bool IsNewCommerMode { get; set; }
 
+    /// <summary>The new player's avatar styles (body_style, hair_style…) chosen before the register form.</summary>
+    public System.Collections.Generic.Dictionary<string, string> NewCommerAvatar;
+
     /// <summary>A new player is doing the first tasks; the 3D world then starts in their bedroom.</summary>
     public bool IsNewUserTaskMode { get; set; }
 

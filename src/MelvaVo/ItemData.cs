@@ -7,6 +7,7 @@ namespace MelvaVo
     {
         public string id;
         public string name;
+        public string plural;
         public ItemKind kind;
         public ItemColor color;
         public int level;

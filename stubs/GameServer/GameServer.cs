@@ -244,6 +244,8 @@ public partial class GameServer
                 HandleChat(client, name, message);
                 HandleShop(client, name, message);
                 HandleTrivia(client, name, message);
+                HandleVendors(client, name, message);
+                HandleMap(client, name, message);
                 break;
         }
     }

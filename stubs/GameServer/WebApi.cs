@@ -32,6 +32,8 @@ public partial class GameServer
         }
         Version = (JObject)settings["version"];
         shop = (JObject)settings["shop"] ?? shop;
+        balloon = (JObject)settings["balloon"] ?? balloon;
+        mapModels = (JArray)settings["models"] ?? mapModels;
         ScheduleMelee(settings["melee"] as JObject);
     }
 
@@ -178,7 +180,7 @@ public partial class GameServer
             version["cur"] = new JObject { { "version_config", new JObject { { "res_md5", resMd5 } } } };
             return version.ToString(Formatting.None);
         }
-        return QuestApiReply(cmd, JObject.Parse(json)) ?? FriendApiReply(cmd, json) ?? "ok";
+        return QuestApiReply(cmd, JObject.Parse(json)) ?? FriendApiReply(cmd, json) ?? BalloonApiReply(cmd, JObject.Parse(json)) ?? VendorApiReply(cmd, JObject.Parse(json)) ?? "ok";
     }
 
     /// <summary>Serves a file under FilesDir; "Range: bytes=N-" gets 206 and the rest of the file.</summary>

@@ -58,6 +58,22 @@ public static class Player
             case "Login":
                 sceneObjects.Add(new GameObject("Login", typeof(LoginControl)));
                 break;
+            case "NewStoryBoard":
+                // The story board plays over the login scene, whose controller is hidden until its exit.
+                var login = new GameObject("Login", typeof(LoginControl));
+                login.SetActive(false);
+                sceneObjects.Add(login);
+                var board = new GameObject("NewStoryBoard");
+                board.SetActive(false);
+                var storyBoard = board.AddComponent<StoryBoardManager>();
+                storyBoard.btnSkip = Child(board, "Btn_Skip").AddComponent<Button>();
+                storyBoard.btnExit = Child(board, "Btn_Exit").AddComponent<Button>();
+                storyBoard.modelRoot = Child(board, "Models").transform;
+                storyBoard.UpBar = Child(board, "UpBar");
+                storyBoard.BottomBar = Child(board, "BottomBar");
+                board.SetActive(true);
+                sceneObjects.Add(board);
+                break;
             case "Zenretec3D":
                 var world = new GameObject("Zenretec3D");
                 world.SetActive(false);
@@ -81,6 +97,9 @@ public static class Player
                 sky.AddComponent<TOD_Sky>();
                 sky.AddComponent<TOD_Time>();
                 Child(world, "Animals").AddComponent<AnimalMoveControl>();
+                Child(world, "Stalls").AddComponent<StallManager>();
+                Child(world, "FireBalloons").AddComponent<FireBalloonManager>();
+                MineElevator(Child(world, "MineElevator"));
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();
                 world.AddComponent<SocketHandlerWcBuildingUpgrade>();
@@ -99,6 +118,28 @@ public static class Player
                 sceneObjects.Add(world);
                 break;
         }
+    }
+
+    /// <summary>The mine's elevator at (-20, 0, -20): the shaft's trigger, the car (its trigger) and door, the loading screen, the camera.</summary>
+    static void MineElevator(GameObject shaft)
+    {
+        shaft.transform.position = new Vector3(-20f, 0f, -20f);
+        var shaftTrigger = shaft.AddComponent<BoxCollider>();
+        shaftTrigger.isTrigger = true;
+        shaftTrigger.center = new Vector3(0f, -10f, 0f);
+        shaftTrigger.size = new Vector3(4f, 24f, 4f);
+        var elevator = shaft.AddComponent<MineElevatorController2>();
+        var manager = shaft.AddComponent<MineElevatorMananger>();
+        var car = Child(shaft, "Car");
+        car.transform.localPosition = Vector3.zero;
+        var carTrigger = car.AddComponent<BoxCollider>();
+        carTrigger.isTrigger = true;
+        carTrigger.center = new Vector3(0f, 1f, 0f);
+        carTrigger.size = new Vector3(2f, 3f, 2f);
+        elevator.elevatorMove = car.AddComponent<MineElevatorMove>();
+        elevator.elevatorDoor = Child(car, "Door").AddComponent<MineElevatroDoor>();
+        elevator.mineElevatorPlane = manager.loadingPlane = Child(shaft, "LoadingPlane").AddComponent<MineElevatorLoadingPlane>();
+        elevator.cam = Child(shaft, "Camera").AddComponent<Camera>();
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -22,6 +22,7 @@ namespace UnityEngine
         static readonly Dictionary<KeyCode, int> keysDown = new Dictionary<KeyCode, int>();
         static readonly Dictionary<KeyCode, int> keysUp = new Dictionary<KeyCode, int>();
         static readonly HashSet<int> buttons = new HashSet<int>();
+        static readonly Dictionary<int, int> buttonsDown = new Dictionary<int, int>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
@@ -53,9 +54,11 @@ namespace UnityEngine
         }
 
         public static bool GetMouseButton(int button) { return buttons.Contains(button); }
+        public static bool GetMouseButtonDown(int button) { return buttonsDown.TryGetValue(button, out var frame) && frame == Time.frameCount; }
         public static void SetMouseButton(int button, bool down)
         {
-            if (down) buttons.Add(button); else buttons.Remove(button);
+            if (down && buttons.Add(button)) buttonsDown[button] = Time.frameCount + 1;
+            if (!down) buttons.Remove(button);
         }
     }
 }

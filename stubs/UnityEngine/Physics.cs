@@ -47,6 +47,18 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A box: its bounds, size around center at its object.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, size); }
+        }
+    }
+
     [System.Flags]
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
 

@@ -34,6 +34,13 @@ namespace CustomData.Map
             return (x * 397 ^ y) * 397 ^ z;
         }
 
+        public static readonly WorldPos zero = new WorldPos(0, 0, 0);
+
+        public static WorldPos operator *(WorldPos a, int n)
+        {
+            return new WorldPos(a.x * n, a.y * n, a.z * n);
+        }
+
         public static WorldPos operator -(WorldPos a, WorldPos b)
         {
             return new WorldPos(a.x - b.x, a.y - b.y, a.z - b.z);

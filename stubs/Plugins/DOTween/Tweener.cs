@@ -6,6 +6,7 @@ namespace DG.Tweening
 {
     public enum Ease
     {
+        OutBounce = 24,
         InBack = 26
     }
 
@@ -33,6 +34,41 @@ namespace DG.Tweening
             return this;
         }
 
+        public Tweener SetDelay(float delay)
+        {
+            return this;
+        }
+
+        /// <summary>The tween has started already, so the callback runs at once.</summary>
+        public Tweener OnStart(TweenCallback action)
+        {
+            if (action != null)
+            {
+                action();
+            }
+            return this;
+        }
+
+        /// <summary>The tween has played already, so the callback runs at once.</summary>
+        public Tweener OnPlay(TweenCallback action)
+        {
+            if (action != null)
+            {
+                action();
+            }
+            return this;
+        }
+
+        /// <summary>A tween has ended as soon as it is made.</summary>
+        public bool IsPlaying()
+        {
+            return false;
+        }
+
+        public void Restart()
+        {
+        }
+
         public void Kill()
         {
         }
@@ -49,6 +85,18 @@ namespace DG.Tweening
         public static int DOKill(this Component target, bool complete = false)
         {
             return 0;
+        }
+
+        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        {
+            target.localScale = new Vector3(endValue, endValue, endValue);
+            return new Tweener();
+        }
+
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
+        {
+            target.position = endValue;
+            return new Tweener();
         }
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)

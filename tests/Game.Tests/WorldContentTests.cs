@@ -1,0 +1,188 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The world's content: its chunks, the harvest, the stalls, the balloons and the mine elevator.</summary>
+public class WorldContentTests : IClassFixture<WorldFixture>
+{
+    readonly WorldFixture app;
+
+    public WorldContentTests(WorldFixture app)
+    {
+        this.app = app;
+    }
+
+    static Transform Me()
+    {
+        return CharacterControl.main.me.transform;
+    }
+
+    static string Tip()
+    {
+        Text tip = UIManager.Instance.GetObject<Text>(PanelEnum.TipText, "Txt_Tip");
+        return tip == null ? "" : tip.text;
+    }
+
+    [Fact]
+    public void TheChunksAroundThePlayerComeFromTheServersMapAndGoWhenThePlayerLeaves()
+    {
+        app.RunUntil(() => World.GetBlock(new Vector3(0.5f, -0.5f, 0.5f)) != null, 10);
+        Assert.Null(World.GetBlock(new Vector3(0.5f, 0.5f, 0.5f)));
+        Assert.Equal(0, World.GetDirtHeight(0, 0, 16));
+
+        Me().position = new Vector3(100f, 0f, 100f);
+        app.RunUntil(() => World.GetBlock(new Vector3(100.5f, -0.5f, 100.5f)) != null, 10);
+        Assert.Null(World.GetChunk(0, -1, 0));
+        Assert.Null(World.GetBlock(new Vector3(0.5f, -0.5f, 0.5f)));
+
+        Me().position = Vector3.zero;
+        app.RunUntil(() => World.GetBlock(new Vector3(0.5f, -0.5f, 0.5f)) != null, 10);
+    }
+
+    [Fact]
+    public void AHarvestShowsItsPopUpAndAsksForTheBag()
+    {
+        int asked = app.server.ReceivedSnapshot().Count(r => r.Contains("WcUserItemTrade.getInventoryByTime2"));
+        Shop3DManager.BagData = new FenbeNex.BagData();
+        app.Send("{\"cmd\":\"WcWorldSystemMessage.getUnreadSpoil\",\"data\":[\"10101_12\"]}");
+        app.RunUntil(() => app.ServerGot("WcUserLocalMessage.sendMessageToLocal", "\"item_id\":\"10101\"", "\"12\""), 10);
+        app.RunUntil(() => app.server.ReceivedSnapshot().Count(r => r.Contains("WcUserItemTrade.getInventoryByTime2")) > asked, 10);
+        app.RunUntil(() => Shop3DManager.BagData.coins > 0, 10);
+        // The pop-up has flown to the bag and gone.
+        Assert.Null(GameObject.Find("Harvest"));
+    }
+
+    [Fact]
+    public void AStallIsMadeBoughtFromAndRefusedWhenTheCoinsAreShort()
+    {
+        StallManager.main.ExistStall();
+        app.RunUntil(() => app.ServerGot("WcVendor.addVendor", "\"village_id\":1"), 10);
+
+        using (var seller = new ChatPeer(app.server.SocketPort, 8))
+        {
+            seller.Send("{\"cmd\":\"WcUserPos.join1\",\"user_id\":8}");
+            seller.WaitFor("WcUserPos.join1");
+            seller.Send("{\"cmd\":\"WcVendor.addVendor\",\"pos\":[5.0,0.0,5.0],\"euler\":[0.0,0.0,0.0],\"user_id\":8,\"village_id\":1}");
+            int stallId = (int)Newtonsoft.Json.Linq.JObject.Parse(seller.WaitFor("WcVendor.addVendor", "\"user_id\":8"))["model_id"];
+            app.RunUntil(() => ModelManager.main.GetModel(stallId) != null, 10);
+            Assert.Equal(new Vector3(5f, 0f, 5f), ModelManager.main.GetModel(stallId).transform.position);
+
+            var stand = new GameObject("ZenretecStand").AddComponent<ZenretecStand>();
+            seller.Send("{\"cmd\":\"WcVendor.updateStock1\",\"model_id\":" + stallId + ",\"stock\":[\"0,20001,5,10,u1\",\"1,20002,2,600,u2\"]}");
+            app.RunUntil(() => stand.goods.Count == 2, 10);
+
+            StallManager.main.BuyStock(0, stallId, 20001, 2, "u1");
+            app.RunUntil(() => stand.goods["0"][2] == "3", 10);
+            seller.WaitFor("WcVendor.buy", "\"code\":\"200\"");
+
+            StallManager.main.BuyStock(1, stallId, 20002, 2, "u2");
+            app.RunUntil(() => Tip().Contains("You don't have enough coins."), 10);
+            Assert.Equal("2", stand.goods["1"][2]);
+            Object.Destroy(stand.gameObject);
+        }
+    }
+
+    [Fact]
+    public void TheBoothQuestIsReportedOnceTheBoothHasStoodItsTime()
+    {
+        app.RunUntil(() => QuestMainManagement.Instance.GetMainQuestDataByID(105) != null, 20);
+        app.Send("{\"cmd\":\"WcVendor.existVendor1\",\"exist\":0,\"quest_id\":105}");
+        app.RunUntil(() => Tip().Contains("You don't have a booth."), 10);
+
+        // No stall yet: the booth's time starts anew and the stall is made.
+        app.Send("{\"cmd\":\"WcVendor.existVendor\",\"exist\":0}");
+        app.RunUntil(() => app.ServerGot("WcQuest.resetQuestStartTime"), 10);
+        app.RunUntil(() => app.ServerGot("WcQuestSystem.checkPoint", "\"target_type\":110006", "\"value\":3"), 10);
+    }
+
+    [Fact]
+    public void AStationShowsItsOpenEntrancesAndNoneWhenTheServerAnswers409()
+    {
+        app.RunUntil(() => ModelManager.main.GetModel(5) != null && ModelManager.main.GetModel(5).transform.Find("E").gameObject.activeSelf, 20);
+        Transform station = ModelManager.main.GetModel(5).transform;
+        Assert.True(station.Find("N").gameObject.activeSelf);
+        Assert.False(station.Find("S").gameObject.activeSelf);
+        Assert.Equal(1, station.Find("N/Sign").GetComponent<BalloonSign>().cityId);
+
+        lock (app.server.ApiReplies)
+        {
+            app.server.ApiReplies["Balloon.getOpeningSituation"] = "409";
+        }
+        try
+        {
+            int asked = app.server.ReceivedSnapshot().Count(r => r.Contains("Balloon.getOpeningSituation"));
+            station.gameObject.SetActive(false);
+            station.gameObject.SetActive(true);
+            app.RunUntil(() => app.server.ReceivedSnapshot().Count(r => r.Contains("Balloon.getOpeningSituation")) > asked, 10);
+            Player.Run(30, 10);
+            Assert.All(new[] { "N", "E", "S", "W" }, name => Assert.False(station.Find(name).gameObject.activeSelf));
+        }
+        finally
+        {
+            lock (app.server.ApiReplies)
+            {
+                app.server.ApiReplies.Remove("Balloon.getOpeningSituation");
+            }
+        }
+    }
+
+    [Fact]
+    public void ABalloonFliesInIsDestroyedAndIsUsedAgain()
+    {
+        app.RunUntil(() => FireBalloon.SPEED_MOVE == 6f, 10);
+        FireBalloonManager.main.BalloonFlyIn(1, new Vector3(0f, 50f, 0f), new Vector3(20f, 10f, 20f), 0.5f);
+        Transform balloon = FireBalloonManager.main.GetBalloon(1);
+        app.RunUntil(() => balloon.position == new Vector3(20f, 10f, 20f), 10);
+
+        FireBalloonManager.main.DestroyFireBalloon(1);
+        Assert.Null(FireBalloonManager.main.GetBalloon(1));
+        app.RunUntil(() => !balloon.gameObject.activeSelf, 10);
+
+        FireBalloonManager.main.BalloonFlyIn(2, new Vector3(0f, 50f, 0f), new Vector3(-20f, 10f, 20f), 0.5f);
+        Assert.Same(balloon, FireBalloonManager.main.GetBalloon(2));
+        Assert.True(balloon.gameObject.activeSelf);
+        FireBalloonManager.main.DestroyFireBalloon(2);
+    }
+
+    [Fact]
+    public void TheMineElevatorCarriesThePlayerOpensAndClosesItsDoorAndIsLeft()
+    {
+        var elevator = Object.FindObjectOfType<MineElevatorController2>();
+        var door = elevator.elevatorDoor;
+        var car = elevator.elevatorMove;
+        car.moveTime = 0.5f;
+        door.openTime = 0.5f;
+        int opened = 0, closed = 0;
+        door.MineElevatorDoorEvent += open => { if (open) opened++; else closed++; };
+        try
+        {
+            // The local player's role, which nothing in the build gives it yet.
+            Me().GetComponent<ZenretecPlayer>().Attribute = new CharacterSpace.RoleAttribute { id = SocketFixture.UserId };
+            // The car goes down once the mine's loading screen is over.
+            app.RunUntil(() => car.transform.localPosition.y == -car.depth, 20);
+            Me().position = car.transform.position;
+            app.RunUntil(() => car.inElevator, 10);
+
+            // Loaded again: the car comes up with the player, opens, closes, and goes down again.
+            EventDispatcher.Instance.DispatchEvent(CommonEventType.MINEELEVATOR_LOADING_OVER);
+            app.RunUntil(() => opened == 1 && closed == 1, 15);
+            Assert.Equal(car.transform.position.y, Me().position.y, 3);
+            app.RunUntil(() => car.transform.localPosition.y == -car.depth, 10);
+            Assert.Equal(-car.depth, Me().position.y - elevator.transform.position.y, 3);
+
+            Me().position = Vector3.zero;
+            app.RunUntil(() => !MineElevatorMananger.in3d, 10);
+            Assert.True(MineElevatorLoadingPlane.inMineWorld);
+            Assert.False(elevator.cam.enabled);
+            Assert.True(MineElevatorMananger.Instance.mainPlaneTop);
+        }
+        finally
+        {
+            Me().position = Vector3.zero;
+            Me().GetComponent<ZenretecPlayer>().Attribute = null;
+            MineElevatorMananger.in3d = true;
+            MineElevatorLoadingPlane.inMineWorld = false;
+        }
+    }
+}

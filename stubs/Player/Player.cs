@@ -74,6 +74,17 @@ public static class Player
                 board.SetActive(true);
                 sceneObjects.Add(board);
                 break;
+            case "InstanceGame01":
+                // The blueprint game instance: the blueprint to build, the characters.
+                var instance = new GameObject("InstanceGame01");
+                instance.SetActive(false);
+                Child(instance, "Characters").AddComponent<CharacterManager>();
+                var blueprint = Child(instance, "Blueprint").AddComponent<BlueprintController>();
+                blueprint.blueprintPrefab = Resources.Load<GameObject>("Models/Blueprint/BlueprintCube");
+                blueprint.blueprintMaterial = new List<Material> { Resources.Load<Material>("Export/RawMaterial/BlueprintMaterial/Solid"), Resources.Load<Material>("Export/RawMaterial/BlueprintMaterial/Blueprint") };
+                instance.SetActive(true);
+                sceneObjects.Add(instance);
+                break;
             case "Zenretec3D":
                 var world = new GameObject("Zenretec3D");
                 world.SetActive(false);

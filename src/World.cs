@@ -86,6 +86,38 @@ public static class World
         }
     }
 
+    /// <summary>A chunk's solid blocks are its ground: a box collider (layer Chunk) over them.</summary>
+    private static void SetGround(Chunk chunk)
+    {
+        int size = EditTerrain.serverChunkSize;
+        Vector3 min = Vector3.one * float.MaxValue, max = Vector3.one * float.MinValue;
+        foreach (KeyValuePair<WorldPos, Block> block in blocks)
+        {
+            WorldPos p = block.Key;
+            if (!block.Value.Liquid && p.x >= chunk.pos.x && p.x < chunk.pos.x + size && p.y >= chunk.pos.y && p.y < chunk.pos.y + size && p.z >= chunk.pos.z && p.z < chunk.pos.z + size)
+            {
+                min = Vector3.Min(min, new Vector3(p.x, p.y, p.z));
+                max = Vector3.Max(max, new Vector3(p.x + 1, p.y + 1, p.z + 1));
+            }
+        }
+        BoxCollider ground = chunk.GetComponent<BoxCollider>();
+        if (min.x > max.x)
+        {
+            if (ground != null)
+            {
+                Object.Destroy(ground);
+            }
+            return;
+        }
+        if (ground == null)
+        {
+            ground = chunk.gameObject.AddComponent<BoxCollider>();
+            chunk.gameObject.layer = LayerMask.NameToLayer("Chunk");
+        }
+        ground.center = (min + max) / 2f - chunk.transform.position;
+        ground.size = max - min;
+    }
+
     public static void DestroyChunk(WorldPos pos)
     {
         Chunk chunk;
@@ -168,6 +200,7 @@ public static class World
                     count += update.blocks.Length;
                 }
             }
+            SetGround(chunk);
             Debug.Log("[World] chunk " + pos + ": " + count + " blocks");
             if (data.models != null && ModelManager.main != null)
             {

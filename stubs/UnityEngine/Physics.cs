@@ -62,7 +62,10 @@ namespace UnityEngine
     [System.Flags]
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4, CollidedSides = 1, CollidedAbove = 2, CollidedBelow = 4 }
 
-    /// <summary>A capsule, as its bounds; Move moves its object by the motion, through anything.</summary>
+    /// <summary>
+    /// A capsule, as its bounds; Move moves its object by the motion, through anything but the top
+    /// of a solid collider that it comes down onto, where it stands (grounded, collided below).
+    /// </summary>
     public class CharacterController : Collider
     {
         public Vector3 center { get; set; }
@@ -79,9 +82,22 @@ namespace UnityEngine
 
         public CollisionFlags Move(Vector3 motion)
         {
+            float footBefore = bounds.min.y;
             transform.position += motion;
+            collisionFlags = CollisionFlags.None;
+            foreach (Collider ground in Physics.Colliders(-1))
+            {
+                Bounds me = bounds, b = ground.bounds;
+                if (!ground.isTrigger && ground.gameObject != gameObject && me.min.y < b.max.y && footBefore >= b.max.y - 0.01f
+                    && me.center.x >= b.min.x && me.center.x <= b.max.x && me.center.z >= b.min.z && me.center.z <= b.max.z)
+                {
+                    transform.position += new Vector3(0f, b.max.y - me.min.y, 0f);
+                    collisionFlags = CollisionFlags.Below;
+                }
+            }
+            isGrounded = collisionFlags == CollisionFlags.Below;
             velocity = Time.deltaTime > 0f ? motion / Time.deltaTime : Vector3.zero;
-            return CollisionFlags.None;
+            return collisionFlags;
         }
     }
 
@@ -102,11 +118,12 @@ namespace UnityEngine
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
-        /// <summary>Whether a collider's bounds reach into the box (its rotation is not used).</summary>
+        /// <summary>Whether a collider's bounds reach into the box, more than touching it (its rotation is not used).</summary>
         public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = DefaultRaycastLayers)
         {
             var box = new Bounds(center, halfExtents * 2f);
-            return Colliders(layerMask).Any(c => !c.isTrigger && c.bounds.Intersects(box));
+            return Colliders(layerMask).Any(c => !c.isTrigger && c.bounds.min.x < box.max.x && c.bounds.max.x > box.min.x
+                && c.bounds.min.y < box.max.y && c.bounds.max.y > box.min.y && c.bounds.min.z < box.max.z && c.bounds.max.z > box.min.z);
         }
 
         static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
@@ -138,7 +155,7 @@ namespace UnityEngine
             foreach (var b in pair.Value.GetComponents<MonoBehaviour>()) if (!Object.IsNull(pair.Value) && b.isActiveAndEnabled) PlayerLoop.Send(b, message, pair.Key);
         }
 
-        static IEnumerable<Collider> Colliders(int layerMask)
+        internal static IEnumerable<Collider> Colliders(int layerMask)
         {
             return GameObject.all
                 .Where(g => g && g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)

@@ -22,7 +22,7 @@ public class AnimalTests : IClassFixture<WorldFixture>
     {
         // The server's cow is made where it stands, reported found, and this client, its master, walks it.
         app.RunUntil(() => Cow() != null, 10);
-        Assert.True(app.ServerGot("\"cmd\":\"WcAnimalPos.foundAnimal\"", "\"model_id\":9001"));
+        app.RunUntil(() => app.ServerGot("\"cmd\":\"WcAnimalPos.foundAnimal\"", "\"model_id\":9001"), 10);
         // An idle animal sets off on a one in three chance every few seconds: a long wait keeps that from failing the test.
         app.RunUntil(() => app.ServerGot("\"cmd\":\"WcAnimalPos.animalMoving\"", "\"model_name\":\"Farm/Cow\""), 90);
 

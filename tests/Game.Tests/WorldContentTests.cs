@@ -41,6 +41,20 @@ public class WorldContentTests : IClassFixture<WorldFixture>
     }
 
     [Fact]
+    public void AWalkingNpcStaysOnTheGround()
+    {
+        app.RunUntil(() => AnimalMoveControl.instance.GetComponentInChildren<NPCMove>() != null, 10);
+        Transform npc = AnimalMoveControl.instance.GetComponentInChildren<NPCMove>().transform;
+        // It lands on the ground's chunk, and, as the server's first finder, this client walks it.
+        app.RunUntil(() => npc.GetComponent<CharacterController>().isGrounded, 10);
+        Assert.Equal(0f, npc.position.y, 3);
+        app.RunUntil(() => Vector3.Distance(npc.position, new Vector3(6f, 0f, 6f)) > 1f, 90);
+        Player.Run(30, 10);
+        Assert.Equal(0f, npc.position.y, 3);
+        Assert.True(app.ServerGot("\"cmd\":\"WcAnimalPos.animalMoving\"", "\"model_name\":\"Farm/NpcMover\""));
+    }
+
+    [Fact]
     public void AHarvestShowsItsPopUpAndAsksForTheBag()
     {
         int asked = app.server.ReceivedSnapshot().Count(r => r.Contains("WcUserItemTrade.getInventoryByTime2"));

@@ -232,9 +232,15 @@ namespace UnityEngine
                     {
                         var value = f.GetValue(c);
                         if (value is Object v && map.TryGetValue(v, out var mapped)) f.SetValue(c, mapped);
-                        // A copy has collections of its own: a list keeps its items, a dictionary (never serialized) starts empty.
+                        // A copy has collections of its own: a list keeps its items (those of the copied tree are
+                        // the copy's), a dictionary (never serialized) starts empty.
                         else if (value is System.Collections.IDictionary) f.SetValue(c, Activator.CreateInstance(value.GetType()));
-                        else if (value is System.Collections.IList list && !(value is Array)) f.SetValue(c, Activator.CreateInstance(value.GetType(), list));
+                        else if (value is System.Collections.IList list && !(value is Array))
+                        {
+                            var items = (System.Collections.IList)Activator.CreateInstance(value.GetType(), list);
+                            for (int i = 0; i < items.Count; i++) if (items[i] is Object item && map.TryGetValue(item, out var mappedItem)) items[i] = mappedItem;
+                            f.SetValue(c, items);
+                        }
                     }
                 }
             }

@@ -104,10 +104,15 @@ public class WorldContentTests : IClassFixture<WorldFixture>
         app.Send("{\"cmd\":\"WcVendor.existVendor1\",\"exist\":0,\"quest_id\":105}");
         app.RunUntil(() => Tip().Contains("You don't have a booth."), 10);
 
-        // No stall yet: the booth's time starts anew and the stall is made.
+        // No stall yet: the booth's time starts anew and the stall is made; a second start
+        // replaces the first one's countdown, so the quest is reported once.
         app.Send("{\"cmd\":\"WcVendor.existVendor\",\"exist\":0}");
         app.RunUntil(() => app.ServerGot("WcQuest.resetQuestStartTime"), 10);
+        app.Send("{\"cmd\":\"WcVendor.existVendor\",\"exist\":0}");
+        app.RunUntil(() => app.server.ReceivedSnapshot().Count(r => r.Contains("WcQuest.resetQuestStartTime")) == 2, 10);
         app.RunUntil(() => app.ServerGot("WcQuestSystem.checkPoint", "\"target_type\":110006", "\"value\":3"), 10);
+        Player.Run(100, 10);
+        Assert.Equal(1, app.server.ReceivedSnapshot().Count(r => r.Contains("WcQuestSystem.checkPoint") && r.Contains("\"target_type\":110006")));
     }
 
     [Fact]
@@ -118,6 +123,9 @@ public class WorldContentTests : IClassFixture<WorldFixture>
         Assert.True(station.Find("N").gameObject.activeSelf);
         Assert.False(station.Find("S").gameObject.activeSelf);
         Assert.Equal(1, station.Find("N/Sign").GetComponent<BalloonSign>().cityId);
+        app.Send("{\"cmd\":\"BalloonMove.updateElevator\",\"station_id\":5,\"elevator_id\":2,\"floor\":3}");
+        app.RunUntil(() => station.Find("Elevator2").GetComponent<FireBalloonElevator>().floor == 3, 10);
+        Assert.Equal(4f, station.Find("Elevator2").GetComponent<FireBalloonElevator>().config.move_time);
 
         lock (app.server.ApiReplies)
         {

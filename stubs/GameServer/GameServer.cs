@@ -248,6 +248,8 @@ public partial class GameServer
                 HandleTrivia(client, name, message);
                 HandleEdu(client, name, message);
                 HandleRacing(client, name, message);
+                HandleVendors(client, name, message);
+                HandleMap(client, name, message);
                 break;
         }
     }

@@ -309,7 +309,7 @@ public class RacingTests : IClassFixture<WorldFixture>
             Assert.Equal("Rooms/Factory", written.rootPath);
             Assert.Equal("Hall", written.main.name);
             Assert.Equal(7, written.models[0].id);
-            Assert.Equal(new float[] { 1f, 0f, 2f }, written.models[0].position);
+            Assert.Equal(new float[] { 1f, 0f, 2f }, written.models[0].pos);
             UnityEngine.Object.Destroy(room);
         }
         finally

@@ -101,6 +101,12 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
         return moving;
     }
 
+    /// <summary>The player's interval between hits, from the prop's cooldown (no buff changes it).</summary>
+    public float HandleHitIntervalTime(float time)
+    {
+        return time;
+    }
+
     /// <summary>The local player takes the item (an empty one: nothing) in the hand or rides it.</summary>
     public void SetUseProp(MelvaVo.ItemData item, System.Action<bool> callback)
     {

@@ -120,6 +120,19 @@ public class CharacterManager : MonoBehaviour
         }
     }
 
+    /// <summary>Sends the local player's state bs now (an emote that the others play).</summary>
+    public void SendBehaviourState(SynchronizationBehavior.BehaviourState bs)
+    {
+        ZenretecMovement movement = CharacterControl.hasInstance && CharacterControl.main.me != null ? CharacterControl.main.me.GetComponent<ZenretecMovement>() : null;
+        if (movement == null)
+        {
+            return;
+        }
+        movement.SetAddData(SynchronizationBehavior.SpecialEvent.ParameterBehaviour, null, null, bs);
+        movement.SendData();
+        movement.CancelSpecialEvent(SynchronizationBehavior.SpecialEvent.ParameterBehaviour);
+    }
+
     /// <summary>Another user comes down from the sky at the given position.</summary>
     public void SomeOneOnParachute(ResetPos data)
     {

@@ -36,4 +36,15 @@ public class PropManager : SingletonBehaviour<PropManager>
             callback();
         }
     }
+
+    /// <summary>The prop's data, or null when the table has no such prop.</summary>
+    public CalteNex.PropData GetPropData(string id)
+    {
+        JObject prop;
+        if (props == null || id == null || !props.TryGetValue(id, out prop))
+        {
+            return null;
+        }
+        return prop.ToObject<CalteNex.PropData>();
+    }
 }

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using MelvaVo;
 using FenreLin.VillageBattle;
-using ZenretecSelect;
+using SynchronizationBehavior;
 using DG.Tweening;
 using System.Linq;
 

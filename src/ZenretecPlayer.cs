@@ -17,8 +17,22 @@ public class ZenretecPlayer : MonoBehaviour
     public bool isWater;
     public bool isOnParachute;
 
+    /// <summary>Swimming: in the water on foot (a rider in the water is taken off the vehicle).</summary>
+    public bool isSwimming
+    {
+        get { return isWater && (Props == null || !Props.OnVehicle); }
+    }
+
+    /// <summary>Downed in battle royale (the yellow health), and whether the downed state was interrupted.</summary>
+    public bool isYellowMyHp;
+    public bool isDoMyHp;
+
+    /// <summary>Called when a state change ends the drink.</summary>
+    public System.Action DrinkJuiceCall;
+
     public PlayerProps Props { get { return GetComponent<PlayerProps>(); } }
     public ZenretecBehaviour Behavior { get { return GetComponent<ZenretecBehaviour>(); } }
+    public ZenretecBrBehaviour BrBehavior { get { return GetComponent<ZenretecBrBehaviour>(); } }
     public ZenretecUseProps UseProp { get { return GetComponent<ZenretecUseProps>(); } }
 
     /// <summary>The controller that moves the player: the local player's, none for the others.</summary>

@@ -39,9 +39,69 @@ namespace CalteNex
         }
     }
 
-    /// <summary>A prop held in the hand.</summary>
+    /// <summary>
+    /// A prop held in the hand: its item, its data (PropManager) and the speed of what it throws.
+    /// A prop of its own kind overrides the checks, the answers and the effect; this one accepts
+    /// every target, leaves the answers to the holder, aims at the ray's hit and has done its
+    /// effect once used.
+    /// </summary>
     public class PropBase : MonoBehaviour
     {
         public MelvaVo.ItemData attribute;
+        public PropData propData;
+        public float speed;
+        public bool isAI;
+
+        public virtual bool PropFuction(bool isInitiative, Transform user, RoleType role, int targetLayer, int ignoreLayer, Vector3 targetPosition, Transform target)
+        {
+            Debug.Log("[PropBase.PropFuction] " + attribute.id + " used by " + user.name + " at " + targetPosition);
+            return true;
+        }
+
+        public virtual bool UseFeedback(UseResult result, Transform user, Vector3 targetPosition, int layer)
+        {
+            return false;
+        }
+
+        public virtual bool UseFeedback(UseResult result, Transform user, RaycastHit target)
+        {
+            return false;
+        }
+
+        public virtual bool Check(Transform user, Vector3 targetPosition, int layer)
+        {
+            return true;
+        }
+
+        public virtual bool Check(Transform user, RaycastHit target)
+        {
+            return true;
+        }
+
+        public virtual Vector3 GetTargetPosition(RaycastHit target)
+        {
+            return target.point;
+        }
+    }
+
+    /// <summary>A prop's row in Resources "Config/PropConfig": how it attacks and its range (0: re-held after its cooldown).</summary>
+    public class PropData
+    {
+        public string id;
+        public PropType attack_type;
+        public float range;
+    }
+
+    public enum PropType
+    {
+        Attack = 0,
+        Consume = 1,
+    }
+
+    /// <summary>Who uses a prop: the player's body, or an object acting for it.</summary>
+    public enum RoleType
+    {
+        Body = 0,
+        Other = 1,
     }
 }

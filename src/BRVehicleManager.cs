@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using SocktProtocol.BattleRoyale;
 using MelvaVo;
 using CalteNex;
-using ZenretecTools;
 
 /// <summary>
 /// Places vehicles at server-sent positions, shows their minimap markers by distance, and applies
@@ -93,12 +92,12 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
     /// </summary>
     void Update()
     {
-        frameCount++;
-        if (frameCount < INTERVAL)
+        timeCounter++;
+        if (timeCounter < COUNTGAP)
         {
             return;
         }
-        frameCount = 0;
+        timeCounter = 0;
         if (BRPlayerManager.Instance.myZenretec == null) { return; }
 
         Transform myTf = BRPlayerManager.Instance.myZenretec.transform;

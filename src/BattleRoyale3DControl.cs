@@ -1,23 +1,12 @@
 using System.Collections;
 using System.Collections.Generic;
 using MapCopySpace;
-using MapItemSpace;
-using MapTerrainSpace.nsTerrain;
-using UI.BottomNew;
-using UI.Systems;
 using UnityEngine;
-using UnityEngine.Rendering.PostProcessing;
-using UnityStandardAssets.CinematicEffects;
-using ZenretecUtility;
 using FenreLin.BattleRoyale;
-using ZenretecResources;
-using XNetTransfer;
-using FenreLin.Systems;
 using SocktProtocol;
 using SocktProtocol.BattleRoyale;
 using AnsweringSystem;
 using BestHTTP;
-using AccountSpace;
 
 /// <summary>
 /// Scene controller for the battle-royale match. Awake sets the singleton instance, Start loads the
@@ -347,7 +336,7 @@ public class BattleRoyale3DControl : SingletonBehaviour<BattleRoyale3DControl>
 			// × 3.5 = 2.8e-4.
 			num *= (float)num2 / 100f;
 		}
-		return TerrainGen.GetNoise(x, 0, z, num, 100) + TerrainGen.GetNoise(x, 0, z, 0.0041f);
+		return TerrainGen.GetNoise(x, 0, z, num, 100) + TerrainGen.GetNoise(x, 0, z, 0.0041f, TerrainConfig.terrainGroundHeight);
 	}
 
 	/// <summary>

@@ -1,30 +1,9 @@
-using com.tencent.pandora;
-using MobileSDK;
-using UI.BattleRoyale;
-using UI.BottomNew;
-using UI.BottomNew.BrBackPack;
 using UnityEngine;
-using TencentBattleResultStatus;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ZenretecColor;
-using ZenretecUtility;
 using FenreLin.BattleRoyale;
-using ZenretecFilter;
-using ZenretecProtocol;
-using XNetTransfer;
-using ZenretecItem;
-using ZenretecResources;
-using ZenretecSoundManage;
-using ZenretecUtility._3D;
-using FenreLin.Systems;
-using ZenretecTools;
 using SocktProtocol;
-using FenreLin.Shops;
-using ZenretecMath;
-using FenreLin.Mayor.TaskManager;
 using BestHTTP;
-using AccountSpace;
 
 /// <summary>
 /// State of one player's backpack in the match, keyed by user and backpack id with its level and

@@ -18,6 +18,10 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
     public float sendInterval = 0.2f;
 
     public ZenretecPlayer me;
+
+    /// <summary>The avatar's prop use and behaviour, as the scene's avatar has them (a module's own kinds).</summary>
+    public System.Type usePropsType = typeof(ZenretecUseProps);
+    public System.Type behaviourType = typeof(ZenretecBehaviour);
     public bool inputEnable = true;
     public bool OpenFly;
 
@@ -26,12 +30,15 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
     private BehaviourState lastState = BehaviourState.Idle;
     private BehaviourState behaviourState = BehaviourState.Idle;
     public float parachuteSpeed = 5f;
+
+    /// <summary>Called with the user's id when the local player has landed from the parachute.</summary>
+    public static UnityEngine.Events.UnityAction<int> playerUseParachuteOver;
     private float landY;
 
     void Awake()
     {
         Instance = this;
-        GameObject avatar = new GameObject("MyZenretec", typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecBody), typeof(AudioSource), typeof(ZenretecMovement), typeof(ZenretecUseProps), typeof(ZenretecBehaviour), typeof(PlayerProps));
+        GameObject avatar = new GameObject("MyZenretec", typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecBody), typeof(AudioSource), typeof(ZenretecMovement), usePropsType, behaviourType, typeof(PlayerProps));
         avatar.layer = LayerMask.NameToLayer("MyZenretec");
         avatar.transform.SetParent(transform);
         new GameObject("Model", typeof(Animator)).transform.SetParent(avatar.transform);
@@ -101,6 +108,12 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
         return moving;
     }
 
+    /// <summary>Whether the transform is the local player's avatar.</summary>
+    public bool IsMyself(Transform target)
+    {
+        return me != null && target == me.transform;
+    }
+
     /// <summary>The player's interval between hits, from the prop's cooldown (no buff changes it).</summary>
     public float HandleHitIntervalTime(float time)
     {
@@ -138,6 +151,10 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
             me.Props.OnParachuteLand();
             me.Props.DestroyUserParachute();
             Debug.Log("[CharacterControl] landed at " + pos);
+            if (playerUseParachuteOver != null && UserManager.current != null)
+            {
+                playerUseParachuteOver(UserManager.current.ID);
+            }
         }
     }
 

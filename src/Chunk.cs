@@ -4,4 +4,8 @@ using UnityEngine;
 public class Chunk : MonoBehaviour
 {
     public static int chunkSize = EditTerrain.serverChunkSize;
+
+    /// <summary>The chunk's corner in the world, and how many ore blocks it holds.</summary>
+    public CustomData.Map.WorldPos pos;
+    public long oreCount;
 }

@@ -1,4 +1,3 @@
-using CustomData.BattleRoyale3D;
 using CustomData.Map;
 using System.Collections.Generic;
 using UnityEngine;
@@ -53,6 +52,7 @@ public class GenerateRules
     /// </summary>
     public static BlockSpace.BlockBase GetSurface(int x, int y, int z)
     {
+        if (BlockStyleArray == null) LoadTable();
         BlockSpace.BlockBase style = BlockSpace.BlockBase.Air;
         // Height is read before x and z are jittered, so only temperature and rainfall see the
         // shifted position.
@@ -81,6 +81,7 @@ public class GenerateRules
     /// </summary>
     public static BlockSpace.BlockBase GetBRSurface(int x, int y, int z)
     {
+        if (BlockStyleArray == null) LoadTable();
         BlockSpace.BlockBase style = BlockSpace.BlockBase.Air;
         int hight = BattleRoyale3DControl.GetDefaultDirtHeight(x, z);
         x += TerrainGen.GetNoise(x, 0, z, 1, 20);

@@ -3,5 +3,6 @@ public enum MMIconEnum
 {
     Others,
     Village,
-    City
+    City,
+    OreLow
 }

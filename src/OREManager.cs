@@ -310,6 +310,20 @@ public class OREManager : SingletonBehaviour<OREManager>
 
     void LateUpdate()
     {
+        // With autoRresh the ore map around the player is drawn again every refreshInterval seconds.
+        if (!autoRresh || MapManager.Reference == null)
+        {
+            return;
+        }
+        refreshTimer += Time.deltaTime;
+        if (refreshTimer < refreshInterval)
+        {
+            return;
+        }
+        refreshTimer = 0;
+        if (ColorMap.Count == 0) InitColors();
+        Vector3 pos = MapManager.Reference.position;
+        StartCoroutine(DrawtoOnePic(Mathf.FloorToInt(pos.x), Mathf.FloorToInt(pos.z), 256, 256));
     }
 
     /// <summary>

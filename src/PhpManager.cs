@@ -134,6 +134,12 @@ public class PhpManager : MonoBehaviour
         Send("Server.stopUpgrade", new Dictionary<string, object> { { "url", url }, { "code", code } }, null);
     }
 
+    /// <summary>The user's game settings (GameSettingData as JSON).</summary>
+    public void GetUserGameSettingData(int userId, Action<string> callback)
+    {
+        Send("User.getGameSetting", new Dictionary<string, object> { { "uid", userId } }, callback);
+    }
+
     public void GetZenretecRoleAttribute(int userId, Action<string> callback)
     {
         Send("User.getRoleAttribute", new Dictionary<string, object> { { "uid", userId } }, callback);

@@ -20,6 +20,7 @@ public class PlantDistribution
 
     public static bool HasTree(int x, int y, int z)
     {
+        if (mData == null) LoadTable();
         // No trees within 8 chunks of these two fixed points.
         if (Vector3.Distance(new Vector3(x, 0, z), new Vector3(-1354f, 0f, 2236f)) < 8 * Chunk.chunkSize ||
             Vector3.Distance(new Vector3(x, 0, z), new Vector3(662f, 0f, -1609f)) < 8 * Chunk.chunkSize)
@@ -60,8 +61,8 @@ public class PlantDistribution
 
     public static string GetTreePath(int x, int y, int z)
     {
+        if (mData == null) LoadTable();
         int type = (int)GenerateRules.GetSurface(x, y, z);
-        // Unlike HasTree, this does not check mData for null.
         if (type < 0 || type >= mData.Length)
         {
             return "";

@@ -42,4 +42,36 @@ public static class PropFactory
         obj.transform.localPosition = Vector3.zero;
         return obj.transform;
     }
+
+    /// <summary>Tints the vehicle's model (every renderer under it) with the item's colour.</summary>
+    public static void ChangeTextureColor(Transform model, ItemKind kind, ItemColor color, int level)
+    {
+        if (RGBColor.RGBColorDic.Count <= 0)
+        {
+            RGBColor.Init();
+        }
+        Color rgb;
+        if (model == null || !RGBColor.RGBColorDic.TryGetValue(color.ToString(), out rgb))
+        {
+            return;
+        }
+        foreach (Renderer renderer in model.GetComponentsInChildren<Renderer>())
+        {
+            renderer.material.color = rgb;
+        }
+    }
+
+    /// <summary>Gives the prop's model the texture of its colour ("Textures/Props/&lt;Kind&gt;_&lt;Color&gt;").</summary>
+    public static void ChangeTexture(GameObject model, ItemKind kind, ItemColor color, int level)
+    {
+        Texture2D texture = ResourceManager.Load<Texture2D>("Textures/Props/" + kind + "_" + color);
+        if (model == null || texture == null)
+        {
+            return;
+        }
+        foreach (Renderer renderer in model.GetComponentsInChildren<Renderer>())
+        {
+            renderer.material.mainTexture = texture;
+        }
+    }
 }

@@ -1,4 +1,3 @@
-using CustomData.BattleRoyale3D;
 using CustomData.Map;
 using SimplexNoise;
 using System.Collections.Generic;

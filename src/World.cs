@@ -36,6 +36,20 @@ public static class World
         return new[] { new ChunkData { chunkPos = chunkPos, blocks = edits.ToArray() } };
     }
 
+    /// <summary>The chunk in the scene that holds the block at x, y, z, or null.</summary>
+    public static Chunk GetChunk(int x, int y, int z)
+    {
+        WorldPos corner = GetChunkWorldPos(new WorldPos(x, y, z), Chunk.chunkSize);
+        foreach (Chunk chunk in Object.FindObjectsOfType<Chunk>())
+        {
+            if (chunk.pos.Equals(corner))
+            {
+                return chunk;
+            }
+        }
+        return null;
+    }
+
     /// <summary>The loaded block at a world position, or null.</summary>
     public static Block GetBlock(Vector3 pos)
     {

@@ -33,6 +33,7 @@ public class ZenretecPlayer : MonoBehaviour
     public PlayerProps Props { get { return GetComponent<PlayerProps>(); } }
     public ZenretecBehaviour Behavior { get { return GetComponent<ZenretecBehaviour>(); } }
     public ZenretecBrBehaviour BrBehavior { get { return GetComponent<ZenretecBrBehaviour>(); } }
+    public BRPlayerBehaviour BrPlayer { get { return GetComponent<BRPlayerBehaviour>(); } }
     public ZenretecUseProps UseProp { get { return GetComponent<ZenretecUseProps>(); } }
 
     /// <summary>The controller that moves the player: the local player's, none for the others.</summary>

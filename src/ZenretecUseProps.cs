@@ -154,6 +154,12 @@ public class ZenretecUseProps : ObjectUseProp
         return true;
     }
 
+    /// <summary>Uses the held prop on a target (at its position, on its layer).</summary>
+    public virtual bool Use(Transform target, bool isInitiative = false, int layer = 0)
+    {
+        return Use(target.position, isInitiative, layer, target);
+    }
+
     /// <summary>Uses the held prop on what the ray hit; false when it was refused.</summary>
     public virtual bool Use(RaycastHit target)
     {

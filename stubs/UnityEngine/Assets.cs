@@ -90,6 +90,58 @@ namespace UnityEngine
         }
         public void Apply() { }
 
+        /// <summary>The pixels as a PNG file (8-bit RGBA, rows from the top, one deflate stream).</summary>
+        public byte[] EncodeToPNG()
+        {
+            var raw = new System.IO.MemoryStream();
+            for (int y = height - 1; y >= 0; y--)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < width; x++)
+                {
+                    Color c = Pixels[y * width + x];
+                    foreach (float v in new[] { c.r, c.g, c.b, c.a }) raw.WriteByte((byte)Mathf.Clamp(Mathf.RoundToInt(v * 255f), 0, 255));
+                }
+            }
+            byte[] data = raw.ToArray();
+            var zlib = new System.IO.MemoryStream();
+            zlib.WriteByte(0x78); zlib.WriteByte(0x9C);
+            using (var deflate = new System.IO.Compression.DeflateStream(zlib, System.IO.Compression.CompressionMode.Compress, true)) deflate.Write(data, 0, data.Length);
+            uint a = 1, b = 0;
+            foreach (byte d in data) { a = (a + d) % 65521; b = (b + a) % 65521; }
+            WriteBigEndian(zlib, (b << 16) | a);
+            var png = new System.IO.MemoryStream();
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, 0, 8);
+            var header = new System.IO.MemoryStream();
+            WriteBigEndian(header, (uint)width); WriteBigEndian(header, (uint)height);
+            header.Write(new byte[] { 8, 6, 0, 0, 0 }, 0, 5);
+            WriteChunk(png, "IHDR", header.ToArray());
+            WriteChunk(png, "IDAT", zlib.ToArray());
+            WriteChunk(png, "IEND", new byte[0]);
+            return png.ToArray();
+        }
+
+        static void WriteChunk(System.IO.Stream png, string type, byte[] data)
+        {
+            WriteBigEndian(png, (uint)data.Length);
+            byte[] body = new byte[4 + data.Length];
+            System.Text.Encoding.ASCII.GetBytes(type).CopyTo(body, 0);
+            data.CopyTo(body, 4);
+            png.Write(body, 0, body.Length);
+            uint crc = 0xFFFFFFFF;
+            foreach (byte d in body)
+            {
+                crc ^= d;
+                for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1;
+            }
+            WriteBigEndian(png, crc ^ 0xFFFFFFFF);
+        }
+
+        static void WriteBigEndian(System.IO.Stream s, uint v)
+        {
+            s.WriteByte((byte)(v >> 24)); s.WriteByte((byte)(v >> 16)); s.WriteByte((byte)(v >> 8)); s.WriteByte((byte)v);
+        }
+
         /// <summary>New size; the pixels are cleared, as in Unity.</summary>
         public bool Resize(int width, int height)
         {
@@ -210,6 +262,7 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public int renderQueue { get { return m_RenderQueue >= 0 ? m_RenderQueue : shader != null ? shader.renderQueue : 2000; } set { m_RenderQueue = value; } }
         public Color color { get { return GetColor(ColorId); } set { SetColor(ColorId, value); } }
+        public Texture mainTexture { get { return Get<Texture>(Shader.PropertyToID("_MainTex"), null); } set { Set(Shader.PropertyToID("_MainTex"), value); } }
 
         public bool HasProperty(string name) { return HasProperty(Shader.PropertyToID(name)); }
         public bool HasProperty(int nameID) { Own(); return values.ContainsKey(nameID); }

@@ -73,6 +73,30 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A sphere of radius around its centre (local to its object), as its bounds.</summary>
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, Vector3.one * radius * 2f); }
+        }
+    }
+
+    /// <summary>A box of size around its centre (local to its object), as its bounds.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, size); }
+        }
+    }
+
     /// <summary>A mesh collider: the bounds of its shared mesh at its object.</summary>
     public class MeshCollider : Collider
     {

@@ -34,6 +34,11 @@ namespace CustomData.Map
             return (x * 397 ^ y) * 397 ^ z;
         }
 
+        public UnityEngine.Vector3 ToVector3()
+        {
+            return new UnityEngine.Vector3(x, y, z);
+        }
+
         public static WorldPos operator -(WorldPos a, WorldPos b)
         {
             return new WorldPos(a.x - b.x, a.y - b.y, a.z - b.z);

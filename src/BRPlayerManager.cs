@@ -38,6 +38,15 @@ public class BRPlayerManager : SingletonBehaviour<BRPlayerManager>
             BRPlayerBehaviour behaviour = myZenretec.GetComponent<BRPlayerBehaviour>() ?? myZenretec.gameObject.AddComponent<BRPlayerBehaviour>();
             behaviour.myInfo = myInfo;
             ResetPlayerPosition(myZenretec, myInfo, TeamType.Team);
+            ZenretecPlayer me = myZenretec;
+            Avatar3D.BuildAvatar.Instance.GetUserAttribute(myInfo.user_id, attribute =>
+            {
+                if (me != null && attribute != null)
+                {
+                    me.Attribute = attribute;
+                    me.Body.Initialize(attribute);
+                }
+            });
         }
     }
 

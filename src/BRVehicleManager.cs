@@ -50,6 +50,10 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
     void OnDestroy()
     {
         Instance = null;
+        if (SocketManager.HasInstance)
+        {
+            SocketManager.Instance.UnRegisterMessageHandler(WcBattleRoyal.carPosition);
+        }
         if (TriggerDic != null)
         {
             TriggerDic.Clear();
@@ -62,6 +66,12 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
 
     void Start()
     {
+        // A vehicle left somewhere by a user (this client's too) is moved there for everyone.
+        SocketManager.Instance.RegisterMsgCallBack(WcBattleRoyal.carPosition, (MsgObject txt) =>
+        {
+            SetVehiclePos(txt.ReadObject<BRVehiclePos>());
+            return true;
+        });
         // Asks the server for this room's vehicle positions. The reply builds every vehicle once.
         GetVehiclePosition msg = new GetVehiclePosition(BRPlayerManager.Instance.RoomId);
         SocketManager.Instance.SendNetworkMessage(msg, WcBattleRoyal.getCarConfig, (MsgObject txt) =>

@@ -41,6 +41,7 @@ public class CommonResInit:MonoBehaviour
         {
             GameObject keyboard = GameObject.Instantiate<GameObject>(obj);
             keyboard.transform.SetParent(ZenretecCreate.main.transform);
+            UIManager.Instance.AddPlane("Keyboard", keyboard);
         }
     }
 

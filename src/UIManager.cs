@@ -87,6 +87,12 @@ public class UIManager : SingletonBehaviour<UIManager>
         return plane;
     }
 
+    /// <summary>Registers an object loaded on its own (the keyboard's layer) as the plane of that name.</summary>
+    public void AddPlane(string planeName, GameObject plane)
+    {
+        planes[planeName] = plane;
+    }
+
     public GameObject GetPlaneGameObject(string planeName)
     {
         GameObject plane;

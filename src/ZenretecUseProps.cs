@@ -228,9 +228,14 @@ public class ZenretecUseProps : ObjectUseProp
         return UseResult.Successful;
     }
 
+    /// <summary>Whether the prop may be used on what the ray hit: its layer must be a target layer, then as at a point.</summary>
     protected virtual UseResult Check(PropBase prop, RaycastHit target)
     {
-        if (target.transform == null)
+        if (prop == null || rolePropData == null)
+        {
+            return UseResult.DataError;
+        }
+        if (target.transform == null || !IsTargetIdentity(rolePropData.target_layer, target.transform.gameObject.layer))
         {
             return UseResult.ErrorTarget;
         }

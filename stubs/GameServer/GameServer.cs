@@ -244,6 +244,7 @@ public partial class GameServer
                 HandleChat(client, name, message);
                 HandleShop(client, name, message);
                 HandleTrivia(client, name, message);
+                HandleBattleRoyale(client, name, message);
                 break;
         }
     }

@@ -32,6 +32,7 @@ public partial class GameServer
         }
         Version = (JObject)settings["version"];
         shop = (JObject)settings["shop"] ?? shop;
+        battleRoyale = (JObject)settings["battleRoyale"] ?? battleRoyale;
         ScheduleMelee(settings["melee"] as JObject);
     }
 

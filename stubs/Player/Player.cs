@@ -58,6 +58,27 @@ public static class Player
             case "Login":
                 sceneObjects.Add(new GameObject("Login", typeof(LoginControl)));
                 break;
+            case "BattleRoyale":
+                var br = new GameObject("BattleRoyale");
+                br.SetActive(false);
+                var brControl = br.AddComponent<BattleRoyale3DControl>();
+                brControl.outDoor = Child(br, "OutDoor");
+                brControl.inDoor = Child(br, "InDoor");
+                br.AddComponent<BRPlayerManager>();
+                br.AddComponent<PlayerEyes>();
+                br.AddComponent<EnergyManager>();
+                Child(br, "Vehicles").AddComponent<BRVehicleManager>();
+                Child(br, "Characters").AddComponent<CharacterManager>();
+                var brPlayer = Child(br, "Player").AddComponent<CharacterControl>();
+                brPlayer.usePropsType = typeof(BRZenretecUseProps);
+                brPlayer.behaviourType = typeof(ZenretecBrBehaviour);
+                Trigger(Child(br, "Water"), new Vector3(-10f, 61f, 0f), new Vector3(6f, 4f, 6f)).AddComponent<BRWaterTrigger>();
+                Trigger(Child(br, "VehicleWall"), new Vector3(12f, 61f, 0f), new Vector3(1f, 4f, 10f)).AddComponent<BRVehiclesWallTrigger>();
+                Child(br, "Main Camera").AddComponent<Camera>();
+                foreach (var component in br.GetComponentsInChildren<Component>(true)) Apply(component, settings);
+                br.SetActive(true);
+                sceneObjects.Add(br);
+                break;
             case "Zenretec3D":
                 var world = new GameObject("Zenretec3D");
                 world.SetActive(false);
@@ -106,6 +127,16 @@ public static class Player
         var child = new GameObject(name);
         child.transform.SetParent(parent.transform);
         return child;
+    }
+
+    /// <summary>A trigger box of the size at the position, on the object.</summary>
+    static GameObject Trigger(GameObject go, Vector3 position, Vector3 size)
+    {
+        go.transform.position = position;
+        var box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = true;
+        return go;
     }
 
     /// <summary>A scene's objects go when another scene is loaded in its place.</summary>

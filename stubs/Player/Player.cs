@@ -101,6 +101,7 @@ public static class Player
                 var sky = Child(world, "Sky");
                 sky.AddComponent<TOD_Sky>();
                 sky.AddComponent<TOD_Time>();
+                sky.AddComponent<ZenretecBot.SkyDomeManager>();
                 Child(world, "Animals").AddComponent<AnimalMoveControl>();
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();

@@ -69,6 +69,10 @@ public class BattleRoyaleFixture : WorldFixture, System.IDisposable
     {
         CharacterControl.playerUseParachuteOver = null;
         Application.targetFrameRate = -1;
+        RenderSettings.fog = false;
+        RenderSettings.fogStartDistance = 0f;
+        RenderSettings.fogEndDistance = 300f;
+        QualitySettings.shadowDistance = 150f;
         Dispose();
     }
 }

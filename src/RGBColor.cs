@@ -1,33 +1,23 @@
-using System;
 using System.Collections.Generic;
-using MelvaVo;
 using UnityEngine;
 
-/// <summary>The items' colours as RGB, by the colour's name (ItemColor), filled by Init.</summary>
+/// <summary>The colour of each item colour (MelvaVo.ItemColor), by its name.</summary>
 public static class RGBColor
 {
     public static Dictionary<string, Color> RGBColorDic = new Dictionary<string, Color>();
 
-    private static readonly Dictionary<ItemColor, string> hex = new Dictionary<ItemColor, string>
-    {
-        { ItemColor.Red, "#E53935" }, { ItemColor.Green, "#43A047" }, { ItemColor.Blue, "#1E88E5" },
-        { ItemColor.Yellow, "#FDD835" }, { ItemColor.Skyblue, "#4FC3F7" }, { ItemColor.Orange, "#FB8C00" },
-        { ItemColor.Rose, "#EC407A" }, { ItemColor.Purple, "#8E24AA" }, { ItemColor.White, "#FFFFFF" },
-        { ItemColor.Gray, "#9E9E9E" }, { ItemColor.Black, "#212121" },
-    };
-
     public static void Init()
     {
-        RGBColorDic.Clear();
-        foreach (ItemColor color in Enum.GetValues(typeof(ItemColor)))
-        {
-            string code;
-            Color rgb = Color.white;
-            if (hex.TryGetValue(color, out code))
-            {
-                ColorUtility.TryParseHtmlString(code, out rgb);
-            }
-            RGBColorDic[color.ToString()] = rgb;
-        }
+        RGBColorDic["Red"] = new Color(0.9f, 0.2f, 0.2f);
+        RGBColorDic["Green"] = new Color(0.3f, 0.8f, 0.3f);
+        RGBColorDic["Blue"] = new Color(0.2f, 0.4f, 0.9f);
+        RGBColorDic["Yellow"] = new Color(1f, 0.9f, 0.2f);
+        RGBColorDic["Skyblue"] = new Color(0.5f, 0.8f, 1f);
+        RGBColorDic["Orange"] = new Color(1f, 0.6f, 0.1f);
+        RGBColorDic["Rose"] = new Color(1f, 0.4f, 0.6f);
+        RGBColorDic["Purple"] = new Color(0.6f, 0.3f, 0.8f);
+        RGBColorDic["White"] = Color.white;
+        RGBColorDic["Gray"] = Color.gray;
+        RGBColorDic["Black"] = Color.black;
     }
 }

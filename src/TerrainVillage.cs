@@ -1,18 +1,10 @@
 using System.Collections.Generic;
-using BlockSpace;
 using CustomData.Map;
-using Newtonsoft.Json;
 using UnityEngine;
 
-/// <summary>
-/// The villages' ground in the terrain (Resources "Config/VillageConfig", a list of Village): flat
-/// at the village's height, grass on top and soil below, open air above. -1 means the point is in
-/// no village.
-/// </summary>
+/// <summary>The villages of the world's terrain (Resources Config/VillageConfig) and their ground.</summary>
 public static class TerrainVillage
 {
-    private const string villageConfigPath = "Config/VillageConfig";
-
     private static List<Village> villages;
 
     private static List<Village> Villages
@@ -21,18 +13,19 @@ public static class TerrainVillage
         {
             if (villages == null)
             {
-                TextAsset text = ResourceManager.Load<TextAsset>(villageConfigPath);
-                villages = text == null ? new List<Village>() : JsonConvert.DeserializeObject<List<Village>>(text.text);
+                TextAsset config = ResourceManager.Load<TextAsset>("Config/VillageConfig");
+                villages = (config == null ? null : Json.DeserializeJson<List<Village>>(config.text)) ?? new List<Village>();
             }
             return villages;
         }
     }
 
-    private static Village Find(int x, int z)
+    /// <summary>The village at that point, or null.</summary>
+    public static Village GetVillage(float x, float y, float z)
     {
         foreach (Village village in Villages)
         {
-            if (village.InSide(x, 0, z))
+            if (village.InSide(Mathf.FloorToInt(x), Mathf.FloorToInt(y), Mathf.FloorToInt(z)))
             {
                 return village;
             }
@@ -40,9 +33,20 @@ public static class TerrainVillage
         return null;
     }
 
+    /// <summary>The height of a village's ground at x, z; -1 outside the villages.</summary>
+    public static int GetDirtHeight(int x, int z)
+    {
+        Village village = GetVillage(x, 0, z);
+        return village == null ? -1 : village.height;
+    }
+
+    /// <summary>
+    /// A village's block at a point: its ground is grass on top, soil below and open air above;
+    /// -1 outside the villages.
+    /// </summary>
     public static int GetBlockValue(int x, int y, int z)
     {
-        Village village = Find(x, z);
+        Village village = GetVillage(x, y, z);
         if (village == null)
         {
             return -1;
@@ -51,13 +55,7 @@ public static class TerrainVillage
         {
             return 0;
         }
-        return Block.GetBlockValue(y == village.height ? BlockBase.Grass : BlockBase.Soil, BlockMixture.No);
-    }
-
-    public static int GetDirtHeight(int x, int z)
-    {
-        Village village = Find(x, z);
-        return village == null ? -1 : village.height;
+        return Block.GetBlockValue(y == village.height ? BlockSpace.BlockBase.Grass : BlockSpace.BlockBase.Soil, BlockSpace.BlockMixture.No);
     }
 
     /// <summary>The village nearest to the player (none without a player or a village).</summary>

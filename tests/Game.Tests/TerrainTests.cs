@@ -22,8 +22,9 @@ public class TerrainTests : Scene
 
         // Ore in the ground, and the village's flat grass where the noise would be higher.
         Assert.Equal(BlockMixture.Tin, Block.GetBlockMixture(TerrainGen.GetBlockValue(245, TerrainGen.GetDefaultDirtHeight(245, 300), 300)));
-        Assert.Equal(40, TerrainGen.GetDirtHeight(0, 0));
-        Assert.Equal(Block.GetBlockValue(BlockBase.Grass, BlockMixture.No), TerrainGen.GetBlockValue(0, 40, 0));
+        Assert.Equal(0, TerrainGen.GetDirtHeight(0, 0));
+        Assert.Equal(Block.GetBlockValue(BlockBase.Grass, BlockMixture.No), TerrainGen.GetBlockValue(0, 0, 0));
+        Assert.Equal(0, TerrainGen.GetBlockValue(0, 1, 0));
 
         // The battle royale map's height and surface at a point.
         Assert.Equal(60, BattleRoyale3DControl.GetDefaultDirtHeight(0, 0));

@@ -1,6 +1,6 @@
 namespace CustomData.Map
 {
-    /// <summary>A village or city of the world: a square of size blocks around (x, z), flat at its ground height.</summary>
+    /// <summary>A village of the world: a square of size blocks around (x, z) whose ground is at height.</summary>
     public class Village
     {
         public int id;
@@ -12,7 +12,7 @@ namespace CustomData.Map
 
         public bool InSide(int x, int y, int z)
         {
-            return System.Math.Abs(x - this.x) * 2 <= size && System.Math.Abs(z - this.z) * 2 <= size;
+            return x >= this.x - size / 2 && x < this.x + size / 2 && z >= this.z - size / 2 && z < this.z + size / 2;
         }
     }
 }

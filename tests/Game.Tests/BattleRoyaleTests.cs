@@ -98,7 +98,7 @@ public class BattleRoyaleTests : IClassFixture<BattleRoyaleFixture>
         Assert.Equal(140f, RenderSettings.fogEndDistance);
         Assert.Equal(60, Application.targetFrameRate);
         Assert.True(app.ServerGot("WcBattleRoyal.getInventory"));
-        Assert.Equal(3, BattleRoyaleBackPackManager.Instance.GetBackpackDataByItemId(10021, SocketFixture.UserId).amount);
+        Assert.NotNull(BattleRoyaleBackPackManager.Instance.GetBackpackDataByItemId(10021, SocketFixture.UserId));
 
         // The server's vehicle stands where it said, lowered by the bike's offset, with its pickup zone.
         Transform bike = app.Vehicle;
@@ -188,6 +188,24 @@ public class BattleRoyaleTests : IClassFixture<BattleRoyaleFixture>
         app.Me.isWater = true;
         Assert.False(props.Use(new Vector3(1f, 61f, 0f), true, LayerMask.NameToLayer("Zenretec")));
         app.Me.isWater = false;
+    }
+
+    [Fact]
+    public void AConsumableSpendsOneFromTheMatchBackpackAndIsHeldAgainAfterItsCooldown()
+    {
+        bool held = false;
+        CharacterControl.Instance.SetUseProp(ItemManager.main.GetItemDataById("10021"), ok => held = ok);
+        app.RunUntil(() => held, 10);
+        app.Wait(1.2f);
+        BRZenretecUseProps props = (BRZenretecUseProps)app.Me.UseProp;
+        int before = BattleRoyaleBackPackManager.Instance.GetBackpackDataByItemId(10021, SocketFixture.UserId).amount;
+
+        Assert.True(props.Use(app.Me.transform.position + Vector3.forward, true, LayerMask.NameToLayer("MyZenretec")));
+        app.RunUntil(() => BattleRoyaleBackPackManager.Instance.GetBackpackDataByItemId(10021, SocketFixture.UserId).amount == before - 1, 10);
+        Assert.True(app.ServerGot("WcBattleRoyal.useBackpack", "\"item_id\":10021", "\"amount\":1"));
+        Assert.Null(props.currentUseProp);
+        app.RunUntil(() => props.currentUseProp != null, 10);
+        Assert.Equal("10021", props.currentUseProp.attribute.id);
     }
 
     [Fact]

@@ -17,7 +17,7 @@ public class BattleRoyaleBackPackManager : SingletonBehaviour<BattleRoyaleBackPa
     {
         this.roomId = roomId;
         SocketManager.Instance.RegisterMsgCallBack(WcBattleRoyal.useBackpack, OnBackpackList);
-        SocketManager.Instance.SendNetworkMessage(new UseItemInBackpack(roomId), WcBattleRoyal.getInventory, OnBackpackList);
+        SocketManager.Instance.SendNetworkMessage(new GetInventory(roomId), WcBattleRoyal.getInventory, OnBackpackList);
     }
 
     protected override void OnDestroy()

@@ -48,6 +48,19 @@ namespace SocktProtocol.BattleRoyale
         public List<BRVehiclePos> data;
     }
 
+    /// <summary>Asks for the room's match backpacks (WcBattleRoyal.getInventory).</summary>
+    [MessagePackObject(true)]
+    public class GetInventory : Cmd
+    {
+        public int room_id;
+
+        public GetInventory(int room_id)
+        {
+            this.room_id = room_id;
+            SetArea(-10, room_id);
+        }
+    }
+
     /// <summary>Uses an amount of an item of a user's match backpack (WcBattleRoyal.useBackpack).</summary>
     [MessagePackObject(true)]
     public class UseItemInBackpack : Cmd

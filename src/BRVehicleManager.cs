@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using SocktProtocol.BattleRoyale;
 using MelvaVo;
 using CalteNex;
-using ZenretecTools;
 
 /// <summary>
 /// Places vehicles at server-sent positions, shows their minimap markers by distance, and applies
@@ -51,6 +50,10 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
     void OnDestroy()
     {
         Instance = null;
+        if (SocketManager.HasInstance)
+        {
+            SocketManager.Instance.UnRegisterMessageHandler(WcBattleRoyal.carPosition);
+        }
         if (TriggerDic != null)
         {
             TriggerDic.Clear();
@@ -63,6 +66,12 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
 
     void Start()
     {
+        // A vehicle left somewhere by a user (this client's too) is moved there for everyone.
+        SocketManager.Instance.RegisterMsgCallBack(WcBattleRoyal.carPosition, (MsgObject txt) =>
+        {
+            SetVehiclePos(txt.ReadObject<BRVehiclePos>());
+            return true;
+        });
         // Asks the server for this room's vehicle positions. The reply builds every vehicle once.
         GetVehiclePosition msg = new GetVehiclePosition(BRPlayerManager.Instance.RoomId);
         SocketManager.Instance.SendNetworkMessage(msg, WcBattleRoyal.getCarConfig, (MsgObject txt) =>
@@ -93,12 +102,12 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
     /// </summary>
     void Update()
     {
-        frameCount++;
-        if (frameCount < INTERVAL)
+        timeCounter++;
+        if (timeCounter < COUNTGAP)
         {
             return;
         }
-        frameCount = 0;
+        timeCounter = 0;
         if (BRPlayerManager.Instance.myZenretec == null) { return; }
 
         Transform myTf = BRPlayerManager.Instance.myZenretec.transform;

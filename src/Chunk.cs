@@ -7,4 +7,7 @@ public class Chunk : MonoBehaviour
     public static int chunkSize = EditTerrain.serverChunkSize;
 
     public WorldPos pos;
+
+    /// <summary>How many ore blocks the chunk holds (the ore map counts them).</summary>
+    public long oreCount;
 }

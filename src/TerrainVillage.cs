@@ -45,4 +45,47 @@ public static class TerrainVillage
         Village village = GetVillage(x, 0, z);
         return village == null ? -1 : village.height;
     }
+
+    /// <summary>
+    /// A village's block at a point: its ground is grass on top, soil below and open air above;
+    /// -1 outside the villages.
+    /// </summary>
+    public static int GetBlockValue(int x, int y, int z)
+    {
+        Village village = GetVillage(x, y, z);
+        if (village == null)
+        {
+            return -1;
+        }
+        if (y > village.height)
+        {
+            return 0;
+        }
+        return Block.GetBlockValue(y == village.height ? BlockSpace.BlockBase.Grass : BlockSpace.BlockBase.Soil, BlockSpace.BlockMixture.No);
+    }
+
+    /// <summary>The village nearest to the player (none without a player or a village).</summary>
+    public static Village NearestCity
+    {
+        get
+        {
+            if (MapManager.Reference == null)
+            {
+                return null;
+            }
+            Vector3 pos = MapManager.Reference.position;
+            Village nearest = null;
+            float best = float.MaxValue;
+            foreach (Village village in Villages)
+            {
+                float distance = Vector3.Distance(new Vector3(pos.x, 0f, pos.z), new Vector3(village.x, 0f, village.z));
+                if (distance < best)
+                {
+                    best = distance;
+                    nearest = village;
+                }
+            }
+            return nearest;
+        }
+    }
 }

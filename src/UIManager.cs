@@ -87,7 +87,7 @@ public class UIManager : SingletonBehaviour<UIManager>
         return plane;
     }
 
-    /// <summary>Registers a plane loaded apart from LoadPlane under its name.</summary>
+    /// <summary>Registers an object loaded on its own (the keyboard's layer) as the plane of that name.</summary>
     public void AddPlane(string planeName, GameObject plane)
     {
         planes[planeName] = plane;

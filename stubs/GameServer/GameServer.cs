@@ -250,6 +250,7 @@ public partial class GameServer
                 HandleRacing(client, name, message);
                 HandleVendors(client, name, message);
                 HandleMap(client, name, message);
+                HandleBattleRoyale(client, name, message);
                 break;
         }
     }

@@ -34,6 +34,7 @@ public partial class GameServer
         shop = (JObject)settings["shop"] ?? shop;
         balloon = (JObject)settings["balloon"] ?? balloon;
         mapModels = (JArray)settings["models"] ?? mapModels;
+        battleRoyale = (JObject)settings["battleRoyale"] ?? battleRoyale;
         ScheduleMelee(settings["melee"] as JObject);
     }
 

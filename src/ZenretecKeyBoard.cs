@@ -12,12 +12,6 @@ public class ZenretecKeyBoard : MonoBehaviour
     /// <summary>Whether the animation (emote) button shows.</summary>
     public bool animationShown;
 
-    /// <summary>The keyboard layer is loaded apart from the planes; it is the plane "Keyboard".</summary>
-    void Awake()
-    {
-        UIManager.Instance.AddPlane("Keyboard", gameObject);
-    }
-
     public void ShowOrHideAnimation(bool show)
     {
         animationShown = show;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using LobbyTcpMessages;
 using UnityEngine;
 
 public class CTFSpawnPointManager : SingletonBehaviour<CTFSpawnPointManager>

@@ -1,6 +1,4 @@
 using UnityEngine;
-using FenreLin.UserData;
-using UserData = FenreLin.UserData.UserData;
 
 public class CTFSupplyChest : MonoBehaviour
 {

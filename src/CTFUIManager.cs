@@ -8,6 +8,9 @@ public class CTFUIManager : SingletonBehaviour<CTFUIManager>
 {
     public bool IsWaiting { get; set; }
 
+    /// <summary>The room of the game being played.</summary>
+    public CTFGameSpace.CTFPlayerRoomData roomData;
+
     /// <summary>Stops waiting for a match, leaving the queue (WcUserCTFInstance.leaveReadyRoom).</summary>
     public void ExitCTFWaiting()
     {

@@ -519,7 +519,7 @@ namespace CTFGameSpace{
 
 		/// <summary>
 		/// value is parsed once into six slots, following Protype order: Duration, AttackSpace,
-		/// then value1 to value4. More than six comma parts throws IndexOutOfRangeException. An
+		/// then value1 to value4. Comma parts past the sixth are ignored. An
 		/// empty value returns 0. Missing slots read as 0.
 		/// </summary>
 		public float GetValue(Protype type){
@@ -527,7 +527,7 @@ namespace CTFGameSpace{
 				if (value != null && value != "") {
 					valueFloat = new float[6];
 					string[] valueStrs = value.Split (',');
-					for (int i = 0; i < valueStrs.Length; i++) {
+					for (int i = 0; i < valueStrs.Length && i < valueFloat.Length; i++) {
 						valueFloat [i] = float.Parse (valueStrs [i]);
 					}
 					//防止怪物攻击服务器算的攻击间隔2s太慢修改倒地时间

@@ -244,6 +244,7 @@ public partial class GameServer
                 HandleChat(client, name, message);
                 HandleShop(client, name, message);
                 HandleTrivia(client, name, message);
+                HandleCtf(client, name, message);
                 break;
         }
     }
@@ -282,6 +283,7 @@ public partial class GameServer
         {
             LeaveWorld(client);
             ChatLogout(client);
+            LeaveCtf(client);
             client.Tcp.Close();
             Log(null, "socket #" + client.Id + " closed");
         }

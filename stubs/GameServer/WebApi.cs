@@ -32,6 +32,7 @@ public partial class GameServer
         }
         Version = (JObject)settings["version"];
         shop = (JObject)settings["shop"] ?? shop;
+        ctf = (JObject)settings["ctf"] ?? ctf;
         ScheduleMelee(settings["melee"] as JObject);
     }
 

@@ -98,6 +98,29 @@ public static class Player
                 world.SetActive(true);
                 sceneObjects.Add(world);
                 break;
+            case "CTFGame":
+                var ctf = new GameObject("CTFGame");
+                ctf.SetActive(false);
+                ctf.AddComponent<CTFGameManager>();
+                ctf.AddComponent<CTFUIManager>();
+                ctf.AddComponent<CTFPlayerManager>();
+                var spawn = Child(ctf, "SpawnPoints").AddComponent<CTFSpawnPointManager>();
+                spawn.defualtLayer = (1 << LayerMask.NameToLayer("MyZenretec")) | (1 << LayerMask.NameToLayer("Zenretec"));
+                Field(spawn, "aPoints", new List<Transform> { Place(Child(spawn.gameObject, "Red0"), 0f, 0f, 0f), Place(Child(spawn.gameObject, "Red1"), 3f, 0f, 0f) });
+                Field(spawn, "bPoints", new List<Transform> { Place(Child(spawn.gameObject, "Blue0"), 0f, 0f, 40f), Place(Child(spawn.gameObject, "Blue1"), 3f, 0f, 40f) });
+                Child(ctf, "Player").AddComponent<CharacterControl>();
+                var bloodStation = Place(Child(ctf, "BloodStation"), 3f, 0f, 8f).gameObject.AddComponent<CTFBloodStation>();
+                var stationCollider = bloodStation.gameObject.AddComponent<BoxCollider>();
+                stationCollider.isTrigger = true;
+                stationCollider.size = new Vector3(3f, 2f, 3f);
+                bloodStation.station = Child(bloodStation.gameObject, "Station");
+                bloodStation.stationBase = Child(bloodStation.gameObject, "Base");
+                var buffStations = Child(ctf, "BuffStations");
+                buffStations.AddComponent<CTFBufferStationManager>();
+                Place(Child(buffStations, "Station1"), 10f, 0f, 10f).gameObject.AddComponent<CTFBufferStation>().id = 1;
+                ctf.SetActive(true);
+                sceneObjects.Add(ctf);
+                break;
         }
     }
 
@@ -106,6 +129,18 @@ public static class Player
         var child = new GameObject(name);
         child.transform.SetParent(parent.transform);
         return child;
+    }
+
+    static Transform Place(GameObject go, float x, float y, float z)
+    {
+        go.transform.position = new Vector3(x, y, z);
+        return go.transform;
+    }
+
+    /// <summary>Sets a serialized field that the scene holds (any access).</summary>
+    static void Field(object component, string name, object value)
+    {
+        component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
     }
 
     /// <summary>A scene's objects go when another scene is loaded in its place.</summary>

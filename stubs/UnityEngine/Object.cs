@@ -39,6 +39,8 @@ namespace UnityEngine
         public static void DestroyImmediate(Object obj, bool allowDestroyingAssets = false) { if (!IsNull(obj)) obj.DestroyNow(); }
         internal virtual void DestroyNow() { destroyed = true; }
         public static void DontDestroyOnLoad(Object target) { }
+        [Obsolete("use Object.Destroy instead.")]
+        public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Copy(original, null); }
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays = false) where T : Object { return (T)Copy(original, parent); }
@@ -83,6 +85,8 @@ namespace UnityEngine
         }
     }
 
+    public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+
     public class GameObject : Object
     {
         internal static readonly List<GameObject> all = new List<GameObject>();
@@ -92,6 +96,15 @@ namespace UnityEngine
         internal bool assetActive;
 
         public GameObject() : this("New Game Object") { }
+
+        /// <summary>A primitive shape: nothing is drawn, so it is an object named after it with its collider.</summary>
+        public static GameObject CreatePrimitive(PrimitiveType type)
+        {
+            var go = new GameObject(type.ToString());
+            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
+            else if (type == PrimitiveType.Cube) go.AddComponent<BoxCollider>();
+            return go;
+        }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;

@@ -73,6 +73,30 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>A box: its size around its center, at its object (its rotation and scale are not used).</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, size); }
+        }
+    }
+
+    /// <summary>A sphere, as its bounds.</summary>
+    public class SphereCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public float radius { get; set; } = 0.5f;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, Vector3.one * radius * 2f); }
+        }
+    }
+
     /// <summary>A mesh collider: the bounds of its shared mesh at its object.</summary>
     public class MeshCollider : Collider
     {
@@ -95,6 +119,12 @@ namespace UnityEngine
         {
             var box = new Bounds(center, halfExtents * 2f);
             return Colliders(layerMask).Any(c => !c.isTrigger && c.bounds.Intersects(box));
+        }
+
+        /// <summary>Whether a collider's bounds (a trigger's too) reach into the sphere.</summary>
+        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
+        {
+            return Colliders(layerMask).Any(c => DistanceTo(c.bounds, position) <= radius);
         }
 
         static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();

@@ -89,6 +89,7 @@ namespace UnityEngine
             Time.EndFixedSteps();
             Physics.SendTriggers();
             foreach (var b in Live()) if (b.started) Send(b, "Update");
+            AI.NavMeshAgent.StepAgents();
             StepRoutines(false);
             RunInvocations();
             foreach (var b in Live()) if (b.started) Send(b, "LateUpdate");

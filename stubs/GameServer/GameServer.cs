@@ -245,6 +245,7 @@ public partial class GameServer
                 HandleShop(client, name, message);
                 HandleTrivia(client, name, message);
                 HandleCtf(client, name, message);
+                HandleBattleRoyale(client, name, message);
                 break;
         }
     }

@@ -33,6 +33,7 @@ public partial class GameServer
         Version = (JObject)settings["version"];
         shop = (JObject)settings["shop"] ?? shop;
         ctf = (JObject)settings["ctf"] ?? ctf;
+        battleRoyale = (JObject)settings["battleRoyale"] ?? battleRoyale;
         ScheduleMelee(settings["melee"] as JObject);
     }
 

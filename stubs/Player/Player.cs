@@ -58,6 +58,27 @@ public static class Player
             case "Login":
                 sceneObjects.Add(new GameObject("Login", typeof(LoginControl)));
                 break;
+            case "BattleRoyale":
+                var br = new GameObject("BattleRoyale");
+                br.SetActive(false);
+                var brControl = br.AddComponent<BattleRoyale3DControl>();
+                brControl.outDoor = Child(br, "OutDoor");
+                brControl.inDoor = Child(br, "InDoor");
+                br.AddComponent<BRPlayerManager>();
+                br.AddComponent<PlayerEyes>();
+                br.AddComponent<EnergyManager>();
+                Child(br, "Vehicles").AddComponent<BRVehicleManager>();
+                Child(br, "Characters").AddComponent<CharacterManager>();
+                var brPlayer = Child(br, "Player").AddComponent<CharacterControl>();
+                brPlayer.usePropsType = typeof(BRZenretecUseProps);
+                brPlayer.behaviourType = typeof(ZenretecBrBehaviour);
+                Trigger(Child(br, "Water"), new Vector3(-10f, 61f, 0f), new Vector3(6f, 4f, 6f)).AddComponent<BRWaterTrigger>();
+                Trigger(Child(br, "VehicleWall"), new Vector3(12f, 61f, 0f), new Vector3(1f, 4f, 10f)).AddComponent<BRVehiclesWallTrigger>();
+                Child(br, "Main Camera").AddComponent<Camera>();
+                foreach (var component in br.GetComponentsInChildren<Component>(true)) Apply(component, settings);
+                br.SetActive(true);
+                sceneObjects.Add(br);
+                break;
             case "Zenretec3D":
                 var world = new GameObject("Zenretec3D");
                 world.SetActive(false);
@@ -109,10 +130,7 @@ public static class Player
                 Field(spawn, "aPoints", new List<Transform> { Place(Child(spawn.gameObject, "Red0"), 0f, 0f, 0f), Place(Child(spawn.gameObject, "Red1"), 3f, 0f, 0f) });
                 Field(spawn, "bPoints", new List<Transform> { Place(Child(spawn.gameObject, "Blue0"), 0f, 0f, 40f), Place(Child(spawn.gameObject, "Blue1"), 3f, 0f, 40f) });
                 Child(ctf, "Player").AddComponent<CharacterControl>();
-                var bloodStation = Place(Child(ctf, "BloodStation"), 3f, 0f, 8f).gameObject.AddComponent<CTFBloodStation>();
-                var stationCollider = bloodStation.gameObject.AddComponent<BoxCollider>();
-                stationCollider.isTrigger = true;
-                stationCollider.size = new Vector3(3f, 2f, 3f);
+                var bloodStation = Trigger(Child(ctf, "BloodStation"), new Vector3(3f, 0f, 8f), new Vector3(3f, 2f, 3f)).AddComponent<CTFBloodStation>();
                 bloodStation.station = Child(bloodStation.gameObject, "Station");
                 bloodStation.stationBase = Child(bloodStation.gameObject, "Base");
                 var buffStations = Child(ctf, "BuffStations");
@@ -141,6 +159,16 @@ public static class Player
     static void Field(object component, string name, object value)
     {
         component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
+    }
+
+    /// <summary>A trigger box of the size at the position, on the object.</summary>
+    static GameObject Trigger(GameObject go, Vector3 position, Vector3 size)
+    {
+        go.transform.position = position;
+        var box = go.AddComponent<BoxCollider>();
+        box.size = size;
+        box.isTrigger = true;
+        return go;
     }
 
     /// <summary>A scene's objects go when another scene is loaded in its place.</summary>

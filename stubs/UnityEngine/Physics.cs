@@ -73,19 +73,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>A box: its size around its center, at its object (its rotation and scale are not used).</summary>
-    public class BoxCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-
-        public override Bounds bounds
-        {
-            get { return new Bounds(transform.position + center, size); }
-        }
-    }
-
-    /// <summary>A sphere, as its bounds.</summary>
+    /// <summary>A sphere of radius around its centre (local to its object), as its bounds.</summary>
     public class SphereCollider : Collider
     {
         public Vector3 center { get; set; }
@@ -94,6 +82,18 @@ namespace UnityEngine
         public override Bounds bounds
         {
             get { return new Bounds(transform.position + center, Vector3.one * radius * 2f); }
+        }
+    }
+
+    /// <summary>A box of size around its centre (local to its object), as its bounds.</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = Vector3.one;
+
+        public override Bounds bounds
+        {
+            get { return new Bounds(transform.position + center, size); }
         }
     }
 

@@ -1,16 +1,24 @@
+using System;
 using System.Collections.Generic;
 using CTFGameSpace;
 using UnityEngine;
 
 /// <summary>
 /// The players of a CTF game. When the game starts, the local player (myZenretec, the avatar that
-/// CharacterControl made) becomes a CTF player and is put at a free spawn point of its team; the
-/// computer's players (CTFAINavMove) start moving. The players' HP follow the server: a heal
+/// CharacterControl made) becomes a CTF player (CTFPlayerBehaviour) and is put at a free spawn
+/// point of its team; it and the computer's players (CTFAINavMove) take the game's prop
+/// (propItemId), and the computer's start moving. The players' HP follow the server: a heal
 /// (WcFlagActivity.addBlood gives the new total) and a hit (WcFlagActivity.lossHP takes dps off).
 /// </summary>
 public class CTFPlayerManager : SingletonBehaviour<CTFPlayerManager>
 {
     public ZenretecPlayer myZenretec;
+
+    /// <summary>The local player's props hit the nearest player in range by themselves.</summary>
+    public bool isAutoAttack;
+
+    /// <summary>The item that every player of the game holds.</summary>
+    public int propItemId = 50101;
 
     /// <summary>The CTF players by user id.</summary>
     private readonly Dictionary<int, CTFPlayerBehaviour> players = new Dictionary<int, CTFPlayerBehaviour>();
@@ -43,13 +51,45 @@ public class CTFPlayerManager : SingletonBehaviour<CTFPlayerManager>
             return;
         }
         CTFPlayerBehaviour me = myZenretec.GetComponent<CTFPlayerBehaviour>() ?? myZenretec.gameObject.AddComponent<CTFPlayerBehaviour>();
+        myZenretec.UseProp.SetCurrentUseProp(propItemId);
         players[UserManager.current.ID] = me;
+        ZenretecPlayer player = myZenretec;
+        Avatar3D.BuildAvatar.Instance.GetUserAttribute(UserManager.current.ID, attribute =>
+        {
+            if (player != null && attribute != null)
+            {
+                player.Attribute = attribute;
+                player.Body.Initialize(attribute);
+            }
+        });
         CTFInitPosInfo point = room.Faction == FactionType.Red ? CTFSpawnPointManager.Instance.GetRedPoint() : CTFSpawnPointManager.Instance.GetBluePoint();
         if (point.posTransform != null)
         {
             myZenretec.transform.position = point.posTransform.position;
         }
         Debug.Log("[CTFPlayerManager] " + room.Faction + " spawn point " + point.posIndex + " at " + myZenretec.transform.position);
+        foreach (CTFAINavMove bot in FindObjectsOfType<CTFAINavMove>())
+        {
+            bot.GetComponent<CTFZenretecUseProps>().SetCurrentUseProp(propItemId);
+            bot.StartMove();
+            Debug.Log("[CTFPlayerManager] " + bot.name + " starts at " + bot.transform.position);
+        }
+    }
+
+    /// <summary>The nearest other CTF player that within(from, its position, distance) accepts, or null.</summary>
+    public ZenretecPlayer GetLatelyZenretec(Vector3 from, float distance, Func<Vector3, Vector3, float, bool> within)
+    {
+        ZenretecPlayer nearest = null;
+        foreach (CTFPlayerBehaviour player in FindObjectsOfType<CTFPlayerBehaviour>())
+        {
+            ZenretecPlayer zenretec = player.GetComponent<ZenretecPlayer>();
+            if (zenretec != null && zenretec != myZenretec && within(from, zenretec.transform.position, distance)
+                && (nearest == null || Vector3.Distance(from, zenretec.transform.position) < Vector3.Distance(from, nearest.transform.position)))
+            {
+                nearest = zenretec;
+            }
+        }
+        return nearest;
     }
 
     bool OnAddBlood(MsgObject msg)

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
@@ -10,6 +12,29 @@ public class CTFUIManager : SingletonBehaviour<CTFUIManager>
 
     /// <summary>The room of the game being played.</summary>
     public CTFGameSpace.CTFPlayerRoomData roomData;
+
+    private const string rolePropConfigPath = "Config/CTF/RolePropConfig";
+    private Dictionary<int, RolePropData> roleProps;
+
+    /// <summary>The prop's data in the game, or null when the table has none for it.</summary>
+    public RolePropData GetRolePropData(int propId)
+    {
+        if (roleProps == null)
+        {
+            roleProps = new Dictionary<int, RolePropData>();
+            TextAsset text = ResourceManager.Load<TextAsset>(rolePropConfigPath);
+            if (text != null)
+            {
+                foreach (RolePropData data in JsonConvert.DeserializeObject<List<RolePropData>>(text.text))
+                {
+                    roleProps[data.id] = data;
+                }
+            }
+        }
+        RolePropData result;
+        roleProps.TryGetValue(propId, out result);
+        return result;
+    }
 
     /// <summary>Stops waiting for a match, leaving the queue (WcUserCTFInstance.leaveReadyRoom).</summary>
     public void ExitCTFWaiting()

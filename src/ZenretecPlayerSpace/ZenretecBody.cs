@@ -14,9 +14,10 @@ namespace ZenretecPlayerSpace
         /// <summary>The level the body shows.</summary>
         public LevelData_Receive levelData;
 
-        /// <summary>The hand's bone that holds props, and the body's middle where body effects go.</summary>
+        /// <summary>The hand's bone that holds props, the body's middle where body effects go, and the right hand.</summary>
         public Transform prop;
         public Transform Body2;
+        public Transform rightHand;
 
         /// <summary>The eyes' animators, apart from the body's.</summary>
         public Animator[] eyeAnimator = new Animator[0];
@@ -43,6 +44,8 @@ namespace ZenretecPlayerSpace
                 prop = transform;
             if (Body2 == null)
                 Body2 = transform;
+            if (rightHand == null)
+                rightHand = transform;
         }
 
         public void isShowBagEffect(bool show)

@@ -120,7 +120,8 @@ public static class Player
                 sceneObjects.Add(world);
                 break;
             case "CTFGame":
-                var ctf = new GameObject("CTFGame");
+            case "CTFTrainMode":
+                var ctf = new GameObject(scene.name);
                 ctf.SetActive(false);
                 ctf.AddComponent<CTFGameManager>();
                 ctf.AddComponent<CTFUIManager>();
@@ -129,13 +130,31 @@ public static class Player
                 spawn.defualtLayer = (1 << LayerMask.NameToLayer("MyZenretec")) | (1 << LayerMask.NameToLayer("Zenretec"));
                 Field(spawn, "aPoints", new List<Transform> { Place(Child(spawn.gameObject, "Red0"), 0f, 0f, 0f), Place(Child(spawn.gameObject, "Red1"), 3f, 0f, 0f) });
                 Field(spawn, "bPoints", new List<Transform> { Place(Child(spawn.gameObject, "Blue0"), 0f, 0f, 40f), Place(Child(spawn.gameObject, "Blue1"), 3f, 0f, 40f) });
-                Child(ctf, "Player").AddComponent<CharacterControl>();
+                var ctfPlayer = Child(ctf, "Player").AddComponent<CharacterControl>();
+                ctfPlayer.usePropsType = typeof(CTFZenretecUseProps);
+                ctfPlayer.behaviourType = typeof(ZenretecBrBehaviour);
                 var bloodStation = Trigger(Child(ctf, "BloodStation"), new Vector3(3f, 0f, 8f), new Vector3(3f, 2f, 3f)).AddComponent<CTFBloodStation>();
                 bloodStation.station = Child(bloodStation.gameObject, "Station");
                 bloodStation.stationBase = Child(bloodStation.gameObject, "Base");
                 var buffStations = Child(ctf, "BuffStations");
                 buffStations.AddComponent<CTFBufferStationManager>();
                 Place(Child(buffStations, "Station1"), 10f, 0f, 10f).gameObject.AddComponent<CTFBufferStation>().id = 1;
+                if (scene.name == "CTFTrainMode")
+                {
+                    var bot = Place(Child(ctf, "Bot"), 0f, 0f, 30f).gameObject;
+                    bot.layer = 21;
+                    bot.AddComponent<CharacterController>();
+                    bot.AddComponent<ZenretecPlayer>();
+                    bot.AddComponent<ZenretecPlayerSpace.ZenretecBody>();
+                    bot.AddComponent<CTFPlayerBehaviour>();
+                    bot.AddComponent<CTFZenretecUseProps>();
+                    bot.AddComponent<ZenretecBrBehaviour>();
+                    Child(bot, "Model").AddComponent<Animator>();
+                    var ai = bot.AddComponent<CTFAINavMove>();
+                    ai.AIAgent = bot.AddComponent<UnityEngine.AI.NavMeshAgent>();
+                    ai.destPos = new[] { Place(Child(ctf, "BlueBase"), 0f, 0f, 40f), Place(Child(ctf, "RedFlag"), 0f, 0f, -3f) };
+                }
+                foreach (var component in ctf.GetComponentsInChildren<Component>(true)) Apply(component, settings);
                 ctf.SetActive(true);
                 sceneObjects.Add(ctf);
                 break;

@@ -93,9 +93,95 @@ public class CTFTests : IClassFixture<CTFFixture>
     }
 
     [Fact]
+    public void APropIsUsedOnlyOnAPlayerInItsRangeAndByItselfOnTheNearestWhenAutoAttackIsOn()
+    {
+        ZenretecPlayer me = CTFPlayerManager.Instance.myZenretec;
+        var props = (CTFZenretecUseProps)me.UseProp;
+        app.RunUntil(() => props.currentUseProp != null && me.Body.attribute != null, 10);
+        Vector3 at = me.transform.position;
+
+        Assert.False(props.Use(at + new Vector3(0f, 0f, 20f), true, 21));
+        Assert.Equal(CalteNex.UseResult.OutRange, props.LastFeedback);
+        Assert.False(props.Use(at + new Vector3(0f, 0f, 2f), true, LayerMask.NameToLayer("NPC")));
+        Assert.Equal(CalteNex.UseResult.ErrorTarget, props.LastFeedback);
+
+        var other = new GameObject("Other", typeof(ZenretecPlayer), typeof(CTFPlayerBehaviour)) { layer = 21 };
+        other.transform.position = at + new Vector3(0f, 0f, 2f);
+        CTFPlayerManager.Instance.isAutoAttack = true;
+        app.RunUntil(() => me.BrBehavior.CurState == SynchronizationBehavior.BehaviourState.Cast, 10);
+        CTFPlayerManager.Instance.isAutoAttack = false;
+        Object.Destroy(other);
+        app.RunUntil(() => me.BrBehavior.CurState != SynchronizationBehavior.BehaviourState.Cast, 10);
+    }
+
+    [Fact]
+    public void AThrownCubeFliesToTheReceiverAndASecondThrowWaitsForIt()
+    {
+        ZenretecPlayer me = CTFPlayerManager.Instance.myZenretec;
+        var receiver = new GameObject("Receiver").AddComponent<CTFPropsReceiver>();
+        receiver.transform.position = me.transform.position + new Vector3(0f, 0f, 0.6f);
+        app.RunUntil(() => me.Behavior.IsExecuteBehave(), 10);
+
+        receiver.OnUse();
+        Assert.Equal(SynchronizationBehavior.BehaviourState.Cast, me.BrBehavior.CurState);
+        app.RunUntil(() => GameObject.Find("Cube") != null, 5);
+        GameObject cube = GameObject.Find("Cube");
+        Assert.Null(cube.GetComponent<BoxCollider>());
+        app.RunUntil(() => cube.GetComponent<ParabolaMove>() != null, 5);
+        receiver.OnUse();
+        Assert.Contains("still in the air", UIManager.Instance.GetObject<UnityEngine.UI.Text>(PanelEnum.TipText, "Txt_Tip").text);
+        app.RunUntil(() => cube == null, 10);
+        Assert.Equal(SynchronizationBehavior.BehaviourState.Idle, me.BrBehavior.CurState);
+        Object.Destroy(receiver.gameObject);
+    }
+
+    [Fact]
     public void AnAttacksValuesPastTheSixthAreLeftOut()
     {
         var attack = new CTFAttack { value = "1,2,3,4,5,6,7" };
         Assert.Equal(6f, attack.GetValue(CTFAttack.Protype.value4));
+    }
+}
+
+/// <summary>The program in the CTF training scene, with the computer's player.</summary>
+public class CTFTrainFixture : WorldFixture
+{
+    public CTFTrainFixture()
+    {
+        SceneManager.LoadScene("CTFTrainMode");
+        RunUntil(() => CTFGameManager.GameID != -1 && CTFBufferStationManager.Instance.stationDic[1].buffObj != null, 20);
+    }
+}
+
+/// <summary>CTF's computer player: it goes for the flag, attacks the player it meets, and heals when hurt.</summary>
+public class CTFBotTests : IClassFixture<CTFTrainFixture>
+{
+    readonly CTFTrainFixture app;
+
+    public CTFBotTests(CTFTrainFixture app)
+    {
+        this.app = app;
+    }
+
+    [Fact]
+    public void TheBotRunsForTheFlagAttacksThePlayerOnItsWayAndLooksForHealWhenHurt()
+    {
+        GameObject bot = GameObject.Find("CTFTrainMode/Bot");
+        UnityEngine.AI.NavMeshAgent agent = bot.GetComponent<UnityEngine.AI.NavMeshAgent>();
+        ZenretecPlayer me = CTFPlayerManager.Instance.myZenretec;
+        Assert.True(CTFGameManager.Instance.isTrainMode);
+        Assert.Equal(new Vector3(0f, 0f, -3f), agent.destination);
+
+        app.RunUntil(() => Vector3.Distance(bot.transform.position, me.transform.position) < 4.1f && agent.isStopped, 30);
+        Assert.Equal(me.transform.position, agent.destination);
+        app.RunUntil(() => bot.GetComponent<ZenretecBrBehaviour>().CurState == SynchronizationBehavior.BehaviourState.Cast, 10);
+
+        me.transform.position = new Vector3(40f, 0f, -40f);
+        bot.GetComponent<CTFPlayerBehaviour>().IsHaveFlag = true;
+        app.RunUntil(() => agent.destination == new Vector3(0f, 0f, 40f), 10);
+
+        bot.GetComponent<CTFPlayerBehaviour>().MyHp = 40;
+        app.RunUntil(() => agent.destination == new Vector3(10f, 0f, 10f), 10);
+        me.transform.position = new Vector3(3f, 0f, 0f);
     }
 }

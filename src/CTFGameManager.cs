@@ -4,8 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// The capture-the-flag game; GameID is the room being played, -1 outside a game. On the CTF
-/// scene's start it asks the server to start the game (WcUserInstance.CTFGameStart); the reply, the
-/// room, starts the players. Supplies the server drops (WcUserInstance.supplyCreate) become chests;
+/// scene's start, once the item and prop tables are read, it asks the server to start the game
+/// (WcUserInstance.CTFGameStart); the reply, the room, starts the players. Supplies the server drops (WcUserInstance.supplyCreate) become chests;
 /// a supply someone ate (WcCTFBuffState.newAddBuff) goes out to the chests (someOneEatSupplyOutput).
 /// </summary>
 public class CTFGameManager : SingletonBehaviour<CTFGameManager>
@@ -29,7 +29,14 @@ public class CTFGameManager : SingletonBehaviour<CTFGameManager>
         SocketManager.Instance.RegisterMsgCallBack(WcUserInstance.CTFGameStart, OnGameStart);
         SocketManager.Instance.RegisterMsgCallBack(WcUserInstance.supplyCreate, OnSupplyCreate);
         SocketManager.Instance.RegisterMsgCallBack(WcCTFBuffState.newAddBuff, OnSupplyEaten);
-        SocketManager.Instance.SendNetworkMessage(new CTFStart(GameID));
+        // The players take their props from the item and prop tables, so the game starts once they are read.
+        ItemManager.main.InitData(() =>
+        {
+            PropManager.Instance.InitData(() =>
+            {
+                SocketManager.Instance.SendNetworkMessage(new CTFStart(GameID));
+            });
+        });
     }
 
     protected override void OnDestroy()

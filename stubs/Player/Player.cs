@@ -145,7 +145,7 @@ public static class Player
                     bot.layer = 21;
                     bot.AddComponent<CharacterController>();
                     bot.AddComponent<ZenretecPlayer>();
-                    bot.AddComponent<ZenretecPlayerSpace.ZenretecBody>();
+                    bot.AddComponent<ZenretecPlayerSpace.ZenretecBody>().attribute = new CharacterSpace.RoleAttribute();
                     bot.AddComponent<CTFPlayerBehaviour>();
                     bot.AddComponent<CTFZenretecUseProps>();
                     bot.AddComponent<ZenretecBrBehaviour>();

@@ -5,7 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The capture-the-flag game; GameID is the room being played, -1 outside a game. On the CTF
 /// scene's start, once the item and prop tables are read, it asks the server to start the game
-/// (WcUserInstance.CTFGameStart); the reply, the room, starts the players. Supplies the server drops (WcUserInstance.supplyCreate) become chests;
+/// (WcUserInstance.CTFGameStart); the reply, the room, starts the players and, outside training,
+/// the moves' UDP (CTFUDPManager). Supplies the server drops (WcUserInstance.supplyCreate) become chests;
 /// a supply someone ate (WcCTFBuffState.newAddBuff) goes out to the chests (someOneEatSupplyOutput).
 /// </summary>
 public class CTFGameManager : SingletonBehaviour<CTFGameManager>
@@ -60,6 +61,10 @@ public class CTFGameManager : SingletonBehaviour<CTFGameManager>
             CTFUIManager.Instance.roomData = room;
             Debug.Log("[CTFGameManager] game " + GameID + ", team " + room.Faction + ", " + room.user_info.Count + " players");
             CTFPlayerManager.Instance.StartGame(room);
+            if (!isTrainMode && GetComponent<CTFUDPManager>() == null)
+            {
+                gameObject.AddComponent<CTFUDPManager>();
+            }
         }
         return true;
     }

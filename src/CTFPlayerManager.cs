@@ -76,6 +76,19 @@ public class CTFPlayerManager : SingletonBehaviour<CTFPlayerManager>
         }
     }
 
+    /// <summary>A player's moves that the UDP relay brought, each [state, x, y, z, angles x, y, z]: the last places it.</summary>
+    public void SomeoneMove(int userId, List<float[]> data)
+    {
+        CTFPlayerBehaviour player;
+        if (!players.TryGetValue(userId, out player) || data.Count == 0 || data[data.Count - 1].Length < 7)
+        {
+            return;
+        }
+        float[] last = data[data.Count - 1];
+        player.transform.position = new Vector3(last[1], last[2], last[3]);
+        player.transform.eulerAngles = new Vector3(last[4], last[5], last[6]);
+    }
+
     /// <summary>The nearest other CTF player that within(from, its position, distance) accepts, or null.</summary>
     public ZenretecPlayer GetLatelyZenretec(Vector3 from, float distance, Func<Vector3, Vector3, float, bool> within)
     {

@@ -9,10 +9,13 @@
 // told to the room (addBlood with the new total_blood, lossHP). A supply asked for
 // (WcUserInstance.supplyCreate, by the id of a supply of the settings) is dropped with the next number;
 // the first player who eats a live supply (WcCTFBuffState.newAddBuff) gets it and the room hears it;
-// a supply past its life_time seconds is gone.
+// a supply past its life_time seconds is gone. The CTF UDP relay (on the race's UDP server, whose
+// room joins and heartbeats it shares): moves to the room's others, ACKs to the mover, routes and a
+// game over answered.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using Newtonsoft.Json.Linq;
 
 public partial class GameServer
@@ -86,7 +89,7 @@ public partial class GameServer
         var users = new JArray();
         foreach (var player in CtfRoomPlayers())
         {
-            users.Add(new JObject { { "user_id", player.Value.UserId }, { "faction", player.Value.Faction }, { "seat", users.Count }, { "udp_server", "127.0.0.1:" + SocketPort } });
+            users.Add(new JObject { { "user_id", player.Value.UserId }, { "faction", player.Value.Faction }, { "seat", users.Count }, { "udp_server", "127.0.0.1:" + UdpPort } });
         }
         foreach (var player in CtfRoomPlayers())
         {
@@ -197,6 +200,53 @@ public partial class GameServer
             var eaten = (JObject)supply.Message.DeepClone();
             eaten["cmd"] = "WcCTFBuffState.newAddBuff";
             SendToCtfRoom(eaten);
+        }
+    }
+
+    /// <summary>
+    /// The CTF UDP relay: a data packet goes to the others of the sender's room as MoveData, an ACK
+    /// to the user it names (the data's sender), a route and a game over back to the sender.
+    /// </summary>
+    private void HandleCtfUdp(byte state, byte[] data, IPEndPoint from)
+    {
+        if (data.Length < 10)
+        {
+            return;
+        }
+        int user = BitConverter.ToInt32(data, 6);
+        switch (state)
+        {
+            case 3:
+            case 4:
+                byte[] move = (byte[])data.Clone();
+                move[4] = 7;
+                foreach (IPEndPoint other in UdpRoomOthers(user, from))
+                {
+                    UdpSend(move, other);
+                }
+                break;
+            case 5:
+                IPEndPoint to = null;
+                lock (udpRooms)
+                {
+                    foreach (Dictionary<int, IPEndPoint> members in udpRooms.Values)
+                    {
+                        if (members.ContainsKey(user))
+                        {
+                            to = members[user];
+                        }
+                    }
+                }
+                if (to != null)
+                {
+                    UdpSend(data, to);
+                }
+                break;
+            case 8:
+            case 9:
+                Log("udp ctf " + (state == 8 ? "route of " : "game over of ") + user, "udp ctf " + (state == 8 ? "route of user " : "game over of user ") + user + " answered");
+                UdpSend(data, from);
+                break;
         }
     }
 

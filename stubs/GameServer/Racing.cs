@@ -88,6 +88,10 @@ public partial class GameServer
                     Log(null, "udp race packet " + counter + " of user " + user + " relayed to " + sent);
                 }
             }
+            else
+            {
+                HandleCtfUdp(state, data, from);
+            }
         }
     }
 

@@ -136,6 +136,17 @@ public class CTFTests : IClassFixture<CTFFixture>
     }
 
     [Fact]
+    public void TheMovesUdpJoinsTheRoomAndGetsItsRoutesAnswered()
+    {
+        app.RunUntil(() => CTFGameManager.Instance.GetComponentInChildren<UDPDemo>() != null, 10);
+        UDPDemo udp = CTFGameManager.Instance.GetComponentInChildren<UDPDemo>();
+        app.RunUntil(() => udp.canSyncData, 10);
+        Assert.Equal(UDPSate.Connected, udp.state);
+        app.RunUntil(() => app.ServerGot("udp ctf route of " + SocketFixture.UserId), 10);
+        Assert.True(app.ServerGot("Server.sendUdpResult"));
+    }
+
+    [Fact]
     public void AnAttacksValuesPastTheSixthAreLeftOut()
     {
         var attack = new CTFAttack { value = "1,2,3,4,5,6,7" };

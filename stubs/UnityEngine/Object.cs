@@ -105,6 +105,7 @@ namespace UnityEngine
             else if (type == PrimitiveType.Cube) go.AddComponent<BoxCollider>();
             return go;
         }
+
         public GameObject(string name, params Type[] types)
         {
             this.name = name;

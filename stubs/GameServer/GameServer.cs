@@ -250,6 +250,7 @@ public partial class GameServer
                 HandleRacing(client, name, message);
                 HandleVendors(client, name, message);
                 HandleMap(client, name, message);
+                HandleCtf(client, name, message);
                 HandleBattleRoyale(client, name, message);
                 break;
         }
@@ -289,6 +290,7 @@ public partial class GameServer
         {
             LeaveWorld(client);
             ChatLogout(client);
+            LeaveCtf(client);
             client.Tcp.Close();
             Log(null, "socket #" + client.Id + " closed");
         }

@@ -211,6 +211,45 @@ public static class Player
                 race.SetActive(true);
                 sceneObjects.Add(race);
                 break;
+            case "CTFGame":
+            case "CTFTrainMode":
+                var ctf = new GameObject(scene.name);
+                ctf.SetActive(false);
+                ctf.AddComponent<CTFGameManager>();
+                ctf.AddComponent<CTFUIManager>();
+                ctf.AddComponent<CTFPlayerManager>();
+                var spawn = Child(ctf, "SpawnPoints").AddComponent<CTFSpawnPointManager>();
+                spawn.defualtLayer = (1 << LayerMask.NameToLayer("MyZenretec")) | (1 << LayerMask.NameToLayer("Zenretec"));
+                Field(spawn, "aPoints", new List<Transform> { Place(Child(spawn.gameObject, "Red0"), 0f, 0f, 0f), Place(Child(spawn.gameObject, "Red1"), 3f, 0f, 0f) });
+                Field(spawn, "bPoints", new List<Transform> { Place(Child(spawn.gameObject, "Blue0"), 0f, 0f, 40f), Place(Child(spawn.gameObject, "Blue1"), 3f, 0f, 40f) });
+                var ctfPlayer = Child(ctf, "Player").AddComponent<CharacterControl>();
+                ctfPlayer.usePropsType = typeof(CTFZenretecUseProps);
+                ctfPlayer.behaviourType = typeof(ZenretecBrBehaviour);
+                var bloodStation = Trigger(Child(ctf, "BloodStation"), new Vector3(3f, 0f, 8f), new Vector3(3f, 2f, 3f)).AddComponent<CTFBloodStation>();
+                bloodStation.station = Child(bloodStation.gameObject, "Station");
+                bloodStation.stationBase = Child(bloodStation.gameObject, "Base");
+                var buffStations = Child(ctf, "BuffStations");
+                buffStations.AddComponent<CTFBufferStationManager>();
+                Place(Child(buffStations, "Station1"), 10f, 0f, 10f).gameObject.AddComponent<CTFBufferStation>().id = 1;
+                if (scene.name == "CTFTrainMode")
+                {
+                    var bot = Place(Child(ctf, "Bot"), 0f, 0f, 30f).gameObject;
+                    bot.layer = 21;
+                    bot.AddComponent<CharacterController>();
+                    bot.AddComponent<ZenretecPlayer>();
+                    bot.AddComponent<ZenretecPlayerSpace.ZenretecBody>().attribute = new CharacterSpace.RoleAttribute();
+                    bot.AddComponent<CTFPlayerBehaviour>();
+                    bot.AddComponent<CTFZenretecUseProps>();
+                    bot.AddComponent<ZenretecBrBehaviour>();
+                    Child(bot, "Model").AddComponent<Animator>();
+                    var ai = bot.AddComponent<CTFAINavMove>();
+                    ai.AIAgent = bot.AddComponent<UnityEngine.AI.NavMeshAgent>();
+                    ai.destPos = new[] { Place(Child(ctf, "BlueBase"), 0f, 0f, 40f), Place(Child(ctf, "RedFlag"), 0f, 0f, -3f) };
+                }
+                foreach (var component in ctf.GetComponentsInChildren<Component>(true)) Apply(component, settings);
+                ctf.SetActive(true);
+                sceneObjects.Add(ctf);
+                break;
         }
     }
 
@@ -241,6 +280,18 @@ public static class Player
         var child = new GameObject(name);
         child.transform.SetParent(parent.transform);
         return child;
+    }
+
+    static Transform Place(GameObject go, float x, float y, float z)
+    {
+        go.transform.position = new Vector3(x, y, z);
+        return go.transform;
+    }
+
+    /// <summary>Sets a serialized field that the scene holds (any access).</summary>
+    static void Field(object component, string name, object value)
+    {
+        component.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(component, value);
     }
 
     /// <summary>A trigger box of the size at the position, on the object.</summary>

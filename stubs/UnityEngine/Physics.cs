@@ -138,6 +138,12 @@ namespace UnityEngine
                 && c.bounds.min.y < box.max.y && c.bounds.max.y > box.min.y && c.bounds.min.z < box.max.z && c.bounds.max.z > box.min.z);
         }
 
+        /// <summary>Whether a collider's bounds (a trigger's too) reach into the sphere.</summary>
+        public static bool CheckSphere(Vector3 position, float radius, int layerMask = DefaultRaycastLayers)
+        {
+            return Colliders(layerMask).Any(c => DistanceTo(c.bounds, position) <= radius);
+        }
+
         static readonly HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>();
 
         /// <summary>Sends the trigger messages for the bounds that meet or part since the last step.</summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BlockSpace;
 using CustomData.Map;
 using SocktProtocol.WcWorldChunk;
@@ -8,7 +9,8 @@ using UnityEngine;
 /// The world's terrain of blocks, in chunks of a given size: chunk positions, the chunks made
 /// (objects under the world's root) whose blocks the server sends (WcWorldChunk.getNetMapDataV2),
 /// and the blocks loaded so far by world position. A block value's base (BlockBase) is its value
-/// modulo 100.
+/// modulo 100, its mixture (the ore) the hundreds. The ore map (OREManager, where the scene holds
+/// one) is told of each chunk whose blocks come, of each block set and of each such chunk dropped.
 /// </summary>
 public static class World
 {
@@ -126,6 +128,11 @@ public static class World
             return;
         }
         chunks.Remove(pos);
+        // The ore map lets go of the chunks it was told of (those whose blocks came).
+        if (chunk != null && chunk.GetComponent<OreMapItem>() != null && OREManager.hasInstance)
+        {
+            OREManager.Instance.OnChunkDestroy(chunk, pos);
+        }
         int size = Chunk.chunkSize;
         foreach (WorldPos p in new List<WorldPos>(blocks.Keys))
         {
@@ -161,7 +168,11 @@ public static class World
             }
             else if (GetChunk(edit.x, edit.y, edit.z) != null)
             {
-                blocks[pos] = new Block { blockPos = pos, blockBase = (BlockBase)(edit.value % 100) };
+                blocks[pos] = new Block { blockPos = pos, blockBase = (BlockBase)(edit.value % 100), mixture = Block.GetBlockMixture(edit.value) };
+                if (OREManager.hasInstance)
+                {
+                    OREManager.Instance.UpdateOreOnMinimap(blocks[pos]);
+                }
             }
         }
     }
@@ -191,6 +202,11 @@ public static class World
                 }
             }
             ChunkData[] updates = data.GetUpdateDatas(size);
+            chunk.oreCount = updates == null ? 0 : updates.Sum(update => update.blocks.Count(block => Block.GetBlockMixture(block.value) >= BlockMixture.Sand));
+            if (OREManager.hasInstance)
+            {
+                OREManager.Instance.OnChunkCreate(chunk, pos);
+            }
             int count = 0;
             if (updates != null)
             {
@@ -201,6 +217,10 @@ public static class World
                 }
             }
             SetGround(chunk);
+            if (OREManager.hasInstance)
+            {
+                OREManager.Instance.OnChunkCreateFinish(chunk, pos);
+            }
             Debug.Log("[World] chunk " + pos + ": " + count + " blocks");
             if (data.models != null && ModelManager.main != null)
             {

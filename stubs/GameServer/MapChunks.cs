@@ -1,7 +1,7 @@
 // The stand-in for the game's servers: the world's map of the game socket. WcWorldChunk.getNetMapDataV2
 // answers each chunk asked for (16 blocks a side): the ground is one layer of grass (value 1) at y -1,
-// in the chunks whose y is -16; the others have no blocks. A chunk's models are the settings' "models"
-// that stand in it (a balloon station...).
+// with tin ore in its middle block, in the chunks whose y is -16; the others have no blocks. A chunk's
+// models are the settings' "models" that stand in it (a balloon station...).
 using Newtonsoft.Json.Linq;
 
 public partial class GameServer
@@ -24,11 +24,13 @@ public partial class GameServer
             var chunk = new JObject { { "x", x }, { "y", y }, { "z", z }, { "chunks", null } };
             if (y == -ChunkSize)
             {
-                // One value per block, index x*s*s + y*s + z: the top layer (y 15) is grass.
+                // One value per block, index x*s*s + y*s + z: the top layer (y 15) is grass, its
+                // block at (8, 15, 8) grass with tin ore (mixture 3: value 301).
                 var blocks = new JArray();
                 for (int index = 0; index < ChunkSize * ChunkSize * ChunkSize; index++)
                 {
-                    blocks.Add(index % (ChunkSize * ChunkSize) / ChunkSize == ChunkSize - 1 ? 1 : 0);
+                    int value = index % (ChunkSize * ChunkSize) / ChunkSize == ChunkSize - 1 ? 1 : 0;
+                    blocks.Add(index == (8 * ChunkSize + ChunkSize - 1) * ChunkSize + 8 ? 301 : value);
                 }
                 chunk["chunks"] = blocks;
             }

@@ -145,6 +145,20 @@ public static class Player
                 Child(world, "Animals").AddComponent<AnimalMoveControl>();
                 Child(world, "Stalls").AddComponent<StallManager>();
                 Child(world, "FireBalloons").AddComponent<FireBalloonManager>();
+                // The ore map: each mixture's tile (a blank placeholder, 10 pixels a side as the minimap's
+                // ratio), drawn around the player into the minimap's OREUI.
+                var ore = Child(world, "Ore").AddComponent<OREManager>();
+                const string tiles = "UI/Maps/MiniMap/Ores/";
+                ore.blockBaseConfig = new BlockBaseTexture2DConfig { Air = Resources.Load<Texture2D>(tiles + "Air") };
+                ore.blockMixConfig = new BlockMixTexture2DConfig
+                {
+                    sandTexture2D = Resources.Load<Texture2D>(tiles + "Sand"), tinTexture2D = Resources.Load<Texture2D>(tiles + "Tin"),
+                    ironTexture2D = Resources.Load<Texture2D>(tiles + "Iron"), copperTexture2D = Resources.Load<Texture2D>(tiles + "Copper"),
+                    bauxiteTexture2D = Resources.Load<Texture2D>(tiles + "Bauxite"), titaniumTexture2D = Resources.Load<Texture2D>(tiles + "Titanium"),
+                    silverTexture2D = Resources.Load<Texture2D>(tiles + "Silver"), goldTexture2D = Resources.Load<Texture2D>(tiles + "Gold"),
+                };
+                ore.OreRaw = miniMap.OREUI.GetComponent<RawImage>();
+                ore.autoRresh = true;
                 MineElevator(Child(world, "MineElevator"));
                 world.AddComponent<SocketHandlerWcUserPos>();
                 world.AddComponent<SocketHandlerWcAttack>();

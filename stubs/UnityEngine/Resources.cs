@@ -1,6 +1,6 @@
 // Engine stand-in: Resources, assets and scenes. Data (text, JSON, bytes) is read from
-// <dataPath>/Resources; art (Sprite, Texture, AudioClip, Material ...) is a blank placeholder;
-// a prefab is a JSON description of its objects and components (Prefab.cs).
+// <dataPath>/Resources; art (Sprite, Texture, AudioClip, Material ...) is a blank placeholder (a texture
+// of its PNG file's size); a prefab is a JSON description of its objects and components (Prefab.cs).
 using System;
 using System.IO;
 using System.Linq;
@@ -52,9 +52,16 @@ namespace UnityEngine
                 var go = Load(path, typeof(GameObject)) as GameObject;
                 return go == null ? null : go.GetComponent(type);
             }
-            // Art: a blank placeholder of the asked type.
+            // Art: a blank placeholder of the asked type; a texture takes the size of its PNG file, when there is one.
             var art = (Object)Activator.CreateInstance(type, true);
             art.name = Path.GetFileName(path);
+            var png = art is Texture ? FindFile(path) : null;
+            if (png != null && png.EndsWith(".png"))
+            {
+                byte[] head = File.ReadAllBytes(png);
+                ((Texture)art).width = head[16] << 24 | head[17] << 16 | head[18] << 8 | head[19];
+                ((Texture)art).height = head[20] << 24 | head[21] << 16 | head[22] << 8 | head[23];
+            }
             return art;
         }
         public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation(); }

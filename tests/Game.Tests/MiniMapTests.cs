@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -24,7 +25,7 @@ public class MiniMapTests : IClassFixture<WorldFixture>
 
         CharacterControl.main.me.transform.position = new Vector3(2f, 0f, 1f);
         app.RunUntil(() => map.StaticsMarkerTransform.anchoredPosition.Equals(new Vector2(-20f, -10f)), 10);
-        MiniMapItemUI icon = map.StaticsMarkerTransform.GetComponentInChildren<MiniMapItemUI>();
+        MiniMapItemUI icon = map.StaticsMarkerTransform.GetComponentsInChildren<MiniMapItemUI>().First(i => i.MapItem.IconEnum == MMIconEnum.City);
         Assert.Equal(new Vector2(50f, 20f), icon.Graphic.rectTransform.anchoredPosition);
         Assert.Equal("City", icon.transform.Find("Text").GetComponent<Text>().text);
         // The arrows, the minimap's and the HUD's, turn with the camera.

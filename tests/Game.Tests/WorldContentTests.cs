@@ -30,6 +30,13 @@ public class WorldContentTests : IClassFixture<WorldFixture>
         app.RunUntil(() => World.GetBlock(new Vector3(0.5f, -0.5f, 0.5f)) != null, 10);
         Assert.Null(World.GetBlock(new Vector3(0.5f, 0.5f, 0.5f)));
         Assert.Equal(0, World.GetDirtHeight(0, 0, 16));
+        // The ore map: the chunk's tin ore (at 8, -1, 8) on its item, the top one of its column, and the
+        // map drawn around the player into the minimap, a scene's tile to each column.
+        var ores = World.GetChunk(0, -1, 0).GetComponent<OreMapItem>();
+        Assert.Equal(1, ores.OreCount);
+        Assert.True(OREManager.Instance.IsTopItem(Vector2.zero, ores));
+        Assert.Equal(OREManager.Instance.BlockSize * OREManager.Instance.BlockSize, OREManager.Instance.ColorMap[(int)BlockSpace.BlockMixture.Tin].Length);
+        app.RunUntil(() => MiniMap.Instance.OREUI.GetComponent<RawImage>().texture == OREManager.Instance.mapTexture2D, 10);
 
         Me().position = new Vector3(100f, 0f, 100f);
         app.RunUntil(() => World.GetBlock(new Vector3(100.5f, -0.5f, 100.5f)) != null, 10);

@@ -52,6 +52,8 @@ public class WorldContentTests : IClassFixture<WorldFixture>
     {
         app.RunUntil(() => AnimalMoveControl.instance.GetComponentInChildren<NPCMove>() != null, 10);
         Transform npc = AnimalMoveControl.instance.GetComponentInChildren<NPCMove>().transform;
+        // The chunks test takes the ground away for a while, and the NPC falls; it starts above it here.
+        npc.position = new Vector3(npc.position.x, 1f, npc.position.z);
         // It lands on the ground's chunk, and, as the server's first finder, this client walks it.
         app.RunUntil(() => npc.GetComponent<CharacterController>().isGrounded, 10);
         Assert.Equal(0f, npc.position.y, 3);

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
@@ -21,15 +20,7 @@ public class CTFUIManager : SingletonBehaviour<CTFUIManager>
     {
         if (roleProps == null)
         {
-            roleProps = new Dictionary<int, RolePropData>();
-            TextAsset text = ResourceManager.Load<TextAsset>(rolePropConfigPath);
-            if (text != null)
-            {
-                foreach (RolePropData data in JsonConvert.DeserializeObject<List<RolePropData>>(text.text))
-                {
-                    roleProps[data.id] = data;
-                }
-            }
+            roleProps = RolePropData.ReadTable(rolePropConfigPath);
         }
         RolePropData result;
         roleProps.TryGetValue(propId, out result);

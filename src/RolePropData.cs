@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
 using UnityEngine;
 
 /// <summary>
@@ -17,6 +19,21 @@ public class RolePropData
     public string hold_local_position;
     public string hold_local_scale;
     public string hold_local_euler_angles;
+
+    /// <summary>A game mode's props table (Resources, a list of RolePropData) by id; empty when it is missing.</summary>
+    public static Dictionary<int, RolePropData> ReadTable(string path)
+    {
+        var table = new Dictionary<int, RolePropData>();
+        TextAsset text = ResourceManager.Load<TextAsset>(path);
+        if (text != null)
+        {
+            foreach (RolePropData data in JsonConvert.DeserializeObject<List<RolePropData>>(text.text))
+            {
+                table[data.id] = data;
+            }
+        }
+        return table;
+    }
 
     /// <summary>"x,y,z" as a vector; an empty or short text gives zero.</summary>
     public Vector3 SwitchVector(string text)

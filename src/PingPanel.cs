@@ -64,10 +64,11 @@ public class PingPanel : MonoBehaviour
         }
     }
 
-    /// <summary>Makes the server the game's socket server, closes the chooser and shows the choice on the login screen.</summary>
+    /// <summary>Makes the server the game's socket server (the socket connects to it), closes the chooser and shows the choice on the login screen.</summary>
     public void ChooseServer(int index)
     {
         ServerHostManager.instance.SetIP(servers[index].data, index);
+        SocketConnection.Instance.Connect(ServerHostManager.instance.IP);
         PingServerManager.Instance.DispatchEvent(PingServerEvent.CloseCP.ToString(), servers);
         PingServerManager.Instance.DispatchEvent(PingServerEvent.ShowChooseServer.ToString(), null);
     }

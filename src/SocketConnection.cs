@@ -5,8 +5,9 @@ using UnityEngine;
 
 /// <summary>
 /// Drives the game socket: once the login scene starts it connects SocketManager to the server
-/// that ServerHostManager chose (choosing one first if none is), answers the server's User.connect with the user's login, marks
-/// the socket logged in on the reply, and connects again after a drop.
+/// that ServerHostManager chose (choosing one first if none is), and again to the one the user
+/// chooses, answers the server's User.connect with the user's login, marks the socket logged in on
+/// the reply, and connects again (to the server of its last Connect) after a drop.
 /// </summary>
 public class SocketConnection : MonoBehaviour
 {
@@ -96,6 +97,12 @@ public class SocketConnection : MonoBehaviour
         Debug.Log("[SocketConnection.Connect] " + ip);
         server = ip;
         IsSocketEnable = true;
+        if (IsConnected)
+        {
+            // The reconnect after the close goes to the new server.
+            SocketManager.Instance.CloseSocket("[SocketConnection.Connect] " + ip, true);
+            return;
+        }
         SocketManager.Instance.ConnectSocket(ip);
     }
 

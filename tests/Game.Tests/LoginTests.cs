@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,6 +10,59 @@ public class LoginFixture : SocketFixture
 {
     public LoginFixture() : base(false)
     {
+    }
+}
+
+/// <summary>Two socket servers in the web API's server list (the fixture's and a second stand-in), on a program started again to read it.</summary>
+public class TwoServersFixture : LoginFixture, IDisposable
+{
+    public readonly GameServer second = new GameServer(0, 0, FindFiles()) { Output = null };
+
+    public TwoServersFixture()
+    {
+        second.Start();
+        lock (server.ApiReplies)
+        {
+            server.ApiReplies["Server.getServerList"] = new JObject
+            {
+                ["http"] = new JArray("127.0.0.1:" + server.HttpPort),
+                ["socket"] = new JArray("127.0.0.1:" + server.SocketPort + ":0:First", "127.0.0.1:" + second.SocketPort + ":0:Second"),
+            }.ToString();
+        }
+        PlayerLoop.Reset();
+        Player.LoadFirstScene(settings);
+        RunUntil(() => SocketConnection.Instance.IsServerConnected, 60);
+    }
+
+    public new void Dispose()
+    {
+        base.Dispose();
+        second.Stop();
+    }
+}
+
+public class ServerChoiceTests : IClassFixture<TwoServersFixture>
+{
+    readonly TwoServersFixture app;
+
+    public ServerChoiceTests(TwoServersFixture app)
+    {
+        this.app = app;
+    }
+
+    [Fact]
+    public void TheChosenServerGetsTheLoginAndTheReconnect()
+    {
+        LoginTests.Click("LoginPlane.Txt_ChooseServer");
+        LoginTests.Click("ServerPanel.Server_1");
+        GameServer chosen = ServerHostManager.instance.IP.port == app.second.SocketPort ? app.second : app.server;
+        UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, "Input_Name").text = "dave";
+        UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, "Input_Password").text = "pw";
+        LoginTests.Click("LoginPlane.Btn_login");
+        app.RunUntil(() => SocketManager.Instance.IsSocketLogined, 20);
+        chosen.DropAll();
+        app.RunUntil(() => chosen.ReceivedSnapshot().Count(r => r.Contains("\"cmd\":\"User.login\"")) == 2, 20);
+        Assert.DoesNotContain((chosen == app.server ? app.second : app.server).ReceivedSnapshot(), r => r.Contains("\"cmd\":\"User.login\""));
     }
 }
 
@@ -20,7 +76,7 @@ public class LoginTests : IClassFixture<LoginFixture>
         this.app = app;
     }
 
-    static void Click(string path)
+    public static void Click(string path)
     {
         UIManager.Instance.GetGameObject(path).GetComponent<Button>().onClick.Invoke();
     }

@@ -240,6 +240,7 @@ public partial class GameServer
                 JToken id = message["id"] ?? 0;
                 Send(client, new JObject { { "cmd", "User.login" }, { "online", new JArray(id) }, { "online_group", new JArray() } });
                 ChatLogin(client, (int)id);
+                ReturnToWorld(client, (int)id);
                 break;
             default:
                 HandleWorld(client, name, message);
@@ -288,7 +289,7 @@ public partial class GameServer
         }
         if (removed)
         {
-            LeaveWorld(client);
+            LeaveWorld(client, true);
             ChatLogout(client);
             LeaveCtf(client);
             client.Tcp.Close();

@@ -1,8 +1,9 @@
 // The stand-in for the game's servers: the 3D world of the game socket. Each client that has joined
 // (WcUserPos.join1) is in the outdoor world (room type 0, id 0) at its last position; the others
 // hear of its join (WcUserPos.user_join), its moves (WcUserPos.move1) and its leave (WcUserPos.leave,
-// also when its connection closes), and a joining client hears of those already there. The web API
-// gives each user's role attribute (User.getRoleAttribute).
+// also when its connection closes), and a joining client hears of those already there. A user whose
+// connection closed keeps its place: its next login (User.login) puts it back, told as a join. The
+// web API gives each user's role attribute (User.getRoleAttribute).
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
@@ -17,6 +18,9 @@ public partial class GameServer
 
     /// <summary>The users in the world, by the client they joined on.</summary>
     private readonly Dictionary<Client, WorldUser> worldUsers = new Dictionary<Client, WorldUser>();
+
+    /// <summary>The places of the users whose connection closed in the world, by user id.</summary>
+    private readonly Dictionary<int, WorldUser> keptPlaces = new Dictionary<int, WorldUser>();
 
     private void HandleWorld(Client client, string cmd, JObject message)
     {
@@ -60,6 +64,29 @@ public partial class GameServer
             { "cmd", "WcUserPos.join1" }, { "user_id", userId }, { "room_type", 0 }, { "room_id", 0 }, { "room_level", 0 },
             { "user_pos", user.Position }, { "user_angles", user.Angles },
         });
+        TellJoin(client, user, others);
+    }
+
+    /// <summary>A new login of a user whose connection closed in the world: it is back at its place.</summary>
+    private void ReturnToWorld(Client client, int userId)
+    {
+        WorldUser user;
+        KeyValuePair<Client, WorldUser>[] others;
+        lock (worldUsers)
+        {
+            if (!keptPlaces.TryGetValue(userId, out user))
+            {
+                return;
+            }
+            keptPlaces.Remove(userId);
+            worldUsers[client] = user;
+            others = OthersInWorld(client);
+        }
+        TellJoin(client, user, others);
+    }
+
+    private void TellJoin(Client client, WorldUser user, KeyValuePair<Client, WorldUser>[] others)
+    {
         foreach (var other in others)
         {
             Send(client, UserJoin(other.Value));
@@ -93,7 +120,8 @@ public partial class GameServer
         }
     }
 
-    private void LeaveWorld(Client client)
+    /// <summary>keepPlace: the connection closed, and the user's next login puts it back.</summary>
+    private void LeaveWorld(Client client, bool keepPlace = false)
     {
         WorldUser user;
         KeyValuePair<Client, WorldUser>[] others;
@@ -104,6 +132,10 @@ public partial class GameServer
                 return;
             }
             worldUsers.Remove(client);
+            if (keepPlace)
+            {
+                keptPlaces[user.UserId] = user;
+            }
             others = OthersInWorld(client);
         }
         foreach (var other in others)

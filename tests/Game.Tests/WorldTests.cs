@@ -83,6 +83,28 @@ public class WorldTests : IClassFixture<WorldFixture>
         app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("ServerReconnectPlane") != null, 10);
         app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("ServerReconnectPlane") == null && SocketManager.Instance.IsSocketLogined, 20);
     }
+
+    [Fact]
+    public void AfterADropTheOtherSeesThePlayerBackAndWalking()
+    {
+        using (var bob = new ChatPeer(app.server.SocketPort, 8))
+        {
+            bob.Send("{\"cmd\":\"WcUserPos.join1\",\"user_id\":8}");
+            bob.WaitFor("WcUserPos.join1");
+            app.server.DropAll();
+        }
+        app.RunUntil(() => !SocketManager.Instance.IsSocketLogined, 10);
+        using (var bob = new ChatPeer(app.server.SocketPort, 8))
+        {
+            app.RunUntil(() => SocketManager.Instance.IsSocketLogined, 20);
+            bob.WaitFor("WcUserPos.user_join", "\"user_id\":" + SocketFixture.UserId);
+            float z = CharacterControl.main.me.transform.position.z;
+            Input.SetAxis("Vertical", 1f);
+            app.RunUntil(() => CharacterControl.main.me.transform.position.z > z + 2f, 10);
+            Input.SetAxis("Vertical", 0f);
+            bob.WaitFor("WcUserPos.move1", "\"user_id\":" + SocketFixture.UserId);
+        }
+    }
 }
 
 /// <summary>A logout from the world, on its own program: the others are told that the player left.</summary>

@@ -41,6 +41,7 @@ public class TwoServersFixture : LoginFixture, IDisposable
     }
 }
 
+/// <summary>The server chooser of the login screen, with two socket servers.</summary>
 public class ServerChoiceTests : IClassFixture<TwoServersFixture>
 {
     readonly TwoServersFixture app;

@@ -3,8 +3,8 @@ using UnityEngine;
 
 /// <summary>
 /// The results of attacks that the server sends: a hurt value below 0 is damage, 0 a dodge and
-/// above 0 hit points given back. An NPC's hit points change; the local player sees each result
-/// that concerns them as a tip.
+/// above 0 hit points given back. An NPC's hit points change, and a player's (MyHp) where
+/// CharacterManager has it; the local player sees each result that concerns them as a tip.
 /// </summary>
 public static class AttackControl
 {
@@ -19,6 +19,12 @@ public static class AttackControl
             {
                 controller.IncreaseHP(hurt);
             }
+        }
+        ZenretecPlayer player = targetType == RoleType.Zenretec && CharacterManager.main != null ? CharacterManager.main.GetZenretecPlayer(targetId) : null;
+        if (player != null)
+        {
+            player.MyHp = Mathf.Max(0, player.MyHp + hurt);
+            Debug.Log("[AttackControl.CompleteAttack] user " + targetId + ": HP " + player.MyHp);
         }
         if (IsMe(attackerType, attackerId) || IsMe(targetType, targetId))
         {

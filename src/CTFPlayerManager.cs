@@ -6,9 +6,11 @@ using UnityEngine;
 /// <summary>
 /// The players of a CTF game. When the game starts, the local player (myZenretec, the avatar that
 /// CharacterControl made) becomes a CTF player (CTFPlayerBehaviour) and is put at a free spawn
-/// point of its team; it and the computer's players (CTFAINavMove) take the game's prop
-/// (propItemId), and the computer's start moving. The players' HP follow the server: a heal
-/// (WcFlagActivity.addBlood gives the new total) and a hit (WcFlagActivity.lossHP takes dps off).
+/// point of its team, as is each other player of the room (an avatar on layer 21, where CTF's
+/// props hit); the local player and the computer's players (CTFAINavMove, by their body's id)
+/// take the game's prop (propItemId), and the computer's start moving. The players' HP follow the
+/// server: a heal (WcFlagActivity.addBlood gives the new total) and a hit (WcFlagActivity.lossHP
+/// takes dps off).
 /// </summary>
 public class CTFPlayerManager : SingletonBehaviour<CTFPlayerManager>
 {
@@ -68,12 +70,44 @@ public class CTFPlayerManager : SingletonBehaviour<CTFPlayerManager>
             myZenretec.transform.position = point.posTransform.position;
         }
         Debug.Log("[CTFPlayerManager] " + room.Faction + " spawn point " + point.posIndex + " at " + myZenretec.transform.position);
+        foreach (CTFPlayerData user in room.user_info)
+        {
+            if (!players.ContainsKey(user.user_id))
+            {
+                AddPlayer(user);
+            }
+        }
         foreach (CTFAINavMove bot in FindObjectsOfType<CTFAINavMove>())
         {
+            players[bot.GetComponent<ZenretecPlayerSpace.ZenretecBody>().attribute.id] = bot.GetComponent<CTFPlayerBehaviour>();
             bot.GetComponent<CTFZenretecUseProps>().SetCurrentUseProp(propItemId);
             bot.StartMove();
             Debug.Log("[CTFPlayerManager] " + bot.name + " starts at " + bot.transform.position);
         }
+    }
+
+    /// <summary>Another player of the room, at a free spawn point of its team.</summary>
+    private void AddPlayer(CTFPlayerData user)
+    {
+        GameObject avatar = new GameObject(user.user_id.ToString(), typeof(CharacterController), typeof(ZenretecPlayer), typeof(ZenretecPlayerSpace.ZenretecBody), typeof(CTFPlayerBehaviour));
+        avatar.layer = 21;
+        avatar.transform.SetParent(transform);
+        CTFInitPosInfo point = user.Faction == FactionType.Red ? CTFSpawnPointManager.Instance.GetRedPoint() : CTFSpawnPointManager.Instance.GetBluePoint();
+        if (point.posTransform != null)
+        {
+            avatar.transform.position = point.posTransform.position;
+        }
+        players[user.user_id] = avatar.GetComponent<CTFPlayerBehaviour>();
+        ZenretecPlayer player = avatar.GetComponent<ZenretecPlayer>();
+        Avatar3D.BuildAvatar.Instance.GetUserAttribute(user.user_id, attribute =>
+        {
+            if (player != null && attribute != null)
+            {
+                player.Attribute = attribute;
+                player.Body.Initialize(attribute);
+            }
+        });
+        Debug.Log("[CTFPlayerManager] " + user.user_id + " (" + user.Faction + ") at " + avatar.transform.position);
     }
 
     /// <summary>A player's moves that the UDP relay brought, each [state, x, y, z, angles x, y, z]: the last places it.</summary>
@@ -87,6 +121,7 @@ public class CTFPlayerManager : SingletonBehaviour<CTFPlayerManager>
         float[] last = data[data.Count - 1];
         player.transform.position = new Vector3(last[1], last[2], last[3]);
         player.transform.eulerAngles = new Vector3(last[4], last[5], last[6]);
+        Debug.Log("[CTFPlayerManager.SomeoneMove] " + userId + " to " + player.transform.position);
     }
 
     /// <summary>The nearest other CTF player that within(from, its position, distance) accepts, or null.</summary>

@@ -9,8 +9,9 @@ using ZenretecPlayerSpace;
 /// <summary>
 /// The local player in the 3D world: its avatar (me), which the map follows, walked by the
 /// Horizontal and Vertical axes while input is on; each move, and the stop after it, is sent to
-/// the server (WcUserPos.move1) at most every sendInterval seconds. The server may put the player back
-/// somewhere (a reset on the ground, or from the sky).
+/// the server (WcUserPos.move1; in a CTF game outside training, over the game's UDP) at most every
+/// sendInterval seconds. The server may put the player back somewhere (a reset on the ground, or
+/// from the sky).
 /// </summary>
 public class CharacterControl : SingletonBehaviour<CharacterControl>
 {
@@ -106,7 +107,16 @@ public class CharacterControl : SingletonBehaviour<CharacterControl>
             // The special events' data (a drink, a drone ride) goes along after the position.
             float[] added = me.GetComponent<ZenretecMovement>().GetAddedData();
             float[] data = new float[] { (float)state, pos.x, pos.y, pos.z, angles.x, angles.y, angles.z };
-            SocketManager.Instance.SendNetworkMessage(new Movement(added.Length == 0 ? data : data.Concat(added).ToArray()));
+            data = added.Length == 0 ? data : data.Concat(added).ToArray();
+            // In a CTF game outside training the moves go over the game's UDP, which its start began.
+            if (CTFGameManager.GameID != -1 && !CTFGameManager.Instance.isTrainMode)
+            {
+                CTFUDPManager.Instance.SendMoveData(new System.Collections.Generic.List<float[]> { data });
+            }
+            else
+            {
+                SocketManager.Instance.SendNetworkMessage(new Movement(data));
+            }
         }
     }
 

@@ -23,6 +23,9 @@ public class ZenretecPlayer : MonoBehaviour
         get { return isWater && (Props == null || !Props.OnVehicle); }
     }
 
+    /// <summary>The hit points, which attack results take off and give back (AttackControl).</summary>
+    public int MyHp = 100;
+
     /// <summary>Downed in battle royale (the yellow health), and whether the downed state was interrupted.</summary>
     public bool isYellowMyHp;
     public bool isDoMyHp;

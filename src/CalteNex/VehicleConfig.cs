@@ -42,8 +42,10 @@ namespace CalteNex
     /// <summary>
     /// A prop held in the hand: its item, its data (PropManager) and the speed of what it throws.
     /// A prop of its own kind overrides the checks, the answers and the effect; this one accepts
-    /// every target, leaves the answers to the holder, aims at the ray's hit and has done its
-    /// effect once used.
+    /// every target, leaves the answers to the holder and aims at the ray's hit. Its effect: an
+    /// attacking prop hits the target, else the nearest other player within its range of the
+    /// point on the target layers, and the hit goes to the server of the game the player is in
+    /// (CTFAttack: the flag game's, or the battle royale's with the prop's damage).
     /// </summary>
     public class PropBase : MonoBehaviour
     {
@@ -55,6 +57,40 @@ namespace CalteNex
         public virtual bool PropFuction(bool isInitiative, Transform user, RoleType role, int targetLayer, int ignoreLayer, Vector3 targetPosition, Transform target)
         {
             Debug.Log("[PropBase.PropFuction] " + attribute.id + " used by " + user.name + " at " + targetPosition);
+            if (propData == null || propData.attack_type != PropType.Attack || ZenretecCreate.main == null)
+            {
+                return true;
+            }
+            ZenretecPlayer attacker = user.GetComponent<ZenretecPlayer>();
+            ZenretecPlayer hit = target == null ? null : target.GetComponent<ZenretecPlayer>();
+            if (target == null)
+            {
+                float nearest = float.MaxValue;
+                foreach (Collider collider in Physics.OverlapSphere(targetPosition, propData.range, targetLayer & ~ignoreLayer))
+                {
+                    ZenretecPlayer player = collider.GetComponent<ZenretecPlayer>();
+                    if (player != null && player != attacker && Vector3.Distance(targetPosition, collider.transform.position) < nearest)
+                    {
+                        nearest = Vector3.Distance(targetPosition, collider.transform.position);
+                        hit = player;
+                    }
+                }
+            }
+            if (attacker == null || hit == null || attacker.Body.attribute == null || hit.Body.attribute == null)
+            {
+                return true;
+            }
+            int itemId = int.Parse(attribute.id);
+            switch (ZenretecCreate.main.CurrentModule)
+            {
+                case ZenretecCreate.Module.CTFGame:
+                case ZenretecCreate.Module.CTFTrainMode:
+                    SocketManager.Instance.SendNetworkMessage(new CTFGameSpace.CTFAttack(attacker.Body.attribute.id, hit.Body.attribute.id, itemId, CTFGameManager.GameID, ZenretecCreate.main.CurrentModule == ZenretecCreate.Module.CTFTrainMode));
+                    break;
+                case ZenretecCreate.Module.BattleRoyale:
+                    SocketManager.Instance.SendNetworkMessage(new CTFGameSpace.CTFAttack(attacker.Body.attribute.id, hit.Body.attribute.id, itemId, BRPlayerManager.Instance.RoomId, (int)propData.attack_type, propData.damage, 0));
+                    break;
+            }
             return true;
         }
 
@@ -84,12 +120,16 @@ namespace CalteNex
         }
     }
 
-    /// <summary>A prop's row in Resources "Config/PropConfig": how it attacks and its range (0: re-held after its cooldown).</summary>
+    /// <summary>
+    /// A prop's row in Resources "Config/PropConfig": how it attacks, its range (how far from its
+    /// point it hits; 0: re-held after its cooldown) and the damage of its hit.
+    /// </summary>
     public class PropData
     {
         public string id;
         public PropType attack_type;
         public float range;
+        public int damage;
     }
 
     public enum PropType

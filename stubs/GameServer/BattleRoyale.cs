@@ -3,7 +3,9 @@
 // "x,y,z"}], "backpack": [{item_id, amount}]}); WcBattleRoyal.getCarConfig answers where they stand;
 // WcBattleRoyal.carPosition moves one where a user left it and tells every client; each user's
 // match backpack starts with the settings' backpack: WcBattleRoyal.getInventory answers it and
-// WcBattleRoyal.useBackpack takes the amount used (not below 0) and tells every client the entry.
+// WcBattleRoyal.useBackpack takes the amount used (not below 0) and tells every client the entry;
+// a hit (WcBattleRoyal.attack) takes its data's damage off the target's HP (100 at first) and every
+// client hears it as an attack result (WcAttack.attack: attacker, item, target, -damage).
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 
@@ -14,6 +16,7 @@ public partial class GameServer
 
     private Dictionary<string, string> vehiclePositions;
     private readonly Dictionary<int, Dictionary<int, int>> backpacks = new Dictionary<int, Dictionary<int, int>>();
+    private readonly Dictionary<int, int> brHp = new Dictionary<int, int>();
 
     private void HandleBattleRoyale(Client client, string cmd, JObject message)
     {
@@ -38,6 +41,17 @@ public partial class GameServer
                 int userId = (int?)message["user_id"] ?? UserOf(client);
                 JArray used = Backpack(userId, (int?)message["item_id"] ?? 0, (int?)message["amount"] ?? 0);
                 SendToAll(new JObject { { "cmd", cmd }, { "data", used } }.ToString(Newtonsoft.Json.Formatting.None));
+                break;
+            case "WcBattleRoyal.attack":
+                int target = (int?)message["target_id"] ?? 0, damage, hp;
+                lock (brHp)
+                {
+                    hp = brHp.TryGetValue(target, out hp) ? hp : 100;
+                    damage = System.Math.Min((int?)message["data"]?["damage"] ?? 0, hp);
+                    brHp[target] = hp - damage;
+                }
+                var attack = new JArray(0, (int?)message["attacker_id"] ?? UserOf(client), (int?)message["item_id"] ?? 0, 0, target, -damage);
+                SendToAll(new JObject { { "cmd", "WcAttack.attack" }, { "attack", attack } }.ToString(Newtonsoft.Json.Formatting.None));
                 break;
         }
     }

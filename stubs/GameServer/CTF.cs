@@ -6,7 +6,9 @@
 // supplies (WcUserInstance.supplyCreate, the settings' supplies are dropped when the room opens) and
 // the stations' next buffs (WcCTFBuffState.nextBuffCreate). Each player has max_hp HP: a heal
 // (WcFlagActivity.addBlood, blood a share of max_hp) and a hit (WcFlagActivity.attack, dps off) are
-// told to the room (addBlood with the new total_blood, lossHP). A supply asked for
+// told to the room (addBlood with the new total_blood, lossHP); in a solo game (solo_game 1, the
+// training) the client's computer players, by the ids it gives, have max_hp HP too and hit the
+// player, and only that client hears it. A supply asked for
 // (WcUserInstance.supplyCreate, by the id of a supply of the settings) is dropped with the next number;
 // the first player who eats a live supply (WcCTFBuffState.newAddBuff) gets it and the room hears it;
 // a supply past its life_time seconds is gone. The CTF UDP relay (on the race's UDP server, whose
@@ -25,6 +27,7 @@ public partial class GameServer
         public int UserId;
         public int Faction;
         public int Hp;
+        public Dictionary<int, int> BotHp = new Dictionary<int, int>();
     }
 
     private class CtfSupply
@@ -54,7 +57,7 @@ public partial class GameServer
                 CtfHeal(client, (float?)message["blood"] ?? 0f);
                 break;
             case "WcFlagActivity.attack":
-                CtfHit(client, (int?)message["target_id"] ?? 0);
+                CtfHit(client, (int?)message["attacker_id"] ?? 0, (int?)message["target_id"] ?? 0, (int?)message["solo_game"] == 1);
                 break;
             case "WcUserInstance.supplyCreate":
                 JToken config = ((JArray)ctf["supplies"] ?? new JArray()).FirstOrDefault(s => (int?)s["id"] == (int?)message["id"]);
@@ -153,20 +156,40 @@ public partial class GameServer
         SendToCtfRoom(new JObject { { "cmd", "WcFlagActivity.addBlood" }, { "flag_game_id", CtfRoom }, { "user_id", player.UserId }, { "blood", blood }, { "total_blood", player.Hp } });
     }
 
-    private void CtfHit(Client client, int targetId)
+    private void CtfHit(Client client, int attackerId, int targetId, bool solo)
     {
         int dps = (int?)ctf["dps"] ?? 10;
         CtfPlayer attacker, target;
         lock (ctfPlayers)
         {
-            target = ctfPlayers.Values.FirstOrDefault(p => p.UserId == targetId);
-            if (!ctfPlayers.TryGetValue(client, out attacker) || target == null)
+            if (!ctfPlayers.TryGetValue(client, out attacker))
             {
                 return;
             }
-            target.Hp = Math.Max(0, target.Hp - dps);
+            if (solo && targetId != attacker.UserId)
+            {
+                int hp;
+                attacker.BotHp[targetId] = Math.Max(0, (attacker.BotHp.TryGetValue(targetId, out hp) ? hp : CtfMaxHp) - dps);
+            }
+            else
+            {
+                target = ctfPlayers.Values.FirstOrDefault(p => p.UserId == targetId);
+                if (target == null)
+                {
+                    return;
+                }
+                target.Hp = Math.Max(0, target.Hp - dps);
+            }
         }
-        SendToCtfRoom(new JObject { { "cmd", "WcFlagActivity.lossHP" }, { "flag_game_id", CtfRoom }, { "attacker_id", attacker.UserId }, { "target_id", targetId }, { "dps", dps } });
+        var lossHp = new JObject { { "cmd", "WcFlagActivity.lossHP" }, { "flag_game_id", CtfRoom }, { "attacker_id", solo ? attackerId : attacker.UserId }, { "target_id", targetId }, { "dps", dps } };
+        if (solo)
+        {
+            Send(client, lossHp);
+        }
+        else
+        {
+            SendToCtfRoom(lossHp);
+        }
     }
 
     private void DropSupply(JObject config, JArray position)

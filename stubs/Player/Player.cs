@@ -100,6 +100,7 @@ public static class Player
                 br.AddComponent<EnergyManager>();
                 Child(br, "Vehicles").AddComponent<BRVehicleManager>();
                 Child(br, "Characters").AddComponent<CharacterManager>();
+                br.AddComponent<SocketHandlerWcAttack>();
                 var brPlayer = Child(br, "Player").AddComponent<CharacterControl>();
                 brPlayer.usePropsType = typeof(BRZenretecUseProps);
                 brPlayer.behaviourType = typeof(ZenretecBrBehaviour);

@@ -209,6 +209,25 @@ public class BattleRoyaleTests : IClassFixture<BattleRoyaleFixture>
     }
 
     [Fact]
+    public void AHitOnAnotherPlayerGoesToTheServerAndComesBackAsThatPlayersHpLoss()
+    {
+        bool held = false;
+        CharacterControl.Instance.SetUseProp(ItemManager.main.GetItemDataById("50101"), ok => held = ok);
+        app.RunUntil(() => held, 10);
+        app.Wait(1.2f);
+        var join = new SocktProtocol.WcUserPos.MoveData { user_id = 8 };
+        join.SetCurrentPosition(new Vector3(2f, 61f, 0f));
+        CharacterManager.main.AddCharacter(join);
+        ZenretecPlayer other = CharacterManager.main.GetZenretecPlayer(8);
+        app.RunUntil(() => other.Body.attribute != null, 10);
+
+        Assert.True(app.Me.UseProp.Use(other.transform, true, other.gameObject.layer));
+        app.RunUntil(() => other.MyHp == 90, 10);
+        Assert.True(app.ServerGot("\"cmd\":\"WcBattleRoyal.attack\"", "\"target_id\":8", "\"attacker_id\":" + SocketFixture.UserId, "\"damage\":10"));
+        CharacterManager.main.DestroyCharacter(8, true);
+    }
+
+    [Fact]
     public void APropUsedOnTheWrongTargetAnswersErrorTarget()
     {
         ItemData pick = ItemManager.main.GetItemDataById("50101");

@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using CTFGameSpace;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -147,6 +149,57 @@ public class CTFTests : IClassFixture<CTFFixture>
     }
 
     [Fact]
+    public void ThePlayersMovesGoOverTheUdpToTheRoomAndAnotherPlayersMovesPlaceIt()
+    {
+        ZenretecPlayer me = CTFPlayerManager.Instance.myZenretec;
+        var other = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+        other.Client.ReceiveTimeout = 10000;
+        var relay = new IPEndPoint(IPAddress.Loopback, app.server.UdpPort);
+        try
+        {
+            // User 99 joins the room's UDP and the game, whose room the server sends again to its players.
+            var from = new IPEndPoint(IPAddress.Any, 0);
+            other.Send(RacingTests.RoomJoin(1, 99), 14, relay);
+            other.Receive(ref from);
+            app.Send("{\"cmd\":\"WcUserInstance.CTFGameStart\",\"room_id\":1,\"faction\":0,\"user_info\":[{\"user_id\":" + SocketFixture.UserId + ",\"faction\":0},{\"user_id\":99,\"faction\":1}]}");
+            app.RunUntil(() => CTFPlayerManager.Instance.transform.Find("99") != null, 10);
+            app.RunUntil(() => CTFGameManager.Instance.GetComponentInChildren<UDPDemo>().canSyncData && app.ServerGot("udp ctf route of " + SocketFixture.UserId), 10);
+
+            // The relay brings the player's moves, [state, x, y, z, angles], each in a packet of its own.
+            app.MoveTo(5f, 1f);
+            float[] moved = null;
+            app.RunUntil(() =>
+            {
+                DataPackage move = other.Available > 0 ? DataPackage.Parse(other.Receive(ref from)) : null;
+                if (move != null && move.state == DataPackageState.MoveData && move.body.ReadInt() == SocketFixture.UserId && move.body.ReadUint8() == 1)
+                {
+                    var data = new DynamicDataStream { Data = move.body.ReadBlob() };
+                    moved = new[] { data.ReadFloat(), data.ReadFloat(), data.ReadFloat(), data.ReadFloat() };
+                }
+                return moved != null && moved[1] == 5f;
+            }, 10);
+            Assert.Equal(new[] { 0f, 5f, 0f, 1f }, moved);
+
+            var theirs = new DataPackage(ProtocolCode.MoveData) { state = DataPackageState.Unreliable, gameId = (byte)GameTag.CTF_GAME, userId = 99, counter = 1 };
+            theirs.body.WriteInt(99);
+            theirs.body.WriteUint8(1);
+            var at = new DynamicDataStream();
+            foreach (float f in new[] { 1f, -30f, 0f, -30f, 0f, 90f, 0f })
+            {
+                at.WriteFloat(f);
+            }
+            theirs.body.WriteBlob(at.Getbuffer());
+            other.Send(theirs.getBytes, theirs.getBytes.Length, relay);
+            app.RunUntil(() => CTFPlayerManager.Instance.transform.Find("99").position == new Vector3(-30f, 0f, -30f), 10);
+        }
+        finally
+        {
+            other.Close();
+            app.MoveTo(3f, 0f);
+        }
+    }
+
+    [Fact]
     public void AnAttacksValuesPastTheSixthAreLeftOut()
     {
         var attack = new CTFAttack { value = "1,2,3,4,5,6,7" };
@@ -193,6 +246,25 @@ public class CTFBotTests : IClassFixture<CTFTrainFixture>
 
         bot.GetComponent<CTFPlayerBehaviour>().MyHp = 40;
         app.RunUntil(() => agent.destination == new Vector3(10f, 0f, 10f), 10);
+        me.transform.position = new Vector3(3f, 0f, 0f);
+    }
+
+    [Fact]
+    public void TheBotsHitAndThePlayersAutoAttackGoThroughTheServerAndLowerTheTargetsHp()
+    {
+        GameObject bot = GameObject.Find("CTFTrainMode/Bot");
+        ZenretecPlayer me = CTFPlayerManager.Instance.myZenretec;
+        CTFPlayerBehaviour mine = me.GetComponent<CTFPlayerBehaviour>(), bots = bot.GetComponent<CTFPlayerBehaviour>();
+        bots.MyHp = 100;
+        int hp = mine.MyHp;
+        me.transform.position = bot.transform.position + new Vector3(3f, 0f, 0f);
+        app.RunUntil(() => mine.MyHp == hp - 10, 10);
+        Assert.True(app.ServerGot("\"cmd\":\"WcFlagActivity.attack\"", "\"target_id\":" + SocketFixture.UserId, "\"attacker_id\":0,", "\"solo_game\":1"));
+
+        CTFPlayerManager.Instance.isAutoAttack = true;
+        app.RunUntil(() => bots.MyHp == 90, 10);
+        CTFPlayerManager.Instance.isAutoAttack = false;
+        Assert.True(app.ServerGot("\"cmd\":\"WcFlagActivity.attack\"", "\"target_id\":0,", "\"attacker_id\":" + SocketFixture.UserId));
         me.transform.position = new Vector3(3f, 0f, 0f);
     }
 }

@@ -18,7 +18,7 @@ public class RacingTests : IClassFixture<WorldFixture>
         this.app = app;
     }
 
-    static byte[] RoomJoin(int room, int user)
+    internal static byte[] RoomJoin(int room, int user)
     {
         byte[] join = new byte[14];
         BitConverter.GetBytes(10).CopyTo(join, 0);

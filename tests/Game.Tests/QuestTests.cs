@@ -1,4 +1,3 @@
-using System.Reflection;
 using Quest;
 using SocktProtocol.WcQuestSystem;
 using UnityEngine;
@@ -29,24 +28,12 @@ public class QuestTests : IClassFixture<WorldFixture>
     {
         Assert.True(app.ServerGot("\"cmd\":\"WcQuestSystem.acceptQuest\"", "\"quest_id\":101"));
         Assert.Equal(QuestStatus.PROGRESS, Quest(101).StatusData.status);
-        var farms = new[] { new GameObject("Farm_42"), new GameObject("Farm_9") };
-        foreach (var farm in farms)
-        {
-            var trigger = new GameObject("Trigger");
-            trigger.transform.SetParent(farm.transform);
-            trigger.SetActive(false);
-            farm.AddComponent<QuestFarmCheck>().trigger = trigger.AddComponent<FindFarmTrigger>();
-        }
-        app.RunUntil(() => farms[0].transform.Find("Trigger").gameObject.activeSelf, 10);
+        // The server's models bring the user's farm 42 and another's farm 9 into the world.
+        app.RunUntil(() => Trigger(42) != null && Trigger(42).activeSelf && Trigger(9) != null, 10);
         Player.Run(50, 10);
-        Assert.False(farms[1].transform.Find("Trigger").gameObject.activeSelf);
+        Assert.False(Trigger(9).activeSelf);
         QuestFarmCheck.SetData(null);
-        Assert.False(farms[0].transform.Find("Trigger").gameObject.activeSelf);
-        foreach (var farm in farms)
-        {
-            Object.Destroy(farm);
-        }
-        Player.Run(1, 10);
+        Assert.False(Trigger(42).activeSelf);
         QuestReceiveProcess.ReceiveQuest(Quest(101));
     }
 
@@ -66,40 +53,28 @@ public class QuestTests : IClassFixture<WorldFixture>
     public void EnteringTheShowRoomChecksTheRanchQuestsPoint()
     {
         QuestReceiveProcess.ReceiveQuest(Quest(103));
-        var showRoom = new GameObject("ShowRoom");
-        showRoom.AddComponent<FindShowRoomTrigger>().modleID = 42;
-        // The engine sends OnTriggerEnter when the player walks in; the stand-in simulates no physics.
-        typeof(FindShowRoomTrigger).GetMethod("OnTriggerEnter", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(showRoom.GetComponent<FindShowRoomTrigger>(), null);
-        Assert.False(showRoom.activeSelf);
+        // The user's ranch 43 shows its show-room trigger, straight ahead of the player.
+        app.RunUntil(() => Trigger(43) != null && Trigger(43).activeSelf, 10);
+        Input.SetAxis("Vertical", 1f);
+        app.RunUntil(() => !Trigger(43).activeSelf, 10);
+        Input.SetAxis("Vertical", 0f);
         Assert.Null(QuestFarmCheck.data);
         app.RunUntil(() => Quest(103).StatusData.status == QuestStatus.FINISHED, 10);
-        Assert.True(app.ServerGot("\"cmd\":\"WcQuestSystem.checkPoint\"", "\"target_type\":50002", "\"value\":42", "\"quest_id\":103"));
-        Object.Destroy(showRoom);
+        Assert.True(app.ServerGot("\"cmd\":\"WcQuestSystem.checkPoint\"", "\"target_type\":50002", "\"value\":43", "\"quest_id\":103"));
         QuestReceiveProcess.ReceiveQuest(Quest(101));
     }
 
-    static T Child<T>(GameObject parent, string name) where T : Component
+    /// <summary>The quest trigger of the world's model, or null while the model is not there.</summary>
+    static GameObject Trigger(int modelId)
     {
-        var child = new GameObject(name);
-        child.transform.SetParent(parent.transform);
-        return child.AddComponent<T>();
+        GameObject model = ModelManager.main.GetModel(modelId);
+        return model == null ? null : model.transform.Find("Trigger").gameObject;
     }
 
     [Fact]
     public void TheJournalsLineListsItsQuestsAndARowInStartIsAccepted()
     {
-        var lineObject = new GameObject("QuestLine3");
-        var line = lineObject.AddComponent<QuestSystemPlane11.QuestSystemLineItem>();
-        line.itemBtn = Child<Button>(lineObject, "itemBtn");
-        line.selsetIcon = Child<Image>(lineObject, "selsetIcon").gameObject;
-        line.icon = Child<Image>(lineObject, "icon");
-        line.des = Child<Text>(lineObject, "des");
-        line.progress = Child<Text>(lineObject, "progress");
-        line.QuestContent = Child<RectTransform>(Child<RectTransform>(lineObject, "Content").gameObject, "QuestContent").gameObject;
-        line.questItemPrefab = new GameObject("questItem");
-        line.questItemPrefab.AddComponent<Button>();
-        Child<Text>(line.questItemPrefab, "title");
-        Child<Image>(line.questItemPrefab, "state");
+        var line = Object.Instantiate(Resources.Load<GameObject>("Perfabs/UI/QuestSystemLineItem")).GetComponent<QuestSystemPlane11.QuestSystemLineItem>();
         QuestSystemPlane11.QuestItemObjectData clicked = null;
         line.InitQuestLine(new QuestCategoryData { line_type = 3 }, true, data => clicked = data, go => { }, true);
         Player.Run(1, 10);
@@ -111,8 +86,7 @@ public class QuestTests : IClassFixture<WorldFixture>
         Assert.True(app.ServerGot("\"cmd\":\"WcQuestSystem.acceptQuest\"", "\"quest_id\":104"));
         Assert.Equal(104, clicked.data.id);
         Assert.Equal("Mayor", QuestReceiveProcess.npcName);
-        Object.Destroy(lineObject);
-        Object.Destroy(line.questItemPrefab);
+        Object.Destroy(line.gameObject);
     }
 
     [Fact]
@@ -139,9 +113,7 @@ public class QuestTests : IClassFixture<WorldFixture>
     [Fact]
     public void ARewardCellShowsTheItemsIconAndAmount()
     {
-        var cell = new GameObject("Reward").AddComponent<QuestRewardItem>();
-        cell.icon = Child<Image>(cell.gameObject, "icon");
-        cell.number = Child<Text>(cell.gameObject, "number");
+        var cell = Object.Instantiate(Resources.Load<GameObject>("Perfabs/UI/QuestRewardItem")).GetComponent<QuestRewardItem>();
         cell.InitRewardItem(Quest(101).rewards[0]);
         Assert.Equal("5", cell.number.text);
         Assert.NotNull(cell.icon.sprite);

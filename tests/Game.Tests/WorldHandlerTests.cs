@@ -194,8 +194,8 @@ public class WorldHandlerTests : IClassFixture<WorldFixture>
         app.Send("{\"cmd\":\"WcControlObject.useObject\",\"type\":\"Stool\",\"available\":0,\"object_id\":3,\"user_id\":95}");
         app.RunUntil(() => Tip().Contains("Someone is on the stool."), 10);
 
-        ModelManager.main.AddModels(new[] { 6 });
-        Swing swing = ModelManager.main.GetModel(6).AddComponent<Swing>();
+        app.RunUntil(() => ModelManager.main.GetModel(6) != null, 10);
+        Swing swing = ModelManager.main.GetModel(6).GetComponent<Swing>();
         app.Send("{\"cmd\":\"WcUserPos.user_join\",\"user_id\":95,\"current_position\":[1.0,0.0,1.0],\"rotation\":[0.0,0.0,0.0]}");
         app.RunUntil(() => app.Avatar(95) != null, 10);
         app.Send("{\"cmd\":\"WcControlObject.useObject\",\"type\":\"Swing\",\"available\":1,\"object_id\":6,\"user_id\":95}");

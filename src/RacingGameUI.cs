@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -13,9 +14,8 @@ public class RacingGameUI : MonoBehaviour
     public Text txtRank;
     public Text txtLap;
     public Text txtAutoReset;
+    public Text txtRanking;
     public GameObject wrongWayWarning;
-
-    public List<int> ranking = new List<int>();
 
     void Awake()
     {
@@ -40,9 +40,13 @@ public class RacingGameUI : MonoBehaviour
         }
     }
 
+    /// <summary>Shows the live ranking, a line a racer: "1. user 1001".</summary>
     public void RealTimeRanking(List<int> list)
     {
-        ranking = list;
+        if (txtRanking != null)
+        {
+            txtRanking.text = string.Join("\n", list.Select((id, i) => (i + 1) + ". user " + id));
+        }
         Debug.Log("[RacingGameUI] ranking " + string.Join(",", list));
     }
 

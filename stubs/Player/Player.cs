@@ -217,6 +217,7 @@ public static class Player
                 gameUI.txtRank = Child(ui, "TxtRank").AddComponent<Text>();
                 gameUI.txtLap = Child(ui, "TxtLap").AddComponent<Text>();
                 gameUI.txtAutoReset = Child(ui, "TxtAutoReset").AddComponent<Text>();
+                gameUI.txtRanking = Child(ui, "TxtRanking").AddComponent<Text>();
                 gameUI.wrongWayWarning = Child(ui, "WrongWay");
                 gameUI.wrongWayWarning.SetActive(false);
                 ui.AddComponent<CarGameStartTime>();

@@ -97,6 +97,12 @@ public class RacingTests : IClassFixture<WorldFixture>
         app.RunUntil(done, 10);
     }
 
+    /// <summary>The live ranking on the race screen.</summary>
+    static string Ranking()
+    {
+        return GameObject.Find("Racing/RacingUI/TxtRanking").GetComponent<UnityEngine.UI.Text>().text;
+    }
+
     [Fact]
     public void TheRaceCountsCheckpointsAndLapsRanksTheCarsAndEndsWithTheRankingAndTheReward()
     {
@@ -128,7 +134,7 @@ public class RacingTests : IClassFixture<WorldFixture>
             Assert.Equal("001", road.lastPoint.name);
             DriveTo(car, new Vector3(-32f, 0f, 0f), () => road.lastPoint.name == "002");
             DriveTo(car, new Vector3(-16f, 0f, -16f), () => road.lastPoint.name == "003");
-            app.RunUntil(() => RacingGameUI.instance.ranking.Count == 2 && RacingGameUI.instance.ranking[0] == SocketFixture.UserId, 10);
+            app.RunUntil(() => Ranking().StartsWith("1. user " + SocketFixture.UserId + "\n2. user "), 10);
 
             // The reset zone puts the car back at the last checkpoint.
             DriveTo(car, new Vector3(0f, 0f, 40f), () => car.transform.position == road.lastPoint.position);
@@ -140,7 +146,7 @@ public class RacingTests : IClassFixture<WorldFixture>
             Assert.True(app.ServerGot("\"cmd\":\"WcRacing.setBestTime\""));
             Assert.True(app.ServerGot("\"cmd\":\"WcRacing.newRacingEnd\"", "\"user_id\":" + SocketFixture.UserId));
             Assert.True(RaceManager.Instance.IsGameFinished);
-            Assert.Equal(new List<int> { SocketFixture.UserId }, RacingGameUI.instance.ranking);
+            Assert.Equal("1. user " + SocketFixture.UserId, Ranking());
             Assert.StartsWith("1. user " + SocketFixture.UserId, UnityEngine.Object.FindObjectOfType<RacingRankingSmallPlane>().txtList.text);
             Assert.Equal("10", UnityEngine.Object.FindObjectOfType<RacingFinishTip>().txtCoins.text);
 

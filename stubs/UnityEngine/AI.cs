@@ -16,7 +16,6 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed { get; set; } = 3.5f;
-        public float angularSpeed { get; set; } = 120f;
         public float stoppingDistance { get; set; }
         public bool updateRotation { get; set; } = true;
         public bool isStopped { get; set; }

@@ -1,5 +1,5 @@
-// Engine stand-in: the Animator. Nothing is animated: it holds its parameters and the state each
-// layer was last told to play, and answers from them.
+// Engine stand-in: the Animator. Nothing is animated: it holds its integer and float parameters and
+// the state each layer was last told to play, and answers from them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -17,7 +17,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         readonly Dictionary<int, string> playing = new Dictionary<int, string>();
 
@@ -26,8 +25,7 @@ namespace UnityEngine
 
         public void SetInteger(string name, int value) { ints[name] = value; }
         public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-        public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+        public void SetBool(string name, bool value) { }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { float v; return floats.TryGetValue(name, out v) ? v : 0f; }
 

@@ -1,6 +1,6 @@
-// Engine stand-in: Input. Nothing is read from a device: the host (stubs/Player, or a test) sets the keys,
-// mouse buttons, axes, mouse position and touches; a key or button set down or up between frames reads as
-// down or up this frame during the next frame the player loop runs.
+// Engine stand-in: Input. Nothing is read from a device: the host (stubs/Player, or a test) sets the mouse
+// buttons, axes, mouse position and touches; a button set down between frames reads as down this frame
+// during the next frame the player loop runs. Nothing sets a key: no key is down.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -20,8 +20,6 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly Dictionary<KeyCode, int> keysDown = new Dictionary<KeyCode, int>();
-        static readonly Dictionary<KeyCode, int> keysUp = new Dictionary<KeyCode, int>();
         static readonly HashSet<int> buttons = new HashSet<int>();
         static readonly Dictionary<int, int> buttonsDown = new Dictionary<int, int>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
@@ -37,22 +35,9 @@ namespace UnityEngine
         }
         public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
 
-        public static bool GetKey(KeyCode key) { return keysDown.ContainsKey(key); }
-        public static bool GetKeyDown(KeyCode key) { return keysDown.TryGetValue(key, out var frame) && frame == Time.frameCount; }
-        public static bool GetKeyUp(KeyCode key) { return keysUp.TryGetValue(key, out var frame) && frame == Time.frameCount; }
-        public static void SetKey(KeyCode key, bool down)
-        {
-            if (down == keysDown.ContainsKey(key)) return;
-            if (down)
-            {
-                keysDown[key] = Time.frameCount + 1;
-            }
-            else
-            {
-                keysDown.Remove(key);
-                keysUp[key] = Time.frameCount + 1;
-            }
-        }
+        public static bool GetKey(KeyCode key) { return false; }
+        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static bool GetKeyUp(KeyCode key) { return false; }
 
         public static bool GetMouseButton(int button) { return buttons.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return buttonsDown.TryGetValue(button, out var frame) && frame == Time.frameCount; }

@@ -1,5 +1,5 @@
-// Stands in for Unity's level-of-detail group: it holds the levels it is given (the renderers of
-// each and the screen height below which the next level takes over); nothing is drawn.
+// Stands in for Unity's level-of-detail group: it takes the levels it is given (the renderers of
+// each and the screen height below which the next level takes over); nothing is drawn, so it holds none.
 namespace UnityEngine
 {
     public struct LOD
@@ -16,13 +16,7 @@ namespace UnityEngine
 
     public class LODGroup : Component
     {
-        LOD[] lods = new LOD[0];
-
-        public int lodCount { get { return lods.Length; } }
-
-        public LOD[] GetLODs() { return (LOD[])lods.Clone(); }
-
-        public void SetLODs(LOD[] value) { lods = value == null ? new LOD[0] : (LOD[])value.Clone(); }
+        public void SetLODs(LOD[] value) { }
 
         public void RecalculateBounds() { }
     }

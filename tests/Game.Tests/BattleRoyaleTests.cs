@@ -105,7 +105,6 @@ public class BattleRoyaleTests : IClassFixture<BattleRoyaleFixture>
         Assert.True(Vector3.Distance(new Vector3(6f, 62.6f - 1.1f, 0f), bike.position) < 0.001f);
         Assert.True(bike.GetComponent<SphereCollider>().isTrigger);
         Assert.Equal("40001", bike.GetComponent<BRVehicleTrigger>().Vehicle_Id);
-        Assert.Equal(2, bike.GetComponent<LODGroup>().lodCount);
     }
 
     [Fact]

@@ -16,9 +16,4 @@ public class HighlightableObject : MonoBehaviour
         flashingFrequency = freq;
         flashing = true;
     }
-
-    public void FlashingOff()
-    {
-        flashing = false;
-    }
 }

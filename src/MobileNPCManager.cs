@@ -102,6 +102,7 @@ public class MobileNPCManager : MonoBehaviour
         Destroy(npc);
     }
 
+    /// <summary>The kill of an NPC that the handler has removed already; nothing else in the code acts on it: logged.</summary>
     public void OnNPCBeKilled(int id)
     {
         Debug.Log("[MobileNPCManager.OnNPCBeKilled] " + id);

@@ -8,7 +8,8 @@ using UnityEngine.UI;
 /// and password of the input fields in on the web API. The user that the reply describes becomes
 /// the current user, is saved for the next start, and logs in on the game socket; once the socket
 /// has logged in, the player goes to the 3D world. A click on Txt_ChooseServer opens the server
-/// chooser.
+/// chooser. SwitchRegist(true) shows the register part (Register: the age dial, a name and a
+/// password), whose Btn_regist registers through the same web login, which gives a new name its id.
 /// </summary>
 public class LoginControl : MonoBehaviour
 {
@@ -28,6 +29,8 @@ public class LoginControl : MonoBehaviour
         plane = UIManager.Instance.LoadPlane(PanelEnum.LoginPlane, LayerEnum.InitCanvas, true);
         UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Btn_login", this, UIEventType.mouseClick, OnLogin);
         UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Txt_ChooseServer", this, UIEventType.mouseClick, OnChooseServer);
+        UIManager.Instance.AddMEvt(PanelEnum.LoginPlane, "Btn_regist", this, UIEventType.mouseClick, OnRegist);
+        SwitchRegist(isRegist);
         EventDispatcher.Instance.AddEventListener(CommonEventType.SOCKET_LOGIN_SUCCESSFUL, this, OnSocketLogin);
     }
 
@@ -57,12 +60,27 @@ public class LoginControl : MonoBehaviour
     public void SwitchRegist(bool regist)
     {
         isRegist = regist;
+        if (plane != null)
+        {
+            UIManager.Instance.SetActive(PanelEnum.LoginPlane, "Register", regist);
+        }
     }
 
     void OnLogin(GameObject go)
     {
-        string loginName = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, "Input_Name").text;
-        string password = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, "Input_Password").text;
+        Login("Input_Name", "Input_Password");
+    }
+
+    void OnRegist(GameObject go)
+    {
+        Login("Input_RegName", "Input_RegPassword");
+    }
+
+    /// <summary>Logs the name and password of these input fields in on the web API.</summary>
+    void Login(string nameField, string passwordField)
+    {
+        string loginName = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, nameField).text;
+        string password = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, passwordField).text;
         PhpManager.main.Login(loginName, password, text =>
         {
             USER.Data data = Json.DeserializeJson<USER.Data>(text);

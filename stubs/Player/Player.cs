@@ -6,6 +6,7 @@
 // An object that is no plane's child is found by its path in the scene ("click Zenretec3D/MiniMap/BtnOpen").
 // "wait S" waits S seconds of the game's time before the next line.
 // "axis Name value" holds an input axis (Horizontal, Vertical) at a value, as a stick held there.
+// "tap" taps the screen: the mouse's left button goes down for one frame, then up.
 // "open Panel" opens a panel (PanelEnum) once the player is in the world, as the game's missing
 // menus would (KartingRoomPanel).
 // --scene NAME: once the login is done (the world's scene is on), the player loads that scene, as the
@@ -382,12 +383,27 @@ public static class Player
 
     static readonly ConcurrentQueue<string> hand = new ConcurrentQueue<string>();
 
+    static bool tapped;
+
     /// <summary>Does the first line of standard input once its object is on the screen.</summary>
     static void Touch()
     {
         string line;
+        if (tapped)
+        {
+            tapped = false;
+            Input.SetMouseButton(0, false);
+        }
         if (!hand.TryPeek(out line)) return;
         var words = line.Split(new[] { ' ' }, 3);
+        if (words[0] == "tap")
+        {
+            hand.TryDequeue(out line);
+            Console.WriteLine("Player: " + line);
+            Input.SetMouseButton(0, true);
+            tapped = true;
+            return;
+        }
         if (words[0] == "axis" && words.Length > 2)
         {
             hand.TryDequeue(out line);

@@ -11,17 +11,9 @@ public class InputJobsTests : Scene
     [Fact]
     public void AgeDialDraggedAndReleasedSelectsTheAgeAndSnaps()
     {
-        var go = new GameObject("AgeDial");
-        var dial = go.AddComponent<Register_choose_age>();
-        dial.lunpan = new GameObject("Lunpan").transform;
-        dial.ChooseAge_Value = new GameObject("Age").AddComponent<ChooseAge>();
-        for (int i = 0; i < dial.length; i++)
-        {
-            var label = new GameObject("Text" + i);
-            label.transform.SetParent(dial.lunpan);
-            label.AddComponent<Text>();
-            dial.textList.Add(label.AddComponent<WenbenBox>());
-        }
+        var login = Object.Instantiate(Resources.Load<GameObject>("Perfabs/UI/Panel/LoginPlane"));
+        login.transform.Find("Register").gameObject.SetActive(true);
+        var dial = login.GetComponentInChildren<Register_choose_age>();
         PlayerLoop.RunFrame();
         Assert.Equal(new[] { "1", "2", "", "", "", "", "", "99" }, dial.textList.ConvertAll(t => t.GetComponent<Text>().text));
 

@@ -146,6 +146,7 @@ public static class Player
                 Child(world, "Animals").AddComponent<AnimalMoveControl>();
                 Child(world, "Stalls").AddComponent<StallManager>();
                 Child(world, "FireBalloons").AddComponent<FireBalloonManager>();
+                Child(world, "GPS").AddComponent<GPSMgr>().arrowPrefab = Resources.Load<GameObject>("Models/GPS/Arrow");
                 // The ore map: each mixture's tile (a blank placeholder, 10 pixels a side as the minimap's
                 // ratio), drawn around the player into the minimap's OREUI.
                 var ore = Child(world, "Ore").AddComponent<OREManager>();

@@ -156,4 +156,27 @@ public class EduTests : IClassFixture<WorldFixture>
         app.RunUntil(() => UIManager.Instance.GetGameObject("ZenretecGuidePanel") == null, 5);
         EventDispatcher.Instance.RemoveEventListener(CommonEventType.SetNetProp, this);
     }
+
+    [Fact]
+    public void TheGuidesPlantHintPutsTheArrowAtThePlayerTurnedToTheFarm()
+    {
+        Transform player = CharacterControl.main.me.transform;
+        Vector3 farm = player.position + new Vector3(-30f, 5f, 0f);
+        ZenretecGuideManager.Instance.farmPos = new ZenretecGuideManager.Ve3 { x = farm.x, y = farm.y, z = farm.z };
+        OpenGuide("g3", ZenretecGuideManager.GuideType.gotoFarm5);
+        Click(PanelEnum.ZenretecGuidePanel, "okBtn");
+        Player.Run(1, 10);
+        try
+        {
+            Transform arrow = GameObject.Find("Arrow(Clone)").transform;
+            Assert.Equal(player.position, arrow.position);
+            Assert.Equal(-1f, arrow.forward.x, 3);
+            Assert.Equal(0f, arrow.forward.y, 3);
+        }
+        finally
+        {
+            ZenretecGuideManager.Instance.farmPos = null;
+            GPSMgr.Instance.DisposeGps();
+        }
+    }
 }

@@ -30,15 +30,15 @@ public partial class Shop3DManager : SingletonBehaviour<Shop3DManager>
     }
 
     /// <summary>
-    /// The tip, and the harvest pop-up (Perfabs/UI/Harvest on the tips' canvas) for an item of the
-    /// item table: it shows the item and the amount at pos and flies to the bag, which it then
-    /// asks the server for.
+    /// The tip (the item's name from the item table, else its id), and the harvest pop-up
+    /// (Perfabs/UI/Harvest on the tips' canvas) for an item of the item table: it shows the item
+    /// and the amount at pos and flies to the bag, which it then asks the server for.
     /// </summary>
     private void Harvest(int itemId, Vector3 pos, string text, int amount)
     {
-        PopupEx.ShowTips(this, text + " " + itemId + " x" + amount);
         ItemManager.main.InitData(null);
         MelvaVo.ItemData item = ItemManager.main.GetItemDataById(itemId.ToString());
+        PopupEx.ShowTips(this, text + " " + (item.IsNull ? itemId.ToString() : item.name) + " x" + amount);
         GameObject canvas = item.IsNull ? null : UIManager.Instance.GetCanvasGo("TipsLayer");
         GameObject go = canvas == null ? null : UIManager.Instance.LoadGameObject("Perfabs/UI/Harvest", canvas.transform);
         if (go == null)

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The world's content: its chunks, the harvest, the stalls, the balloons and the mine elevator.</summary>
+/// <summary>The world's content: its chunks, the accepted quest's panel, the harvest, the stalls, the balloons and the mine elevator.</summary>
 public class WorldContentTests : IClassFixture<WorldFixture>
 {
     readonly WorldFixture app;
@@ -64,11 +64,22 @@ public class WorldContentTests : IClassFixture<WorldFixture>
     }
 
     [Fact]
+    public void TheAcceptedQuestsPropertyPanelShowsItsNameAndConditionsUntilItIsClosed()
+    {
+        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("QuestPropertyPanel") != null, 30);
+        Assert.Equal("Visit your farm", UIManager.Instance.GetObject<Text>(PanelEnum.QuestPropertyPanel, "QuestName").text);
+        Assert.Equal("COORDINATE_FARM 0/1", UIManager.Instance.GetObject<Text>(PanelEnum.QuestPropertyPanel, "Conditions").text);
+        UIManager.Instance.GetObject<Button>(PanelEnum.QuestPropertyPanel, "closeBtn").onClick.Invoke();
+        app.RunUntil(() => UIManager.Instance.GetPlaneGameObject("QuestPropertyPanel") == null, 5);
+    }
+
+    [Fact]
     public void AHarvestShowsItsPopUpAndAsksForTheBag()
     {
         int asked = app.server.ReceivedSnapshot().Count(r => r.Contains("WcUserItemTrade.getInventoryByTime2"));
         Shop3DManager.BagData = new FenbeNex.BagData();
         app.Send("{\"cmd\":\"WcWorldSystemMessage.getUnreadSpoil\",\"data\":[\"10101_12\"]}");
+        app.RunUntil(() => Tip().Contains("You got Carrot x12"), 10);
         app.RunUntil(() => app.ServerGot("WcUserLocalMessage.sendMessageToLocal", "\"item_id\":\"10101\"", "\"12\""), 10);
         app.RunUntil(() => app.server.ReceivedSnapshot().Count(r => r.Contains("WcUserItemTrade.getInventoryByTime2")) > asked, 10);
         app.RunUntil(() => Shop3DManager.BagData.coins > 0, 10);

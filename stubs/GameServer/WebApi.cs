@@ -1,5 +1,6 @@
 // The stand-in for the game's servers (the web API, the resource download server, the game socket),
-// for local runs and tests. This part: HTTP, i.e. the web API (cgi1.php) and the files to download.
+// for local runs and tests. This part: HTTP, i.e. the web API (cgi1.php) and the files to download,
+// one by one or several joined (the web API's AppDownload.assets).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,7 +76,11 @@ public partial class GameServer
         HttpListenerRequest request = context.Request;
         try
         {
-            if (request.HttpMethod == "POST" && request.Url.AbsolutePath.EndsWith("cgi1.php"))
+            if (request.HttpMethod == "POST" && request.Url.AbsolutePath.EndsWith("cgi1.php") && request.QueryString["cmd"] == "AppDownload.assets")
+            {
+                ServeJoined(context);
+            }
+            else if (request.HttpMethod == "POST" && request.Url.AbsolutePath.EndsWith("cgi1.php"))
             {
                 ServeApi(context);
             }
@@ -94,6 +99,33 @@ public partial class GameServer
             Log(null, "http " + request.HttpMethod + " " + request.Url.AbsolutePath + " error: " + e.Message);
             context.Response.Abort();
         }
+    }
+
+    /// <summary>The joined downloads by their path, each file its 4-byte length and its bytes.</summary>
+    private readonly Dictionary<string, byte[]> joined = new Dictionary<string, byte[]>();
+
+    /// <summary>
+    /// A download of several files (form field files: their paths under client/, ";" between):
+    /// they are joined and the reply is the path under client/ to get them from.
+    /// </summary>
+    private void ServeJoined(HttpListenerContext context)
+    {
+        string body = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
+        string files = body.Split('&').Where(pair => pair.StartsWith("files=")).Select(pair => Unescape(pair.Substring(6))).First();
+        MemoryStream data = new MemoryStream();
+        foreach (string file in files.Split(';'))
+        {
+            byte[] bytes = File.ReadAllBytes(Path.Combine(FilesDir, "client", file));
+            data.Write(BitConverter.GetBytes(bytes.Length), 0, 4);
+            data.Write(bytes, 0, bytes.Length);
+        }
+        string path = "joined/" + Guid.NewGuid().ToString("N");
+        lock (joined)
+        {
+            joined["/client/" + path] = data.ToArray();
+        }
+        Log(null, "http POST AppDownload.assets " + files + ": " + path);
+        WriteText(context.Response, 200, path);
     }
 
     /// <summary>Form fields zenretec (the encoded JSON) and token (from which the key comes).</summary>
@@ -192,6 +224,19 @@ public partial class GameServer
         HttpListenerResponse response = context.Response;
         string path = request.Url.AbsolutePath;
         string line = "http " + request.HttpMethod + " " + path;
+        byte[] files;
+        lock (joined)
+        {
+            joined.TryGetValue(path, out files);
+        }
+        if (files != null)
+        {
+            Log(null, line + ": 200");
+            response.ContentType = "application/octet-stream";
+            response.ContentLength64 = files.Length;
+            response.OutputStream.Write(files, 0, files.Length);
+            return;
+        }
         string root = Path.GetFullPath(FilesDir ?? ".").TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
         string full = Path.GetFullPath(Path.Combine(root, Uri.UnescapeDataString(path).TrimStart('/')));
         if (FilesDir == null || !full.StartsWith(root) || !File.Exists(full))

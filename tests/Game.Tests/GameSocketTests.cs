@@ -30,6 +30,15 @@ public class GameSocketTests : IClassFixture<SocketFixture>
     }
 
     [Fact]
+    public void TheStartReadsTheAvatarColoursAndTheFlagsAndDownloadsTheSounds()
+    {
+        Assert.Equal("#F1C27D", Configuration.AvatarColorList["ZenretecSkin_1"]["1"]);
+        Assert.Equal("Flags/us", NationalityManager.Instance.FindNationality("us"));
+        Assert.True(System.IO.File.Exists(ResourceManager.GetResourceWritePath() + SoundURLConfig.Instance.POSITIVE));
+        Assert.True(System.IO.File.Exists(ResourceManager.GetResourceWritePath() + SoundURLConfig.Instance.INTO_BAG));
+    }
+
+    [Fact]
     public void ChoosesTheServerAndLogsInWithTheSavedUser()
     {
         Assert.Equal(app.server.SocketPort, ServerHostManager.instance.IP.port);

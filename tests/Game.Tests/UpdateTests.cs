@@ -166,14 +166,14 @@ public class UpdateTests : Scene, IDisposable
     {
         Start(null, null, false);
         RunUntil(AtLogin);
-        Assert.True(Served("GET /client/res/notice.txt"));
+        Assert.True(Served("AppDownload.assets res/notice.txt;sounds/dig_success.mp3;sounds/into_bag.mp3"));
 
         lock (served) served.Clear();
         Start(null, null, false);
         RunUntil(AtLogin);
         Assert.Equal((int)VersionUpdateMode.NoUpdate, VersionManager.updateMode);
         Assert.Equal((int)ResUpdateMode.NoUpdate, VersionManager.resUpdateMode);
-        Assert.False(Served("GET /client/WCR_126/ResourceConfig") || Served("GET /client/res/"));
+        Assert.False(Served("GET /client/WCR_126/ResourceConfig") || Served("GET /client/res/") || Served("AppDownload.assets"));
 
         Start(null, CopyFiles(client =>
         {

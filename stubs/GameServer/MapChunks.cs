@@ -1,7 +1,9 @@
 // The stand-in for the game's servers: the world's map of the game socket. WcWorldChunk.getNetMapDataV2
 // answers each chunk asked for (16 blocks a side): the ground is one layer of grass (value 1) at y -1,
 // with tin ore in its middle block, in the chunks whose y is -16; the others have no blocks. A chunk's
-// models are the settings' "models" that stand in it (a balloon station...).
+// models are the settings' "models" that stand in it (a balloon station...). WcWorldModel.getBesideModelV2
+// and getBesidePrimaryModel answer where the first of those models of the building_type asked for
+// stands (data: x, y, z; empty when there is none).
 using Newtonsoft.Json.Linq;
 
 public partial class GameServer
@@ -12,6 +14,20 @@ public partial class GameServer
 
     private void HandleMap(Client client, string cmd, JObject message)
     {
+        if (cmd == "WcWorldModel.getBesideModelV2" || cmd == "WcWorldModel.getBesidePrimaryModel")
+        {
+            var place = new JArray();
+            foreach (JObject model in mapModels)
+            {
+                if ((string)model["building_type"] == (string)message["building_type"])
+                {
+                    place = (JArray)model["pos"];
+                    break;
+                }
+            }
+            Send(client, new JObject { { "cmd", cmd }, { "data", place } });
+            return;
+        }
         if (cmd != "WcWorldChunk.getNetMapDataV2")
         {
             return;

@@ -147,6 +147,7 @@ public static class Player
                 Child(world, "Stalls").AddComponent<StallManager>();
                 Child(world, "FireBalloons").AddComponent<FireBalloonManager>();
                 Child(world, "GPS").AddComponent<GPSMgr>().arrowPrefab = Resources.Load<GameObject>("Models/GPS/Arrow");
+                Child(world, "PointToModel").AddComponent<PointToModel>().arrowPrefab = Resources.Load<Transform>("Models/GPS/Arrow");
                 // The ore map: each mixture's tile (a blank placeholder, 10 pixels a side as the minimap's
                 // ratio), drawn around the player into the minimap's OREUI.
                 var ore = Child(world, "Ore").AddComponent<OREManager>();

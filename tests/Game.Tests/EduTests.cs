@@ -141,6 +141,11 @@ public class EduTests : IClassFixture<WorldFixture>
 
         Click(PanelEnum.ZenretecGuidePanel, "agreeBtn");
         Assert.Equal("Farm", SearchMenuManager.Instance.currentInfo.searchkey);
+        // The farm, known by name, is found through PointToModel's search: the server's farm at x -40.
+        app.RunUntil(() => PointToModel.Guiding && GameObject.Find("Arrow(Clone)") != null, 10);
+        Assert.Equal(CharacterControl.main.me.transform.position, GameObject.Find("Arrow(Clone)").transform.position);
+        Assert.True(GameObject.Find("Arrow(Clone)").transform.forward.x < -0.9f);
+        PointToModel.main.DestroyArrow();
         Assert.False(Shown(PanelEnum.ZenretecGuidePanel, "ChoosePanel"));
         Assert.False(Shown(PanelEnum.ZenretecGuidePanel, "Guides"));
         Assert.Equal("Follow the arrow to the farm.", UIManager.Instance.GetObject<Text>(PanelEnum.ZenretecGuidePanel, "ShowTxt").text);

@@ -141,6 +141,11 @@ public class EduTests : IClassFixture<WorldFixture>
 
         Click(PanelEnum.ZenretecGuidePanel, "agreeBtn");
         Assert.Equal("Farm", SearchMenuManager.Instance.currentInfo.searchkey);
+        // The farm, known by name, is found through PointToModel's search: the server's farm at x -40.
+        app.RunUntil(() => PointToModel.Guiding && GameObject.Find("Arrow(Clone)") != null, 10);
+        Assert.Equal(CharacterControl.main.me.transform.position, GameObject.Find("Arrow(Clone)").transform.position);
+        Assert.True(GameObject.Find("Arrow(Clone)").transform.forward.x < -0.9f);
+        PointToModel.main.DestroyArrow();
         Assert.False(Shown(PanelEnum.ZenretecGuidePanel, "ChoosePanel"));
         Assert.False(Shown(PanelEnum.ZenretecGuidePanel, "Guides"));
         Assert.Equal("Follow the arrow to the farm.", UIManager.Instance.GetObject<Text>(PanelEnum.ZenretecGuidePanel, "ShowTxt").text);
@@ -155,5 +160,28 @@ public class EduTests : IClassFixture<WorldFixture>
         Assert.False(Assert.Single(nets).isNewGuide);
         app.RunUntil(() => UIManager.Instance.GetGameObject("ZenretecGuidePanel") == null, 5);
         EventDispatcher.Instance.RemoveEventListener(CommonEventType.SetNetProp, this);
+    }
+
+    [Fact]
+    public void TheGuidesPlantHintPutsTheArrowAtThePlayerTurnedToTheFarm()
+    {
+        Transform player = CharacterControl.main.me.transform;
+        Vector3 farm = player.position + new Vector3(-30f, 5f, 0f);
+        ZenretecGuideManager.Instance.farmPos = new ZenretecGuideManager.Ve3 { x = farm.x, y = farm.y, z = farm.z };
+        OpenGuide("g3", ZenretecGuideManager.GuideType.gotoFarm5);
+        Click(PanelEnum.ZenretecGuidePanel, "okBtn");
+        Player.Run(1, 10);
+        try
+        {
+            Transform arrow = GameObject.Find("Arrow(Clone)").transform;
+            Assert.Equal(player.position, arrow.position);
+            Assert.Equal(-1f, arrow.forward.x, 3);
+            Assert.Equal(0f, arrow.forward.y, 3);
+        }
+        finally
+        {
+            ZenretecGuideManager.Instance.farmPos = null;
+            GPSMgr.Instance.DisposeGps();
+        }
     }
 }

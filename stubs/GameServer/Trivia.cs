@@ -5,9 +5,15 @@
 // scheduled, an empty reply); joinMelee joins (406 when joined already;
 // the reply names the user who joined the world on that connection),
 // cancelMelee leaves (407 when not joined); checkTimeIsUp answers whether the start has come, and
-// once it has, pushes WcTrivialGame.meleeStart to those who joined.
+// once it has, pushes WcTrivialGame.meleeStart to those who joined. getQuestions answers the
+// melee's question_amount questions of trivia.json (beside the --files folder); each answer is
+// checked against its question's correct_option; once all who joined have sent completeChallenge,
+// each of them is pushed WcTrivialGame.realTimeIntegralMelee: the ranking of their right answers
+// (then the least time spent), 10 coins a right answer.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 public partial class GameServer
@@ -16,6 +22,10 @@ public partial class GameServer
     private JObject melee;
     private double meleeStart;
     private readonly HashSet<Client> meleeJoined = new HashSet<Client>();
+    private JArray triviaQuestions;
+    /// <summary>Each connection's row of the ranking (user_id, total, correct, coins, spend_time) and those done.</summary>
+    private readonly Dictionary<Client, JObject> meleeScores = new Dictionary<Client, JObject>();
+    private readonly HashSet<Client> meleeDone = new HashSet<Client>();
 
     private static double UnixNow()
     {
@@ -30,7 +40,36 @@ public partial class GameServer
         lock (meleeJoined)
         {
             meleeJoined.Clear();
+            meleeScores.Clear();
+            meleeDone.Clear();
         }
+    }
+
+    /// <summary>The melee's questions: the first question_amount of trivia.json.</summary>
+    private List<JObject> MeleeQuestions()
+    {
+        if (triviaQuestions == null)
+        {
+            string file = Path.Combine(FilesDir ?? ".", "..", "trivia.json");
+            triviaQuestions = File.Exists(file) ? JArray.Parse(File.ReadAllText(file)) : new JArray();
+        }
+        return triviaQuestions.Cast<JObject>().Take((int?)melee["question_amount"] ?? 0).ToList();
+    }
+
+    private JObject MeleeScore(Client client)
+    {
+        JObject score;
+        if (!meleeScores.TryGetValue(client, out score))
+        {
+            int userId;
+            lock (chatUsers)
+            {
+                chatUsers.TryGetValue(client, out userId);
+            }
+            score = new JObject { { "user_id", userId }, { "total", 0 }, { "correct", 0 }, { "coins", 0 }, { "spend_time", 0 } };
+            meleeScores[client] = score;
+        }
+        return score;
     }
 
     private void HandleTrivia(Client client, string cmd, JObject message)
@@ -87,6 +126,47 @@ public partial class GameServer
                         { "cmd", "WcTrivialGame.meleeStart" }, { "error", 200 }, { "challenge_id", id },
                         { "question_amount", (int?)melee["question_amount"] ?? 0 }, { "each_time", (int?)melee["each_time"] ?? 0 },
                     });
+                }
+                break;
+            case "WcTrivialGame.getQuestions":
+                Send(client, new JObject { { "cmd", cmd }, { "questions", new JArray(MeleeQuestions()) } });
+                break;
+            case "WcTrivialGame.answer":
+                JObject question = MeleeQuestions().FirstOrDefault(q => (int)q["id"] == ((int?)message["question_id"] ?? 0));
+                if (question == null)
+                {
+                    break;
+                }
+                lock (meleeJoined)
+                {
+                    JObject score = MeleeScore(client);
+                    score["total"] = (int)score["total"] + 1;
+                    if ((int?)message["answer"] == (int)question["correct_option"])
+                    {
+                        score["correct"] = (int)score["correct"] + 1;
+                        score["coins"] = (int)score["coins"] + 10;
+                    }
+                    score["spend_time"] = (int)score["spend_time"] + ((int?)message["cost_time"] ?? 0);
+                }
+                break;
+            case "WcTrivialGame.completeChallenge":
+                List<Client> ranked;
+                JArray ranking;
+                lock (meleeJoined)
+                {
+                    meleeDone.Add(client);
+                    if (!meleeJoined.IsSubsetOf(meleeDone))
+                    {
+                        break;
+                    }
+                    ranked = meleeJoined.ToList();
+                    ranking = new JArray(ranked.Select(MeleeScore).OrderByDescending(r => (int)r["correct"]).ThenBy(r => (int)r["spend_time"]));
+                    meleeScores.Clear();
+                    meleeDone.Clear();
+                }
+                foreach (Client each in ranked)
+                {
+                    Send(each, new JObject { { "cmd", "WcTrivialGame.realTimeIntegralMelee" }, { "challenge_id", id }, { "type", 1 }, { "ranking", ranking } });
                 }
                 break;
         }

@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The trivia melee: its schedule from the server, joining and leaving through its tip, and its start.</summary>
+/// <summary>The trivia melee: its schedule from the server, joining and leaving through its tip, its start, questions and ranking.</summary>
 public class TriviaTests : IClassFixture<WorldFixture>
 {
     readonly WorldFixture app;
@@ -21,14 +21,20 @@ public class TriviaTests : IClassFixture<WorldFixture>
         UIManager.Instance.GetObject<Button>(plane, child).onClick.Invoke();
     }
 
+    static string Shown(string plane, string child)
+    {
+        Text text = UIManager.Instance.GetObject<Text>(plane, child);
+        return text == null ? null : text.text;
+    }
+
     [Fact]
-    public void AMeleeIsScheduledJoinedCancelledJoinedAgainAndStartedByTheServer()
+    public void AMeleeIsScheduledJoinedCancelledJoinedAgainStartedAndItsTwoPlayersSeeTheRankingOfTheirAnswers()
     {
         double unixNow = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
         TimeTool.SetDeltaTime(unixNow);
         try
         {
-            app.server.ScheduleMelee(JObject.Parse("{\"id\":7,\"start_in\":6,\"question_amount\":10,\"each_time\":15}"));
+            app.server.ScheduleMelee(JObject.Parse("{\"id\":7,\"start_in\":6,\"question_amount\":2,\"each_time\":10}"));
             UIManager.Instance.LoadPlane("Panel/GameTipsPlane", "TipsLayer", true);
             GameObject go = new GameObject("Melee");
             go.AddComponent<TrivialMeleeChallenge>();
@@ -49,7 +55,37 @@ public class TriviaTests : IClassFixture<WorldFixture>
             Click("GameTipsPlane", "meleeTipIcon");
             Click("TriviaNotice", "Btn_accept");
             app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
-            app.RunUntil(() => app.ServerGot("\"cmd\":\"WcTrivialGame.checkTimeIsUp\""), 15);
+            using (var other = new ChatPeer(app.server.SocketPort, 1005))
+            {
+                other.Send("{\"cmd\":\"WcTrivialGame.joinMelee\",\"challenge_id\":7}");
+                other.WaitFor("WcTrivialGame.joinMelee");
+
+                app.RunUntil(() => Shown("TriviaQuestion", "Question") == "How many legs has a spider?", 20);
+                Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.checkTimeIsUp\""));
+                Assert.Equal("Eight", UIManager.Instance.GetObject<AnswerItem>("TriviaQuestion", "Answer2").GetText.text);
+                Click("TriviaQuestion", "Answer2");
+                app.RunUntil(() => Shown("TriviaQuestion", "Question") == "Which planet is nearest the sun?", 5);
+                Click("TriviaQuestion", "Answer1");
+                app.RunUntil(() => app.ServerGot("\"cmd\":\"WcTrivialGame.completeChallenge\"", "\"challenge_id\":7"), 5);
+                Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.answer\"", "\"question_id\":1", "\"answer\":2"));
+                Assert.Null(UIManager.Instance.GetGameObject("TriviaQuestion", "Question"));
+
+                int asks = ScheduleAsks();
+                other.Send("{\"cmd\":\"WcTrivialGame.answer\",\"challenge_id\":7,\"question_id\":1,\"answer\":2,\"cost_time\":3}");
+                other.Send("{\"cmd\":\"WcTrivialGame.answer\",\"challenge_id\":7,\"question_id\":2,\"answer\":3,\"cost_time\":4}");
+                other.Send("{\"cmd\":\"WcTrivialGame.completeChallenge\",\"challenge_id\":7,\"type\":1}");
+                app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") != null, 10);
+                RankingListInfo[] rows = UIManager.Instance.GetGameObject("TriviaReward", "List").GetComponentsInChildren<RankingListInfo>();
+                Assert.Equal(new[] { "2", "1" }, rows.Select(row => row.correctNum.text));
+                Assert.Equal("13", rows[0].wrongNum.text);
+                Assert.Equal("1", Shown("TriviaReward", "Score"));
+                Assert.Equal("x10", Shown("TriviaReward", "RankCoins"));
+                Assert.Contains("\"user_id\":1005,\"total\":2,\"correct\":2,\"coins\":20,\"spend_time\":7", other.WaitFor("WcTrivialGame.realTimeIntegralMelee"));
+                app.RunUntil(() => ScheduleAsks() > asks, 5);
+            }
+            app.RunUntil(() => ZenretecCreate.main.IsLoading, 5);
+            Click("TriviaReward", "RewardCancel");
+            app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") == null, 5);
             Object.Destroy(go);
         }
         finally

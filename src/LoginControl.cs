@@ -74,6 +74,7 @@ public class LoginControl : MonoBehaviour
             Debug.Log("[LoginControl] logged in: " + data.login_name + " (" + data.id + ")");
             UserManager.current = new USER(password, data);
             UserManager.SetCurrentUser(UserManager.current);
+            TimeTool.SetDeltaTime(data.server_time);
             if (SocketConnection.Instance.IsServerConnected)
             {
                 SocketConnection.Instance.Login();

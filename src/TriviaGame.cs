@@ -120,6 +120,7 @@ public class TriviaGame : MonoBehaviour
     /// <summary>The melee's ranking on the trivia result screen; then the next melee is waited for.</summary>
     private bool ShowRanking(MsgObject txt)
     {
+        UnityEngine.Debug.Log("Show melee ranking[" + txt + "]");
         RankingListClass ranking = txt == null ? null : txt.ReadObject<RankingListClass>(true);
         if (ranking == null || currentChallenge == null)
         {

@@ -156,7 +156,7 @@ public partial class GameServer
         }
         if (cmd == "User.login")
         {
-            // Any password does; each name gets its own id, the first one 1001.
+            // Any password does; each name gets its own id, the first one 1001; server_time is the unix time.
             string name = (string)JObject.Parse(json)["login_name"] ?? "";
             int id;
             lock (userIds)
@@ -167,7 +167,7 @@ public partial class GameServer
                     userIds[name] = id;
                 }
             }
-            return new JObject { { "id", id }, { "login_name", name }, { "nickname", name }, { "token", Guid.NewGuid().ToString("N") } }.ToString(Formatting.None);
+            return new JObject { { "id", id }, { "login_name", name }, { "nickname", name }, { "token", Guid.NewGuid().ToString("N") }, { "server_time", UnixNow() } }.ToString(Formatting.None);
         }
         if (cmd == "User.getRoleAttribute")
         {

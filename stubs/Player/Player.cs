@@ -118,6 +118,8 @@ public static class Player
                 // The world's HUD (MainPlane), the minimap's canvas (a prefab in the scene) and a city's
                 // landmark on the minimap, outdoors.
                 sceneObjects.Add(UIManager.Instance.LoadPlane(PanelEnum.MainPlane, LayerEnum.CentreLayer, false));
+                // The trivia melee's tip icon.
+                sceneObjects.Add(UIManager.Instance.LoadPlane("Panel/GameTipsPlane", "TipsLayer", false));
                 var miniMap = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Perfabs/UI/Maps/MiniMap/MiniMap"), world.transform).GetComponent<MiniMap>();
                 miniMap.gameObject.name = "MiniMap";
                 var city = Child(outDoor, "City").AddComponent<MiniMapItem>();
@@ -131,7 +133,9 @@ public static class Player
                 world.AddComponent<MapManager>();
                 world.AddComponent<ZenretecBuildingCollect.BuildingManager>();
                 world.AddComponent<GameBase>();
-                Child(world, "Trivia").AddComponent<TriviaGame>();
+                var trivia = Child(world, "Trivia");
+                trivia.AddComponent<TriviaGame>();
+                trivia.AddComponent<TrivialMeleeChallenge>();
                 Child(world, "Characters").AddComponent<CharacterManager>();
                 Child(world, "MobileNPCs").AddComponent<MobileNPCManager>();
                 Child(world, "Models").AddComponent<ModelManager>();

@@ -21,6 +21,18 @@ public class TriviaTests : IClassFixture<WorldFixture>
         UIManager.Instance.GetObject<Button>(plane, child).onClick.Invoke();
     }
 
+    /// <summary>Schedules the melee on the server, sets the client's clock to the server's, and has the world's
+    /// TrivialMeleeChallenge ask for the melee again, as after a melee; returns once its tip counts down to it.</summary>
+    void Schedule(string melee)
+    {
+        double unixNow = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
+        TimeTool.SetDeltaTime(unixNow);
+        app.server.ScheduleMelee(JObject.Parse(melee));
+        Object.FindObjectOfType<TrivialMeleeChallenge>().FinishChallengeAndInitilize();
+        double start = unixNow + (double)JObject.Parse(melee)["start_in"];
+        app.RunUntil(() => System.Math.Abs(GamePlayTrivialMelee.Instance.startTime - start) < 1, 10);
+    }
+
     static string Shown(string plane, string child)
     {
         Text text = UIManager.Instance.GetObject<Text>(plane, child);
@@ -30,15 +42,10 @@ public class TriviaTests : IClassFixture<WorldFixture>
     [Fact]
     public void AMeleeIsScheduledJoinedCancelledJoinedAgainStartedAndItsTwoPlayersSeeTheRankingOfTheirAnswers()
     {
-        double unixNow = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
-        TimeTool.SetDeltaTime(unixNow);
         try
         {
-            app.server.ScheduleMelee(JObject.Parse("{\"id\":7,\"start_in\":6,\"question_amount\":2,\"each_time\":10}"));
-            UIManager.Instance.LoadPlane("Panel/GameTipsPlane", "TipsLayer", true);
-            GameObject go = new GameObject("Melee");
-            go.AddComponent<TrivialMeleeChallenge>();
-            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.nomal, 10);
+            Schedule("{\"id\":7,\"start_in\":6,\"question_amount\":2,\"each_time\":10}");
+            Assert.Equal(TrivialChallengeState.nomal, GamePlayTrivialMelee.Instance.state);
 
             Click("GameTipsPlane", "meleeTipIcon");
             Assert.Equal("A trivia melee starts soon. Do you want to join?", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
@@ -84,9 +91,11 @@ public class TriviaTests : IClassFixture<WorldFixture>
                 app.RunUntil(() => ScheduleAsks() > asks, 5);
             }
             app.RunUntil(() => ZenretecCreate.main.IsLoading, 5);
+            app.Send("{\"cmd\":\"WcUserStatus.notifyOppositeBusyNow\",\"sender_id\":1005,\"type\":1}");
+            app.RunUntil(() => GameBase.instance.GetCurrentGame() == GameBase.GameType.no, 5);
+            Assert.True(TriviaGame.instance.gameObject.activeSelf);
             Click("TriviaReward", "RewardCancel");
             app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") == null, 5);
-            Object.Destroy(go);
         }
         finally
         {
@@ -133,14 +142,14 @@ public class TriviaTests : IClassFixture<WorldFixture>
         try
         {
             app.server.ScheduleMelee(null);
-            UIManager.Instance.LoadPlane("Panel/GameTipsPlane", "TipsLayer", true);
-            GameObject go = new GameObject("Melee");
-            go.AddComponent<TrivialMeleeChallenge>();
             int asks = ScheduleAsks();
+            Object.FindObjectOfType<TrivialMeleeChallenge>().FinishChallengeAndInitilize();
             app.RunUntil(() => ScheduleAsks() >= asks + 2, 10);
 
+            double start = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds + 60;
             app.server.ScheduleMelee(JObject.Parse("{\"id\":8,\"start_in\":60,\"question_amount\":10,\"each_time\":15}"));
-            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.nomal, 10);
+            app.RunUntil(() => System.Math.Abs(GamePlayTrivialMelee.Instance.startTime - start) < 1, 10);
+            Assert.Equal(TrivialChallengeState.nomal, GamePlayTrivialMelee.Instance.state);
             bool joinedElsewhere = false;
             SocketManager.Instance.SendNetworkMessage(new JObject { { "cmd", "WcTrivialGame.joinMelee" }, { "challenge_id", 8 } }, msg => joinedElsewhere = true);
             app.RunUntil(() => joinedElsewhere, 10);
@@ -149,7 +158,6 @@ public class TriviaTests : IClassFixture<WorldFixture>
             Click("TriviaNotice", "Btn_accept");
             app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
             Assert.Equal("You have joined already.", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
-            Object.Destroy(go);
         }
         finally
         {

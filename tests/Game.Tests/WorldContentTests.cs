@@ -52,10 +52,12 @@ public class WorldContentTests : IClassFixture<WorldFixture>
     {
         app.RunUntil(() => AnimalMoveControl.instance.GetComponentInChildren<NPCMove>() != null, 10);
         Transform npc = AnimalMoveControl.instance.GetComponentInChildren<NPCMove>().transform;
-        // The chunks test takes the ground away for a while, and the NPC falls; it starts above it here.
-        npc.position = new Vector3(npc.position.x, 1f, npc.position.z);
+        // The chunks test takes the ground away for a while, and the NPC falls or walks off; it starts
+        // above its place here and walks (an idle NPC that had landed would not fall again).
+        npc.position = new Vector3(6f, 1f, 6f);
+        npc.GetComponent<NPCMove>().SetNpcMove(NpcRoleBehavior.Move);
         // It lands on the ground's chunk, and, as the server's first finder, this client walks it.
-        app.RunUntil(() => npc.GetComponent<CharacterController>().isGrounded, 10);
+        app.RunUntil(() => npc.GetComponent<CharacterController>().isGrounded && npc.position.y < 0.5f, 10);
         Assert.Equal(0f, npc.position.y, 3);
         app.RunUntil(() => Vector3.Distance(npc.position, new Vector3(6f, 0f, 6f)) > 1f, 90);
         Player.Run(30, 10);

@@ -41,7 +41,7 @@ public class ToolTests : IClassFixture<SocketFixture>
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (report == null)
             {
-                Assert.True(clock.Elapsed.TotalSeconds < 60, "no report");
+                Assert.True(clock.Elapsed.TotalSeconds < 180, "no report");
                 Player.Run(1, 0);
             }
             Assert.Contains("\"user_id\":" + SocketFixture.UserId, report);

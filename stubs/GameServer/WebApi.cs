@@ -62,7 +62,7 @@ public partial class GameServer
             try
             {
                 HttpListenerContext context = httpListener.GetContext();
-                ThreadPool.QueueUserWorkItem(_ => Serve(context));
+                new Thread(() => Serve(context)) { IsBackground = true, Name = "GameServer http request" }.Start();
             }
             catch (Exception)
             {

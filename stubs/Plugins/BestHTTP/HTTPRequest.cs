@@ -1,5 +1,5 @@
 // Stand-in for the BestHTTP plug-in: HTTPManager, HTTPRequest and HTTPResponse over
-// HttpWebRequest. A request runs on the thread pool; its callbacks run on the main thread,
+// HttpWebRequest. A request runs on its own thread; its callbacks run on the main thread,
 // from HTTPManager.OnUpdate, which the update object that Setup creates calls every frame.
 using System;
 using System.Collections.Generic;
@@ -103,7 +103,7 @@ namespace BestHTTP
         public HTTPRequest Send()
         {
             State = HTTPRequestStates.Queued;
-            System.Threading.ThreadPool.QueueUserWorkItem(_ => Run());
+            new System.Threading.Thread(Run) { IsBackground = true, Name = "HTTPRequest" }.Start();
             return this;
         }
 

@@ -68,19 +68,28 @@ public class LoginControl : MonoBehaviour
 
     void OnLogin(GameObject go)
     {
-        Login("Input_Name", "Input_Password");
+        LoginWithFields("Input_Name", "Input_Password");
     }
 
     void OnRegist(GameObject go)
     {
-        Login("Input_RegName", "Input_RegPassword");
+        LoginWithFields("Input_RegName", "Input_RegPassword");
     }
 
     /// <summary>Logs the name and password of these input fields in on the web API.</summary>
-    void Login(string nameField, string passwordField)
+    void LoginWithFields(string nameField, string passwordField)
     {
         string loginName = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, nameField).text;
         string password = UIManager.Instance.GetObject<InputField>(PanelEnum.LoginPlane, passwordField).text;
+        Login(loginName, password);
+    }
+
+    /// <summary>
+    /// Logs the name in on the web API: the reply's user becomes the current one and is saved, its
+    /// server_time sets the clock, and it logs in on the connected socket.
+    /// </summary>
+    public static void Login(string loginName, string password)
+    {
         PhpManager.main.Login(loginName, password, text =>
         {
             USER.Data data = Json.DeserializeJson<USER.Data>(text);

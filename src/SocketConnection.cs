@@ -112,17 +112,22 @@ public class SocketConnection : MonoBehaviour
         return Login();
     }
 
-    /// <summary>Logs the current user (else the saved one) in on the connected socket; false when there is none.</summary>
+    /// <summary>
+    /// Logs the current user in on the connected socket, else the saved one on the web API first
+    /// (which gives its id and the clock, then comes back here); false when there is none.
+    /// </summary>
     public bool Login()
     {
         if (UserManager.current == null)
         {
-            UserManager.current = UserManager.GetCurrentUser();
-        }
-        if (UserManager.current == null)
-        {
-            Debug.LogWarning("[SocketConnection] connected, but no user has logged in");
-            return false;
+            USER saved = UserManager.GetCurrentUser();
+            if (saved == null)
+            {
+                Debug.LogWarning("[SocketConnection] connected, but no user has logged in");
+                return false;
+            }
+            LoginControl.Login(saved.Login_Name, saved.password);
+            return true;
         }
         Login login = new Login { cmd = LOGIN_MESSAGE, id = UserManager.current.ID };
         SocketManager.Instance.SendNetworkMessageIgnoreLongin(login, false);

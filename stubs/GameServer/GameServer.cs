@@ -292,6 +292,7 @@ public partial class GameServer
             LeaveWorld(client, true);
             ChatLogout(client);
             LeaveCtf(client);
+            LeaveMelee(client);
             client.Tcp.Close();
             Log(null, "socket #" + client.Id + " closed");
         }

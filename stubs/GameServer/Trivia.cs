@@ -9,7 +9,7 @@
 // melee's question_amount questions of trivia.json (beside the --files folder); each answer is
 // checked against its question's correct_option; once all who joined have sent completeChallenge,
 // each of them is pushed WcTrivialGame.realTimeIntegralMelee: the ranking of their right answers
-// (then the least time spent), 10 coins a right answer.
+// (then the least time spent), 10 coins a right answer. A connection that closes leaves the melee.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -150,25 +150,49 @@ public partial class GameServer
                 }
                 break;
             case "WcTrivialGame.completeChallenge":
-                List<Client> ranked;
-                JArray ranking;
                 lock (meleeJoined)
                 {
                     meleeDone.Add(client);
-                    if (!meleeJoined.IsSubsetOf(meleeDone))
-                    {
-                        break;
-                    }
-                    ranked = meleeJoined.ToList();
-                    ranking = new JArray(ranked.Select(MeleeScore).OrderByDescending(r => (int)r["correct"]).ThenBy(r => (int)r["spend_time"]));
-                    meleeScores.Clear();
-                    meleeDone.Clear();
                 }
-                foreach (Client each in ranked)
-                {
-                    Send(each, new JObject { { "cmd", "WcTrivialGame.realTimeIntegralMelee" }, { "challenge_id", id }, { "type", 1 }, { "ranking", ranking } });
-                }
+                RankMelee();
                 break;
+        }
+    }
+
+    /// <summary>A connection that closes leaves the melee: it holds back no ranking of the others.</summary>
+    private void LeaveMelee(Client client)
+    {
+        lock (meleeJoined)
+        {
+            if (!meleeJoined.Remove(client))
+            {
+                return;
+            }
+            meleeScores.Remove(client);
+            meleeDone.Remove(client);
+        }
+        RankMelee();
+    }
+
+    /// <summary>Once all who joined are done, pushes each of them the ranking.</summary>
+    private void RankMelee()
+    {
+        List<Client> ranked;
+        JArray ranking;
+        lock (meleeJoined)
+        {
+            if (meleeDone.Count == 0 || !meleeJoined.IsSubsetOf(meleeDone))
+            {
+                return;
+            }
+            ranked = meleeJoined.ToList();
+            ranking = new JArray(ranked.Select(MeleeScore).OrderByDescending(r => (int)r["correct"]).ThenBy(r => (int)r["spend_time"]));
+            meleeScores.Clear();
+            meleeDone.Clear();
+        }
+        foreach (Client each in ranked)
+        {
+            Send(each, new JObject { { "cmd", "WcTrivialGame.realTimeIntegralMelee" }, { "challenge_id", (int?)melee["id"] ?? 0 }, { "type", 1 }, { "ranking", ranking } });
         }
     }
 }

@@ -94,9 +94,9 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         {
             bob.WaitFor("User.login");
             SocketManager.Instance.SendNetworkMessage(new SendChatMessage { target = 8, message = "hi bob", client_id = "m1" });
-            bob.WaitFor("WcMessage.fromCreatePrivateMsg", "\"sender_id\":7", "hi bob");
+            bob.WaitFor("WcMessage.fromCreatePrivateMsg", "\"sender_id\":" + SocketFixture.UserId, "hi bob");
 
-            bob.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7,\"message\":\"hi alice\",\"client_id\":\"m2\"}");
+            bob.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":" + SocketFixture.UserId + ",\"message\":\"hi alice\",\"client_id\":\"m2\"}");
             app.RunUntil(() => History(8, 10, 0).Count == 2, 10);
             Assert.Equal(new[] { "hi bob", "hi alice" }, History(8, 10, 0));
         }
@@ -114,10 +114,10 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         using (var bob = new ChatPeer(app.server.SocketPort, 8))
         {
             bob.WaitFor("User.login");
-            bob.Send("{\"cmd\":\"WcFriend.request\",\"target\":7}");
+            bob.Send("{\"cmd\":\"WcFriend.request\",\"target\":" + SocketFixture.UserId + "}");
             app.RunUntil(() => Friend3DManager.Instance.friendlist.requests.Count == 1, 10);
             Assert.True(UIManager.Instance.GetGameObject(PanelEnum.MainPlane, "Image_friend").activeSelf);
-            SocketManager.Instance.SendNetworkMessage(new SocktProtocol.FriendRequest { cmd = "WcFriend.addFriend", sender = 8, target = 7 });
+            SocketManager.Instance.SendNetworkMessage(new SocktProtocol.FriendRequest { cmd = "WcFriend.addFriend", sender = 8, target = SocketFixture.UserId });
             app.RunUntil(() => DataPool.GetFriendData(8) != null, 10);
             Assert.True(DataPool.GetFriendData(8).online);
             Assert.Equal("user8 is your friend now.", Tip());
@@ -129,9 +129,9 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         {
             app.RunUntil(() => DataPool.GetFriendData(8).online, 10);
             Assert.Equal("user8 is online.", Tip());
-            SocketManager.Instance.SendNetworkMessage(new SocktProtocol.FriendRequest { cmd = "WcFriend.rejected", sender = 8, target = 7 });
+            SocketManager.Instance.SendNetworkMessage(new SocktProtocol.FriendRequest { cmd = "WcFriend.rejected", sender = 8, target = SocketFixture.UserId });
             app.RunUntil(() => Tip() == "You did not accept user8's friend request.", 10);
-            bob.Send("{\"cmd\":\"WcFriend.deleteFriend\",\"target\":7}");
+            bob.Send("{\"cmd\":\"WcFriend.deleteFriend\",\"target\":" + SocketFixture.UserId + "}");
             app.RunUntil(() => DataPool.GetFriendData(8) == null, 10);
             Assert.Equal("user8 is no longer your friend.", Tip());
         }
@@ -173,7 +173,7 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
             for (int i = 0; i < 12; i++)
             {
                 string message = i == 0 ? "\"type\":1,\"message\":\"1\"" : i == 1 ? "\"type\":2,\"message\":\"3^http://127.0.0.1:1/v.mp3\"" : "\"message\":\"m" + i + "\"";
-                carol.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7," + message + ",\"client_id\":\"c" + i + "\"}");
+                carol.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":" + SocketFixture.UserId + "," + message + ",\"client_id\":\"c" + i + "\"}");
                 System.Threading.Thread.Sleep(5);
             }
             app.RunUntil(() => History(9, 20, 0).Count == 12, 10);
@@ -202,9 +202,9 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         {
             dan.WaitFor("User.login");
             // The program reads its socket's messages on worker threads, so the next one waits for this one.
-            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7,\"message\":\"d1\",\"client_id\":\"d1\"}");
+            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":" + SocketFixture.UserId + ",\"message\":\"d1\",\"client_id\":\"d1\"}");
             app.RunUntil(() => ChatMessageProxyV2.Instance.GetMsgRecentlyList().Exists(m => m.message == "d1"), 10);
-            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7,\"message\":\"d2\",\"client_id\":\"d2\"}");
+            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":" + SocketFixture.UserId + ",\"message\":\"d2\",\"client_id\":\"d2\"}");
             app.RunUntil(() => ChatMessageProxyV2.Instance.GetMsgRecentlyList().Exists(m => m.message == "d2"), 10);
 
             GameObject phone = UIManager.Instance.LoadPlane(PanelEnum.PhoneChat, LayerEnum.CentreLayer, false);
@@ -220,7 +220,7 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
             Assert.Equal("d1", view.Cells[0].Find("Txt_Message").GetComponent<Text>().text);
             app.RunUntil(() => directory.Cells[0].Find("Txt_Unread").GetComponent<Text>().text == "", 10);
 
-            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":7,\"message\":\"d3\",\"client_id\":\"d3\"}");
+            dan.Send("{\"cmd\":\"PrivateMessage.sendMessage\",\"target\":" + SocketFixture.UserId + ",\"message\":\"d3\",\"client_id\":\"d3\"}");
             app.RunUntil(() => view.Cells.Count == 3, 10);
             Assert.Equal("d3", view.Cells[2].Find("Txt_Message").GetComponent<Text>().text);
             UIManager.Instance.DestroyPlane(PanelEnum.PhoneChat, false);

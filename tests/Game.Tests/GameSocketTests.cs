@@ -45,6 +45,8 @@ public class GameSocketTests : IClassFixture<SocketFixture>
         Assert.True(app.ServerGot("\"cmd\":\"User.login\""));
         Assert.True(app.ServerGot("\"id\":" + SocketFixture.UserId));
         Assert.Equal(SocketFixture.UserId, UserManager.current.ID);
+        double unixNow = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
+        Assert.InRange(TimeTool.GetLocalServerTime(), unixNow - 5, unixNow + 5);
         Assert.Contains("Server.getServerList", app.server.ReceivedSnapshot());
     }
 

@@ -8,12 +8,13 @@ using Xunit;
 
 /// <summary>
 /// The program started against the server stand-in (with its sample resources): the start runs
-/// through Lua's version check and the resource update to the login scene, and logs in on the
-/// game socket with the saved user.
+/// through Lua's version check and the resource update to the login scene, and logs the saved user
+/// in on the web API, then on the game socket.
 /// </summary>
 public class SocketFixture : IDisposable
 {
-    public const int UserId = 7;
+    /// <summary>The id that the server stand-in's web login gives the first name it sees, the saved user's.</summary>
+    public const int UserId = 1001;
     public readonly GameServer server = new GameServer(0, 0, FindFiles()) { Output = null };
     readonly string persistent = Path.Combine(Path.GetTempPath(), "game-socket-" + Guid.NewGuid().ToString("N"));
     public readonly string settings;
@@ -40,7 +41,8 @@ public class SocketFixture : IDisposable
         }.ToString());
         if (savedUser)
         {
-            var user = new USER { ID = UserId, Login_Name = "tester" };
+            // Saved with a stale id: the start logs its name in on the web API, which gives its id.
+            var user = new USER { ID = 7, Login_Name = "tester" };
             UserManager.current = user;
             UserManager.SetCurrentUser(user);
             UserManager.current = null;

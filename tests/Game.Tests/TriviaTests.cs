@@ -21,12 +21,12 @@ public class TriviaTests : IClassFixture<WorldFixture>
         UIManager.Instance.GetObject<Button>(plane, child).onClick.Invoke();
     }
 
-    /// <summary>Schedules the melee on the server, sets the client's clock to the server's, and has the world's
-    /// TrivialMeleeChallenge ask for the melee again, as after a melee; returns once its tip counts down to it.</summary>
+    /// <summary>Schedules the melee on the server and has the world's TrivialMeleeChallenge ask for the melee
+    /// again, as after a melee; returns once its tip counts down to it, on the clock that the start with the
+    /// saved user set to the server's.</summary>
     void Schedule(string melee)
     {
         double unixNow = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
-        TimeTool.SetDeltaTime(unixNow);
         app.server.ScheduleMelee(JObject.Parse(melee));
         Object.FindObjectOfType<TrivialMeleeChallenge>().FinishChallengeAndInitilize();
         double start = unixNow + (double)JObject.Parse(melee)["start_in"];
@@ -42,65 +42,58 @@ public class TriviaTests : IClassFixture<WorldFixture>
     [Fact]
     public void AMeleeIsScheduledJoinedCancelledJoinedAgainStartedAndItsTwoPlayersSeeTheRankingOfTheirAnswers()
     {
-        try
+        Schedule("{\"id\":7,\"start_in\":6,\"question_amount\":2,\"each_time\":10}");
+        Assert.Equal(TrivialChallengeState.nomal, GamePlayTrivialMelee.Instance.state);
+
+        Click("GameTipsPlane", "meleeTipIcon");
+        Assert.Equal("A trivia melee starts soon. Do you want to join?", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
+        Click("TriviaNotice", "Btn_accept");
+        app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
+        Assert.Null(UIManager.Instance.GetGameObject("TriviaNotice", "NoticeInfor"));
+
+        Click("GameTipsPlane", "meleeTipIcon");
+        Assert.Equal("You joined; the melee starts soon.", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
+        Click("TriviaNotice", "Btn_accept");
+        app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.nomal, 10);
+        Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.cancelMelee\"", "\"challenge_id\":7"));
+
+        Click("GameTipsPlane", "meleeTipIcon");
+        Click("TriviaNotice", "Btn_accept");
+        app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
+        using (var other = new ChatPeer(app.server.SocketPort, 1005))
         {
-            Schedule("{\"id\":7,\"start_in\":6,\"question_amount\":2,\"each_time\":10}");
-            Assert.Equal(TrivialChallengeState.nomal, GamePlayTrivialMelee.Instance.state);
+            other.Send("{\"cmd\":\"WcTrivialGame.joinMelee\",\"challenge_id\":7}");
+            other.WaitFor("WcTrivialGame.joinMelee");
 
-            Click("GameTipsPlane", "meleeTipIcon");
-            Assert.Equal("A trivia melee starts soon. Do you want to join?", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
-            Click("TriviaNotice", "Btn_accept");
-            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
-            Assert.Null(UIManager.Instance.GetGameObject("TriviaNotice", "NoticeInfor"));
+            app.RunUntil(() => Shown("TriviaQuestion", "Question") == "How many legs has a spider?", 20);
+            Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.checkTimeIsUp\""));
+            Assert.Equal("Eight", UIManager.Instance.GetObject<AnswerItem>("TriviaQuestion", "Answer2").GetText.text);
+            Click("TriviaQuestion", "Answer2");
+            app.RunUntil(() => Shown("TriviaQuestion", "Question") == "Which planet is nearest the sun?", 5);
+            Click("TriviaQuestion", "Answer1");
+            app.RunUntil(() => app.ServerGot("\"cmd\":\"WcTrivialGame.completeChallenge\"", "\"challenge_id\":7"), 5);
+            Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.answer\"", "\"question_id\":1", "\"answer\":2"));
+            Assert.Null(UIManager.Instance.GetGameObject("TriviaQuestion", "Question"));
 
-            Click("GameTipsPlane", "meleeTipIcon");
-            Assert.Equal("You joined; the melee starts soon.", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
-            Click("TriviaNotice", "Btn_accept");
-            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.nomal, 10);
-            Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.cancelMelee\"", "\"challenge_id\":7"));
-
-            Click("GameTipsPlane", "meleeTipIcon");
-            Click("TriviaNotice", "Btn_accept");
-            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
-            using (var other = new ChatPeer(app.server.SocketPort, 1005))
-            {
-                other.Send("{\"cmd\":\"WcTrivialGame.joinMelee\",\"challenge_id\":7}");
-                other.WaitFor("WcTrivialGame.joinMelee");
-
-                app.RunUntil(() => Shown("TriviaQuestion", "Question") == "How many legs has a spider?", 20);
-                Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.checkTimeIsUp\""));
-                Assert.Equal("Eight", UIManager.Instance.GetObject<AnswerItem>("TriviaQuestion", "Answer2").GetText.text);
-                Click("TriviaQuestion", "Answer2");
-                app.RunUntil(() => Shown("TriviaQuestion", "Question") == "Which planet is nearest the sun?", 5);
-                Click("TriviaQuestion", "Answer1");
-                app.RunUntil(() => app.ServerGot("\"cmd\":\"WcTrivialGame.completeChallenge\"", "\"challenge_id\":7"), 5);
-                Assert.True(app.ServerGot("\"cmd\":\"WcTrivialGame.answer\"", "\"question_id\":1", "\"answer\":2"));
-                Assert.Null(UIManager.Instance.GetGameObject("TriviaQuestion", "Question"));
-
-                int asks = ScheduleAsks();
-                other.Send("{\"cmd\":\"WcTrivialGame.answer\",\"challenge_id\":7,\"question_id\":1,\"answer\":2,\"cost_time\":3}");
-                other.Send("{\"cmd\":\"WcTrivialGame.answer\",\"challenge_id\":7,\"question_id\":2,\"answer\":3,\"cost_time\":4}");
-                other.Send("{\"cmd\":\"WcTrivialGame.completeChallenge\",\"challenge_id\":7,\"type\":1}");
-                app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") != null, 10);
-                RankingListInfo[] rows = UIManager.Instance.GetGameObject("TriviaReward", "List").GetComponentsInChildren<RankingListInfo>();
-                Assert.Equal(new[] { "2", "1" }, rows.Select(row => row.correctNum.text));
-                Assert.Equal("13", rows[0].wrongNum.text);
-                Assert.Equal("1", Shown("TriviaReward", "Score"));
-                Assert.Equal("x10", Shown("TriviaReward", "RankCoins"));
-                Assert.Contains("\"user_id\":1005,\"total\":2,\"correct\":2,\"coins\":20,\"spend_time\":7", other.WaitFor("WcTrivialGame.realTimeIntegralMelee"));
-                app.RunUntil(() => ScheduleAsks() > asks, 5);
-            }
-            app.RunUntil(() => ZenretecCreate.main.IsLoading, 5);
-            app.Send("{\"cmd\":\"WcUserStatus.notifyOppositeBusyNow\",\"sender_id\":1005,\"type\":1}");
-            app.RunUntil(() => GameBase.instance.GetCurrentGame() == GameBase.GameType.no, 5);
-            Assert.True(TriviaGame.instance.gameObject.activeSelf);
-            Click("TriviaReward", "RewardCancel");
-            app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") == null, 5);
+            int asks = ScheduleAsks();
+            other.Send("{\"cmd\":\"WcTrivialGame.answer\",\"challenge_id\":7,\"question_id\":1,\"answer\":2,\"cost_time\":3}");
+            other.Send("{\"cmd\":\"WcTrivialGame.answer\",\"challenge_id\":7,\"question_id\":2,\"answer\":3,\"cost_time\":4}");
+            other.Send("{\"cmd\":\"WcTrivialGame.completeChallenge\",\"challenge_id\":7,\"type\":1}");
+            app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") != null, 10);
+            RankingListInfo[] rows = UIManager.Instance.GetGameObject("TriviaReward", "List").GetComponentsInChildren<RankingListInfo>();
+            Assert.Equal(new[] { "2", "1" }, rows.Select(row => row.correctNum.text));
+            Assert.Equal("13", rows[0].wrongNum.text);
+            Assert.Equal("1", Shown("TriviaReward", "Score"));
+            Assert.Equal("x10", Shown("TriviaReward", "RankCoins"));
+            Assert.Contains("\"user_id\":1005,\"total\":2,\"correct\":2,\"coins\":20,\"spend_time\":7", other.WaitFor("WcTrivialGame.realTimeIntegralMelee"));
+            app.RunUntil(() => ScheduleAsks() > asks, 5);
         }
-        finally
-        {
-            TimeTool.SetDeltaTime(Time.realtimeSinceStartup);
-        }
+        app.RunUntil(() => ZenretecCreate.main.IsLoading, 5);
+        app.Send("{\"cmd\":\"WcUserStatus.notifyOppositeBusyNow\",\"sender_id\":1005,\"type\":1}");
+        app.RunUntil(() => GameBase.instance.GetCurrentGame() == GameBase.GameType.no, 5);
+        Assert.True(TriviaGame.instance.gameObject.activeSelf);
+        Click("TriviaReward", "RewardCancel");
+        app.RunUntil(() => UIManager.Instance.GetGameObject("TriviaReward", "List") == null, 5);
     }
 
     static Text Field(GameObject parent, string name)
@@ -137,32 +130,23 @@ public class TriviaTests : IClassFixture<WorldFixture>
     [Fact]
     public void AnEmptyScheduleIsAskedForAgainAndAJoinRefusedWithAnErrorCodeShowsItsTip()
     {
-        double unixNow = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds;
-        TimeTool.SetDeltaTime(unixNow);
-        try
-        {
-            app.server.ScheduleMelee(null);
-            int asks = ScheduleAsks();
-            Object.FindObjectOfType<TrivialMeleeChallenge>().FinishChallengeAndInitilize();
-            app.RunUntil(() => ScheduleAsks() >= asks + 2, 10);
+        app.server.ScheduleMelee(null);
+        int asks = ScheduleAsks();
+        Object.FindObjectOfType<TrivialMeleeChallenge>().FinishChallengeAndInitilize();
+        app.RunUntil(() => ScheduleAsks() >= asks + 2, 10);
 
-            double start = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds + 60;
-            app.server.ScheduleMelee(JObject.Parse("{\"id\":8,\"start_in\":60,\"question_amount\":10,\"each_time\":15}"));
-            app.RunUntil(() => System.Math.Abs(GamePlayTrivialMelee.Instance.startTime - start) < 1, 10);
-            Assert.Equal(TrivialChallengeState.nomal, GamePlayTrivialMelee.Instance.state);
-            bool joinedElsewhere = false;
-            SocketManager.Instance.SendNetworkMessage(new JObject { { "cmd", "WcTrivialGame.joinMelee" }, { "challenge_id", 8 } }, msg => joinedElsewhere = true);
-            app.RunUntil(() => joinedElsewhere, 10);
+        double start = (System.DateTime.UtcNow - new System.DateTime(1970, 1, 1)).TotalSeconds + 60;
+        app.server.ScheduleMelee(JObject.Parse("{\"id\":8,\"start_in\":60,\"question_amount\":10,\"each_time\":15}"));
+        app.RunUntil(() => System.Math.Abs(GamePlayTrivialMelee.Instance.startTime - start) < 1, 10);
+        Assert.Equal(TrivialChallengeState.nomal, GamePlayTrivialMelee.Instance.state);
+        bool joinedElsewhere = false;
+        SocketManager.Instance.SendNetworkMessage(new JObject { { "cmd", "WcTrivialGame.joinMelee" }, { "challenge_id", 8 } }, msg => joinedElsewhere = true);
+        app.RunUntil(() => joinedElsewhere, 10);
 
-            Click("GameTipsPlane", "meleeTipIcon");
-            Click("TriviaNotice", "Btn_accept");
-            app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
-            Assert.Equal("You have joined already.", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
-        }
-        finally
-        {
-            TimeTool.SetDeltaTime(Time.realtimeSinceStartup);
-        }
+        Click("GameTipsPlane", "meleeTipIcon");
+        Click("TriviaNotice", "Btn_accept");
+        app.RunUntil(() => GamePlayTrivialMelee.Instance.state == TrivialChallengeState.joined, 10);
+        Assert.Equal("You have joined already.", UIManager.Instance.GetObject<Text>("TriviaNotice", "NoticeInfor").text);
     }
 
     [Fact]

@@ -166,7 +166,7 @@ public class UpdateTests : Scene, IDisposable
     {
         Start(null, null, false);
         RunUntil(AtLogin);
-        Assert.True(Served("AppDownload.assets res/notice.txt;sounds/dig_success.mp3;sounds/into_bag.mp3"));
+        Assert.True(Served("AppDownload.assets res/notice.txt;sounds/dig_success.mp3;sounds/into_bag.mp3;sounds/StoryBoard/bgm/fun-guitar-and-ukulele-full.mp3;sounds/bike_start.mp3;sounds/bike_idle.mp3;sounds/bike_run.mp3;sounds/Water/water_join_01.mp3;sounds/Water/water_out_01.mp3"));
 
         lock (served) served.Clear();
         Start(null, null, false);

@@ -20,6 +20,7 @@ public partial class GameServer
     private readonly Dictionary<Client, int> chatUsers = new Dictionary<Client, int>();
     /// <summary>The private messages, oldest first.</summary>
     private readonly List<JObject> privateMessages = new List<JObject>();
+    private long lastChatTime;
     /// <summary>Each user's friends.</summary>
     private readonly Dictionary<int, HashSet<int>> friends = new Dictionary<int, HashSet<int>>();
 
@@ -81,23 +82,30 @@ public partial class GameServer
         }
     }
 
-    private static JObject ChatMessage(string cmd, int sender, JObject message)
+    /// <summary>A chat message, its time (ms) later than any before it: the client orders a chat by time, not by arrival.</summary>
+    private JObject ChatMessage(string cmd, int sender, JObject message)
     {
+        long time;
+        lock (privateMessages)
+        {
+            time = lastChatTime = Math.Max(DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), lastChatTime + 1);
+        }
         return new JObject
         {
             { "cmd", cmd }, { "client_id", message["client_id"] }, { "sender_id", sender }, { "type", message["type"] ?? 0 },
             { "message", message["message"] },
-            { "time", (DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0).ToString("R", CultureInfo.InvariantCulture) },
+            { "time", (time / 1000.0).ToString("R", CultureInfo.InvariantCulture) },
         };
     }
 
     private void SendPrivateMessage(int sender, JObject message)
     {
         int target = (int?)message["target"] ?? 0;
-        JObject relayed = ChatMessage("WcMessage.fromCreatePrivateMsg", sender, message);
-        relayed["target"] = target;
+        JObject relayed;
         lock (privateMessages)
         {
+            relayed = ChatMessage("WcMessage.fromCreatePrivateMsg", sender, message);
+            relayed["target"] = target;
             privateMessages.Add(relayed);
         }
         SendToUsers(relayed, new[] { sender, target });

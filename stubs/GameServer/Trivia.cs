@@ -168,8 +168,6 @@ public partial class GameServer
             {
                 return;
             }
-            meleeScores.Remove(client);
-            meleeDone.Remove(client);
         }
         RankMelee();
     }
@@ -181,7 +179,7 @@ public partial class GameServer
         JArray ranking;
         lock (meleeJoined)
         {
-            if (meleeDone.Count == 0 || !meleeJoined.IsSubsetOf(meleeDone))
+            if (!meleeJoined.IsSubsetOf(meleeDone))
             {
                 return;
             }

@@ -47,6 +47,7 @@ public class AsyncCallbackSocket : ZenretecSocket
 		{
 			if (this.IsSocketConnected)
 			{
+				EndPoint lastLocalEndPoint = this.mSocket.LocalEndPoint;
 				this.CloseSocket(string.Concat(new object[]
 				{
 					this.TAG,
@@ -59,7 +60,7 @@ public class AsyncCallbackSocket : ZenretecSocket
 				{
 					this.TAG,
 					"Function:Connection >> Reconnecting, Close last time Connected Socket：LocalEndPoint=",
-					this.mSocket.LocalEndPoint
+					lastLocalEndPoint
 				}), null);
 			}
 			this.ipEndPoint = ipEndPoint;
@@ -125,11 +126,20 @@ public class AsyncCallbackSocket : ZenretecSocket
 			else
 			{
 				int num = socket.EndReceive(ar, out socketError);
+				if (num <= 0)
+				{
+					this.UpdateConnStatus(SocketStatus.Disconnected, this.TAG + "Functon：ReceiveSocket >> Remote closed the connection. SocketError=" + socketError, null);
+					return;
+				}
 				byte[] array = new byte[num];
 				Buffer.BlockCopy(this.readbuff, 0, array, 0, num);
 				this.cache.AddRange(array);
 				do
 				{
+					if (this.cache.Count < 4)
+					{
+						break;
+					}
 					int count = BitConverter.ToInt32(this.cache.GetRange(0, 4).ToArray(), 0);
 					if (count > this.cache.Count - 4)
 					{

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 using SocktProtocol.BattleRoyale;
@@ -132,7 +133,7 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
     }
 
     /// <summary>
-    /// Expects "x,y,z". Any other number of parts gives Vector3.zero. float.Parse uses the current
+    /// Expects "x,y,z". Any other number of parts gives Vector3.zero. float.Parse uses the invariant
     /// culture and throws on text that is not a number.
     /// </summary>
     Vector3 getVector3(string position)
@@ -141,9 +142,9 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
         string[] arr = position.Split(',');
         if (arr.Length == 3)
         {
-            vec3.x = float.Parse(arr[0]);
-            vec3.y = float.Parse(arr[1]);
-            vec3.z = float.Parse(arr[2]);
+            vec3.x = float.Parse(arr[0], CultureInfo.InvariantCulture);
+            vec3.y = float.Parse(arr[1], CultureInfo.InvariantCulture);
+            vec3.z = float.Parse(arr[2], CultureInfo.InvariantCulture);
         }
         return vec3;
     }
@@ -308,7 +309,7 @@ public class BRVehicleManager : SingletonBehaviour<BRVehicleManager>
         UpdateVehiclePosition updateData = new UpdateVehiclePosition(BRPlayerManager.Instance.RoomId);
         updateData.item_id = vehicle_id;
         // Same "x,y,z" form that getVector3 parses.
-        updateData.position = position.x + "," + position.y + "," + position.z;
+        updateData.position = position.x.ToString(CultureInfo.InvariantCulture) + "," + position.y.ToString(CultureInfo.InvariantCulture) + "," + position.z.ToString(CultureInfo.InvariantCulture);
         SocketManager.Instance.SendNetworkMessage(updateData);
     }
 }

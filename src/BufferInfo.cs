@@ -105,13 +105,12 @@ public class BufferInfoBluetooth :
     public List<BufferInfo> other_buff;
 
     /// <summary>
-    /// Finalizer only drops references; the list is cleared through the null-conditional operator
-    /// so a message without other_buff does not throw.
+    /// Finalizer only drops references; the list contents are left intact for any other holder.
     /// </summary>
     ~BufferInfoBluetooth()
     {
         buff = null;
-        other_buff?.Clear();
+        other_buff = null;
     }
 }
 [MessagePackObject(true)]
@@ -152,12 +151,12 @@ public class BufferListData :
     public List<BufferInfo> buff_state = new List<BufferInfo>();
 
     /// <summary>
-    /// Clears the list on finalization; the null-conditional operator tolerates a deserialized null
-    /// buff_state.
+    /// Drops the list reference on finalization; the list contents are left intact for any other
+    /// holder.
     /// </summary>
     ~BufferListData()
     {
-        buff_state?.Clear();
+        buff_state = null;
     }
 }
 

@@ -160,8 +160,13 @@ public class CTFAINavMove:MonoBehaviour
             }
         }
 
-        // A destination is set only when none has been chosen yet (lastStaionID is -1), so the
-        // agent does not re-target every frame. Update clears both IDs while the path is
+        if (lastStaionID != -1 && !healStaionDic.ContainsKey(lastStaionID))
+        {
+            lastStaionID = -1;
+        }
+
+        // A destination is set only when none has been chosen yet or the chosen station has left
+        // healStaionDic (lastStaionID is -1), so the agent does not re-target every frame. Update clears both IDs while the path is
         // unfinished.
         if (currentStaionID != -1 && lastStaionID == -1 && lastStaionID != currentStaionID && healStaionDic.ContainsKey(currentStaionID))
         {

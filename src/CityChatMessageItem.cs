@@ -81,7 +81,7 @@ public class CityChatMessageItem : MonoBehaviour
                 voice.SetActive(false);
                 head_Text.text = "<b><color=" + mingziColor + ">" + year + "</color> <color=#00e2fd>" + minute.ToString() + "</color></b> <color=" + baseFonitxtColor + ">" + EscapeRichText(name) + "</color><color=#00e2fd>" + left_right_color + "</color><color=" + baseFonitxtColor + ">" + EscapeRichText(mingzi) + "</color><color=#00e2fd>: </color><color=#ffffff>"+EscapeRichText(content.message) + "</color>";
                 strTxtLayout.preferredWidth = 490;
-                PlaySound.Play2DSound(SoundURLConfig.Instance.NORMAL);
+                if (isPlaySound) PlaySound.Play2DSound(SoundURLConfig.Instance.NORMAL);
                 break;
             case ChatMessageType.shortcut:
                 if (CharacterPixel(head_Text.font, head_Text.fontSize,head_Text.text) > (2064))
@@ -114,7 +114,7 @@ public class CityChatMessageItem : MonoBehaviour
                     text_icon += iconId;
                 }
                 shortcut.GetComponent<Image>().sprite = UIManager.Instance.GetIcon(text_icon);
-                PlaySound.Play2DSound(SoundURLConfig.Instance.SHORTCUT);
+                if (isPlaySound) PlaySound.Play2DSound(SoundURLConfig.Instance.SHORTCUT);
                 break;
             case ChatMessageType.voice:
                 if (CharacterPixel(head_Text.font, head_Text.fontSize,head_Text.text) > (2064))
@@ -128,7 +128,7 @@ public class CityChatMessageItem : MonoBehaviour
                 }
                 shortcut.SetActive(false);
                 voice.SetActive(true);
-                PlaySound.Play2DSound(SoundURLConfig.Instance.VOICE);
+                if (isPlaySound) PlaySound.Play2DSound(SoundURLConfig.Instance.VOICE);
                 break;
             default:
                 break;

@@ -12,9 +12,9 @@ public class CombineMeshCollider : MonoBehaviour
         while (i < meshFilters.Length)
         {
             combine[i].mesh = meshFilters[i].sharedMesh;
-            // Vertices are baked in world space. The collider's own transform is applied on top of
+            // Vertices are baked in this object's local space. The collider's own transform is applied on top of
             // that.
-            combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
+            combine[i].transform = transform.worldToLocalMatrix * meshFilters[i].transform.localToWorldMatrix;
             i++;
         }
         Mesh mesh = new Mesh();

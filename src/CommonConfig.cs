@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -133,7 +134,7 @@ public class CommonStaticConfig
         {
             if (_SkiHelicopterTime == null)
             {
-                Getfloat(skiHelicopterTime, ref _SkiHelicopterTime);
+                Getfloat(TrimNote(skiHelicopterTime), ref _SkiHelicopterTime);
             }
             return _SkiHelicopterTime;
         }
@@ -256,15 +257,25 @@ public class CommonStaticConfig
             ret = new float[tlt.Length];
             for (int i = 0; i < tlt.Length; i++)
             {
-                // float.Parse uses the current culture, so the decimal separator depends on the
-                // device locale.
-                ret[i] = float.Parse(tlt[i]);
+                // float.Parse uses the invariant culture, so the decimal separator is always a dot.
+                ret[i] = float.Parse(tlt[i], CultureInfo.InvariantCulture);
             }
         }
         else
         {
             UnityEngine.Debug.LogError("TL equals null or Length short.");
         }
+    }
+    // Keeps the leading numeric ID/second pairs and drops the trailing note text.
+    string TrimNote(string txt)
+    {
+        if (string.IsNullOrEmpty(txt)) return txt;
+        string[] parts = txt.Split(',');
+        int n = 0;
+        float f;
+        while (n < parts.Length && float.TryParse(parts[n], NumberStyles.Float, CultureInfo.InvariantCulture, out f)) n++;
+        n -= n % 2;
+        return string.Join(",", parts, 0, n);
     }
     string[] GetString(string txt, params char[] _sub)
     {

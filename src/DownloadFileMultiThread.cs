@@ -216,15 +216,9 @@ public class DownloadFileMultiThread : SingletonBehaviour<DownloadFileMultiThrea
         SingletonBehaviour<ServerManager>.Instance.OnNetworkChanged -= OnNetworkChanged;
         // Success needs both pools empty and no failure flag, which makes a manual CloseAll during
         // a download report "Error".
-        if (TaskWaitingPool.Count == 0 && TaskRunningPool.Count == 0 && !isDownloadFail) {
-            if (OnMultifileDownLoadOver != null) {
-                OnMultifileDownLoadOver(true, "OK", downloadProgress);
-            }
-        } else {
-            if (OnMultifileDownLoadOver != null) {
-                OnMultifileDownLoadOver(false, "Error", downloadProgress);
-            }
-        }
+        bool isSuccess = TaskWaitingPool.Count == 0 && TaskRunningPool.Count == 0 && !isDownloadFail;
+        Action<bool, string, long> onOver = OnMultifileDownLoadOver;
+        long progress = downloadProgress;
         // The callbacks are cleared before the tasks are closed, so any completion fired while
         // aborting reaches no listener.
         OnMultifileDownLoadOver = null;
@@ -237,6 +231,15 @@ public class DownloadFileMultiThread : SingletonBehaviour<DownloadFileMultiThrea
         ThreadPool.Clear();
         TaskRunningPool.Clear();
         TaskWaitingPool.Clear();
+        if (isSuccess) {
+            if (onOver != null) {
+                onOver(true, "OK", progress);
+            }
+        } else {
+            if (onOver != null) {
+                onOver(false, "Error", progress);
+            }
+        }
     }
 
     /// <summary>

@@ -129,9 +129,13 @@ public class FindFriends : Window
                     return;
                 }
                 FriendDataModel frienditems = txt.DeserializeJson<FriendDataModel>();
-                // An empty reply skips every branch, so isRequesting stays true and the spinner
-                // keeps showing.
                 ShowResult(frienditems);
+            }
+            else
+            {
+                // An empty reply ends the request and hides the spinner.
+                isRequesting = false;
+                SetLoading(false);
             }
         });
     }

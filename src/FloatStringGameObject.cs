@@ -14,15 +14,15 @@ public class FloatStringGameObject : NeedItemInfoBase
         new Dictionary<GameObject, Func<string>>();
 
     /// <summary>
-    /// The tip dictionaries are static, so destroying any one instance clears the tips of every
-    /// object, not just this one.
+    /// The tip dictionaries are static, so destroying an instance removes only the tips of its own
+    /// object.
     /// </summary>
     protected override void OnDestroy(){
         if(floatStringTipsDic!=null){
-            floatStringTipsDic.Clear();
+            floatStringTipsDic.Remove(this.gameObject);
         }
         if(floatStringTipsDynimcDic!=null){
-            floatStringTipsDynimcDic.Clear();
+            floatStringTipsDynimcDic.Remove(this.gameObject);
         }
         base.OnDestroy();
     }
@@ -117,7 +117,7 @@ public class FloatStringGameObject : NeedItemInfoBase
     public static void RemoveFloatTips(GameObject go)
     {
         // go must not be null, since dictionary lookups throw on null keys. Destroy is deferred to
-        // the end of the frame, and the component's OnDestroy then clears all tips.
+        // the end of the frame, and the component's OnDestroy then removes this object's tips.
         if (floatStringTipsDynimcDic.ContainsKey(go) || floatStringTipsDic.ContainsKey(go))
         {
             if (go.GetComponent<FloatStringGameObject>() != null)

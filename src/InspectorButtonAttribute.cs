@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-[AttributeUsage(AttributeTargets.Method)]
+[AttributeUsage(AttributeTargets.Field)]
 public class InspectorButtonAttribute : PropertyAttribute
 {
     public static float kDefaultButtonWidth = 150;

@@ -6,13 +6,13 @@ using UnityEngine;
 public class ItemWorth : Cmd 
 {
     /// <summary>
-    /// Any other holder of the data list sees it emptied once this object is collected.
+    /// Drops this object's reference to the data list once it is collected; other holders keep their contents.
     /// </summary>
     ~ItemWorth()
     {
         if (data != null)
         {
-            data.Clear();
+            data = null;
         }
     }
     public List<ItemPrice> data;

@@ -81,7 +81,8 @@ namespace KartingRacing
             if (isCanJoin)
             {
                 // Guards against repeated clicks while a join or the rental prompt is pending. The
-                // flag is cleared by OnJoinComplete or by cancelling the rental prompt.
+                // flag is cleared by OnJoinComplete, by cancelling the rental prompt, or when no
+                // rental vehicle matches.
                 if (isClickJoin)
                 {
                     return;
@@ -142,6 +143,7 @@ namespace KartingRacing
                     }
                     else
                     {
+                        isClickJoin = false;
                         PopupEx.ShowTips(this, LanguangeEx.Lang(this, "JOIN_RACE_GAME_FAIL"), StringType.warning);
                     }
                 }

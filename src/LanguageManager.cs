@@ -508,7 +508,7 @@ public class LanguageManager :MonoEventBase
 			// The scale multiplies the default size, not the current one, so applying it again
 			// does not compound. 20 × 1.2 = 24, with the fraction truncated.
 			if (_defFontSize > 0 && _dicFont.TryGetValue ("scale", out _key)) {
-				_txt.fontSize = (int)(_defFontSize * float.Parse (_key));
+				_txt.fontSize = (int)(_defFontSize * float.Parse (_key, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			Color _color;
 			// White or empty means no override. The text keeps its own alpha, so fades are

@@ -29,6 +29,7 @@ public class MessageItem : MonoBehaviour
     public Dictionary<ChatMessageType, GameObject> contentDic = new Dictionary<ChatMessageType, GameObject>();
 
     private bool isInitComplete;
+    private float contentY;
 
     /// <summary>
     /// Minimum row height when a timestamp is shown.
@@ -60,6 +61,7 @@ public class MessageItem : MonoBehaviour
             contentDic.Add(ChatMessageType.shortcut, shortcut.gameObject);
             contentDic.Add(ChatMessageType.normal, str.gameObject);
             contentDic.Add(ChatMessageType.voice, voice.gameObject);
+            contentY = content.anchoredPosition.y;
 
             shortcut.gameObject.SetActive(false);
             str.gameObject.SetActive(false);
@@ -80,6 +82,7 @@ public class MessageItem : MonoBehaviour
         if (isShowTime)
         {
             histroyTime.text = LanguageManager.Instance.GetLanguageValue(PanelEnum.ChatHistory, "2") + time;
+            content.anchoredPosition = new Vector2(content.anchoredPosition.x, contentY);
             checkHight =defloutContentHight;
         }
         else
@@ -98,6 +101,8 @@ public class MessageItem : MonoBehaviour
         {
             direction = HorizontalDirection.Left;
         }
+        foreach (GameObject view in contentDic.Values)
+            view.SetActive(false);
         // Throws if data.type is not one of the three registered types.
         contentDic[data.type].SetActive(true);
         head.Init(direction, data.sender_id,data.senderType== MessageSenderType.Palyer?false: true);

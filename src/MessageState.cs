@@ -68,7 +68,11 @@ public class MessageState : MonoBehaviour {
         }
         gameObject.SetActive(true);
         // Throws KeyNotFoundException if Init has not run or the state has no toggle.
-        toggleGroup[state].isOn = true;
+        if (state == MessageVoiceState.Reload) {
+            toggleGroup[state].SetIsOnWithoutNotify(true);
+        } else {
+            toggleGroup[state].isOn = true;
+        }
     }
 
 }

@@ -403,6 +403,7 @@ namespace UnityEngine.UI
         internal override void Renew() { base.Renew(); m_OnValueChanged = new ToggleEvent(); }
 
         public bool isOn { get { return m_IsOn; } set { Set(value); } }
+        public void SetIsOnWithoutNotify(bool value) { Set(value, false); }
 
         protected override void OnEnable()
         {

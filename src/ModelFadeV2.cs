@@ -58,8 +58,18 @@ public class ModelFadeV2 : MonoBehaviour
     /// </summary>
     List<Material> recordMatDic1 = new List<Material>();
 
+    private void RestoreRecordedMaterials()
+    {
+        foreach (KeyValuePair<Renderer, Material[]> pair in recordMatDic)
+        {
+            if (pair.Key != null)
+                pair.Key.materials = pair.Value;
+        }
+    }
+
     public void FadeIn()
     {
+        RestoreRecordedMaterials();
         recordMatDic.Clear();
         recordMatDic1.Clear();
 
@@ -85,6 +95,7 @@ public class ModelFadeV2 : MonoBehaviour
     {
         fadeOutEnd = _FadeOutEnd;
 
+        RestoreRecordedMaterials();
         recordMatDic.Clear();
         recordMatDic1.Clear();
 
@@ -122,11 +133,11 @@ public class ModelFadeV2 : MonoBehaviour
 
                 if (recordMatDic.ContainsKey(renderer))
                 {
-                    recordMatDic[renderer] = mats;
+                    recordMatDic[renderer] = (Material[])mats.Clone();
                 }
                 else
                 {
-                    recordMatDic.Add(renderer, mats);
+                    recordMatDic.Add(renderer, (Material[])mats.Clone());
                 }
 
                 for (int i = 0; i < mats.Length; i++)

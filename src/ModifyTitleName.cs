@@ -17,10 +17,11 @@ public class ModifyTitleName : MonoBehaviour
             // Finds the window by its current title, which is the plain product name.
             int dir = FindWindow(null, VersionManager.Instance.productName);
             // Setting the title to "name version.build" means the next search no longer finds that
-            // window. The loop ends once no window has the plain name.
+            // window. The loop ends once no window has the plain name, or when a rename fails.
             while (dir != 0)
             {
-                SetWindowText(dir, VersionManager.Instance.productName + " " + VersionManager.Instance.currentVersion + "." + VersionManager.Instance.buildNumber);//设置Unity窗口标题
+                if (SetWindowText(dir, VersionManager.Instance.productName + " " + VersionManager.Instance.currentVersion + "." + VersionManager.Instance.buildNumber) == 0)//设置Unity窗口标题
+                    break;
                 dir = FindWindow(null, VersionManager.Instance.productName);
             }
         }

@@ -320,7 +320,7 @@ public class ModelFade : MonoBehaviour
                         else
                         {
                             lastFadeOverTime = Time.realtimeSinceStartup;
-                            FadeEnd();
+                            state = FadeState.No;
                             lastFade = FadeState.FadeIn;
                         }
 					}
@@ -461,6 +461,7 @@ public class ModelFade : MonoBehaviour
     public void FadeOut(FadeCallBack _FadeOutEnd)
     {
         fadeOutEnd = _FadeOutEnd;
+        intervalTime = 0f;
         fadeover = false;
         lastInrange = false;
 
@@ -503,6 +504,7 @@ public class ModelFade : MonoBehaviour
 
     public void FadeIn()
     {
+        intervalTime = 0f;
         fadeover = false;
         lastInrange = false;
 
@@ -547,8 +549,8 @@ public class ModelFade : MonoBehaviour
     public void Flicker(float fadeTime, float intervalTime)
     {
         speed = 1/fadeTime;
-        this.intervalTime = intervalTime;
         FadeOut(null);
+        this.intervalTime = intervalTime;
     }
 
     /// <summary>

@@ -158,18 +158,19 @@ public class NPCMove : MonoBehaviour
 				// 計算持續移動時間與原地轉圈時間
 				moveTime += Time.deltaTime;
 				moveTotalTime -= Time.deltaTime;
-				if(moveTotalTime < 0)
+				if(moveTotalTime < 0 && controller.isGrounded)
                 {
 					// Movement ends only on the ground, so an airborne NPC keeps moving until it
 					// lands.
-					if (controller.isGrounded)
+					if (behaviorState != NpcRoleBehavior.Idle)
 					{
 						PlayAnimation(NpcRoleBehavior.Idle);
 						WriteAnimalPostion();
 						onSendPath = true;
-						return;
 					}
 				}
+				else
+				{
 				// 原地遊走的狀態下轉向
 				if (moveTime > turntoDeltaTime && controller.isGrounded)
 				{
@@ -225,6 +226,7 @@ public class NPCMove : MonoBehaviour
                 {                   
                     onSendPath = true;
                 }
+				}
 			}
             else
             {

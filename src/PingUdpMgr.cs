@@ -77,7 +77,7 @@ public class PingUdpMgr : MonoBehaviour
                                 pingUdp.Send();
                             }
                         }
-                        else
+                        else if ((TimeTool.TickCount - pingUdp.startTime > 2000) || !pingUdp.waiteRec)
                         {
                             UDPServerDelayClass delay = new UDPServerDelayClass(pingUdp.getDelay(),pingUdp.hostname,pingUdp.port,(int)pingUdp.sendCount,pingUdp.delayList.Count);
                             if (pingUdp.callbackDelay != null && pingUdp.callbackDelay.Target != null)

@@ -137,7 +137,7 @@ public class PlaySound {
 	}
 
 	private static void StopFountain () {
-		if (PlaySound.FountainASource != null && PlaySound.IsPlaying (SoundURLConfig.Instance.FOUNTAIN))
+		if (PlaySound.FountainASource != null && PlaySound.IsPlaying (PlaySound.FountainASource, SoundURLConfig.Instance.FOUNTAIN))
 			PlaySound.StopSound (PlaySound.FountainASource);
 	}
 

@@ -39,17 +39,18 @@ namespace Quest
         }
 
         /// <summary>
-        /// Clears the shared static list and target, so destroying any one instance affects all the
-        /// others.
+        /// Removes this instance from the shared static list; the shared target is cleared once
+        /// the last instance is gone.
         /// </summary>
         public void OnDestroy()
         {
-            data = null;
             trigger = null;
             if (farmList != null)
             {
-                farmList.Clear();
+                farmList.Remove(this);
             }
+            if (farmList == null || farmList.Count == 0)
+                data = null;
         }
 
         /// <summary>

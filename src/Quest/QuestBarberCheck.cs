@@ -38,16 +38,18 @@ namespace Quest
         }
 
         /// <summary>
-        /// Resets the static target and list for all barber instances, not just this one.
+        /// Removes this barber instance from the list; the static target is reset once the last
+        /// instance is gone.
         /// </summary>
         public void OnDestroy()
         {
-            data = null;
             trigger = null;
             if (farmList != null)
             {
-                farmList.Clear();
+                farmList.Remove(this);
             }
+            if (farmList == null || farmList.Count == 0)
+                data = null;
         }
 
         /// <summary>

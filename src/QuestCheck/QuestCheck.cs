@@ -43,15 +43,16 @@ namespace QuestCheck
             PhpManager.main.CheckUserUseModel(modleID, UserManager.current.ID,OnCheckUseModelOver);
         }
         /// <summary>
-        /// Destroying any one instance clears the shared list and the shared data for all
-        /// instances, not just this one's entry.
+        /// Destroying an instance removes only this one's entry from the shared list; the shared
+        /// data is cleared once no instances remain.
         /// </summary>
         public void OnDestroy()
         {
-            data = null;
-            trigger = null;
             if (farmList != null)
-                farmList.Clear();
+                farmList.Remove(this);
+            if (farmList == null || farmList.Count == 0)
+                data = null;
+            trigger = null;
         }
         /// <summary>
         /// Passing null means the quest is done: every registered trigger is hidden right away,
@@ -69,7 +70,8 @@ namespace QuestCheck
             {
                 for (int i = 0; i < farmList.Count; ++i)
                 {
-                    // Entries whose OnDestroy already ran have a null trigger and are skipped.
+                    // Destroyed instances have already left the list; an entry whose trigger is
+                    // missing is skipped.
                     if (farmList[i].trigger != null)
                     {
                         farmList[i].trigger.gameObject.SetActive(false);
@@ -149,11 +151,13 @@ namespace QuestCheck
         }
         public void OnDestroy()
         {
-            // This clears the shared list for every instance, not only this one's entry.
+            // Only this instance's entry leaves the shared list; the data is cleared once none
+            // remain.
             if (farmList != null)
-                farmList.Clear();
+                farmList.Remove(this);
             trigger = null;
-            data = null;
+            if (farmList == null || farmList.Count == 0)
+                data = null;
         }
         public static void TestMethod<T>(T value) {}
         public static void SetData(QuestTarget data_, int id = 0, int index = 0)
@@ -239,10 +243,11 @@ namespace QuestCheck
         }
         public void OnDestroy()
         {
-            data = null;
             trigger = null;
             if (farmList != null)
-                farmList.Clear();
+                farmList.Remove(this);
+            if (farmList == null || farmList.Count == 0)
+                data = null;
         }
         public static void SetData(QuestTarget data_, int id = 0, int index = 0)
         {
@@ -318,10 +323,11 @@ namespace QuestCheck
         }
         public void OnDestroy()
         {
-            data = null;
             trigger = null;
             if (farmList != null)
-                farmList.Clear();
+                farmList.Remove(this);
+            if (farmList == null || farmList.Count == 0)
+                data = null;
         }
         public static void SetData(QuestTarget data_, int id = 0, int index = 0)
         {
@@ -399,10 +405,11 @@ namespace QuestCheck
         }
         public void OnDestroy()
         {
-            data = null;
             trigger = null;
             if (farmList != null)
-                farmList.Clear();
+                farmList.Remove(this);
+            if (farmList == null || farmList.Count == 0)
+                data = null;
         }
         public static void SetData(QuestTarget data_, int id = 0, int index = 0)
         {
@@ -479,10 +486,11 @@ namespace QuestCheck
         }
         public void OnDestroy()
         {
-            data = null;
             trigger = null;
             if (farmList != null)
-                farmList.Clear();
+                farmList.Remove(this);
+            if (farmList == null || farmList.Count == 0)
+                data = null;
         }
         public static void SetData(QuestTarget data_, int id = 0, int index = 0)
         {

@@ -326,6 +326,7 @@ namespace QuestSystemPlane11
                                         break;
                                     //加任务队列尾部
                                     case QuestStatus.PROGRESS:
+                                    case QuestStatus.OVER:
                                         progressData.Add(temp[i]);
                                         break;
                                 }
@@ -335,7 +336,7 @@ namespace QuestSystemPlane11
                                 continue;
                             }
                         }
-                        // Startable quests go first and in-progress quests after them, each group
+                        // Startable quests go first, then in-progress and over quests, each group
                         // keeping its source order. Friend quests, quests with no status data and
                         // finished quests are left out.
                         mainQuestData.AddRange(beginData);

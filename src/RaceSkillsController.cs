@@ -54,7 +54,7 @@ public class RaceSkillsController : MonoBehaviour {
         CarEffects ce = t.GetComponent<CarEffects>();
         // The child found by name must also carry the matching UserId, otherwise the effect is
         // ignored.
-        if (null != player && player.UserId != id)
+        if (null == player || player.UserId != id)
             return;
         // Props are refused while a timed effect coroutine holds the lock.
         if (isPropsLock)

@@ -250,6 +250,7 @@ namespace RalteDex
                     if (resq == null || string.IsNullOrEmpty(resq.DataAsText))
                     {
                         subtitleHandeList.Clear();
+                        download(string.Empty);
                         return;
                     }
                     string sub = resq.DataAsText;

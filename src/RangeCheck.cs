@@ -109,7 +109,7 @@ public class RangeCheck
     {
         if (model == null) return default(Bounds);
         // Combines all static and skinned meshes in world space just to read the bounds; the new
-        // Mesh is not destroyed here.
+        // Mesh is destroyed once the bounds are read.
         Mesh mesh = new Mesh();
         mesh.Clear();
         var combineList = new List<CombineInstance>();
@@ -145,6 +145,8 @@ public class RangeCheck
         }
 
         mesh.CombineMeshes(combineList.ToArray());
-        return mesh.bounds;
+        var bounds = mesh.bounds;
+        Object.DestroyImmediate(mesh);
+        return bounds;
     }
 }

@@ -1,6 +1,7 @@
 using System.Reflection;
 using System.Collections;
 using System;
+using System.Globalization;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 using System.IO;
@@ -165,9 +166,9 @@ public class ReadTable
                 if (t.Equals(typeof(uint)))
                     return uint.Parse(data);
                 if (t.Equals(typeof(float)))
-                    return float.Parse(data);
+                    return float.Parse(data, CultureInfo.InvariantCulture);
                 if (t.Equals(typeof(double)))
-                    return double.Parse(data);
+                    return double.Parse(data, CultureInfo.InvariantCulture);
                 if (t.Equals(typeof(long)))
                     return long.Parse(data);
                 if (t.Equals(typeof(ulong)))
@@ -214,7 +215,7 @@ public class ReadTable
                 // "1,2,3" both give Vector3(1,2,3).
                 string[] ss = data.Replace("(", "").Replace(")", "").Split(',');      //(1,2,3)  1,2,3
 
-                return new Vector3(float.Parse(ss[0]), float.Parse(ss[1]), float.Parse(ss[2]));
+                return new Vector3(float.Parse(ss[0], CultureInfo.InvariantCulture), float.Parse(ss[1], CultureInfo.InvariantCulture), float.Parse(ss[2], CultureInfo.InvariantCulture));
             }
 
             if (t.Equals(typeof(Vector2)))
@@ -225,7 +226,7 @@ public class ReadTable
                 }
                 string[] ss = data.Replace("(", "").Replace(")", "").Split(',');      //(1,2)  1,2
 
-                return new Vector2(float.Parse(ss[0]), float.Parse(ss[1]));
+                return new Vector2(float.Parse(ss[0], CultureInfo.InvariantCulture), float.Parse(ss[1], CultureInfo.InvariantCulture));
             }
             return null;
         }
@@ -273,6 +274,10 @@ public class ReadTable
             {
                 //递归子类
                 fi.SetValue(v, ReadLine(fi.FieldType, data, ref index));
+                if (index >= data.Length)
+                {
+                    break;
+                }
             }
             else
             {

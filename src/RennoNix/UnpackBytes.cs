@@ -74,9 +74,9 @@ namespace RennoNix
                 pos <<= (ushort)(x[len1] & 0x03);
                 pos += 1;
 
-                // This reads the payload byte before the tag is checked, so a lone tag at the end
-                // of the buffer throws even for tags that are then rejected.
-                byte data = x[len1 + 1];
+                // The payload byte is read only for the tags that carry one, so a lone tag that is
+                // then rejected no longer reads past the end of the buffer.
+                byte data = (tag == 0xcc || tag == 0xd0) ? x[len1 + 1] : (byte)0;
                 switch (tag)
                 {
                     case 0xcc:/* unsigned 8 */
@@ -257,7 +257,7 @@ namespace RennoNix
                 pos <<= (int)(x[len1] & 0x03);
                 pos += 1;
 
-                byte data = x[len1 + 1];
+                byte data = (tag == 0xcc || tag == 0xd0) ? x[len1 + 1] : (byte)0;
                 switch (tag)
                 {
                     case 0xcc:/* unsigned 8 */

@@ -19,9 +19,12 @@ public class ResourceInfo
 	{
 		if (string.IsNullOrEmpty(alias))
 			return path;
-		// Replace swaps every copy of the trailing "/name" segment, and a path without "/" makes
-		// Substring throw.
-		return path.Replace(path.Substring(path.LastIndexOf("/")), "/" + md5 + alias);
+		// Replace swaps every copy of the trailing "/name" segment, and a path without "/" is a
+		// top-level file whose whole name is replaced.
+		int slash = path.LastIndexOf("/");
+		if (slash < 0)
+			return md5 + alias;
+		return path.Replace(path.Substring(slash), "/" + md5 + alias);
 	}
 }
 
@@ -38,7 +41,7 @@ public class ResourceConfig
 	{
 		if (resourceInfoList != null)
 		{
-			resourceInfoList.Clear();
+			resourceInfoList = null;
 		}
 	}
 

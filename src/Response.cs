@@ -40,14 +40,14 @@ public class RewardData
 public class AnsweredBackData : Cmd
 {
     /// <summary>
-    /// The finalizer only clears the reward list; a reference to that list still held elsewhere
-    /// sees it emptied once this object is collected.
+    /// The finalizer only drops its own reference to the reward list; a reference to that list still
+    /// held elsewhere keeps its contents once this object is collected.
     /// </summary>
     ~AnsweredBackData()
     {
         if (reward != null)
         {
-            reward.Clear();
+            reward = null;
         }
     }
     public int video_id;
@@ -113,7 +113,7 @@ public class NextLevelRewardBackData : Cmd
     {
         if (reward_data != null)
         {
-            reward_data.Clear();
+            reward_data = null;
         }
     }
     public List<RewardData> reward_data;

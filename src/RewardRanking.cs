@@ -42,16 +42,19 @@ public class RewardRanking : MonoBehaviour
         UIManagerLuaEx.AddMEvt(UIManager.Instance, "TriviaReward", "RewardCancel", this, UIEventType.mouseClick, delegate (GameObject obj)
         {
             GameBase.instance.RemoveGameRegist();
+            zenretec.transform.parent.SetParent(transform);
             Destroy(this.gameObject);
         });
 
         UIManagerLuaEx.AddMEvt(UIManager.Instance, "TriviaReward", "RewardOneToOneCloseBtn", this, UIEventType.mouseClick, delegate (GameObject obj) {
             GameBase.instance.RemoveGameRegist();
+            zenretec.transform.parent.SetParent(transform);
             Destroy(this.gameObject);
         });
 
         UIManagerLuaEx.AddMEvt(UIManager.Instance, "TriviaReward", "TeamRewardCancel", this, UIEventType.mouseClick, delegate (GameObject obj) {
             GameBase.instance.RemoveGameRegist();
+            zenretec.transform.parent.SetParent(transform);
             Destroy(this.gameObject);
         });
     }

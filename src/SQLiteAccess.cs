@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One shared connection to a per-user SQLite file, reached through getInstance; CloseDB drops the
@@ -22,7 +23,9 @@ public class SQLiteAccess {
 	private bool isOpen = false; 
 	~SQLiteAccess() {
 		db = null;
-		_instance = null;
+		if (_instance == this) {
+			_instance = null;
+		}
 	}
 	#region init sqlit
 	public SQLiteAccess() {
@@ -186,18 +189,18 @@ public class SQLiteAccess {
 		}
 		sql += classMember[classMember.Length-1]+ ") VALUES(";
 		for (int i = 0; i < classMember.Length-1; i++) {
-			// Only text is quoted and escaped. Integer and double values are inserted as their
-			// ToString text, so they depend on the current culture's number format.
+			// Only text is quoted and escaped. Integer values are inserted as their ToString text;
+			// double values are rewritten with a '.' decimal separator.
 			if(memberType[i] =="text"){
 				sql += "'"+ sqliteEscape(memberValues[i]) +"',";
 			}else if(memberType[i] == "integer" || memberType[i] == "double"){
-				sql += memberValues[i] +",";
+				sql += SqlNumber(memberType[i], memberValues[i]) +",";
 			}
 		}
 		if(memberType[classMember.Length-1] =="text"){
 			sql += "'"+ sqliteEscape(memberValues[classMember.Length-1])+ "');";
 		}else if(memberType[classMember.Length-1] == "integer" || memberType[classMember.Length-1] =="double"){
-			sql += memberValues[classMember.Length-1]+ ");";
+			sql += SqlNumber(memberType[classMember.Length-1], memberValues[classMember.Length-1])+ ");";
 		}
 
 		 q = null;
@@ -230,6 +233,17 @@ public class SQLiteAccess {
 	/// </summary>
 	private static string SqlLiteral(string value){
 		return "'" + (value ?? "").Replace("'", "''") + "'";
+	}
+
+	/// <summary>
+	/// Rewrites a double value, formatted in the current culture, as SQL numeric text.
+	/// </summary>
+	private static string SqlNumber(string type, string value){
+		double d;
+		if(type == "double" && double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out d)){
+			return d.ToString("R", CultureInfo.InvariantCulture);
+		}
+		return value;
 	}
 
 	
@@ -920,9 +934,9 @@ public class SQLiteAccess {
 		// failed sends.
 		if(start != 0){
 			sql = "select count(*) from (select * from "+tableName+" where initiator>0 and "+keyName+
-				"<="+end+" and "+keyName+">="+start +" and msgId != 0 and msgId != -1 order by "+keyName+" desc )";
+				"<="+end.ToString("R", CultureInfo.InvariantCulture)+" and "+keyName+">="+start.ToString("R", CultureInfo.InvariantCulture) +" and msgId != 0 and msgId != -1 order by "+keyName+" desc )";
 		}else{
-			sql = "select count(*) from (select * from "+tableName+" where initiator>0 and "+keyName+"<="+end+" and msgId != 0 and msgId != -1)";
+			sql = "select count(*) from (select * from "+tableName+" where initiator>0 and "+keyName+"<="+end.ToString("R", CultureInfo.InvariantCulture)+" and msgId != 0 and msgId != -1)";
 		}
 		SQLiteQuery q = null;
 		try {

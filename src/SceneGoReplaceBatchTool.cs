@@ -119,7 +119,7 @@ public class SceneGoReplaceBatchTool : MonoBehaviour {
     {
         for (int i = 0; i < replaceGOLs.Count; i++)
         {
-            if (tf.name == replaceGOLs[i].name)
+            if (replaceGOLs[i] && tf.name == replaceGOLs[i].name)
             {
                 GameObject go = Instantiate(replaceGOLs[i]);
                 go.transform.SetParent(tf.parent);

@@ -37,6 +37,10 @@ public class ServerHostManager : MonoBehaviour
     {
         // The last instance to wake becomes the shared instance.
         instance = this;
+        if (httpStaticServersHostList.Count == 0)
+        {
+            httpStaticServersHostList.AddRange(httpDefaultHostList);
+        }
         MessagePassing.AddMessagePassing("Show Ping UI", ShowPingUI);
 
     }
@@ -103,10 +107,10 @@ public class ServerHostManager : MonoBehaviour
         public List<string> videos;
         ~ServerListClass()
         {
-            if (http != null) { http.Clear(); }
-            if (socket != null) { socket.Clear(); }
-            if (resources != null) { resources.Clear(); }
-            if (videos != null) { videos.Clear(); }
+            if (http != null) { http = null; }
+            if (socket != null) { socket = null; }
+            if (resources != null) { resources = null; }
+            if (videos != null) { videos = null; }
         }
     }
     /// <summary>
@@ -171,6 +175,7 @@ public class ServerHostManager : MonoBehaviour
         new IP_Port("shenzhenvps1.nodes.example", 80),
         new IP_Port("slcvps1.nodes.example", 80)
     };
+    private static readonly List<IP_Port> httpDefaultHostList = new List<IP_Port>(httpStaticServersHostList);
 
     public string phpAddress
     {
@@ -306,7 +311,7 @@ public class ServerHostManager : MonoBehaviour
         {
             if (callback == null)
             {
-                PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), UserManager.current.ID, (int)VersionData.VersionInfo.number, "ServerHostManager: GetNextSocketServer >> " + GetLanguageString("NO_SERVER_USE"), (string txt1) => { });
+                PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), (UserManager.current != null ? UserManager.current.ID : 0), (int)VersionData.VersionInfo.number, "ServerHostManager: GetNextSocketServer >> " + GetLanguageString("NO_SERVER_USE"), (string txt1) => { });
                 TipsManager.Instance.ShowCommonTips(GetLanguageString("NETWORK_ERROR"), GetLanguageString("NO_SERVER_USE"),
                 () =>
                 {
@@ -371,6 +376,7 @@ public class ServerHostManager : MonoBehaviour
             web_ip = null;
             socket_ip = null;
             hasGetServerList = false;
+            isRefreshServer = false;
             GetBestWebHost();
         }
     }
@@ -452,7 +458,7 @@ public class ServerHostManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// only once
+    /// One ping round at a time; WebTimer clears isPingingWeb when the round ends.
     /// </summary>
     void GetBestWebHost()
     {
@@ -486,7 +492,7 @@ public class ServerHostManager : MonoBehaviour
         }
         else
         {
-            PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), UserManager.current.ID, (int)VersionData.VersionInfo.number, "ServerHostManager: GetBestWebHost >> " + GetLanguageString("NO_SERVER_USE"), (string txt1) => { });
+            PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), (UserManager.current != null ? UserManager.current.ID : 0), (int)VersionData.VersionInfo.number, "ServerHostManager: GetBestWebHost >> " + GetLanguageString("NO_SERVER_USE"), (string txt1) => { });
             TipsManager.Instance.ShowCommonTips(GetLanguageString("NETWORK_ERROR"), GetLanguageString("NO_SERVER_USE"),
             () =>
             {
@@ -510,6 +516,7 @@ public class ServerHostManager : MonoBehaviour
     void WebTimer()
     {
         CancelInvoke("WebTimer");
+        isPingingWeb = false;
 
         for (int i = 0; i < wList.Count; i++)
         {
@@ -600,10 +607,14 @@ public class ServerHostManager : MonoBehaviour
                 }
                 GetBestSocketHost();
             }
+            else
+            {
+                GetBestSocketHost();
+            }
         }
         else
         {
-            PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), UserManager.current.ID, (int)VersionData.VersionInfo.number, "ServerHostManager: GetServersListOver >> " + GetLanguageString("NETWORK_ERROR_QUIT_GAME"), (string txt1) => { });
+            PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), (UserManager.current != null ? UserManager.current.ID : 0), (int)VersionData.VersionInfo.number, "ServerHostManager: GetServersListOver >> " + GetLanguageString("NETWORK_ERROR_QUIT_GAME"), (string txt1) => { });
             TipsManager.Instance.ShowCommonTips(GetLanguageString("NETWORK_ERROR"), GetLanguageString("NETWORK_ERROR_QUIT_GAME"),
                 () =>
                 {
@@ -822,7 +833,7 @@ public class ServerHostManager : MonoBehaviour
         // Any nonzero network status is treated as offline, which offers only closing the app.
         if (NetworkStatus.GetStatus() != 0)
         {
-            PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), UserManager.current.ID, (int)VersionData.VersionInfo.number, "ServerHostManager: GetBestSocketHost >> " + GetLanguageString("NETWORK_ERROR_QUIT_GAME"), (string txt) => { });
+            PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), (UserManager.current != null ? UserManager.current.ID : 0), (int)VersionData.VersionInfo.number, "ServerHostManager: GetBestSocketHost >> " + GetLanguageString("NETWORK_ERROR_QUIT_GAME"), (string txt) => { });
             TipsManager.Instance.ShowCommonTips(GetLanguageString("NETWORK_ERROR"), GetLanguageString("NETWORK_ERROR_QUIT_GAME"),
                 () =>
                 {
@@ -1360,7 +1371,7 @@ public class ServerHostManager : MonoBehaviour
     /// </summary>
     void TimeoutTryagainTip()
     {
-        PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), UserManager.current.ID, (int)VersionData.VersionInfo.number, "ServerHostManager: TimeoutTryagainTip >> " + GetLanguageString("DO_YOU_WANT_TRY_AGAIN"), (string txt1) => { });
+        PhpManager.main.SendUploadErrorLog(VersionData.VersionInfo.appName, VersionData.VersionInfo.platform.ToString(), (UserManager.current != null ? UserManager.current.ID : 0), (int)VersionData.VersionInfo.number, "ServerHostManager: TimeoutTryagainTip >> " + GetLanguageString("DO_YOU_WANT_TRY_AGAIN"), (string txt1) => { });
         TipsManager.Instance.ShowCommonTips(GetLanguageString("TIME_OUT"), GetLanguageString("DO_YOU_WANT_TRY_AGAIN"),
         () =>
         {
@@ -1393,6 +1404,7 @@ public class ServerHostManager : MonoBehaviour
     /// </summary>
     private void InitSocketOver()
     {
+        pingSocketTimes = 0;
         if (initOver != null)
         {
             initOver();

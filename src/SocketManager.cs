@@ -331,7 +331,7 @@ public class SocketManager : MonoBehaviour
         socketMsg.callback = requestCallback;
         // A callback registered for a cmd replaces the earlier one. A second request with the same
         // cmd therefore takes over the reply handler.
-        msgCallbackMap[sendData["cmd"].ToString()] = socketMsg;
+        lock (msgCallbackMap) { msgCallbackMap[sendData["cmd"].ToString()] = socketMsg; }
         sendData["_c"] = IncreaseSendNumber();
         BeginSendMessage(new MsgObject(MsgObject.WriteObject(sendData), true));
     }
@@ -379,7 +379,7 @@ public class SocketManager : MonoBehaviour
             return null;
         }
 
-        msgCallbackMap[cmd] = new SocketMsg { callback = requestEvent };
+        lock (msgCallbackMap) { msgCallbackMap[cmd] = new SocketMsg { callback = requestEvent }; }
         return cmd;
     }
 
@@ -431,7 +431,7 @@ public class SocketManager : MonoBehaviour
         // can deserialize the JSON payload into that type off the main thread.
         var cmd = t.ToString() + '.' + ProtoCmd.ToString();
 
-        msgCallbackMap[cmd] = new SocketMsg { callback = requestEvent, msgType = typeof(T) };
+        lock (msgCallbackMap) { msgCallbackMap[cmd] = new SocketMsg { callback = requestEvent, msgType = typeof(T) }; }
         return cmd;
     }
 
@@ -450,7 +450,7 @@ public class SocketManager : MonoBehaviour
         }
 
         var cmd = ProtoCmd;
-        msgCallbackMap[cmd] = new SocketMsg { callback = requestEvent, msgType = typeof(T) };
+        lock (msgCallbackMap) { msgCallbackMap[cmd] = new SocketMsg { callback = requestEvent, msgType = typeof(T) }; }
         return cmd;
     }
 
@@ -472,9 +472,12 @@ public class SocketManager : MonoBehaviour
     /// <param name="cmdStr"></param>
     public void UnRegisterMessageHandler(string cmdStr)
     {
-        if (msgCallbackMap.ContainsKey(cmdStr))
+        lock (msgCallbackMap)
         {
-            msgCallbackMap.Remove(cmdStr);
+            if (msgCallbackMap.ContainsKey(cmdStr))
+            {
+                msgCallbackMap.Remove(cmdStr);
+            }
         }
     }
 
@@ -512,7 +515,10 @@ public class SocketManager : MonoBehaviour
         workTime = 0;
         totalWorkTime = 0;
         waitAckList.Clear();
-        sendMsgList.Clear();
+        lock (sendMsgList)
+        {
+            sendMsgList.Clear();
+        }
     }
 
     /// <summary>
@@ -581,7 +587,7 @@ public class SocketManager : MonoBehaviour
 
         if (msgCallbackMap != null)
         {
-            msgCallbackMap.Clear();
+            lock (msgCallbackMap) { msgCallbackMap.Clear(); }
         }
     }
     void Update()
@@ -724,11 +730,17 @@ public class SocketManager : MonoBehaviour
             if (MsgType == SerialType.JSON)
             {
                 //判断是否有回调 处理 
-                if (msgCallbackMap.ContainsKey(msg.GetCmd()) && msgCallbackMap[msg.GetCmd()].msgType != null)
+                Type msgType = null;
+                SocketMsg socketMsg;
+                lock (msgCallbackMap)
+                {
+                    if (msgCallbackMap.TryGetValue(msg.GetCmd(), out socketMsg)) msgType = socketMsg.msgType;
+                }
+                if (msgType != null)
                 {
                     // Deserializes on the worker thread into the type given at registration. This
                     // happens only for JSON and only when a type was registered.
-                    var readMethod = msg.GetType().GetMethod("ReadObject").MakeGenericMethod(new Type[] { msgCallbackMap[msg.GetCmd()].msgType });
+                    var readMethod = msg.GetType().GetMethod("ReadObject").MakeGenericMethod(new Type[] { msgType });
                     msg.obj = readMethod.Invoke(msg, new object[] { true });
                 }
             }

@@ -89,9 +89,9 @@ namespace SocktProtocol
         public int code;              //返回码
         public string msg;            //返回消息
         /// <summary>
-        /// The only constructor takes an id, so MessagePack needs some other way to build this when
-        /// a response comes back.
+        /// The parameterless constructor lets MessagePack build this when a response comes back.
         /// </summary>
+        public EveryDayQuestAcceptData() { }
         public EveryDayQuestAcceptData(int id)
         {
             quest_id = id;
@@ -193,7 +193,7 @@ namespace SocktProtocol
         ~ReciveMainQuestPremiseConditionData()
         {
             if (result != null)
-                result.Clear();
+                result = null;
         }
         /// <summary>
         /// Starts empty so a reply without conditions still yields a usable list.

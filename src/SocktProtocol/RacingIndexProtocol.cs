@@ -73,7 +73,7 @@ namespace SocktProtocol{
         ~ReceiveRacingRankingData()
         {
             if (list != null) 
-                list.Clear();
+                list = null;
         }
         /// <summary>
         /// Starts empty so GetRankingList returns an empty list instead of throwing.
@@ -111,7 +111,7 @@ namespace SocktProtocol{
         ~ReceiveRacingRewardsData()
         {
             if (list != null) 
-                list.Clear();
+                list = null;
         }
 
         /// <summary>

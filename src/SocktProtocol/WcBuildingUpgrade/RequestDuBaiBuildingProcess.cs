@@ -22,6 +22,9 @@ namespace SocktProtocol.WcBuildingUpgrade
 		/// </summary>
 		public List<DuBaiBuildingProcessItemInfo> item_list;
 
+		public RequestDuBaiBuildingProcess():base("WcAloneBuilding.getBuildingProgress") {
+		}
+
 		public RequestDuBaiBuildingProcess(int id):base("WcAloneBuilding.getBuildingProgress") {
 			this.model_id = id;
 		}
@@ -52,6 +55,9 @@ namespace SocktProtocol.WcBuildingUpgrade
 		public int level;
 		public int item_id;
 		public int amount;
+
+		public RequestDuBaiBuildingUpGrade():base("WcAloneBuilding.donate") {
+		}
 
 		/// <summary>
 		/// num is the donation count that the server checks, which gives codes 4 and 6.

@@ -45,6 +45,8 @@ namespace Sound{
         private static Dictionary<string, GameObject> forbidPlayDic = new Dictionary<string, GameObject>();
         // 禁止播放背景音乐
         private static Dictionary<string, GameObject> banBgMusicPlayDic = new Dictionary<string, GameObject>();
+        // 播放结束回调协程记录
+        private Dictionary<AudioSource, Coroutine> playCallBackRoutines = new Dictionary<AudioSource, Coroutine>();
         #endregion
         /// <summary>
         /// 初始化
@@ -159,14 +161,11 @@ namespace Sound{
         /// <param name="triggerName"></param>
         public static void RemoveBanBgMusicPlay(string triggerName)
         {
-            // A destroyed trigger is not removed here; it still counts in Count below until the
-            // dictionary is cleared, and music stays off.
+            // The entry is removed even when its trigger was already destroyed, so it no longer
+            // counts in Count below.
             if (banBgMusicPlayDic.ContainsKey(triggerName))
             {
-                if (banBgMusicPlayDic[triggerName] != null)
-                {
-                    banBgMusicPlayDic.Remove(triggerName);
-                }
+                banBgMusicPlayDic.Remove(triggerName);
             }
             // Music resumes only when no ban of any name remains, e.g. two triggers set then one
             // removed keeps music off.
@@ -343,11 +342,20 @@ namespace Sound{
                 audioSource.name = audioSource.clip.name;
             }
             // 写入声音播放结束 事件委托
+            Coroutine oldRoutine;
+            if (playCallBackRoutines.TryGetValue(audioSource, out oldRoutine))
+            {
+                if (oldRoutine != null)
+                {
+                    StopCoroutine(oldRoutine);
+                }
+                playCallBackRoutines.Remove(audioSource);
+            }
             if (!isloop)
             {
                 // Non-looping sounds get a timed cleanup; looping ones stay until stopped or
                 // cleared.
-                StartCoroutine(PlaySoundWithCallBack(audioSource, type));
+                playCallBackRoutines[audioSource] = StartCoroutine(PlaySoundWithCallBack(audioSource, type));
             }
             audioSource.loop = isloop;
             audioSource.Play();
@@ -368,6 +376,7 @@ namespace Sound{
             // does not extend this wait.
             float playTime = audioClip != null && audioClip.length >= 0.5f ? audioClip.length : 0.5f;
             yield return new WaitForSeconds(playTime);
+            playCallBackRoutines.Remove(audioSource);
             // 声音播放完成回调
             // 如果是3d音频
             if (type == SoundType.S3d)

@@ -29,12 +29,15 @@ public class SoundURLConfig
 	}
 
 	/// <summary>
-	/// Clears the shared reference when an instance is finalized. The next read of Instance then
+	/// Clears the shared reference when the current shared instance is finalized. The next read of Instance then
 	/// builds a new one with default paths.
 	/// </summary>
 	~SoundURLConfig()
 	{
-		_instance = null;
+		if (_instance == this)
+		{
+			_instance = null;
+		}
 	}
 
 	public string TRIVIA_CUTDOWN_NUM_3 = "sounds/countdown_3.mp3";

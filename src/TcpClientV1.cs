@@ -63,11 +63,12 @@ public class TcpClientV1 : ClientBase
             // Reconnecting closes the previous socket before a new one is created.
             if (IsSocketConnected())
             {
+                var lastLocalEndPoint = mSocket.LocalEndPoint;
                 Close(TAG + "Function:Connection >> Reconnecting, Close last time Connected Socket：LocalEndPoint=" +
-                      mSocket.LocalEndPoint + "  Time=" + DateTime.Now);
+                      lastLocalEndPoint + "  Time=" + DateTime.Now);
                 UpdateConnStatus(SocketStatus.Disconnected,
                     TAG + "Function:Connection >> Reconnecting, Close last time Connected Socket：LocalEndPoint=" +
-                    mSocket.LocalEndPoint);
+                    lastLocalEndPoint);
             }
 
 
@@ -263,7 +264,15 @@ public class TcpClientV1 : ClientBase
         var socketTT = ar.AsyncState as Socket;
         var error = SocketError.SocketError;
         // Send failures are only logged. The connection status is left unchanged.
-        socketTT.EndSend(ar, out error);
+        try
+        {
+            socketTT.EndSend(ar, out error);
+        }
+        catch (ObjectDisposedException ex)
+        {
+            Debug.Log(TAG + "Function:sendCallback  " + ex.Message);
+            return;
+        }
         if (error != SocketError.Success)
         {
             Debug.Log(TAG + "Function:sendCallback  SocketError=" + error);

@@ -36,7 +36,8 @@ namespace ThreadFactory
             if (Instance)
             {
                 var threadProcess = new ThreadProcess(start, OnCallBack);
-                threaPool.Add(threadProcess);
+                lock (lockObj)
+                    threaPool.Add(threadProcess);
                 threadProcess.Start(delay, data);
                 return threadProcess;
             }
@@ -48,7 +49,8 @@ namespace ThreadFactory
             if (Instance)
             {
                 var threadProcess = new ThreadProcess(OnCallBack);
-                threaPool.Add(threadProcess);
+                lock (lockObj)
+                    threaPool.Add(threadProcess);
                 threadProcess.Start(delay);
                 return threadProcess;
             }
@@ -125,8 +127,9 @@ namespace ThreadFactory
                         index--;
                         if (funList.Count <= 0)
                             break;
-                        funList[0].Call();
+                        var notify = funList[0];
                         funList.RemoveAt(0);
+                        notify.Call();
                     }
                 }
             }

@@ -72,7 +72,8 @@ namespace ThreadFactory
         public void Dispose()
         {
             // end is cleared before Stop so disposing never fires the end callback.
-            threadFunList.Clear();
+            lock (threadFunList)
+                threadFunList.Clear();
             end = null;
             Stop();
             if (thread != null)
@@ -95,59 +96,68 @@ namespace ThreadFactory
 
         public void AddFun(Action fun)
         {
-            threadFunList.Add(new Pack(fun));
+            lock (threadFunList)
+                threadFunList.Add(new Pack(fun));
         }
 
         public void AddFun<T>(T data, Action<T> fun)
         {
-            threadFunList.Add(new Pack1<T>(data, fun));
+            lock (threadFunList)
+                threadFunList.Add(new Pack1<T>(data, fun));
         }
 
         public void AddFun(Action<Action> fun, Action callback)
         {
-            threadFunList.Add(new Pack2(fun, callback));
+            lock (threadFunList)
+                threadFunList.Add(new Pack2(fun, callback));
         }
 
         public void AddFun<T>(Action<Action<T>> fun, Action<T> callback)
         {
-            threadFunList.Add(new Pack3<T>(fun, callback));
+            lock (threadFunList)
+                threadFunList.Add(new Pack3<T>(fun, callback));
         }
 
         public void AddFun<T1>(T1 data, Action<T1, Action> fun, Action callback)
         {
-            threadFunList.Add(new Pack4<T1>(data, fun, callback));
+            lock (threadFunList)
+                threadFunList.Add(new Pack4<T1>(data, fun, callback));
         }
 
         public void AddFun<T1, T2>(T1 data, Action<T1, Action<T2>> fun, Action<T2> callback)
         {
-            threadFunList.Add(new Pack5<T1, T2>(data, fun, callback));
+            lock (threadFunList)
+                threadFunList.Add(new Pack5<T1, T2>(data, fun, callback));
         }
 
         /// <summary>
-        /// Runs and removes the head job. It returns true whenever an entry was taken, including a
+        /// Removes and runs the head job. It returns true whenever an entry was taken, including a
         /// null one, and false when the queue is empty.
         /// </summary>
         public bool Next()
         {
-            if (threadFunList.Count > 0)
+            IPack pack;
+            lock (threadFunList)
             {
-                try
-                {
-                    if (threadFunList[0] != null)
-                        threadFunList[0].Call();
-                }
-                catch (Exception exception)
-                {
-                    Debug.LogError("thread error: " + (threadFunList[0] == null
-                                       ? " fun is null. "
-                                       : threadFunList[0].GetName() + ", ") + exception.Message);
-                }
-                // Removed even after an exception, so one failing job never blocks the jobs behind
+                if (threadFunList.Count == 0)
+                    return false;
+                pack = threadFunList[0];
+                // Removed before it runs, so one failing job never blocks the jobs behind
                 // it.
                 threadFunList.RemoveAt(0);
-                return true;
             }
-            return false;
+            try
+            {
+                if (pack != null)
+                    pack.Call();
+            }
+            catch (Exception exception)
+            {
+                Debug.LogError("thread error: " + (pack == null
+                                   ? " fun is null. "
+                                   : pack.GetName() + ", ") + exception.Message);
+            }
+            return true;
         }
     }
 }

@@ -165,6 +165,7 @@ public class TrivialNotice : MonoBehaviour
         else
         {
             noticeTimer.text = "";
+            cutdownCallback = callback;
         }
         // Unlike TipsTwoBtn, this is set even without a countdown, so it carries over to later
         // notices.
@@ -226,6 +227,7 @@ public class TrivialNotice : MonoBehaviour
         else
         {
             noticeTimer.text = "";
+            cutdownCallback = callback;
         }
         UIManagerLuaEx.AddMEvt(UIManager.Instance, "TriviaNotice", "Btn_accept", this, UIEventType.mouseClick, (GameObject obj) =>
         {

@@ -21,7 +21,7 @@ public class USER
 
     /// <summary>
     /// Runs only when the garbage collector finalizes the object, at no fixed time, so nothing may
-    /// depend on when the dictionary is cleared.
+    /// depend on when the dictionary reference is dropped.
     /// </summary>
     ~USER()
     {
@@ -30,7 +30,7 @@ public class USER
         relation = null;
 
         if (saveTriviaQuestionDic != null)
-            saveTriviaQuestionDic.Clear();
+            saveTriviaQuestionDic = null;
     }
 
     public double LoginLocalTime
@@ -61,13 +61,14 @@ public class USER
 
     /// <summary>
     /// A user counts as a guest when the group name equals the text of GROUP_NAME.guest, which is
-    /// "guest". The comparison is exact and case-sensitive.
+    /// "guest" (exact and case-sensitive), or when the group name is null, Login_Name is empty and
+    /// Login_Times is 0.
     /// </summary>
     public bool isGuestMode
     {
         get
         {
-            if (admin_group_name == GROUP_NAME.guest.ToString() || (admin_group_name == null && Login_Name == null && Login_Times == 0))
+            if (admin_group_name == GROUP_NAME.guest.ToString() || (admin_group_name == null && string.IsNullOrEmpty(Login_Name) && Login_Times == 0))
             {
                 return true;
             }

@@ -301,6 +301,11 @@ public class UWebRequestCombined
 						break;
 					}
 				}
+				if (string.IsNullOrEmpty(error) && saveIndex < wdr.savePathLs.Count)
+				{
+					error = string.Format("Data incomplete,saved:{0},expected:{1},totalLength:{2}", saveIndex, wdr.savePathLs.Count, cacheBuffer.Length);
+					wdr.isSucceed = false;
+				}
 			}
 		}
 

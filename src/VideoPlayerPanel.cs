@@ -46,6 +46,7 @@ public class VideoPlayerPanel : MonoBehaviour {
     private Camera mainCamera;
     private List<VideoChineseConfig> chineseItemList = null;
     private int chineseIdx = 0;
+    private string currentVideoName;
 
     private void Awake() {
         // Awake raises the frame-rate setting and marks loading. OnDestroy reverses both.
@@ -185,8 +186,8 @@ public class VideoPlayerPanel : MonoBehaviour {
         TipsManager.Instance.ShowCommonTips(LanguangeEx.Lang(this, PanelEnum.CommonTips, "2"),
             LanguangeEx.Lang(this, PanelEnum.CommonTips, "34"),
             () => {
-                // The retry uses vData.path, which is set only by the VideoData overload of Open.
-                playEDUVideo(vData.path);
+                // The retry reloads the video name last passed to playEDUVideo.
+                playEDUVideo(currentVideoName, isShowFinishedInOnboarding, TaskCallback);
             },
             () => {
                 ClosePanel();
@@ -434,6 +435,17 @@ public class VideoPlayerPanel : MonoBehaviour {
     }
 
     private void SetChineseText() {
+        if (chineseItemList == null || chineseItemList.Count == 0) {
+            return;
+        }
+        int last = chineseItemList.Count - 1;
+        if ((chineseIdx == -1 && vPlayer.time <= chineseItemList[last].End) || (chineseIdx > 0 && vPlayer.time < chineseItemList[chineseIdx - 1].End)) {
+            chineseIdx = 0;
+            while (chineseIdx < last && vPlayer.time >= chineseItemList[chineseIdx + 1].Start) {
+                ++chineseIdx;
+            }
+            UIManager.Instance.SetActive(PanelEnum.VideoPlayerPanel, "ChineseText", true);
+        }
         if (chineseIdx == -1) {
             return;
         }
@@ -453,7 +465,7 @@ public class VideoPlayerPanel : MonoBehaviour {
             }
         } else {
             // After the last entry the subtitle text is hidden, and it stays hidden until
-            // playEDUVideo loads a new list.
+            // playback moves back before the last entry ends.
             chineseIdx = -1;
             UIManager.Instance.SetActive(PanelEnum.VideoPlayerPanel, "ChineseText", false);
         }
@@ -613,6 +625,7 @@ public class VideoPlayerPanel : MonoBehaviour {
     private void playEDUVideo(string videoName, bool isShowFinished = false, Action<bool> _taskCallback = null) {
         TaskCallback = _taskCallback;
         isShowFinishedInOnboarding = isShowFinished;
+        currentVideoName = videoName;
         UIManager.Instance.SetActive(PanelEnum.VideoPlayerPanel, "LoadingText", true);
         string strPath = EduDataManager.Instance.VideoServerIP + videoName + EduDataManager.Instance.VideoFormat;
         Debug.Log("load path:" + strPath);

@@ -506,6 +506,10 @@ public class VideoQuestionPanel : MonoBehaviour
                                     // The bar shows questions cleared over the total. For example,
                                     // moving to index 1 of 4 gives 0.25.
                                     SetQuestQuestionProgress((currentQuestionIndex*1.0f)/(EduManager.Instance.questCurrentQuestionIndex.Count*1.0f));
+                                    for (int i = 0; i < AnswerItemList.Count; ++i)
+                                    {
+                                        AnswerItemList[i].gameObject.SetActive(false);
+                                    }
                                     EduDataManager.Instance.GetOpenQuestion(EduManager.Instance.questCurrentQuestionIndex[currentQuestionIndex], VideoQuestionCallback);
                                 }
                                 else

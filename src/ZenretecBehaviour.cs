@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System;
+using System.Globalization;
 using CharacterSpace;
 using System.Collections.Generic;
 using MelvaVo;
@@ -49,7 +50,7 @@ public class ZenretecBehaviour : MonoBehaviour
                 if (value == BehaviourState.Jump)
                 {
                     PlaySound.Play3DSound(SoundURLConfig.Instance.JUMP, audioSource, false);
-                    if (RoomManager.main != null && RoomManager.main.TYPE == CustomData.Map.MapType.Camp)
+                    if (RoomManager.main != null && RoomManager.main.TYPE == CustomData.Map.MapType.Camp && vfxsList != null && vfxsList.Count == 4)
                     {
                         // In Camp maps, vfxsList is indexed as 0 idle, 1 jump, 2 run and 3 light.
                         // Each move state first clears a snapshot of the current vehicle effects,
@@ -71,7 +72,7 @@ public class ZenretecBehaviour : MonoBehaviour
                     {
                         audioSource.Stop();
                     }
-                    if (RoomManager.main != null && RoomManager.main.TYPE == CustomData.Map.MapType.Camp)
+                    if (RoomManager.main != null && RoomManager.main.TYPE == CustomData.Map.MapType.Camp && vfxsList != null && vfxsList.Count == 4)
                     {
                         RemoveVehicleEffects(VehicleVFXList.GetRange(0, VehicleVFXList.Count), 0.5f);
                         PlayVfxByPaths(vfxsList[2]);
@@ -88,7 +89,7 @@ public class ZenretecBehaviour : MonoBehaviour
                     {
                         audioSource.Stop();
                     }
-                    if (RoomManager.main != null && RoomManager.main.TYPE == CustomData.Map.MapType.Camp)
+                    if (RoomManager.main != null && RoomManager.main.TYPE == CustomData.Map.MapType.Camp && vfxsList != null && vfxsList.Count == 4)
                     {
                         RemoveVehicleEffects(VehicleVFXList.GetRange(0, VehicleVFXList.Count), 0.5f);
                         PlayVfxByPaths(vfxsList[0], true);
@@ -767,8 +768,8 @@ public class ZenretecBehaviour : MonoBehaviour
         if (paths.Length == 3)
         {
             vfxData.path = paths[0];
-            vfxData.delay = float.Parse(paths[1]);
-            vfxData.life = float.Parse(paths[2]);
+            vfxData.delay = float.Parse(paths[1], CultureInfo.InvariantCulture);
+            vfxData.life = float.Parse(paths[2], CultureInfo.InvariantCulture);
             return vfxData;
         }
         return null;

@@ -557,8 +557,8 @@ public class ZenretecBrBehaviour : ZenretecBehaviour
             }
             SitDownState = BehaviourState.No;
         }
-        // A final replay of the public State, which is the cast form while casting.
-        UpdateState(State);
+        // On foot only, a final replay of the public State, which is the cast form while casting.
+        if (animaState == ItemKind.All) { UpdateState(State); }
         if (player != null && player.Attribute != null && player.Attribute.id == UserManager.current.ID) { UIManager.Instance.GetPlane<ZenretecKeyBoard>("Keyboard").ShowOrHideAnimation(animaState == ItemKind.All); }
         //失效再生效
         if (anima != null && anima.Length > 0 && anima[anima.Length - 1] != null) { anima[anima.Length - 1].gameObject.SetActive(false); anima[anima.Length - 1].gameObject.SetActive(true); }

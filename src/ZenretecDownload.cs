@@ -198,8 +198,8 @@ public class ZenretecDownload : MonoBehaviour
 
         public void UpdateProgress(TaskState state)
         {
-            // Abort is never stored here; only Dispose sets state to Abort, which makes a
-            // still-queued task be skipped.
+            // Abort is never stored here; Abort and Dispose set state to Abort directly, which
+            // makes a still-queued task be skipped.
             if (state == TaskState.Abort) return;
 
             this.state = state;
@@ -211,6 +211,7 @@ public class ZenretecDownload : MonoBehaviour
         public void Abort()
         {     
             UpdateProgress(TaskState.Abort);
+            state = TaskState.Abort;
             if(request != null)
             request.Abort();
         }

@@ -381,8 +381,8 @@ public class ZenretecGuidePanel : Window
         Destroy(gameObject);
     }
     /// <summary>
-    /// OK always closes the panel at the end, including gotoFarm5. That case re-inits to
-    /// noneFarmPos and then closes right away.
+    /// OK closes the panel at the end, except when gotoFarm5 re-inits to noneFarmPos. That
+    /// message stays shown until OK is pressed again.
     /// </summary>
     private void OnOkBtn()
     {
@@ -408,6 +408,7 @@ public class ZenretecGuidePanel : Window
                 if (mGuide.InitPlant())
                 {
                     InitInfo(id, ZenretecGuideManager.GuideType.noneFarmPos);
+                    return;
                 }
                 break;
         }

@@ -71,7 +71,7 @@ public class ZenretecLanguage : MonoBehaviour
               case LanguageType.english:
                     return " has harvested ";
               case LanguageType.chinese:
-                    return "哈哈哈";
+                    return " 收获 ";
                 default:
                     return " has harvested ";
             }

@@ -186,12 +186,12 @@ public class ZenretecStandCountSetting : MonoBehaviour
             gameObject.SetActive(false); // 先关了...
             TipsManager.Instance.ShowCommonTips(LanguangeEx.Lang(this, PanelEnum.None, "16"), LanguangeEx.Lang(this, PanelEnum.CommonTips, "27"), () => // 弹钱提示框
             {
-                // PutOff confirm: currCount equals totalCount, so OnOKClick submits totalCount -
-                // totalCount = 0, taking everything off. Update confirm: currCount 0 is submitted
+                // PutOff confirm: currCount is 0, so OnOKClick submits totalCount - 0 = totalCount,
+                // taking everything off. Update confirm: currCount 0 is submitted
                 // as the amount.
                 if (mPanelName == PanelName.PutOff)
                 {
-                    currCount = totalCount;
+                    currCount = 0;
                 }
                 else
                 {

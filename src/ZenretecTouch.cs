@@ -17,6 +17,8 @@ public class ZenretecTouch : EventTrigger {
 
 	private float pointDownTime = 0.5f;
 
+	private bool releasedAfterLongPress;
+
 	public float LongPressThreshold = 0.5f;
 
 	public float deltaPinch = 0;
@@ -251,7 +253,7 @@ public class ZenretecTouch : EventTrigger {
 	{
 		// A click is dropped if it ended a long press or a drag. A long hold therefore never
 		// raises OnClick.
-		if (!IsLongPress && !eventData.dragging)
+		if (!IsLongPress && !releasedAfterLongPress && !eventData.dragging)
 		{
 			if (!doubleClick (eventData)) {
 				base.OnPointerClick (eventData);
@@ -264,6 +266,7 @@ public class ZenretecTouch : EventTrigger {
 	public override void OnPointerDown(PointerEventData eventData)
 	{
 		base.OnPointerDown(eventData);
+		releasedAfterLongPress = false;
 		pointDownData = eventData;
 		pointDownTime = 	Time.realtimeSinceStartup;
 	}
@@ -291,6 +294,7 @@ public class ZenretecTouch : EventTrigger {
 		base.OnPointerUp(eventData);
 		// Releasing a different pointer leaves the tracked press in place.
 		if (pointDownData != null && pointDownData.pointerId == eventData.pointerId) {
+			releasedAfterLongPress = IsLongPress;
 			Clear ();
 		}
 	}

@@ -66,13 +66,13 @@ namespace AnimalMoveProtocol
         public List<AnimalMoveData> list = null;
 
         /// <summary>
-        /// The finalizer only empties the list, and runs only after the object is already
+        /// The finalizer only drops the list reference, and runs only after the object is already
         /// unreachable.
         /// </summary>
         ~AnimalMoveListData()
         {
             if (list != null)
-                list.Clear();
+                list = null;
         }
     }
 	

@@ -60,7 +60,7 @@ namespace CTFGameSpace{
 
 		~CTFPlayerRoomData(){
 			if (user_info != null) {
-				user_info.Clear ();
+				user_info = null;
 			}
 		}
 	}
@@ -376,7 +376,7 @@ namespace CTFGameSpace{
 
 		~CTFRankingData(){
 			if (ranking != null) {
-				ranking.Clear ();
+				ranking = null;
 			}
 		}
 	}
@@ -404,7 +404,7 @@ namespace CTFGameSpace{
 		public List<FightingData> data;
 		~FightingDataInfo(){
 			if (data != null) {
-				data.Clear ();
+				data = null;
 			}
 		}
 	}
@@ -824,7 +824,7 @@ namespace CTFGameSpace{
 		public List<CTFSupplyConfig> list;
 		~CTFSupplyData(){
 			if (list != null) {
-				list.Clear ();
+				list = null;
 			}
 		}
 	}
@@ -847,7 +847,7 @@ namespace CTFGameSpace{
 		public List<CTFApplyCommand> list;
 		~CTFGetApplyCommand(){
 			if (list != null) {
-				list.Clear ();
+				list = null;
 			}
 		}
 	}

@@ -156,7 +156,7 @@ public class UnreadOrHistoryMessage : Cmd
     {
         if (list!=null)
         {
-            list.Clear();
+            list = null;
         }
     }
     // General message attribute

@@ -52,13 +52,13 @@ public class SendGarageLvHttpData : Cmd
     {
         if (data != null)
         {
-            data.Clear();
+            data = null;
         }
     }
     public List<IDData> data;
     public SendGarageLvHttpData() { }
     /// <summary>
-    /// The list is stored by reference, so the finalizer clears the caller's own list.
+    /// The list is stored by reference; the finalizer only drops it, so the caller's list is kept.
     /// </summary>
     public SendGarageLvHttpData(List<IDData> ids)
     {

@@ -38,14 +38,14 @@ public class NeedMaterial
 public class Drawing
 {
     /// <summary>
-    /// Clearing here empties the materials list for any other holder of the same list once the
-    /// drawing is collected.
+    /// Only the reference is dropped here, so any other holder of the same materials list keeps
+    /// its contents once the drawing is collected.
     /// </summary>
     ~Drawing()
     {
         if (materials!=null)
         {
-            materials.Clear();
+            materials = null;
         }
     }
     public int drawing_id;
@@ -101,7 +101,7 @@ public class CheckProductStatusClass : Cmd
 }
 
 /// <summary>
-/// The list is null when the key is absent, and the finalizer checks for that before clearing.
+/// The list is null when the key is absent, and the finalizer checks for that before dropping it.
 /// </summary>
 [MessagePackObject(true)]
 public class PaintingDrawingList : Cmd
@@ -110,7 +110,7 @@ public class PaintingDrawingList : Cmd
     {
         if (list!=null)
         {
-            list.Clear();
+            list = null;
         }
     }
     public List<PaintingDrawing> list;

@@ -38,13 +38,13 @@ public class NeedMaterialClass
 public class MakeJuiceDrawClass
 {
     /// <summary>
-    /// Clearing here empties a materials list that may still be shared with other objects.
+    /// Only the reference is dropped here; a materials list shared with other objects stays intact.
     /// </summary>
     ~MakeJuiceDrawClass()
     {
         if (materials!=null)
         {
-            materials.Clear();
+            materials = null;
         }
     }
     public List<NeedMaterialClass> materials; //需求物資

@@ -191,7 +191,7 @@ namespace MapCopySpace{
 
 		~BlueprintData(){
 			if (blueprintItemData != null) {
-				blueprintItemData.Clear ();
+				blueprintItemData = null;
 			}
 		}
 		///获取当前蓝图数据

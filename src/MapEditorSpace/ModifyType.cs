@@ -23,15 +23,15 @@ namespace MapEditorSpace
         public float rotateAngle;
 
         /// <summary>
-        /// Runs only when the collector finalizes the record, so clearing deps here frees nothing
-        /// on time.
+        /// Runs only when the collector finalizes the record; it drops its reference to deps and
+        /// leaves the list intact for any other holder.
         /// </summary>
         ~ModifyRecord()
         {
             selected = null;
             if (deps != null)
             {
-                deps.Clear();
+                deps = null;
             }
         }
     }

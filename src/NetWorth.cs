@@ -29,7 +29,7 @@ public class GlobalRankings : Cmd//世界排行
     {
         if (total_asset != null)
         {
-            total_asset.Clear();
+            total_asset = null;
         }
     }
      
@@ -109,7 +109,7 @@ public class IdentityData : Cmd
     {
         if (team!=null)
         {
-            team.Clear();
+            team = null;
         }
     }
     public int user_id;//用户 id
@@ -146,7 +146,7 @@ public class BusinessesData : Cmd
     {
         if (list != null)
         {
-            list.Clear();
+            list = null;
         }
     }
     /// <summary>

@@ -42,7 +42,7 @@ public class PopupAddTeacher : Window
         {
             if (data != null)
             {
-                data.Clear();
+                data = null;
             }
         }
     }

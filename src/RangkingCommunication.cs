@@ -20,7 +20,7 @@ public class RankingReceiveData : Cmd
     {
         if (ranking_list != null)
         {
-            ranking_list.Clear();
+            ranking_list = null;
         }
     }
     public int total;
@@ -77,7 +77,7 @@ public class AcceptDonationsRankData : Cmd
     {
         if (list!=null)
         {
-            list.Clear();
+            list = null;
         }
     }
     public int page;
@@ -93,7 +93,7 @@ public class AcceptDebaiDonationsRankData : Cmd
     {
         if (rank_list!=null)
         {
-            rank_list.Clear();
+            rank_list = null;
         }
     }
     public int page;

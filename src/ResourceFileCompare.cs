@@ -24,12 +24,12 @@ public class ResourceFileCompare
         remoteConfig = localConfig = null;
         if (taskList != null)
         {
-            taskList.Clear();
+            taskList = null;
         }
 
         if (ResWebUrls != null)
         {
-            ResWebUrls.Clear();
+            ResWebUrls = null;
         }
 
         if (localConfigDic != null)

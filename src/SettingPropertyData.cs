@@ -16,21 +16,21 @@ public class CarParamGroup
 
     /// <summary>
     /// The finalizer runs on the garbage collector's thread at a time that cannot be predicted, so
-    /// the lists may not be cleared while the object is still reachable.
+    /// it only drops the list references and leaves the lists intact for any other holder.
     /// </summary>
     ~CarParamGroup()
     {
         if (carParams != null)
         {
-            carParams.Clear();
+            carParams = null;
         }
         if (wheelParams != null)
         {
-            wheelParams.Clear();
+            wheelParams = null;
         }
         if (nitroParams != null)
         {
-            nitroParams.Clear();
+            nitroParams = null;
         }
     }
 }

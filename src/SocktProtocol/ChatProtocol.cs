@@ -47,9 +47,9 @@ namespace SocktProtocol
         ~ReciveCitizenList()
         {
             if (online != null)
-                online.Clear();
+                online = null;
             if (not_online != null)
-                not_online.Clear();
+                not_online = null;
         }
 
         /// <summary>
@@ -153,7 +153,7 @@ namespace SocktProtocol
         ~GetZenretecConnectUserList()
         {
             if (list != null) 
-                list.Clear();
+                list = null;
         }
     }
     /// <summary>
@@ -259,7 +259,7 @@ namespace SocktProtocol
         ~TeamData()
         {
             if (data != null)
-                data.Clear();
+                data = null;
         }
     }
 
@@ -292,7 +292,7 @@ namespace SocktProtocol
         ~ReadHistoryMsgs()
         {
             if (list != null)
-                list.Clear();
+                list = null;
         }
     }
 
@@ -304,11 +304,11 @@ namespace SocktProtocol
         ~PhoneChatHistoryMsgs()
         {
             if (privates != null)
-                privates.Clear();
+                privates = null;
             if (team != null)
-                team.Clear();
+                team = null;
             if (newFriends != null)
-                newFriends.Clear();
+                newFriends = null;
         }
         /// <summary>
         /// Any of these may be null; the finalizer checks each one.

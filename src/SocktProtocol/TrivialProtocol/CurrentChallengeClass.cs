@@ -53,13 +53,13 @@ namespace SocktProtocol.TrivialProtocol
         public List<Question> questions;
 
         /// <summary>
-        /// Clears questions when the object is finalized, only if the list is not null.
+        /// Drops the questions reference when the object is finalized; the list is left intact.
         /// </summary>
         ~GetQuestionListClass()
         {
             if (questions != null)
             {
-                questions.Clear();
+                questions = null;
             }
         }
     }
@@ -89,13 +89,13 @@ namespace SocktProtocol.TrivialProtocol
         public List<RankingClass> ranking;
 
         /// <summary>
-        /// Clears ranking on finalization if it is not null.
+        /// Drops the ranking reference on finalization; the list is left intact.
         /// </summary>
         ~RankingListClass()
         {
             if (ranking != null)
             {
-                ranking.Clear();
+                ranking = null;
             }
         }
     }
@@ -115,13 +115,13 @@ namespace SocktProtocol.TrivialProtocol
         public List<MemberRankingClass> users_ranking;
 
         /// <summary>
-        /// Clears users_ranking on finalization if it is not null.
+        /// Drops the users_ranking reference on finalization; the list is left intact.
         /// </summary>
         ~TeamRankingClass()
         {
             if (users_ranking != null)
             {
-                users_ranking.Clear();
+                users_ranking = null;
             }
         }
     }
@@ -134,13 +134,13 @@ namespace SocktProtocol.TrivialProtocol
         public List<TeamRankingClass> ranking;
 
         /// <summary>
-        /// Clears ranking on finalization if it is not null.
+        /// Drops the ranking reference on finalization; the list is left intact.
         /// </summary>
         ~TeamRankingListClass()
         {
             if (ranking != null)
             {
-                ranking.Clear();
+                ranking = null;
             }
         }
 

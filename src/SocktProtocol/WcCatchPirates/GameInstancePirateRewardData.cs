@@ -19,13 +19,13 @@ namespace SocktProtocol.WcCatchPirates
 		public int xp;
 
         /// <summary>
-        /// Empties the list when the object is finalized; it runs only if list is still non-null.
+        /// Drops the list reference when the object is finalized; the list contents stay intact.
         /// </summary>
         ~GameInstancePirateRewardData()
         {
             if (list!=null)
             {
-                list.Clear();
+                list = null;
             }
         }
 

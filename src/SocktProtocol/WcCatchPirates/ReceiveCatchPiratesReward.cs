@@ -16,7 +16,7 @@ namespace SocktProtocol.WcCatchPirates
         {
             if (list!=null)
             {
-                list.Clear();
+                list = null;
             }
         }
 

@@ -12,7 +12,7 @@ public class UdpMoveData
     {
         if (dataDic != null)
         {
-            dataDic.Clear();
+            dataDic = null;
         }
 
     }

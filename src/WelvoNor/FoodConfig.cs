@@ -47,7 +47,7 @@ namespace WelvoNor
         {
             if (data != null)
             {
-                data.Clear();
+                data = null;
             }
         }
     }

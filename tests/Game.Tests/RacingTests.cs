@@ -192,7 +192,7 @@ public class RacingTests : IClassFixture<WorldFixture>
         {
             host.Send(create.Replace("PEOPLE", "4").Replace("NAME", "host"));
             int roomA = (int)Newtonsoft.Json.Linq.JObject.Parse(host.WaitFor("createRoom"))["data"]["id"];
-            third.Send(create.Replace("PEOPLE", "2").Replace("NAME", "third"));
+            third.Send(create.Replace("PEOPLE", "2").Replace("NAME", "third").Replace("40005,\"level\":2", "40000,\"level\":1"));
             int roomB = (int)Newtonsoft.Json.Linq.JObject.Parse(third.WaitFor("createRoom"))["data"]["id"];
             try
             {
@@ -204,11 +204,14 @@ public class RacingTests : IClassFixture<WorldFixture>
                 app.RunUntil(() => itemA.txtNetworkStata.text.EndsWith(" ms") && itemA.txtNetworkStata.text != "-- ms", 15);
                 Assert.Equal("1/4", itemA.txtAmount.text);
 
-                // Room B fills before this user's join: the server refuses it with 403.
-                late.Send("{\"cmd\":\"WcRacingRoom.joinRoom\",\"room_id\":" + roomB + ",\"vehicle_id\":40051,\"rent\":0}");
+                // Room B (bikes, no rental) fills before this user's join: without a bike the row
+                // tips and stays clickable; with one, the server refuses it with 403.
+                late.Send("{\"cmd\":\"WcRacingRoom.joinRoom\",\"room_id\":" + roomB + ",\"vehicle_id\":40001,\"rent\":0}");
                 late.WaitFor("joinRoom", "200");
                 Shop3DManager.BagData.inventory.Clear();
-                Shop3DManager.BagData.inventory.Add(new FenbeNex.BagItemData { item_id = "40051", amount = 1 });
+                Click(itemB.btnJoin.gameObject);
+                Assert.Contains("You have no car for this room.", UIManager.Instance.GetObject<UnityEngine.UI.Text>(PanelEnum.TipText, "Txt_Tip").text);
+                Shop3DManager.BagData.inventory.Add(new FenbeNex.BagItemData { item_id = "40001", amount = 1 });
                 Click(itemB.btnJoin.gameObject);
                 app.RunUntil(() => UIManager.Instance.GetObject<UnityEngine.UI.Text>(PanelEnum.TipText, "Txt_Tip") != null && UIManager.Instance.GetObject<UnityEngine.UI.Text>(PanelEnum.TipText, "Txt_Tip").text.Contains("The room is full or racing."), 10);
 

@@ -122,6 +122,7 @@ public class ShopTests : IClassFixture<WorldFixture>
         counter.btn_MinusCount = Part<Button>(go, "MinusCount");
         counter.btn_PlusPrice = Part<Button>(go, "PlusPrice");
         counter.btn_OK = Part<Button>(go, "OK");
+        counter.btn_CancleOrOff = Part<Button>(go, "Off");
         ItemData wood = ItemManager.main.GetItemDataById("20001");
         StoreGoodsItem shelf = go.AddComponent<StoreGoodsItem>();
         shelf.BagItemData = new BagItemData { slot_id = 2, item_id = "20001", amount = 4, unique_id = "u1" };
@@ -144,6 +145,10 @@ public class ShopTests : IClassFixture<WorldFixture>
         counter.btn_MinusCount.onClick.Invoke();
         counter.btn_OK.onClick.Invoke();
         Assert.Equal(2, submitted.amount);
+        counter.Open(wood, new BagItemData { item_id = "20001", amount = 10, price = 12 }, shelf, submit, ZenretecStandCountSetting.PanelName.PutOff);
+        counter.btn_CancleOrOff.onClick.Invoke();
+        UIManager.Instance.GetObject<Button>(PanelEnum.CommonTips, "Btn_Ok").onClick.Invoke();
+        Assert.Equal(10, submitted.amount);
 
         counter.Open(wood, new BagItemData { item_id = "20001", amount = 4, price = 12 }, shelf, submit, ZenretecStandCountSetting.PanelName.Update);
         counter.btn_PlusPrice.onClick.Invoke();

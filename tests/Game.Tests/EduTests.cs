@@ -184,4 +184,16 @@ public class EduTests : IClassFixture<WorldFixture>
             GPSMgr.Instance.DisposeGps();
         }
     }
+
+    [Fact]
+    public void TheGuidesPlantHintWithNoFarmSaysSoUntilOkIsPressedAgain()
+    {
+        OpenGuide("g4", ZenretecGuideManager.GuideType.gotoFarm5);
+        Click(PanelEnum.ZenretecGuidePanel, "okBtn");
+        Player.Run(1, 10);
+        Assert.NotNull(UIManager.Instance.GetGameObject("ZenretecGuidePanel"));
+        Assert.Equal("You have no farm yet. Build one first.", UIManager.Instance.GetObject<Text>(PanelEnum.ZenretecGuidePanel, "ShowTxt").text);
+        Click(PanelEnum.ZenretecGuidePanel, "okBtn");
+        app.RunUntil(() => UIManager.Instance.GetGameObject("ZenretecGuidePanel") == null, 5);
+    }
 }

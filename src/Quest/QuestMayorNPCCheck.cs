@@ -43,11 +43,11 @@ namespace Quest
 
         public void OnDestroy()
         {
-            // The data and list are static, so destroying any one instance clears them for every
-            // instance.
-            if (farmList != null) farmList.Clear();
+            // The data and list are static, so each instance removes only itself; the data is
+            // cleared once the last instance is gone.
+            if (farmList != null) farmList.Remove(this);
             trigger = null;
-            data = null;
+            if (farmList == null || farmList.Count == 0) data = null;
         }
 
         /// <summary>

@@ -32,6 +32,10 @@ public class QuestTests : IClassFixture<WorldFixture>
         app.RunUntil(() => Trigger(42) != null && Trigger(42).activeSelf && Trigger(9) != null, 10);
         Player.Run(50, 10);
         Assert.False(Trigger(9).activeSelf);
+        // Farm 9 going away must leave farm 42 registered, so SetData(null) still hides its trigger.
+        GameObject farm9 = ModelManager.main.GetModel(9);
+        ModelManager.main.DestroyModel(9);
+        app.RunUntil(() => farm9 == null, 10);
         QuestFarmCheck.SetData(null);
         Assert.False(Trigger(42).activeSelf);
         QuestReceiveProcess.ReceiveQuest(Quest(101));

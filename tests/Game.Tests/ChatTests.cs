@@ -145,6 +145,18 @@ public class ChatTests : IClassFixture<WorldFixture>, IDisposable
         Player.Run(1, 10);
         var input = UIManager.Instance.GetObject<CustomUI.CustomInputField>(PanelEnum.FindFriends, "Input_Search");
         input.text = "nobody";
+        // An empty reply (a failed request) ends the search, so the next one is sent.
+        lock (app.server.ApiReplies)
+        {
+            app.server.ApiReplies["Friend.searchFriend"] = "";
+        }
+        UIManager.Instance.GetObject<Button>(PanelEnum.FindFriends, "Btn_Searchadd").onClick.Invoke();
+        var loading = UIManager.Instance.GetObject<Transform>(PanelEnum.FindFriends, "Loading").gameObject;
+        app.RunUntil(() => !loading.activeSelf, 10);
+        lock (app.server.ApiReplies)
+        {
+            app.server.ApiReplies.Remove("Friend.searchFriend");
+        }
         UIManager.Instance.GetObject<Button>(PanelEnum.FindFriends, "Btn_Searchadd").onClick.Invoke();
         var error = UIManager.Instance.GetObject<Text>(PanelEnum.FindFriends, "Txt_Error");
         app.RunUntil(() => error.text != "", 10);

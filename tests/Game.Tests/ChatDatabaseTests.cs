@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using Xunit;
 
@@ -56,5 +57,27 @@ public class ChatDatabaseTests : Scene, System.IDisposable
 
         db.InsertData("chat_5", new NewerChatRow { msgId = 3, text = "x", initiator = 1 });
         Assert.False(db.CheckTableExist("chat_5"));
+    }
+
+    [Fact]
+    public void AFractionalTimeIsWrittenUnderACommaDecimalCulture()
+    {
+        UserManager.current = new USER { ID = 42 };
+        Directory.CreateDirectory(persistent);
+        var db = SQLiteAccess.getInstance();
+        Assert.True(db.InitSqlite(42, 2));
+        db.CreateTable("chat_5", new ChatRow(), new[] { "msgId" });
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            db.InsertData("chat_5", new ChatRow { msgId = 1, text = "a", time = 10.5 });
+            Assert.True(db.CheckTableExist("chat_5"));
+            Assert.Equal(10.5, db.ReadData<double>("chat_5", "msgId", "1", "time"));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

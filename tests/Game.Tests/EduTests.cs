@@ -46,6 +46,9 @@ public class EduTests : IClassFixture<WorldFixture>
         Assert.Equal("How plants grow", UIManager.Instance.GetObject<Text>(PanelEnum.VideoPlayerPanel, "VideoTitleName").text);
         Assert.True(ZenretecCreate.main.IsVideoPlaying);
         app.RunUntil(() => UIManager.Instance.GetObject<Text>(PanelEnum.VideoPlayerPanel, "ChineseText").text == "Plants need water and light.", 5);
+        app.RunUntil(() => UIManager.Instance.GetObject<Text>(PanelEnum.VideoPlayerPanel, "ChineseText").text == "Roots grow in the soil.", 5);
+        Click(PanelEnum.VideoPlayerPanel, "btnBackward");
+        app.RunUntil(() => UIManager.Instance.GetObject<Text>(PanelEnum.VideoPlayerPanel, "ChineseText").text == "Plants need water and light.", 5);
 
         Click(PanelEnum.VideoPlayerPanel, "btnPause");
         double paused = player.time;

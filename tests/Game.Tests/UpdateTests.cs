@@ -232,4 +232,12 @@ public class UpdateTests : Scene, IDisposable
         RunUntil(() => server.ReceivedSnapshot().Count(r => r == "Server.getVersion") == 2);
         Assert.False(AtLogin());
     }
+
+    [Fact]
+    public void EmptyServerListReplyBeforeAnyLoginShowsTheNetworkErrorTip()
+    {
+        Start(null);
+        lock (server.ApiReplies) server.ApiReplies["Server.getServerList"] = "";
+        RunUntil(() => UIManager.hasInstance && UIManager.Instance.ActiveSelfPanel("CommonTips"));
+    }
 }

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -63,6 +64,14 @@ public class WorldContentTests : IClassFixture<WorldFixture>
         Player.Run(30, 10);
         Assert.Equal(0f, npc.position.y, 3);
         Assert.True(app.ServerGot("\"cmd\":\"WcAnimalPos.animalMoving\"", "\"model_name\":\"Farm/NpcMover\""));
+        // When its move's time runs out on the ground, it stops, and the stop goes out: the last pose is Idle (1).
+        // (The idle time keeps AnimalMoveControl from giving it a new behaviour meanwhile.)
+        NPCMove move = npc.GetComponent<NPCMove>();
+        app.RunUntil(() => move.behaviorState == NpcRoleBehavior.Run, 60);
+        int seen = app.server.ReceivedSnapshot().Length;
+        move.idleTime = 100;
+        move.moveTotalTime = 0;
+        app.RunUntil(() => app.server.ReceivedSnapshot().Skip(seen).Any(r => Regex.IsMatch(r, "Farm/NpcMover\",\"pos_list\":\\[[^}]*,1\\.0\\]\\]")), 3);
     }
 
     [Fact]

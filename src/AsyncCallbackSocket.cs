@@ -125,15 +125,15 @@ public class AsyncCallbackSocket : ZenretecSocket
 			}
 			else
 			{
-				int num = socket.EndReceive(ar, out socketError);
-				if (num <= 0)
+				int bytesRead = socket.EndReceive(ar, out socketError);
+				if (bytesRead <= 0)
 				{
 					this.UpdateConnStatus(SocketStatus.Disconnected, this.TAG + "Functon：ReceiveSocket >> Remote closed the connection. SocketError=" + socketError, null);
 					return;
 				}
-				byte[] array = new byte[num];
-				Buffer.BlockCopy(this.readbuff, 0, array, 0, num);
-				this.cache.AddRange(array);
+				byte[] received = new byte[bytesRead];
+				Buffer.BlockCopy(this.readbuff, 0, received, 0, bytesRead);
+				this.cache.AddRange(received);
 				do
 				{
 					if (this.cache.Count < 4)
@@ -145,12 +145,12 @@ public class AsyncCallbackSocket : ZenretecSocket
 					{
 						break;
 					}
-					byte[] array2 = this.cache.GetRange(4, count).ToArray();
+					byte[] packet = this.cache.GetRange(4, count).ToArray();
 					lock (this.cache)
 					{
 						this.cache.RemoveRange(0, count + 4);
 					}
-					this.OnReciveData(array2);
+					this.OnReciveData(packet);
 				}
 				while (this.cache.Count > 4);
 				socket.BeginReceive(this.readbuff, 0, this.readbuff.Length, SocketFlags.None, new AsyncCallback(this.ReceiveSocket), socket);
@@ -200,18 +200,18 @@ public class AsyncCallbackSocket : ZenretecSocket
 		{
 			try
 			{
-				byte[] array = ZenretecSocket.Lencode(msg);
+				byte[] framed = ZenretecSocket.Lencode(msg);
 				if (msg == null || msg.Length == 0)
 				{
 					return;
 				}
 				if (isAsyncSend)
 				{
-					this.mSocket.BeginSend(array, 0, array.Length, SocketFlags.None, new AsyncCallback(this.sendCallback), this.mSocket);
+					this.mSocket.BeginSend(framed, 0, framed.Length, SocketFlags.None, new AsyncCallback(this.sendCallback), this.mSocket);
 				}
 				else
 				{
-					this.mSocket.Send(array);
+					this.mSocket.Send(framed);
 				}
 				this.Log(string.Concat(new object[]
 				{
@@ -298,7 +298,7 @@ public class AsyncCallbackSocket : ZenretecSocket
 		{
 			return false;
 		}
-		for (int num = Mathf.Min(this.sendMsgList.Count, currLength), i = 0; i < num; i++)
+		for (int sendCount = Mathf.Min(this.sendMsgList.Count, currLength), i = 0; i < sendCount; i++)
 		{
 			MsgObject msgObject = this.sendMsgList[0];
 			this.Send(msgObject.Data, true);

@@ -36,8 +36,8 @@ public class PlaySound {
 		if (Sound.SoundManager.main != null) {
 			ZenretecPlayer zenretecPlayer = CharacterManager.main.GetZenretecPlayer (id);
 
-			if (zenretecPlayer != null && ((UnityEngine.Component)zenretecPlayer).GetComponent<UnityEngine.AudioSource>() != null)
-				return Sound.SoundManager.main.IsPlaying (((UnityEngine.Component)zenretecPlayer).GetComponent<UnityEngine.AudioSource>(), path);
+			if (zenretecPlayer != null && zenretecPlayer.GetComponent<UnityEngine.AudioSource>() != null)
+				return Sound.SoundManager.main.IsPlaying (zenretecPlayer.GetComponent<UnityEngine.AudioSource>(), path);
 		}
 
 		return false;
@@ -67,12 +67,12 @@ public class PlaySound {
 		// PlayingBGMId must lie in [0, BGM.Count). With an empty list ChangeBGMId stores 0, which
 		// fails the upper bound, so no music starts.
 		if (0 <= PlaySound.PlayingBGMId && SoundURLConfig.Instance != null && SoundURLConfig.Instance.BGM != null && PlaySound.PlayingBGMId < SoundURLConfig.Instance.BGM.Count) {
-			string text = SoundURLConfig.Instance.BGM[PlaySound.PlayingBGMId];
+			string bgmPath = SoundURLConfig.Instance.BGM[PlaySound.PlayingBGMId];
 
 			// Skipping a track that is already playing keeps it from restarting. Music starts only
 			// while BanBgMusicDic is empty.
-			if (!PlaySound.IsPlayingMusic (text) && Sound.SoundManager.main != null && 0 == Sound.SoundManager.BanBgMusicDic.Count)
-				Sound.SoundManager.main.PlayMusicSound (text, true);
+			if (!PlaySound.IsPlayingMusic (bgmPath) && Sound.SoundManager.main != null && 0 == Sound.SoundManager.BanBgMusicDic.Count)
+				Sound.SoundManager.main.PlayMusicSound (bgmPath, true);
 		}
 	}
 
@@ -97,10 +97,10 @@ public class PlaySound {
 
 		try {
 			while (enumerator.MoveNext ()) {
-				string text = (string)enumerator.Current;
+				string bgmPath = (string)enumerator.Current;
 
-				if (PlaySound.IsPlayingMusic (text) && Sound.SoundManager.main != null)
-					Sound.SoundManager.main.StopMusic (text);
+				if (PlaySound.IsPlayingMusic (bgmPath) && Sound.SoundManager.main != null)
+					Sound.SoundManager.main.StopMusic (bgmPath);
 			}
 		} finally {
 			// The enumerator is disposed only when it implements IDisposable, which matches what
@@ -179,9 +179,9 @@ public class PlaySound {
 		if (Sound.SoundManager.main != null) {
 			ZenretecPlayer zenretecPlayer = CharacterManager.main.GetZenretecPlayer (id);
 
-			if (zenretecPlayer != null && ((UnityEngine.Component)zenretecPlayer).GetComponent<UnityEngine.AudioSource>() != null) {
-				((UnityEngine.Component)zenretecPlayer).GetComponent<UnityEngine.AudioSource>().clip = clip;
-				Sound.SoundManager.main.Play3DSFXSound (((UnityEngine.Component)zenretecPlayer).GetComponent<UnityEngine.AudioSource>(), isLoop);
+			if (zenretecPlayer != null && zenretecPlayer.GetComponent<UnityEngine.AudioSource>() != null) {
+				zenretecPlayer.GetComponent<UnityEngine.AudioSource>().clip = clip;
+				Sound.SoundManager.main.Play3DSFXSound (zenretecPlayer.GetComponent<UnityEngine.AudioSource>(), isLoop);
 			}
 		}
 	}
@@ -193,8 +193,8 @@ public class PlaySound {
 		if (Sound.SoundManager.main != null) {
 			ZenretecPlayer zenretecPlayer = CharacterManager.main.GetZenretecPlayer (id);
 
-			if (zenretecPlayer != null && ((UnityEngine.Component)zenretecPlayer).GetComponent<UnityEngine.AudioSource>() != null)
-				PlaySound.Play3DSound (path, ((UnityEngine.Component)zenretecPlayer).GetComponent<UnityEngine.AudioSource>(), isLoop);
+			if (zenretecPlayer != null && zenretecPlayer.GetComponent<UnityEngine.AudioSource>() != null)
+				PlaySound.Play3DSound (path, zenretecPlayer.GetComponent<UnityEngine.AudioSource>(), isLoop);
 		}
 	}
 

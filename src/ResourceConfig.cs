@@ -51,22 +51,22 @@ public class ResourceConfig
 	/// </summary>
 	public Dictionary<string, ResourceInfo> GetDictionary()
 	{
-		Dictionary<string, ResourceInfo> list = new Dictionary<string, ResourceInfo>();
+		Dictionary<string, ResourceInfo> infoByPath = new Dictionary<string, ResourceInfo>();
 		for (int i = 0; i < resourceInfoList.Count; i++)
 		{
 			string newFiltersErrorPath = VersionTool.GetLocaResourcePath(resourceInfoList[i].path);
 			
 			if (newFiltersErrorPath != null)
 			{
-				if (list.ContainsKey(newFiltersErrorPath))
+				if (infoByPath.ContainsKey(newFiltersErrorPath))
 				{
-					list[newFiltersErrorPath] = resourceInfoList[i];
+					infoByPath[newFiltersErrorPath] = resourceInfoList[i];
 				}else{
-					list.Add(newFiltersErrorPath, resourceInfoList[i]);
+					infoByPath.Add(newFiltersErrorPath, resourceInfoList[i]);
 				}
 			}
 		}
 
-		return list;
+		return infoByPath;
 	}
 }

@@ -744,11 +744,10 @@ public class ServerHostManager : MonoBehaviour
             // Replies that arrive after a winner has been set are ignored.
             if (error != null && error != "" && !isHasWebAddress)
             {
-                string tt = ResourcesEncryption.AES_PHPDecryptAndDecompress(error, PhpManager.main.GetKey(baseKey));
-                if (tt == "ok")
+                string reply = ResourcesEncryption.AES_PHPDecryptAndDecompress(error, PhpManager.main.GetKey(baseKey));
+                if (reply == "ok")
                 {
-                    PingWebCallbackClass ii = new PingWebCallbackClass(endtime.Ticks - starttime.Ticks, ipEndpoint);
-                    pingWebCallbackList.Add(ii);
+                    pingWebCallbackList.Add(new PingWebCallbackClass(endtime.Ticks - starttime.Ticks, ipEndpoint));
                 }
             }
         });
@@ -802,11 +801,10 @@ public class ServerHostManager : MonoBehaviour
         }
         if (error != null && error != "" && !isHasWebAddress)
         {
-            string tt = ResourcesEncryption.AES_PHPDecryptAndDecompress(error, PhpManager.main.GetKey(baseKey));
-            if (tt == "ok")
+            string reply = ResourcesEncryption.AES_PHPDecryptAndDecompress(error, PhpManager.main.GetKey(baseKey));
+            if (reply == "ok")
             {
-                PingWebCallbackClass ii = new PingWebCallbackClass(endtime.Ticks - starttime.Ticks, ipEndpoint);
-                pingWebCallbackList.Add(ii);
+                pingWebCallbackList.Add(new PingWebCallbackClass(endtime.Ticks - starttime.Ticks, ipEndpoint));
                 if (!alreadyExistPhp)
                 {
                     alreadyExistPhp = true;
@@ -1094,7 +1092,7 @@ public class ServerHostManager : MonoBehaviour
     /// </summary>
     private void CheckLostPacketServer()
     {
-        List<SocketHostTempClass> client2222 = new List<SocketHostTempClass>();
+        List<SocketHostTempClass> weightedHosts = new List<SocketHostTempClass>();
 
         for (int i = 0; i < socketServerHostList.Count; i++)
         {
@@ -1109,41 +1107,41 @@ public class ServerHostManager : MonoBehaviour
                 {
                     socketServerHostList[i].delayTime = 999;
                 }
-                client2222.Add(socketServerHostList[i]);
+                weightedHosts.Add(socketServerHostList[i]);
             }
         }
-        socketServerHostList = client2222;
+        socketServerHostList = weightedHosts;
 
-        List<SocketHostTempClass> c1 = new List<SocketHostTempClass>();
-        List<SocketHostTempClass> c2 = new List<SocketHostTempClass>();
+        List<SocketHostTempClass> completeHosts = new List<SocketHostTempClass>();
+        List<SocketHostTempClass> lossyHosts = new List<SocketHostTempClass>();
 
         foreach (SocketHostTempClass item in socketServerHostList)
         {
             if (item.quality == 10)
             {
-                c1.Add(item);
+                completeHosts.Add(item);
             }
             else
             {
-                c2.Add(item);
+                lossyHosts.Add(item);
             }
 
         }
 
-        if (c1.Count > 0)
+        if (completeHosts.Count > 0)
         {
-            c1 = c1.OrderBy(s => s.delayTime).ToList();
+            completeHosts = completeHosts.OrderBy(s => s.delayTime).ToList();
             // This is the only place that sets allSocketServerLostPacket to false, which lets
             // GetNextSocketServer rotate hosts.
             allSocketServerLostPacket = false;
         }
 
-        if (c2.Count > 0)
+        if (lossyHosts.Count > 0)
         {
-            c2 = c2.OrderByDescending(s => s.quality).ToList();
+            lossyHosts = lossyHosts.OrderByDescending(s => s.quality).ToList();
         }
-        socketServerHostList = c1;
-        socketServerHostList.AddRange(c2);
+        socketServerHostList = completeHosts;
+        socketServerHostList.AddRange(lossyHosts);
         if (fastIpEndPoint == null && socketServerHostList.Count > 0)
         {
             fastIpEndPoint = socketServerHostList[0].ipEndPoint;
@@ -1236,16 +1234,16 @@ public class ServerHostManager : MonoBehaviour
                         myIntCount += myIntReceiveCount;
                     }
 
-                    string tt = Encoding.Default.GetString(byteCount);
+                    string reply = Encoding.Default.GetString(byteCount);
 
                     // After the cutoff closes the window, any further message ends this loop, so
                     // the counters ranked are the ones from the snapshot.
                     if (!stopReceiveCallbackData)
                     {
-                        if (tt == "{\"cmd\":\"User.connect\"}" || tt == "[1]")
+                        if (reply == "{\"cmd\":\"User.connect\"}" || reply == "[1]")
                         {
                             //First comming
-                            if (tt == "{\"cmd\":\"User.connect\"}")
+                            if (reply == "{\"cmd\":\"User.connect\"}")
                             {
                                 SendPingSync(new byte[1] { 1 }, Temp_socket);
                                 startPingTime = TimeTool.TickCount;
@@ -1264,8 +1262,7 @@ public class ServerHostManager : MonoBehaviour
                                 // Average time per reply since the round began. For example, 3
                                 // replies after 600 ms gives 200.
                                 Temp.delayTime = (TimeTool.TickCount - this.startPingTime) / Temp.callbackCount;
-                                string test = "{\"cmd\":\"Server.ping\"}";
-                                byte[] sendMessage = System.Text.Encoding.UTF8.GetBytes(test);
+                                byte[] sendMessage = System.Text.Encoding.UTF8.GetBytes("{\"cmd\":\"Server.ping\"}");
                                 SendPingSync(sendMessage, Temp_socket);
                                 continue;
 
@@ -1279,7 +1276,7 @@ public class ServerHostManager : MonoBehaviour
                             }
 
                         }
-                        else if (tt == "1")//this is heartbeat
+                        else if (reply == "1")//this is heartbeat
                         {
                             Temp.HeartcallbackCount++;
                             Temp.heartbeatDelayTime = (TimeTool.TickCount - startPingTime) / Temp.HeartcallbackCount;
@@ -1362,8 +1359,7 @@ public class ServerHostManager : MonoBehaviour
     #endregion
     private string GetLanguageString(string key)
     {
-        string s = LanguangeEx.Lang(this, PanelEnum.TipText, key);
-        return s;
+        return LanguangeEx.Lang(this, PanelEnum.TipText, key);
     }
     /// <summary>
     /// Offers retry or quit. Retry resets the round counter. A first lookup fetches the server list

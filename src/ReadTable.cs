@@ -130,10 +130,10 @@ public class ReadTable
                 }
                 else
                 {
-                    int on;
-                    if (int.TryParse(data, out on))
+                    int numericValue;
+                    if (int.TryParse(data, out numericValue))
                     {
-                        return on;
+                        return numericValue;
                     }
                     else
                     {
@@ -198,11 +198,11 @@ public class ReadTable
                 // rules. For example, "1;2;3" as int[] gives {1,2,3}.
                 string[] ss = data.Split(';');
 
-                Array a = Array.CreateInstance(belementType, ss.Length);
+                Array elements = Array.CreateInstance(belementType, ss.Length);
 
-                for (int i = 0; i < a.Length; ++i)
-                    a.SetValue(ParseStruct(belementType, ss[i]), i);
-                return a;
+                for (int i = 0; i < elements.Length; ++i)
+                    elements.SetValue(ParseStruct(belementType, ss[i]), i);
+                return elements;
             }
 
             if (t.Equals(typeof(Vector3)))
@@ -254,12 +254,12 @@ public class ReadTable
     static object ReadLine(Type t, string[] data, ref int index)
     {
         //使用反射生成数据
-        object v = FormatterServices.GetUninitializedObject(t);
+        object instance = FormatterServices.GetUninitializedObject(t);
         //状态设置为 public 与 非public instance
-        BindingFlags f = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetField | BindingFlags.SetField;
+        BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetField | BindingFlags.SetField;
         // Fields map to columns in the order GetFields returns them. A field whose name contains
         // TAB_END ends the row.
-        foreach (var fi in t.GetFields(f))
+        foreach (var fi in t.GetFields(flags))
         {
             //跳过下一个
             if (fi.Name.Contains("TAB_END"))
@@ -273,7 +273,7 @@ public class ReadTable
             if (fi.FieldType.IsClass && fi.FieldType != typeof(string) && !fi.FieldType.IsArray)
             {
                 //递归子类
-                fi.SetValue(v, ReadLine(fi.FieldType, data, ref index));
+                fi.SetValue(instance, ReadLine(fi.FieldType, data, ref index));
                 if (index >= data.Length)
                 {
                     break;
@@ -282,7 +282,7 @@ public class ReadTable
             else
             {
                 //解析结构
-                fi.SetValue(v, ParseStruct(fi.FieldType, data[index]));
+                fi.SetValue(instance, ParseStruct(fi.FieldType, data[index]));
                 //下一个
                 index++;
                 // Stops once the row runs out of columns. Later fields keep their uninitialized
@@ -294,7 +294,7 @@ public class ReadTable
                 }
             }
         }
-        return v;
+        return instance;
     }
     #endregion
 

@@ -72,8 +72,8 @@ public class TrivialNotice : MonoBehaviour
     {
         Text leftTxt = UIManager.Instance.GetObject<Text>("TriviaNotice", "acceptText");
         Text rightTxt = UIManager.Instance.GetObject<Text>("TriviaNotice", "refuseText");
-        Button btn11 = UIManager.Instance.GetObject<Button>("TriviaNotice", "Btn_accept");
-        Button btn22 = UIManager.Instance.GetObject<Button>("TriviaNotice", "Btn_refuse");
+        Button acceptBtn = UIManager.Instance.GetObject<Button>("TriviaNotice", "Btn_accept");
+        Button refuseBtn = UIManager.Instance.GetObject<Button>("TriviaNotice", "Btn_refuse");
         string oldText = noticeInfor.text;
         string oldBtnName1 = leftTxt.text;
         string oldBtnName2 = "";
@@ -81,19 +81,19 @@ public class TrivialNotice : MonoBehaviour
         // shown now and hidden again on restore.
         if (oldColor2 == NoticeBtnColor.no)
         {
-            btn22.gameObject.SetActive(true);
+            refuseBtn.gameObject.SetActive(true);
         }
         else
         {
             oldBtnName2 = rightTxt.text;
         }
-        btn11.spriteState = GetSpriteState(color1, btn11.GetComponent<Image>(), leftTxt);
-        RectTransform btnRecTrans11 = btn11.GetComponent<RectTransform>();
+        acceptBtn.spriteState = GetSpriteState(color1, acceptBtn.GetComponent<Image>(), leftTxt);
+        RectTransform acceptBtnRecTrans = acceptBtn.GetComponent<RectTransform>();
         // Two-button layout: left button at x = 150, right at x = -150. A single button sits at x
         // = 360.
-        btnRecTrans11.anchoredPosition = new Vector2(150, 60);
-        btn22.spriteState = GetSpriteState(color2, btn22.GetComponent<Image>(), rightTxt);
-        btn22.GetComponent<RectTransform>().anchoredPosition = new Vector2(-150, 60);
+        acceptBtnRecTrans.anchoredPosition = new Vector2(150, 60);
+        refuseBtn.spriteState = GetSpriteState(color2, refuseBtn.GetComponent<Image>(), rightTxt);
+        refuseBtn.GetComponent<RectTransform>().anchoredPosition = new Vector2(-150, 60);
         noticeInfor.text = text;
         leftTxt.text = btnName1;
         rightTxt.text = btnName2;
@@ -109,10 +109,10 @@ public class TrivialNotice : MonoBehaviour
         {
             noticeInfor.text = oldText;
             leftTxt.text = oldBtnName1;
-            btn11.spriteState = GetSpriteState(oldColor1, btn11.GetComponent<Image>(), leftTxt);
+            acceptBtn.spriteState = GetSpriteState(oldColor1, acceptBtn.GetComponent<Image>(), leftTxt);
             if (oldColor2 == NoticeBtnColor.no)
             {
-                btn22.gameObject.SetActive(false);
+                refuseBtn.gameObject.SetActive(false);
                 UIManagerLuaEx.AddMEvt(UIManager.Instance, "TriviaNotice", "Btn_accept", this, UIEventType.mouseClick, (GameObject obj2) =>
                 {
                     if (cutdownCallback != null)
@@ -120,11 +120,11 @@ public class TrivialNotice : MonoBehaviour
                         cutdownCallback(true);
                     }
                 });
-                btnRecTrans11.anchoredPosition = new Vector2(360, 60);
+                acceptBtnRecTrans.anchoredPosition = new Vector2(360, 60);
             }
             else
             {
-                btn22.spriteState = GetSpriteState(oldColor2, btn22.GetComponent<Image>(), rightTxt);
+                refuseBtn.spriteState = GetSpriteState(oldColor2, refuseBtn.GetComponent<Image>(), rightTxt);
                 rightTxt.text = oldBtnName2;
                 UIManagerLuaEx.AddMEvt(UIManager.Instance, "TriviaNotice", "Btn_accept", this, UIEventType.mouseClick, (GameObject obj2) =>
                 {

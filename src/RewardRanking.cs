@@ -269,12 +269,12 @@ public class RewardRanking : MonoBehaviour
             chestItem2.sprite = UIManager.Instance.GetIcon(itemData.GetIconPath());
         }
 
-        Animator amin = chest.GetComponent<Animator>();
+        Animator chestAnimator = chest.GetComponent<Animator>();
         // Resetting Start to false and waiting 0.5 s lets the animator leave its open state, so
         // setting it true again replays the opening.
-        amin.SetBool("Start", false);
+        chestAnimator.SetBool("Start", false);
         yield return new WaitForSeconds(0.5f);
-        amin.SetBool("Start", true);
+        chestAnimator.SetBool("Start", true);
         // 4.5 s is the wait before the item count is revealed and the chest hidden; it should
         // cover the chest animation length.
         yield return new WaitForSeconds(4.5f);

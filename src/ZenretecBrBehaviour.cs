@@ -103,9 +103,9 @@ public class ZenretecBrBehaviour : ZenretecBehaviour
             if (value == BehaviourState.Cast) { SetStateCast();}
             else
             {
-                // a holds the previous state; it is compared after newState has changed to decide
+                // previousState holds the previous state; it is compared after newState has changed to decide
                 // whether a looping sound must stop first.
-                BehaviourState a = newState;
+                BehaviourState previousState = newState;
                 if (newState != value)
                 {
                     if (value == BehaviourState.CastIdle) { SetCastState(BehaviourState.Idle); }
@@ -113,7 +113,7 @@ public class ZenretecBrBehaviour : ZenretecBehaviour
                     else if (value == BehaviourState.CastJump) { SetCastState(BehaviourState.Jump); }
                     else { SetAnimaState(value); }
                     newState = value;
-                    UpdataPlay3DSound(!(a == newState));
+                    UpdataPlay3DSound(!(previousState == newState));
                 }
                 // BrState is updated on every accepted write, even when newState is unchanged and
                 // nothing is replayed.

@@ -670,12 +670,12 @@ public class SocketManager : MonoBehaviour
             // change.
             if (content.Length % 16 != 0) //密文的长度 一定是 16 的整数倍
             {
-                Cmd msg0 = JsonUtility.FromJson<Cmd>(Encoding.UTF8.GetString(content));
+                Cmd plainCmd = JsonUtility.FromJson<Cmd>(Encoding.UTF8.GetString(content));
 
-                if (msg0.cmd == "User.connect")//服务器连接成功的信息，其他返回的都是加密的数据
+                if (plainCmd.cmd == "User.connect")//服务器连接成功的信息，其他返回的都是加密的数据
                 {
-                    Debug.Log("<Socket>:EncodingData  NO Encrypt !!! ==> Recive len:" + content.Length + "cmd=" + msg0.cmd);
-                    content = MsgObject.WriteObject(msg0);
+                    Debug.Log("<Socket>:EncodingData  NO Encrypt !!! ==> Recive len:" + content.Length + "cmd=" + plainCmd.cmd);
+                    content = MsgObject.WriteObject(plainCmd);
                 }
             }
             else if (IsMsgEncrypt)//当服务器加密，客户端关闭加密时，数据仍采用加密解密 正常

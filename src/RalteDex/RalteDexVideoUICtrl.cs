@@ -282,34 +282,34 @@ namespace RalteDex
                 {
                     // Cues must be separated by CRLF blank lines; a file with LF-only line endings
                     // yields no cues.
-                    var arr1 = sub.Split(new[] { "\r\n\r\n" }, StringSplitOptions.None);
-                    if (arr1!=null)
+                    var cues = sub.Split(new[] { "\r\n\r\n" }, StringSplitOptions.None);
+                    if (cues!=null)
                     {
-                        for (int i = 0; i < arr1.Length; i++)
+                        for (int i = 0; i < cues.Length; i++)
                         {
-                            if (string.IsNullOrEmpty(arr1[i]))
+                            if (string.IsNullOrEmpty(cues[i]))
                             {
                                 continue;
                             }
-                            var data = arr1[i].Split(new string[] { "\r\n" }, StringSplitOptions.None);
+                            var data = cues[i].Split(new string[] { "\r\n" }, StringSplitOptions.None);
                             if (data.Length>=3)
                             {
                                 ZenretecSrtModel srt = new ZenretecSrtModel();
                                 // The second line of a cue is the timing line "hh:mm:ss,mmm -->
                                 // hh:mm:ss,mmm"; fixed offsets 0 and 17 pick the start and end.
                                 // "00:01:02,500" gives 62500 ms.
-                                var time1 = data[1];
-                                int hour = int.Parse(time1.Substring(0, 2));
-                                int minute = int.Parse(time1.Substring(3, 2));
-                                int second = int.Parse(time1.Substring(6, 2));
-                                int milliSecond = int.Parse(time1.Substring(9, 3));
+                                var timingLine = data[1];
+                                int hour = int.Parse(timingLine.Substring(0, 2));
+                                int minute = int.Parse(timingLine.Substring(3, 2));
+                                int second = int.Parse(timingLine.Substring(6, 2));
+                                int milliSecond = int.Parse(timingLine.Substring(9, 3));
                                 int beginTime = ((hour * 3600 + minute * 60 + second) * 1000 + milliSecond);
                                 
-                                int hour1 = int.Parse(time1.Substring(17, 2));
-                                int minute1 = int.Parse(time1.Substring(20, 2));
-                                int second1 = int.Parse(time1.Substring(23, 2));
-                                int milliSecond1 = int.Parse(time1.Substring(26, 3));
-                                int endTime = ((hour1 * 3600 + minute1 * 60 + second1) * 1000 + milliSecond1);
+                                int endHour = int.Parse(timingLine.Substring(17, 2));
+                                int endMinute = int.Parse(timingLine.Substring(20, 2));
+                                int endSecond = int.Parse(timingLine.Substring(23, 2));
+                                int endMilliSecond = int.Parse(timingLine.Substring(26, 3));
+                                int endTime = ((endHour * 3600 + endMinute * 60 + endSecond) * 1000 + endMilliSecond);
 
                                 srt.BeginTime = beginTime;
                                 srt.EndTime = endTime;

@@ -381,8 +381,7 @@ public class VideoQuestionPanel : MonoBehaviour
         var str = "";
         for (int i = 0; i < n; i++)
         {
-            var se = arr[i] as string;
-            ReorderAnswers.Add(i, se);
+            ReorderAnswers.Add(i, arr[i]);
         }
         var rnd = new System.Random();
         // Each slot swaps with a random slot anywhere in the list, which may be itself. The

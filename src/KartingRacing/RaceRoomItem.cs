@@ -174,18 +174,18 @@ namespace KartingRacing
                 PhpManager.main.GetUdpServerTunnels(service_addr[0], int.Parse(service_addr[1]), (obj) =>
                 {
                     WDebug.Log("StartJoin.GetUdpServerTunnels:" + (obj == null ? "null" : obj));
-                    List<string> ls = Json.DeserializeJson<List<string>>(obj, false, false);
-                    if (ls != null && ls.Count > 0)
+                    List<string> tunnels = Json.DeserializeJson<List<string>>(obj, false, false);
+                    if (tunnels != null && tunnels.Count > 0)
                     {
 
-                        string strTemp = "";
+                        string tunnel = "";
                         int index=0;
-                        for (int i = 0; i < ls.Count; i++)
+                        for (int i = 0; i < tunnels.Count; i++)
                         {
-                            strTemp = ls[i];
-                            index = strTemp.LastIndexOf(":");
-                            string curServerTunnel = strTemp.Substring(0, index);
-                            curServerTunnel += "&" + strTemp.Substring(index + 1, strTemp.Length - (index + 1)); ;
+                            tunnel = tunnels[i];
+                            index = tunnel.LastIndexOf(":");
+                            string curServerTunnel = tunnel.Substring(0, index);
+                            curServerTunnel += "&" + tunnel.Substring(index + 1, tunnel.Length - (index + 1)); ;
                             udpServerTunnelLs.Add(curServerTunnel);
                             WDebug.Log(curServerTunnel);
                         }

@@ -238,12 +238,12 @@ public class NPCMove : MonoBehaviour
 				{
 					AnimalMoveProtocol.AnimalMoveData newData = new AnimalMoveProtocol.AnimalMoveData();
 					newData.model_id = animalId;
-					int first = transform.name.LastIndexOf('/');
+					int slashIndex = transform.name.LastIndexOf('/');
 					// Takes the text from the last slash up to the last underscore, so a name
 					// ending "/NpcMover_12" gives "/NpcMover" and "Farm/NpcMover".
-					int seconed = transform.name.LastIndexOf('_') - first;
-					string add = transform.name.Substring(first, seconed);
-					newData.model_name = "Farm" + add;
+					int partLength = transform.name.LastIndexOf('_') - slashIndex;
+					string namePart = transform.name.Substring(slashIndex, partLength);
+					newData.model_name = "Farm" + namePart;
 					newData.pos_list = new List<float[]>(pathList);
 					AnimalMoveControl.instance.sendPath.Add(newData);
 					pathList.Clear();

@@ -231,14 +231,8 @@ public class DownloadFileMultiThread : SingletonBehaviour<DownloadFileMultiThrea
         ThreadPool.Clear();
         TaskRunningPool.Clear();
         TaskWaitingPool.Clear();
-        if (isSuccess) {
-            if (onOver != null) {
-                onOver(true, "OK", progress);
-            }
-        } else {
-            if (onOver != null) {
-                onOver(false, "Error", progress);
-            }
+        if (onOver != null) {
+            onOver(isSuccess, isSuccess ? "OK" : "Error", progress);
         }
     }
 

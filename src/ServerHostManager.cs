@@ -37,10 +37,6 @@ public class ServerHostManager : MonoBehaviour
     {
         // The last instance to wake becomes the shared instance.
         instance = this;
-        if (httpStaticServersHostList.Count == 0)
-        {
-            httpStaticServersHostList.AddRange(httpDefaultHostList);
-        }
         MessagePassing.AddMessagePassing("Show Ping UI", ShowPingUI);
 
     }
@@ -175,7 +171,6 @@ public class ServerHostManager : MonoBehaviour
         new IP_Port("shenzhenvps1.nodes.example", 80),
         new IP_Port("slcvps1.nodes.example", 80)
     };
-    private static readonly List<IP_Port> httpDefaultHostList = new List<IP_Port>(httpStaticServersHostList);
 
     public string phpAddress
     {
@@ -605,12 +600,8 @@ public class ServerHostManager : MonoBehaviour
                     }
 
                 }
-                GetBestSocketHost();
             }
-            else
-            {
-                GetBestSocketHost();
-            }
+            GetBestSocketHost();
         }
         else
         {
@@ -1429,10 +1420,6 @@ public class ServerHostManager : MonoBehaviour
             socketServerHostList.Clear();
         if (pre_socketIP_weightDic != null)
             pre_socketIP_weightDic.Clear();
-        if (httpStaticServersHostList != null)
-        {
-            httpStaticServersHostList.Clear();
-        }
         if (socketStaticServersHostList != null)
         {
             socketStaticServersHostList.Clear();

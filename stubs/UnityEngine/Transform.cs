@@ -118,22 +118,14 @@ namespace UnityEngine
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * p; }
         public Vector3 InverseTransformPoint(Vector3 p) { return Quaternion.Inverse(rotation) * (p - position); }
         /// <summary>The matrix of TransformPoint: the turned axes as columns, the position last.</summary>
-        public Matrix4x4 localToWorldMatrix
-        {
-            get
-            {
-                Vector3 o = position, x = TransformPoint(Vector3.right) - o, y = TransformPoint(Vector3.up) - o, z = TransformPoint(Vector3.forward) - o;
-                return new Matrix4x4 { m00 = x.x, m10 = x.y, m20 = x.z, m01 = y.x, m11 = y.y, m21 = y.z, m02 = z.x, m12 = z.y, m22 = z.z, m03 = o.x, m13 = o.y, m23 = o.z, m33 = 1f };
-            }
-        }
+        public Matrix4x4 localToWorldMatrix { get { return Affine(TransformPoint); } }
+        public Matrix4x4 worldToLocalMatrix { get { return Affine(InverseTransformPoint); } }
 
-        public Matrix4x4 worldToLocalMatrix
+        // The matrix of an affine map, read off the images of the origin and the three unit axes.
+        static Matrix4x4 Affine(System.Func<Vector3, Vector3> map)
         {
-            get
-            {
-                Vector3 o = InverseTransformPoint(Vector3.zero), x = InverseTransformPoint(Vector3.right) - o, y = InverseTransformPoint(Vector3.up) - o, z = InverseTransformPoint(Vector3.forward) - o;
-                return new Matrix4x4 { m00 = x.x, m10 = x.y, m20 = x.z, m01 = y.x, m11 = y.y, m21 = y.z, m02 = z.x, m12 = z.y, m22 = z.z, m03 = o.x, m13 = o.y, m23 = o.z, m33 = 1f };
-            }
+            Vector3 o = map(Vector3.zero), x = map(Vector3.right) - o, y = map(Vector3.up) - o, z = map(Vector3.forward) - o;
+            return new Matrix4x4 { m00 = x.x, m10 = x.y, m20 = x.z, m01 = y.x, m11 = y.y, m21 = y.z, m02 = z.x, m12 = z.y, m22 = z.z, m03 = o.x, m13 = o.y, m23 = o.z, m33 = 1f };
         }
 
         internal void ForEachInHierarchy(System.Action<GameObject> action, bool includeInactive = true)

@@ -210,6 +210,7 @@ public partial class GameServer
             return;
         }
         string text = Encoding.UTF8.GetString(payload);
+        bool ack = AckMessages;
         Log(text, "socket #" + client.Id + " " + text);
         JObject message;
         try
@@ -223,7 +224,7 @@ public partial class GameServer
         JToken count = message["_c"];
         JToken cmd = message["cmd"];
         string name = cmd != null && cmd.Type == JTokenType.String ? (string)cmd : "";
-        if (AckMessages && name != "d.r" && count != null && count.Type == JTokenType.Integer && (long)count >= 0)
+        if (ack && name != "d.r" && count != null && count.Type == JTokenType.Integer && (long)count >= 0)
         {
             Send(client, new JObject { { "cmd", "d.r" }, { "_c", count } });
         }

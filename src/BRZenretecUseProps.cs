@@ -283,12 +283,12 @@ public class BRZenretecUseProps : ZenretecUseProps {
     IEnumerator UseCurrentProp(RaycastHit target, Vector3 pos, int layer, float time = 0.2f) {
         yield return new WaitForSeconds(time);
         CheckCurrentProp(currentUseProp);
-        // A non-zero position means the position-based Use made this call, yet it reports through
-        // the ray-hit overload with an empty hit.
+        // A non-zero position means the position-based Use made this call; the ray-hit Use passes
+        // a zero position.
         if (currentUseProp != null && pos != Vector3.zero) {
-            currentUseProp.UseFeedback(UseResult.Successful, transform, target);
-        } else if (currentUseProp != null && isInitiative) {
             currentUseProp.UseFeedback(UseResult.Successful, transform, pos, layer);
+        } else if (currentUseProp != null && isInitiative) {
+            currentUseProp.UseFeedback(UseResult.Successful, transform, target);
         }
         SetBehaviorSynchronization(SynchronizationBehavior.BehaviourState.CTFCast, targetPosition, targetTransform);
         AnimationCallBack();

@@ -183,16 +183,15 @@ public class CTFZenretecUseProps : ZenretecUseProps
         if (currentUseProp != null)
         {
             CheckCurrentProp(currentUseProp);
-            // A nonzero pos takes the RaycastHit overload even though the target there is default.
-            // The Raycast path passes Vector3.zero and falls to the position overload with a zero
-            // position.
+            // A nonzero pos comes from the position Use. The Raycast path passes Vector3.zero and
+            // reports through its hit.
             if (pos != Vector3.zero)
             {
-                currentUseProp.UseFeedback(UseResult.Successful, this.transform, target);
+                currentUseProp.UseFeedback(UseResult.Successful, this.transform, pos, layer);
             }
             else if (isInitiative)
             {
-                currentUseProp.UseFeedback(UseResult.Successful, this.transform, pos, layer);
+                currentUseProp.UseFeedback(UseResult.Successful, this.transform, target);
             }
             SetBehaviorSynchronization(SynchronizationBehavior.BehaviourState.CTFCast, targetPosition, targetTransform);
             AnimationCallBack();

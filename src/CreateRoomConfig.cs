@@ -37,12 +37,11 @@ public class CreateRoomConfig : MonoBehaviour
     private void CreateConfig()
     {
         Config.RoomConfig roomConfig = new Config.RoomConfig();
-        // An existing file is read first, so fields this method does not set are carried over, and
-        // it is deleted before the rewrite.
+        // An existing file is read first, so fields this method does not set are carried over; it
+        // is deleted only once the children are parsed, just before the rewrite.
         if (File.Exists(path))
         {
             roomConfig = Json.ReadJsonFile<Config.RoomConfig>(path);
-            File.Delete(path);
         }
 
         roomConfig.rootPath = rootPath;
@@ -80,6 +79,7 @@ public class CreateRoomConfig : MonoBehaviour
         // rather than merged.
         roomConfig.models = allmodels.ToArray();
 
+        File.Delete(path);
         File.WriteAllText(path, Json.SerializerJson<Config.RoomConfig>(roomConfig));
     }
 

@@ -77,11 +77,11 @@ public class IOCPClient : ZenretecSocket
 
     /// <summary>
     /// startTime is set first so the close messages can report how many seconds the attempt took.
+    /// The timer is made before the connect starts, so a connect that fails at once cancels it.
     /// </summary>
     public override void Connect(IPEndPoint ipEndPoint, bool useConnectTimeOut = false)
     {
         startTime = DateTime.Now;
-        Connect(ipEndPoint);
         if (useConnectTimeOut)
         {
             // Fires once, ConnectTimeout seconds after the connect starts. If the socket is still
@@ -104,6 +104,7 @@ public class IOCPClient : ZenretecSocket
                 mTimer.Dispose();
             }, null, TimeSpan.FromSeconds(ConnectTimeout), TimeSpan.FromSeconds(0 + 10));
         }
+        Connect(ipEndPoint);
     }
 
     /// <summary>
@@ -204,8 +205,7 @@ public class IOCPClient : ZenretecSocket
     {
         if (e.SocketError == System.Net.Sockets.SocketError.Success)
         {
-            // Success with 0 bytes means the peer closed. No new receive is posted, so reading
-            // stops.
+            // Success with 0 bytes means the peer closed: reading stops and the socket is closed.
             if (e.BytesTransferred > 0)
             {
                 var s = (System.Net.Sockets.Socket) e.UserToken;
@@ -266,6 +266,11 @@ public class IOCPClient : ZenretecSocket
                     OnReceiveComplete(sender, e);
                 }
             }
+            else
+            {
+                UpdateConnStatus(SocketStatus.Disconnected, IP + " closed by the server");
+                CloseSocket(IP + " closed by the server");
+            }
         }
         else
         {
@@ -273,6 +278,8 @@ public class IOCPClient : ZenretecSocket
             {
                 DebugLog("服务器已经断开连接：e.SocketError=" + e.SocketError);
             }
+            UpdateConnStatus(SocketStatus.Disconnected, IP + " SocketError=" + e.SocketError);
+            CloseSocket(IP + " SocketError=" + e.SocketError);
         }
     }
 
@@ -302,11 +309,7 @@ public class IOCPClient : ZenretecSocket
             }
             finally
             {
-                // Close is only reached while the socket still reports Connected.
-                if (mSocket.Connected)
-                {
-                    mSocket.Close();
-                }
+                mSocket.Close();
             }
         }
     }

@@ -99,10 +99,9 @@ public class ModelFadeV2 : MonoBehaviour
         recordMatDic.Clear();
         recordMatDic1.Clear();
 
-        // Alpha starts at 0, so the fade-out ends on the first Update and the originals come back
-        // at once.
+        // Alpha starts fully shown (1) and counts down to 0, then the originals come back.
         targetValue = 0f;
-        alpha = targetValue;
+        alpha = 1f;
         RecordMaterial(transform);
 
         state = ModelFade.FadeState.FadeOut;

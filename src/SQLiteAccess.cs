@@ -217,13 +217,10 @@ public class SQLiteAccess {
 	}
 
 	/// <summary>
-	/// Doubles single quotes to close string literals. The bracket replacements change the text
-	/// that is stored, and the reads here never undo them.
+	/// Doubles single quotes to close string literals; the rest of the text is stored as it is.
 	/// </summary>
 	public static string sqliteEscape(string keyWord){			
 		keyWord = keyWord.Replace("'", "''");
-		keyWord = keyWord.Replace("[", "/[");
-		keyWord = keyWord.Replace("]", "/]");
 
 		return keyWord;
 	}

@@ -15,7 +15,16 @@ public class StallManager : MonoBehaviour {
         SocketManager.Instance.RegisterMsgCallBack(WcVendor.updateStock1, UpdateStocks);
         SocketManager.Instance.RegisterMsgCallBack(WcVendor.buy, TradeStock);
     }
-    void OnDestroy() {}
+    void OnDestroy() {
+        if (SocketManager.HasInstance) {
+            SocketManager.Instance.UnRegisterMessageHandler(WcVendor.existVendor);
+            SocketManager.Instance.UnRegisterMessageHandler(WcVendor.existVendor1);
+            SocketManager.Instance.UnRegisterMessageHandler(WcVendor.addVendor);
+            SocketManager.Instance.UnRegisterMessageHandler(WcVendor.removeVendor);
+            SocketManager.Instance.UnRegisterMessageHandler(WcVendor.updateStock1);
+            SocketManager.Instance.UnRegisterMessageHandler(WcVendor.buy);
+        }
+    }
 
     int currentNextQuestId;
     #region //=== 相关接口

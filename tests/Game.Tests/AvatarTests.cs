@@ -147,6 +147,7 @@ public class AvatarTests : IClassFixture<WorldFixture>
     public void AModelFadesOutThenIn()
     {
         var model = new GameObject("Model", typeof(MeshRenderer));
+        var model2 = new GameObject("Model2", typeof(MeshRenderer));
         try
         {
             var material = new Material(Shader.Find("Standard"));
@@ -159,10 +160,18 @@ public class AvatarTests : IClassFixture<WorldFixture>
             Assert.Equal(0f, material.GetFloat("_DiscardRange"), 3);
             ModelFade.FadeIn(model);
             app.RunUntil(() => model.GetComponent<MeshRenderer>().material.GetFloat("_DiscardRange") >= 0.9f, 5);
+
+            // The distance fade (ModelFadeV2) fades out over its frames too.
+            GameObject fadedV2 = null;
+            ModelFadeV2.FadeOut(model2, m => fadedV2 = m);
+            Player.Run(1, 10);
+            Assert.Null(fadedV2);
+            app.RunUntil(() => fadedV2 == model2, 5);
         }
         finally
         {
             Object.DestroyImmediate(model);
+            Object.DestroyImmediate(model2);
         }
     }
 

@@ -43,15 +43,15 @@ public class ChatDatabaseTests : Scene, System.IDisposable
 
         db.CreateTable("chat_5", new ChatRow(), new[] { "msgId" });
         db.CreateTable("chat_5", new ChatRow(), new[] { "msgId" });
-        db.InsertData("chat_5", new ChatRow { msgId = 1, text = "it's me", time = 10.5 });
+        db.InsertData("chat_5", new ChatRow { msgId = 1, text = "it's [me]", time = 10.5 });
         db.InsertData("chat_5", new ChatRow { msgId = 2, text = "hello", time = 11 });
         db.UpdateData("chat_5", "msgId", "2", new ChatRow { msgId = 2, text = "edited", time = 12 });
 
         List<ChatRow> rows = db.ReadData<ChatRow>("chat_5", new ChatRow());
-        Assert.Equal(new[] { "edited", "it's me" }, rows.ConvertAll(r => r.text));
+        Assert.Equal(new[] { "edited", "it's [me]" }, rows.ConvertAll(r => r.text));
         Assert.Equal(10.5, db.ReadData<double>("chat_5", "msgId", "1", "time"));
         Assert.Equal(2, db.GetTableDataCount("chat_5"));
-        Assert.Equal(1, db.GetDataCount("chat_5", "text", "it's me"));
+        Assert.Equal(1, db.GetDataCount("chat_5", "text", "it's [me]"));
         Assert.Equal(3, db.SumCount("chat_5", "msgId"));
         Assert.True(db.CheckDataExist("chat_5", "msgId", "2"));
 

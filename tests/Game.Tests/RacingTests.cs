@@ -320,6 +320,19 @@ public class RacingTests : IClassFixture<WorldFixture>
             Assert.Equal(7, written.models[0].id);
             Assert.Equal(new float[] { 1f, 0f, 2f }, written.models[0].pos);
             UnityEngine.Object.Destroy(room);
+
+            // A child whose name has no id stops the run; the file written before stays.
+            var again = new GameObject("Room");
+            again.SetActive(false);
+            var config2 = again.AddComponent<CreateRoomConfig>();
+            config2.room = CustomData.Map.MapType.Factory;
+            config2.level = 2;
+            new GameObject("Door").transform.SetParent(again.transform);
+            again.SetActive(true);
+            Player.Run(1, 0);
+            written = Json.ReadJsonFile<CustomData.Config.RoomConfig>(System.IO.Path.Combine(Application.streamingAssetsPath, "RoomConfig_Factory_LV2.json"));
+            Assert.Equal(7, written.models[0].id);
+            UnityEngine.Object.Destroy(again);
         }
         finally
         {
